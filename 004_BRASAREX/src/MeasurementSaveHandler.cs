@@ -1,0 +1,18 @@
+using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.GarsaVoShell.Core;
+
+namespace BRASAREX
+{
+	/// <summary>
+	/// Save step for measurements. All the work is done by MeasurementService.
+	/// </summary>
+	internal class MeasurementSaveHandler : ISaveHandler
+	{
+		#region ISaveHandler Members
+		public void Save(IDataProvider dataProvider)
+		{
+			MeasurementService.Default.Save(dataProvider);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Globalization;
+
+using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.GarsaVoShell.Core;
+
+namespace BRASAREX
+{
+	internal class OYAngleHandler : ISettingsHandler
+	{
+		public const string OYAngleSetting = "OYAngle";
+
+		public string SettingName
+		{
+			get { return OYAngleSetting; }
+		}
+
+		public string SettingValue()
+		{
+			// Invariant culture keeps the stored text readable in any locale.
+			return GeolocationService.Default.OYAngle.ToString(CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// Null or unparsable text leaves the current angle unchanged. NumberStyles.Any also
+		/// accepts separators and exponents.
+		/// </summary>
+		public void LoadSetting(string settingValue)
+		{
+			if (settingValue == null) {
+				return;
+			}
+
+			Double result;
+			if (Double.TryParse(settingValue, NumberStyles.Any, CultureInfo.InvariantCulture, out result)) {
+				GeolocationService.Default.OYAngle = result;
+			}
+		}
+	}
+}

@@ -1,0 +1,82 @@
+using System.Linq;
+using BRASAREX.WelmeRen.Common;
+using Ninject;
+
+namespace BRASAREX
+{
+    internal class ShellActivationHandler : IShellActivationHandler
+    {
+        public double OrderIndex => 1000;
+
+        /// <summary>
+        /// Order matters: commands are bound first, so the shortcut pass can register their default
+        /// shortcuts.
+        /// </summary>
+        public void Handle()
+        {
+            RegisterActivationService();
+
+            RegisterDisplayModelShellCommands();
+
+            RegisterOptionsFormShellCommands();
+
+            RegisterDefaultShortcuts();
+
+            UpdateQuantityUnitsService();
+        }
+
+        private void RegisterActivationService()
+        {
+            IoC.Default.Bind<IActivationService>().ToConstant(ActivationService.Default);
+        }
+
+        private void RegisterDisplayModelShellCommands()
+        {
+
+            // The list is copied before new bindings are added. Modes hidden from the UI get no
+            // command.
+            foreach (ISceneDisplayMode mode in IoC.Scene.DisplayModes.ToList())
+            {
+                if (!mode.IsUIVisible)
+                {
+                    continue;
+                }
+
+                IoC.Default.Bind<IShellCommand>().ToConstant(new EnableSceneDisplayModeCommand(mode));
+            }
+        }
+
+        private void RegisterOptionsFormShellCommands()
+        {
+            // The forms are materialized before binding, so the container is not enumerated while
+            // it changes.
+            foreach (IOptionsForm options in IoC.Default.GetAll<IOptionsForm>().ToList())
+            {
+                IoC.Default.Bind<IShellCommand>()
+                    .ToConstant(new OpenOptionsFormShellCommand(options));
+            }
+        }
+
+        private void RegisterDefaultShortcuts()
+        {
+            // Runs over all IShellCommand bindings, including the ones just added above.
+            IKeyboardShortcutService shortcutService = IoC.Default.Get<IKeyboardShortcutService>();
+
+            IoC.Default.GetAll<IShellCommand>().ToList().ForEach(command =>
+                command.DefaultShortcuts().ToList().ForEach(shortcut =>
+                    shortcutService.AddCommandShortcut(shortcut, true)));
+        }
+
+        private void UpdateQuantityUnitsService()
+        {
+            IPhysicalQuantityService physicalQuantityService =
+                IoC.Default.TryGet<IPhysicalQuantityService>();
+
+            // The quantity service is optional. It is refreshed only if it is bound.
+            if (physicalQuantityService != null)
+            {
+                physicalQuantityService.Refresh();
+            }
+        }
+    }
+}

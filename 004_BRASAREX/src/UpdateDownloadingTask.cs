@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.ServiceModel;
+using System.Threading;
+using System.Windows;
+using BRASAREX.GarsaVoShell.Common;
+
+namespace BRASAREX
+{
+	internal class UpdateDownloadingTask
+	{
+		#region Конструктор
+
+		public UpdateDownloadingTask(StreamWithProgress stream)
+		{
+			if (stream == null)
+				throw new ArgumentNullException("stream");
+
+			Stream = stream;
+		}
+
+		#endregion
+
+		#region Поток для скачивания
+
+		private Thread _downloadThread;
+		public StreamWithProgress Stream { get; private set; }
+		public void Download(Action<bool> afterAction)
+		{
+			DownloadWasFinished = false;
+			IsDownloading = true;
+
+			_downloadThread = new Thread(delegate ()
+			{
+				try
+				{
+					using (var memoryStream = new MemoryStream())
+					{
+						Stream.CopyTo(memoryStream);
+						DownloadedFileName = Path.GetTempFileName();
+						File.WriteAllBytes(DownloadedFileName, memoryStream.ToArray());
+
+						DownloadWasFinished = true;
+					}
+				}
+				catch (ArgumentException e)
+				{
+					ErrorMessage = e.Message;
+				}
+				catch (IOException e)
+				{
+					ErrorMessage = e.Message;
+				}
+				catch (System.Security.SecurityException e)
+				{
+					ErrorMessage = e.Message;
+				}
+				catch (NotSupportedException e)
+				{
+					ErrorMessage = e.Message;
+				}
+				catch (CommunicationException e)
+				{
+					ErrorMessage = e.Message;
+				}
+
+				if (afterAction != null)
+					Application.Current.Dispatcher.BeginInvoke(new Action(() => afterAction(DownloadWasFinished)));
+
+				IsDownloading = false;
+			});
+
+			_downloadThread.Start();
+		}
+
+		public void CancelDownloading()
+		{
+			if (_downloadThread != null && _downloadThread.IsAlive)
+				_downloadThread.Abort();
+		}
+
+		#endregion
+
+		#region Свойства
+
+		public bool DownloadWasFinished { get; private set; }
+		public bool IsDownloading { get; private set; }
+
+		public string DownloadedFileName { get; private set; }
+		public string ErrorMessage { get; private set; }
+
+		#endregion
+	}
+}

@@ -1,0 +1,36 @@
+namespace BRASAREX.AirflowCalculation
+{
+	using BRASAREX.WelmeRen.Common;
+	using System.Collections.Generic;
+	using System.Linq;
+
+	/// <summary>
+	/// Search listing end nodes that open to the atmosphere.
+	/// </summary>
+	internal class AtmosphereSearch : VentilationSearch
+	{
+		private DisplayAtmosphereRibEndNodeMode _mode = new DisplayAtmosphereRibEndNodeMode();
+
+		public override string DisplayName => _mode.DisplayName;
+
+		public override string Description => _mode.Description;
+
+		public override IList<ITextSearchable> Search()
+		{
+			// Enables the matching display mode as a side effect, so the found nodes are shown
+			// marked.
+			IoC.Scene.EnableDisplayMode(DisplayAtmosphereRibEndNodeMode.RibEndNodeModeId);
+			List<ITextSearchable> list = new List<ITextSearchable>();
+			List<IRibEndNode> list2 = Enumerable.ToList(IoC.Scene.RibEndNodes());
+			for (int i = 0; i < list2.Count; i++)
+			{
+				IRibEndNode ribEndNode = list2[i];
+				if (ribEndNode.HasAtmosphere)
+				{
+					list.Add(ribEndNode);
+				}
+			}
+			return list;
+		}
+	}
+}

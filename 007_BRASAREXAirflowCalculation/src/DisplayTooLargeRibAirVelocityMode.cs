@@ -1,0 +1,114 @@
+using System;
+using BRASAREX.AirflowProperties;
+using BRASAREX.WelmeRen.Common;
+
+namespace BRASAREX.AirflowCalculation
+{
+  /// <summary>
+  /// Режим отображения на карте выработок, в которых превышется максимальная рекомендуемая
+  /// скорость воздуха.
+  /// </summary>
+  class DisplayTooLargeRibAirVelocityMode : FanModelDataDisplayMode
+  {
+    /// <summary>
+    /// Fixed identity of this highlight mode; the scene enables and checks it by this value.
+    /// </summary>
+    public static readonly Guid ModeId = new Guid("30ce5697-80a5-42d9-9f69-212b142083f2");
+
+    /// <summary>
+    /// Shares its token with the uncoordinated flow and recirculation highlights, so these airway
+    /// highlights take turns holding it.
+    /// </summary>
+    public static readonly Guid ModeExclusiveTokenId = new
+      Guid("59e6658d-40a8-441a-a129-fe3a99810ad6");
+
+
+
+    /// <summary>
+    /// Уникальный идентификатор этого режима отображения.
+    /// </summary>
+    public override Guid Id
+    {
+      get
+      {
+        return ModeId;
+      }   // get
+    }   // Id
+
+
+
+    /// <summary>
+    /// Отображаемое имя режима отображения.
+    /// </summary>
+    public override string DisplayName
+    {
+      get
+      {
+        // The English flag alone picks between the two names, so both must be kept in step.
+        if (!IoC.LanguageIsEnglish)
+          return "Превышение макс. скорости воздуха";
+        else
+          return "Exceeding max air velocity";
+      }   // get
+    }   // DisplayName
+
+
+
+    /// <summary>
+    /// Расширенное описание режима отображения.
+    /// </summary>
+    public override string Description
+    {
+      get
+      {
+        if (!IoC.LanguageIsEnglish)
+          return "Подсветка тех выработок, у которых модельная скорость воздуха выше " +
+            "максимально допустимой.";
+        else
+          return "Highlights those airways that have calculated air velocities exceeding " +
+            "maximum legal ones.";
+      }   // get
+    }   // Description
+
+
+
+    /// <summary>
+    /// Отображаемое имя подкатегории режимов отображения, к которой относится данный режим.
+    /// </summary>
+    public override string SubCategoryName
+    {
+      get
+      {
+        return IoC.Language.Text(CommonUITextModule.RibsId);
+      }   // get
+    }   // SubCategoryName
+
+
+
+    /// <summary>
+    /// Идентификатор токена (набора режимов отображения) в данный момент занятого этим режимом.
+    /// </summary>
+    public override Guid ExclusiveTokenId
+    {
+      get
+      {
+        return ModeExclusiveTokenId;
+      }   // get
+    }   // ExclusiveTokenId
+
+
+
+    /// <summary>
+    /// Признак того, относится ли режим к категории индикаторов.
+    /// </summary>
+    public override bool IsForIndicator
+    {
+      get
+      {
+        // This mode highlights airways, so it is not listed among indicators.
+        return false;
+      }   // get
+    }   // IsForIndicator
+
+  }   // DisplayTooLargeRibAirVelocityMode
+}   // BRASAREX.AirflowCalculation

@@ -1,0 +1,101 @@
+using BRASAREX.WelmeRen.Common;
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace BRASAREX.AirflowCalculation
+{
+    /// <summary>
+    /// Interaction logic for FanProps.xaml
+    /// </summary>
+    internal partial class FanProps : UserControl, IVisualObjectPropertiesSection
+    {
+        public FanProps()
+        {
+            InitializeComponent();
+        }
+
+        public static readonly Guid AirflowCalculationStartedEventId =
+            new Guid("8f812b5a-cff0-4433-bd28-0e152d712cd2");
+        public static readonly Guid AirflowCalculationCompletedEventId =
+            new Guid("e7d8cba6-0c08-46bd-9df1-22c23b891d35");
+        public static readonly Guid DeviationCalculationStartedEventId =
+            new Guid("3b43be60-0781-4286-b58c-d2d66eeab866");
+        public static readonly Guid DeviationCalculationCompletedEventId =
+            new Guid("2160a3b6-2665-4245-be0a-55ff5ff73dba");
+
+        public void RegisterEventHandlers()
+        {
+            if (IoC.Shell != null)
+                IoC.Shell.OnShellEvent += (o, e) =>
+                {
+                    // Both calculation-completed events rebuild the view model from the current
+                    // selection; the argument is ignored, so null is passed. The started events
+                    // are declared but not handled here.
+                    if (e.EventId == AirflowCalculationCompletedEventId)
+                        Initialize(null);
+
+                    if (e.EventId == DeviationCalculationCompletedEventId)
+                        Initialize(null);
+
+                    // Vent mode changes are forwarded only while at least one fan is selected,
+                    // since ViewModel can still be null before the first Initialize.
+                    if (e.EventId == VentModeSelectorVM.VentModeChangeEventId && SelectedFans.Length > 0)
+                        ViewModel?.ChangeVentMode(_ventModeSelector.CurrentVentModeId);
+                };
+        }
+
+        public Guid Id { get { return new Guid("60945c47-76c9-4ad3-8bc8-9e9b1c0951cb"); } }
+        public double OrderIndex { get { return 1; } }
+        public string DisplayName { get { return IoC.LanguageIsEnglish ? "Fan Properties" : "Свойства вентилятора" ; } }
+        public Guid TabId { get { return new Guid("7ecd861c-c1e4-4530-84c9-c2b278ed807e"); } }
+        public string TabDisplayName { get { return IoC.Language.Text(CommonUITextModule.VentilationId); } }
+        public double TabOrderIndex { get { return 2; } }
+        public FrameworkElement UI { get { return this; } }
+        public bool PanelIsVisible { get; set; }
+        public bool IsResizable { get { return false; } }
+
+        public bool IsApplicable(IVisualObject visualObject)
+        {
+            var ribItem = visualObject as IRibItem;
+            // The template must explicitly enable the fan property; a null template yields false.
+            return visualObject is IRibItem && ribItem.Template?.HasPropertyEnabled(RibItemTemplateBase.IsFanProperty) == true;
+        }
+
+        private FanPropsVM ViewModel { get { return this.DataContext as FanPropsVM; } set { this.DataContext = value; } }
+        private IRibItem[] SelectedFans { get { return IoC.Scene.SelectedObjects.Where(IsApplicable).Cast<IRibItem>().ToArray(); } }
+
+        public void Initialize(IVisualObject visualObject)
+        {
+            // With no fans selected, the previous view model stays as the DataContext instead of
+            // being cleared.
+            if (!SelectedFans.Any())
+                return;
+
+            // SelectedFans is evaluated again here, so the selection is filtered twice per call.
+            ViewModel = new FanPropsVM(SelectedFans);
+            _ventModeSelector.PopulateVentModes();
+        }
+
+        public ISceneCommand Save()
+        {
+            // Each box writes its parsed text into the bound selection itself; no scene command is
+            // returned, so these edits are not wrapped in an undoable command.
+            _tbSimpleFanPressure.ReadSelectedValueFromText();
+            _tbSimpleFanEfficiency.ReadSelectedValueFromText();
+            _tbFanSpeed.ReadSelectedValueFromText();
+            _tbFansInParallel.ReadSelectedValueFromText();
+            _tbFanUserDefinedQ.ReadSelectedValueFromText();
+            _tbMixingChamberDiameter.ReadSelectedValueFromText();
+            _tbBulkheadR.ReadSelectedValueFromText();
+            _tbConfusorDiameter.ReadSelectedValueFromText();
+            _tbConfusorLength.ReadSelectedValueFromText();
+            _tbFanFixedQ.ReadSelectedValueFromText();
+            _tbFixedQFanEfficiency.ReadSelectedValueFromText();
+
+            return null;
+        }
+    }
+}

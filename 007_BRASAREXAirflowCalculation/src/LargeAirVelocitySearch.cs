@@ -1,0 +1,36 @@
+namespace BRASAREX.AirflowCalculation
+{
+	using BRASAREX.WelmeRen.Common;
+	using System.Collections.Generic;
+	using System.Linq;
+
+	/// <summary>
+	/// Search listing airways whose air velocity counts as too large, reusing the display mode's
+	/// name, description and velocity test.
+	/// </summary>
+	internal class LargeAirVelocitySearch : VentilationSearch
+	{
+		private DisplayTooLargeRibAirVelocityMode _mode = new DisplayTooLargeRibAirVelocityMode();
+
+		public override string DisplayName => _mode.DisplayName;
+
+		public override string Description => _mode.Description;
+
+		public override IList<ITextSearchable> Search()
+		{
+			List<ITextSearchable> list = new List<ITextSearchable>();
+			List<IRib> list2 = Enumerable.ToList(IoC.Scene.Ribs());
+			for (int i = 0; i < list2.Count; i++)
+			{
+				IRib rib = list2[i];
+				// Uses the same test as the highlighting template, so search results match the
+				// highlighted airways.
+				if (RibWithTooLargeAirVelocityTemplate.AirVelocityIsTooLarge(rib))
+				{
+					list.Add(rib);
+				}
+			}
+			return list;
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using System.Globalization;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.AirflowProperties;
+
+namespace BRASAREX.AirflowCalculation
+{
+  class MaxQVarianceHandler : ISettingsHandler
+  {
+    /// <summary>
+    /// The key says discharge variance while the property is a deviation; keep the key to read
+    /// stored settings.
+    /// </summary>
+    public string SettingName { get { return "RibAirGradient.MaxDischargeVariance"; } }
+
+    public string SettingValue()
+    {
+      return RibAirGradientOptions.Default.MaxQDeviation.ToString(CultureInfo.InvariantCulture);
+    }
+
+    public void LoadSetting(string settingValue)
+    {
+      if (settingValue == null)
+        return;
+      RibAirGradientOptions.Default.MaxQDeviation = double.Parse(settingValue, CultureInfo.InvariantCulture);
+    }
+  }
+}

@@ -1,0 +1,28 @@
+using BRASAREX.EmergencyPlan.Enums;
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.BridgingWorks;
+
+namespace BRASAREX.EmergencyPlan.Enums
+{
+    /// <summary>
+    /// Типы отношений положений между собой между положений
+    /// </summary>
+    public enum PositionRelationTypes
+    {
+        /// <summary>
+        /// Положения между собой
+        /// </summary>
+        PositionRibs,
+        /// <summary>
+        /// Положения и основной путь эвакуации
+        /// </summary>
+        MainEscapeway,
+        /// <summary>
+        /// Положения и запасный путь эвакуации
+        /// </summary>
+        ReserveEscapeway,
+        /// <summary>
+        /// Положения и путь транспортировки горноспасателей
+        /// </summary>
+        RescueRoutes
+    }
+}

@@ -1,0 +1,12 @@
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors;
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.Transporation;
+using BRASAREX.EmergencyPlan.UI.Accidents.DataProviderForm.ViewModels;
+namespace BRASAREX.EmergencyPlan
+{
+    internal enum ExplosionSetupTypes
+    {
+        MatterMass,
+        ByHand,
+        Gas
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using BRASAREX.WelmeRen.Common;
+using Point = System.Windows.Point;
+
+namespace BRASAREX.EmergencyPlan
+{
+    public class PositionCoordinatesPropsVM : ViewModelBase
+    {
+        private readonly PositionCoordinatesProps _layout;
+        private readonly bool isCreated;
+
+        public INode Node { get; private set; }
+
+        public PositionCoordinatesPropsVM(INode node, PositionCoordinatesProps layout)
+        {
+            // For an unselected node the constructor returns at once, leaving Node null and
+            // isCreated false.
+            if (!node.IsSelected) return;
+            Node = node ?? throw new ArgumentNullException(nameof(node));
+            _layout = layout;
+            isCreated = true;
+            // Assigning here runs the Z setter and renders the node with its current elevation.
+            StartNodeZ = Node.Elevation;
+        }
+
+        public string CoordinatesUnit => IoC.UnitStr(ElevationQuantity.IdValue);
+
+        public int CoordinatesDigitsAfterComma => IoC.DigitsAfterComma(ElevationQuantity.IdValue);
+
+        public AddRibModes CurrentMode => RibOptions.Default.AddRibMode;
+
+        public double StartNodeX
+        {
+            get
+            {
+                // X and Y are not stored separately; they are derived from the screen location and
+                // elevation, and shown in the elevation unit.
+                var startNodeX = IoC.Geolocation.NorthEast(Node.Location, Node.Elevation).X;
+                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeX, round: true).Value;
+            }
+            set
+            {
+                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, round: true).Value;
+                // The other two coordinates are read in display units and converted back to
+                // internal ones, so each one makes a round trip through rounding.
+                var startNodeY = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeY, round: true).Value;
+                var startNodeZ = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeZ, round: true).Value;
+                // The new screen location depends on all three coordinates, so a change to any one
+                // of them moves the node.
+                Point newLocation = IoC.Geolocation.ScreenXY(new Point(value, startNodeY), startNodeZ);
+                Node.Location = newLocation;
+                Node.X = value;
+                Node.Render(updateModel: false);
+                RaisePropertyChanged(nameof(StartNodeX));
+            }
+        }
+
+        public double StartNodeY
+        {
+            get
+            {
+                var startNodeY = IoC.Geolocation.NorthEast(Node.Location, Node.Elevation).Y;
+                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeY, round: true).Value;
+            }
+            set
+            {
+                var startNodeX = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeX, round: true).Value;
+                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, round: true).Value;
+                var startNodeZ = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeZ, round: true).Value;
+                Point newLocation = IoC.Geolocation.ScreenXY(new Point(startNodeX, value), startNodeZ);
+                Node.Location = newLocation;
+                Node.Y = value;
+                Node.Render(updateModel: false);
+                RaisePropertyChanged(nameof(StartNodeY));
+            }
+        }
+
+        public double StartNodeZ
+        {
+            get
+            {
+                var startNodeZ = Node.Elevation;
+                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeZ, round: true).Value;
+            }
+            set
+            {
+                // Ignores writes on an instance built for an unselected node, whose Node is null.
+                if (!isCreated)
+                    return;
+
+                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, round: true).Value;
+                var startNodeX = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeX, round: true).Value;
+                var startNodeY = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeY, round: true).Value;
+                Point newLocation = IoC.Geolocation.ScreenXY(new Point(startNodeX, startNodeY), value);
+                Node.Location = newLocation;
+                Node.Elevation = value;
+                Node.Render(updateModel: false);
+                RaisePropertyChanged(nameof(StartNodeZ));
+            }
+        }
+
+        public void UpdateCoordinate()
+        {
+            // These setters take display units, but internal values are assigned here, so the two
+            // only match when both units agree.
+            StartNodeX = IoC.Geolocation.NorthEast(Node.Location, Node.Elevation).X;
+            StartNodeY = IoC.Geolocation.NorthEast(Node.Location, Node.Elevation).Y;
+            StartNodeZ = Node.Elevation;
+            _layout.UpdateLayout();
+        }
+    }
+}

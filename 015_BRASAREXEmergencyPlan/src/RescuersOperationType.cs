@@ -1,0 +1,18 @@
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors;
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages;
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.Transporation;
+using BRASAREX.EmergencyPlan.UI.Accidents.DataProviderForm.ViewModels;
+
+namespace BRASAREX.EmergencyPlan
+{
+    /// <summary>
+    /// Виды горноспасательных работ
+    /// </summary>
+    public enum RescuersOperationType
+    {
+        Exploring,
+        VictimTransportation,
+        EliminationOfAnAccident,
+        FromExploringToTransportation
+    }
+}

@@ -1,0 +1,14 @@
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors;
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages;
+using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.Transporation;
+using BRASAREX.EmergencyPlan.UI.Accidents.DataProviderForm.ViewModels;
+namespace BRASAREX.EmergencyPlan
+{
+    public enum SetupExplosionStatus : byte
+    {
+        SetupBeginOfTrack,
+        SetupEndOfTrack,
+        Complete,
+        None
+    }
+}

@@ -1,0 +1,132 @@
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Core.NInject;
+using Ninject;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Input;
+
+namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
+{
+  public class CommonPositionRedactorSectionVM : ViewModelBase
+  {
+    public static readonly Guid ChangePositionDescriptionEventId = new Guid("7101e38f-2bf1-4218-9fc0-ae0c144a03ea");
+    private static readonly Guid ChangePositionEventId = new Guid("d7193ddb-8cff-412c-8b74-e062f07f7c83");
+    private ICommand _generatePositionNameCommand;
+    private static string _description;
+    private string _additionalInfo;
+    private INode _currentPosition;
+
+    public ICommand GeneratePositionNameCommand => _generatePositionNameCommand ?? (_generatePositionNameCommand = new RelayCommand((Action<object>) (_ => GeneratePositionName())));
+
+    public string Description
+    {
+      get => _description;
+      set
+      {
+        _description = value;
+        RaisePropertyChanged("Description");
+        // Raised on every change, including each keystroke through the PropertyChanged binding and
+        // the assignment in Initialize.
+        IoC.Shell.RaiseShellEvent(CommonPositionRedactorSectionVM.ChangePositionDescriptionEventId);
+      }
+    }
+
+    public string AdditionalInfo
+    {
+      get => _additionalInfo;
+      set
+      {
+        _additionalInfo = value;
+        RaisePropertyChanged("AdditionalInfo");
+      }
+    }
+
+    public void Initialize(INode currentPosition)
+    {
+      _currentPosition = currentPosition;
+      Description = PositionProperties.Description(currentPosition);
+      AdditionalInfo = PositionProperties.AccidentAdditionalInfo(currentPosition);
+    }
+
+    /// <summary>
+    /// Only leading spaces are trimmed at the start, while trailing newlines, carriage returns and
+    /// spaces are all removed. Line breaks inside the text are kept. A null Description or
+    /// AdditionalInfo would throw here.
+    /// </summary>
+    public void Save()
+    {
+      string str1 = Description.TrimStart(new char[1]
+      {
+        ' '
+      }).TrimEnd('\n', '\r', ' ');
+      string str2 = AdditionalInfo.TrimStart(new char[1]
+      {
+        ' '
+      }).TrimEnd('\n', '\r', ' ');
+      PositionProperties.SetDescription(_currentPosition, str1);
+      PositionProperties.SetAccidentAdditionalInfo(_currentPosition, str2);
+      IoC.Shell.RaiseShellEvent(CommonPositionRedactorSectionVM.ChangePositionEventId);
+    }
+
+    public bool IsValidate() => true;
+
+    private void GeneratePositionName()
+    {
+      string description = Description;
+      string str1;
+      switch (PositionProperties.AccidentType(_currentPosition))
+      {
+        case AccidentTypes.Fire:
+          str1 = IoC.Language.Text(CommonPositionRedactorSectionText.FireAccidentTypeId);
+          break;
+        case AccidentTypes.Flood:
+          str1 = IoC.Language.Text(CommonPositionRedactorSectionText.FloodAccidentTypeId);
+          break;
+        default:
+          str1 = IoC.Language.Text(CommonPositionRedactorSectionText.OtherAccidentTypeId);
+          break;
+      }
+      string str2 = str1;
+      bool flag = PositionProperties.IsForAllRibs(_currentPosition);
+      string str3 = IoC.Language.Text(CommonPositionRedactorSectionText.WholeTheMineId);
+      if (!flag)
+      {
+        // Keeps only links whose rib exists in the scene, ordered by the distance from the rib's
+        // FromNode to the position, nearest first.
+        var list = PositionProperties.Ribs(_currentPosition).Select(l => new { Link = l, Rib = IoC.Scene.Rib(l.RibId) }).Where(l => l.Rib != null).OrderBy(l => l.Rib.FromNode.Location.DistanceTo(_currentPosition.Location)).ToList();
+        List<IRib> ribs = list.Select(s => s.Rib).ToList<IRib>();
+        SmartCollection<RibPositionRelationVM> positionLocationRelations = new SmartCollection<RibPositionRelationVM>();
+        // Links with HasPositionColor are added before the rest. Each group keeps the distance
+        // order, so Distinct below keeps a rib name at its first place.
+        foreach (var a in list.Where(l => l.Link.HasPositionColor))
+          positionLocationRelations.Add((RibPositionRelationVM) new PositionLocationRelationVM(RibPositionRelationVM.Modes.Ribs, a.Rib, _currentPosition, a.Link)
+          {
+            PositionRibs = ribs
+          });
+        foreach (var a in list.Where(l => !l.Link.HasPositionColor))
+          positionLocationRelations.Add((RibPositionRelationVM) new PositionLocationRelationVM(RibPositionRelationVM.Modes.Ribs, a.Rib, _currentPosition, a.Link)
+          {
+            PositionRibs = ribs
+          });
+        IEnumerable<string> source = positionLocationRelations.Where<RibPositionRelationVM>((Func<RibPositionRelationVM, bool>) (w =>
+        {
+          // With a blank position name nothing matches, so str3 is empty and the text ends with
+          // ":\n".
+          if (!string.IsNullOrEmpty(PositionProperties.Name(_currentPosition).Trim()))
+            return w.PositionNumber.Equals(PositionProperties.Name(_currentPosition));
+          return false;
+        })).Select<RibPositionRelationVM, string>((Func<RibPositionRelationVM, string>) (s => s.Rib.Name.Trim())).Where<string>((Func<string, bool>) (c => !string.IsNullOrEmpty(c))).Distinct<string>();
+        str3 = string.Join<string>(", ", source);
+      }
+      string str4 = "";
+      if (!string.IsNullOrEmpty(description))
+        str4 = "\n";
+      // Appends to the current text rather than replacing it, with a newline first if there is
+      // existing text. Example: empty description, fire type, all ribs, English gives
+      // "FIRE:\nwhole the mine".
+      Description = description + str4 + str2 + ":\n" + str3;
+    }
+  }
+}

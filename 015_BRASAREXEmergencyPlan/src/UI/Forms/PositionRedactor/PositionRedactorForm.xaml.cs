@@ -1,0 +1,89 @@
+using BRASAREX.EmergencyPlan.Properties;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Core;
+using BRASAREX.WelmeRen.Core.NInject;
+using Ninject;
+using System;
+using System.CodeDom.Compiler;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
+{
+  internal partial class PositionRedactorForm : Window
+  {
+    public static readonly Guid ResizePositionRedactorId = new Guid("e584cce4-2d59-4c84-9bba-424ddc4fac50");
+    private int _previousSelectedSectionIndex;
+
+    public PositionRedactorForm()
+    {
+      InitializeComponent();
+      ViewModel = new PositionRedactorFormVM();
+      SetFormSize();
+      SizeChanged += new SizeChangedEventHandler(OnSizeChanged);
+    }
+
+    /// <summary>
+    /// Broadcasts ResizePositionRedactorId on every size change for shell listeners.
+    /// </summary>
+    private static void OnSizeChanged(object sender, SizeChangedEventArgs e) => IoC.Shell.RaiseShellEvent(ResizePositionRedactorId);
+
+    private PositionRedactorFormVM ViewModel
+    {
+      get => DataContext as PositionRedactorFormVM;
+      set => DataContext = (object) value;
+    }
+
+    private void BtnOkClick(object sender, RoutedEventArgs e)
+    {
+      SaveFormSize();
+      DialogResult = new bool?(true);
+      Close();
+    }
+
+    /// <summary>
+    /// Closing also follows the Close in BtnOkClick, so OK saves the size twice. Escape closes
+    /// without setting DialogResult.
+    /// </summary>
+    private void WindowClosing(object sender, System.ComponentModel.CancelEventArgs e) => SaveFormSize();
+
+    private void WindowKeyDown(object sender, KeyEventArgs e)
+    {
+      if (e.Key != Key.Escape)
+        return;
+      // Escape closes like the window's close button, leaving DialogResult unset.
+      Close();
+      e.Handled = true;
+    }
+
+    /// <summary>
+    /// Validates the section being left, not the one just chosen. If it fails, the selection is set
+    /// back to it. Setting the same index again raises no further change, so the list stays on the
+    /// invalid section.
+    /// </summary>
+    private void OnSectionSelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+      if (ViewModel.IsValidate(_previousSelectedSectionIndex))
+        _previousSelectedSectionIndex = _sectionsListBox.SelectedIndex;
+      else
+        _sectionsListBox.SelectedIndex = _previousSelectedSectionIndex;
+    }
+
+    private void SetFormSize() => ErrorHandler.TryReadSettings((Action) (() =>
+    {
+      Settings @default = Settings.Default;
+      Width = @default.PositionRedactorFormWidth;
+      Height = @default.PositionRedactorFormHeight;
+    }));
+
+    private void SaveFormSize() => ErrorHandler.TrySaveSettings((Action) (() =>
+    {
+      Settings @default = Settings.Default;
+      @default.PositionRedactorFormWidth = Width;
+      @default.PositionRedactorFormHeight = Height;
+      @default.Save();
+    }));
+  }
+}

@@ -1,0 +1,20 @@
+namespace BRASAREX
+{
+    using System;
+    using WelmeRen.Common;
+    using WelmeRen.Common.Annotations;
+
+    /// <summary>
+    /// Wraps a single verification item for binding; the item is required and never replaced.
+    /// </summary>
+    public sealed class CheckupVerificationItemViewModel : NotifyObject
+    {
+        [NotNull]
+        public VerificationItem VerificationItem { get; }
+
+        public CheckupVerificationItemViewModel([NotNull] VerificationItem verificationItem)
+        {
+            VerificationItem = verificationItem ?? throw new ArgumentNullException(nameof(verificationItem));
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace BRASAREX
+{
+    using WelmeRen.Common;
+    using WelmeRen.Common.Annotations;
+
+    /// <summary>
+    /// Category for emergency response plan rules, named in English or Russian by the current
+    /// language.
+    /// </summary>
+    public sealed class EmergencyResponsePlanCheckupCategory :
+        CheckupCategory<SchemeCheckup.EmergencyResponsePlanRule>
+    {
+        public EmergencyResponsePlanCheckupCategory([NotNull] SchemeCheckup.EmergencyResponsePlanRule[] checkupRulese) :
+            base(checkupRulese, IoC.Language.IsEnglish ? "Development of an emergency response plan" : "Разработка плана ликвидации аварий")
+        {
+        }
+    }
+}

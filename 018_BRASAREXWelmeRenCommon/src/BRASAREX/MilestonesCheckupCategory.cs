@@ -1,0 +1,16 @@
+namespace BRASAREX
+{
+    using WelmeRen.Common;
+    using WelmeRen.Common.Annotations;
+
+    /// <summary>
+    /// Category for milestone rules, named in English or Russian at construction.
+    /// </summary>
+    public sealed class MilestonesCheckupCategory : CheckupCategory<SchemeCheckup.MilestonesRule>
+    {
+        public MilestonesCheckupCategory([NotNull] SchemeCheckup.MilestonesRule[] checkupRules) : base(
+            checkupRules, IoC.Language.IsEnglish ? "Milestones" : "Этапы развития")
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace BRASAREX
+{
+    using WelmeRen.Common;
+    using WelmeRen.Common.Annotations;
+
+    /// <summary>
+    /// Category for scheme building rules, named in English or Russian at construction.
+    /// </summary>
+    public sealed class SchemeBuildingCheckupCategory : CheckupCategory<SchemeCheckup.SchemeBuildingRule>
+    {
+        public SchemeBuildingCheckupCategory([NotNull] SchemeCheckup.SchemeBuildingRule[] checkupRules) : base(
+            checkupRules, IoC.Language.IsEnglish ? "Scheme building" : "Построение схемы")
+        {
+        }
+    }
+}

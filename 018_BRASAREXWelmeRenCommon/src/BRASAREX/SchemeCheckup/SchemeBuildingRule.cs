@@ -1,0 +1,9 @@
+namespace BRASAREX.SchemeCheckup
+{
+	/// <summary>
+	/// Marker base for scheme-building rules.
+	/// </summary>
+	public abstract class SchemeBuildingRule : Rule
+	{
+	}
+}

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.Globalization;
+using BRASAREX.WelmeRen.Common.Services.Dictionary;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using BRASAREX.ProductLicensingServer.Messages;
+
+namespace BRASAREX.WelmeRen.Common
+{
+    /// <summary>
+    /// Класс обеспечивает конвертацию json со справочником "Мощность двигателей оборудований" в объект и далее в xml
+    /// </summary>
+    public class EnginesPowerService : DictionaryServiceBase
+    {
+        public static string ClassName => typeof(EnginesPowerService).FullName;
+        public List<JsonEnginesPowerModel> FromJsonModels { get; set; } = new List<JsonEnginesPowerModel>();
+
+        public EnginesPowerService(string jsonString, string dictKey, System.Guid? selectedCategoryId)
+        {
+            _jsonString = jsonString;
+            DictionaryKey = dictKey;
+            
+            var jObject = JObject.Parse(jsonString);
+            ConvertJsonToObject(jObject);
+            ConvertObjectToXml(selectedCategoryId);
+        }
+
+        private void ConvertJsonToObject(JObject jSonData)
+        {
+            foreach (var (key, jToken) in jSonData)
+            {
+                var dictionaryItem = JsonConvert.DeserializeObject<JsonEnginesPowerModel>(jToken.ToString(),
+                    new JsonSerializerSettings { ContractResolver = new CustomJsonDictionaryContractResolver() });
+                // A non-numeric key leaves Id at its default; a JSON null item throws here.
+                if (int.TryParse(key, out var keyOfDict))
+                {
+                    dictionaryItem.Id = keyOfDict;
+                }
+
+                FromJsonModels.Add(dictionaryItem);
+            }
+        }
+        
+        private void ConvertObjectToXml(System.Guid? selectedCategoryId)
+        {
+            // Preparation, then category filtering, then output; adding before preparation would
+            // be discarded when XmlModel is replaced.
+            XmlModel = IoC.DictionaryCategoriesService.PrepareXmlDataForFilter(XmlModel, DictionaryKey);
+            FromJsonModels = DictionaryCategoriesService
+                .FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
+            AddAllElements();
+        }
+        
+        private void AddAllElements()
+        {
+            foreach (var model in FromJsonModels)
+            {
+                // Invariant culture keeps the decimal separator a dot.
+                var value = model.Value.ToString(CultureInfo.InvariantCulture);
+                XmlModel.AddElement(new DictionaryElementDto { Value = value, DisplayName = model.Name});
+            }
+        }
+    }
+}

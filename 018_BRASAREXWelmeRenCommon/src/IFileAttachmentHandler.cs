@@ -1,0 +1,10 @@
+namespace BRASAREX.WelmeRen.Common
+{
+    public interface IFileAttachmentHandler
+    {
+        /// <summary>
+        /// Attaches a file to the given node.
+        /// </summary>
+        void Attach(INode node);
+    }
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Globalization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using BRASAREX.ProductLicensingServer.Messages;
+using NLog;
+
+namespace BRASAREX.WelmeRen.Common
+{
+    public class MaximumDustLevelsService : DictionaryServiceBase
+    {
+        public static string ClassName => typeof(MaximumDustLevelsService).FullName;
+        public List<JsonMaximumDustLevelsModel> FromJsonModels { get; set; } = new List<JsonMaximumDustLevelsModel>();
+
+        public MaximumDustLevelsService(string jsonString, string dictKey, System.Guid? selectedCategoryId)
+        {
+            _jsonString = jsonString;
+            DictionaryKey = dictKey;
+            
+            var jObject = JObject.Parse(jsonString);
+            ConvertJsonToObject(jObject);
+            ConvertObjectToXml(selectedCategoryId);
+        }
+
+        private void ConvertJsonToObject(JObject jSonData)
+        {
+            foreach (var (key, jToken) in jSonData)
+            {
+                var dictionaryItem = JsonConvert.DeserializeObject<JsonMaximumDustLevelsModel>(jToken.ToString(),
+                    new JsonSerializerSettings { ContractResolver = new CustomJsonDictionaryContractResolver() });
+                // A non-numeric key leaves Id at its default; a JSON null item throws here.
+                if (int.TryParse(key, out var keyOfDict))
+                {
+                    dictionaryItem.Id = keyOfDict;
+                }
+
+                FromJsonModels.Add(dictionaryItem);
+            }
+        }
+
+        private void ConvertObjectToXml(System.Guid? selectedCategoryId)
+        {
+            //тут фильтрация по категории не требуется
+            XmlModel = IoC.DictionaryCategoriesService.PrepareXmlDataForFilter(XmlModel, DictionaryKey);
+            AddAllElements();
+        }
+        
+        private void AddAllElements()
+        {
+            foreach (var model in FromJsonModels)
+            {
+                // Invariant culture keeps the decimal separator a dot.
+                var value = model.Value.ToString(CultureInfo.InvariantCulture);
+                XmlModel.AddElement(new DictionaryElementDto { Value = value, DisplayName = model.Name});
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRASAREX.WelmeRen.Common
+{
+    /// <summary>
+    /// Projection kinds; IViewFrame.ProjectionType stores them as an int.
+    /// </summary>
+    public enum ProjectionTypes
+    {
+        Parallel,
+        Oblique,
+    }
+}

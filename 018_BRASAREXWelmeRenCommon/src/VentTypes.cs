@@ -1,0 +1,11 @@
+namespace BRASAREX.WelmeRen.Common
+{
+    /// <summary>
+    /// Direction of ventilation, regular or reversed.
+    /// </summary>
+    public enum VentTypes
+    {
+        Regular,
+        Reversed,
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using BRASAREX.WelmeRen.Common;
+
+namespace BRASAREX.PipeProperties
+{
+    /// <summary>
+    /// Holds reusable pump templates keyed by Id. Each Id maps to at most one template.
+    /// </summary>
+    public class PumpTemplateService : DataDocumentService
+    {
+        public const string XmlTag = "pumpTemplates";
+
+        /// <summary>
+        /// Templates are keyed by Id, so lookups and removals go by Id alone.
+        /// </summary>
+        private Dictionary<Guid, PumpTemplate> _templates = new Dictionary<Guid, PumpTemplate>();
+
+        public IEnumerable<PumpTemplate> Templates { get { return _templates.Values; } }
+
+        public PumpTemplate Template(Guid templateId)
+        {
+            // Returns null instead of throwing when the Id is unknown.
+            if (_templates.ContainsKey(templateId)) return _templates[templateId];
+            return null;
+        }
+
+        public void AddTemplate(PumpTemplate template)
+        {
+            if (template == null) throw new ArgumentNullException(nameof(template));
+            // If a template with the same Id is already stored, the new one is silently ignored
+            // and the first one stays.
+            if (Template(template.Id) == null) _templates.Add(template.Id, template);
+        }
+
+        public void RemoveTemplate(Guid templateId)
+        {
+            // Removing an unknown Id does nothing.
+            if (_templates.ContainsKey(templateId)) _templates.Remove(templateId);
+        }
+
+        public override string DocumentName => "PumpTemplateService.DataDocument";
+
+        protected override bool UseCompression => false;
+
+        public override void ClearAll()
+        {
+            _templates.Clear();
+        }
+
+        public override void ReadXml(XmlReader reader)
+        {
+            if (reader == null) throw new ArgumentNullException(nameof(reader));
+
+            XmlHelper.ReadXmlTag(reader, onBody: () =>
+            {
+                // Reads each consecutive pumpTemplate element. Duplicate Ids in the document keep
+                // only the first occurrence, because AddTemplate skips them.
+                while (reader.LocalName == PumpTemplate.XmlTag)
+                {
+                    PumpTemplate template = new PumpTemplate();
+                    template.ReadXml(reader);
+                    AddTemplate(template);
+                }
+            });
+        }
+
+        public override void WriteXml(XmlWriter writer)
+        {
+            if (writer == null) throw new ArgumentNullException(nameof(writer));
+
+            XmlHelper.WriteXmlTag(writer, XmlTag, onBody: () =>
+            {
+                foreach (PumpTemplate template in Templates)
+                {
+                    template.WriteXml(writer);
+                }
+            });
+        }
+
+        /// <summary>
+        /// A shared process-wide instance. Callers that use Default all see the same template set.
+        /// </summary>
+        public static PumpTemplateService Default = new PumpTemplateService();
+    }
+}

@@ -1,0 +1,28 @@
+namespace BRASAREX.SchemaEditor
+{
+    using MineSoftShell.Common;
+
+    /// <summary>
+    /// ???????? ?????????? ?? ????? ??????? ??? ????????????? ??????? ?????, ?????????? ??????? ???????? ???????? ??? Excel-?????.
+    /// </summary>
+    internal class PressureDistributionExportTemplate :
+        IDataExportTemplate
+    {
+        /// <inheritdoc />
+        public string DisplayName => IoC.LanguageIsEnglish ? "Distribution of pressure drops" : "Распределение депрессии по выработкам рудника";
+
+        /// <inheritdoc />
+        public double OrderIndex => 1;
+
+        /// <inheritdoc />
+        public RibExportParams ExportedParameters =>
+            RibExportParams.Name
+            | RibExportParams.Length
+            | RibExportParams.CrossSectionArea
+            | RibExportParams.ModelQ
+            | RibExportParams.FullModelDeltaP
+            | RibExportParams.FullResistance
+            | RibExportParams.ModelAirVelocity
+            | RibExportParams.AlphaFactor;
+    }
+}

@@ -1,0 +1,90 @@
+namespace BRASAREX.Table
+{
+    using System;
+    using System.ComponentModel;
+    using System.Windows;
+    using System.Windows.Controls;
+    using BRASAREX.GarsaVoShell.Common;
+
+    /// <summary>
+    /// ShellCommand для выравнивания содержимого текущей ячейки слева.
+    /// </summary>
+    internal class SetCellTextCenterLeftShellCommand : TableShellCommand
+    {
+        /// <summary>
+        /// Идентификатор команды.
+        /// </summary>
+        public static readonly Guid IdValue = new Guid("a3142b6d-a5dc-4ef7-abc1-c072f4a8b1f9");
+
+        #region IShellCommand Members
+
+        /// <summary>
+        /// Идентификатор команды.
+        /// </summary>
+        public override Guid Id
+        {
+            get { return IdValue; }
+        }
+
+        /// <summary>
+        /// Текст, который отображается при вызове команды.
+        /// </summary>
+        public override string DisplayName
+        {
+            get
+            {
+                return IoC.LanguageIsEnglish ?
+                    "Align the cell text to the left"
+                    : "Перемещение текста к левому краю ячейки";
+            }
+        }
+
+        /// <summary>
+        /// Выполняет команду.
+        /// </summary>
+        /// <param name="args">Аргументы, необходимые для выполнения команды.</param>
+        public override void Execute(object args)
+        {
+            var sceneTable = this.SelectedTableTemplate;
+
+            if (sceneTable == null)
+            {
+                return;
+            }
+
+            // Only the presence of a selected cell is checked through its row index; the index
+            // value itself is not used.
+            var selectedCellRowIndex = sceneTable.SelectedCellRowIndex;
+
+            if (!selectedCellRowIndex.HasValue)
+            {
+                return;
+            }
+
+            // Both axes are set together: left horizontally and vertically centered, replacing any
+            // previous alignment.
+            var cellTextEdit = new SetTableCellTextAlignmentCommand(
+                this.SelectedTableTemplate.ParentNode,
+                CellHorizontalAlignment.Left, CellVerticalAlignment.Center);
+            // Apply first, then register the applied edit for undo.
+            cellTextEdit.Execute();
+            cellTextEdit.Register();
+
+            // Выводим сообщение в оповещатор.
+            base.Execute(args);
+        }
+
+        /// <summary>
+        /// Указывает на то, может ли сама команда определять, нужно ли её выполнять
+        /// при выборе горячей клавиши повторно без закрытия, удержания горячей
+        /// клавиши или выбора другой горячей клавиши.
+        /// </summary>
+        public override bool CanBeAutoRepeated
+        {
+            // Auto-repeat stays off; each run still adds its own undo step.
+            get { return false; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+using BRASAREX.WelmeRen.Common;
+
+namespace BRASAREX.VentJournal
+{
+    /// <summary>
+    /// Indicator showing the latest NOx reading of a measuring station; it is offered only for
+    /// station items and shown only where the item has it switched on.
+    /// </summary>
+    class StationNOxIndicator : RibItemQuantityIndicator
+    {
+        /// <summary>
+        /// Instance field, yet it must stay fixed: it is the identity items store through
+        /// HasIndicator, so changing it detaches existing items.
+        /// </summary>
+        public readonly Guid IdValue = new Guid("5865bd4e-5667-4235-b6ad-2c11da365a65");
+
+        public override Guid Id
+        {
+            get { return IdValue; }
+        }
+
+        public override Guid QuantityId
+        {
+            get { return GasConcentrationQuantity.IdValue; }
+        }
+
+        public override String DisplayName
+        {
+            get { return IoC.LanguageIsEnglish ? "NOx concentration at a station" : "Концентрация NOx на станции"; }
+        }
+
+        public override String GroupName
+        {
+            get { return IoC.Language.Text(CommonUITextModule.VentilationInputDataId); }
+        }
+
+        public override Double GroupIndex
+        {
+            get { return 1; }
+        }
+
+        public override Double OrderIndex
+        {
+            // Sorts after NO (13) and before O2 (15) within group 1.
+            get { return 14; }
+        }
+
+        public override String ShortDisplayName
+        {
+            get { return "NOx";}
+        }
+
+        public override Boolean IsApplicable(IRibItem ribItem)
+        {
+            if (ribItem == null)
+            {
+                throw new ArgumentNullException("ribItem");
+            }
+
+            return ribItem.Template.HasPropertyEnabled(RibItemTemplateBase.IsStationProperty);
+        }
+
+        public override Boolean IsDisplayed(IRibItem ribItem)
+        {
+            if (ribItem == null)
+            {
+                throw new ArgumentNullException("ribItem");
+            }
+
+            return ribItem.HasIndicator(IdValue);
+        }
+
+        public override object Value(IRibItem ribItem)
+        {
+            if (ribItem == null)
+            {
+                throw new ArgumentNullException("ribItem");
+            }
+
+            // Readings are sorted by Date and the last one wins, so the newest NOx reading is
+            // shown; for equal dates OrderBy is stable and the one listed later is taken.
+            var lastMeasurement = IoC.Measurements.MeasurementsByObject(ribItem.Id)
+                .Where(m => m.TypeId == NOxMeasurementType.IdValue)
+                .OrderBy(m => m.Date)
+                .LastOrDefault();
+            // A station with no NOx reading yields null, an empty value, not zero.
+            return lastMeasurement == null ? (object)null : MeasurementProps.NOx(lastMeasurement);
+        }
+    }
+}
