@@ -4,7 +4,6 @@ using System.Windows.Media;
 using System.Xml.Serialization;
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.XmlSchemaImport;
 using Microsoft.Win32;
 
 namespace BRASAREX.CadIntegration
@@ -28,7 +27,7 @@ namespace BRASAREX.CadIntegration
         public override double OrderIndex { get { return 3.2; } }
 
         public override ImageSource Icon
-        { get { return UIHelpers.LoadDrawing("pack://application:,,,/3dCadIntegration;component/Images/add_from_csv_16.xaml"); } }
+        { get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/add_from_csv_16.xaml"); } }
 
         #endregion
 

@@ -1,9 +1,7 @@
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.CadIntegration.DxfReader;
-using BRASAREX.WelmeRen.Common.XmlSchemaImport;
+using BRASAREX.CadIntegration;
 using System.Xml.Serialization;
-using BRASAREX.WelmeRen.Common.UI.Forms;
 using System.Linq;
 using System.Windows;
 using Microsoft.Win32;
@@ -37,7 +35,7 @@ namespace BRASAREX.CadIntegration
         { get { return 3.1; } }
 
         public override ImageSource Icon
-        { get { return UIHelpers.LoadDrawing("pack://application:,,,/3dCadIntegration;component/Images/add_from_dxf_16.xaml"); } }
+        { get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/add_from_dxf_16.xaml"); } }
 
         #endregion
 

@@ -3,10 +3,9 @@ using System.Windows;
 using System.Windows.Media;
 using System.Xml.Serialization;
 using BRASAREX.AirflowProperties;
-using BRASAREX.CadIntegration.UI.Export_To_Ventsim;
+using BRASAREX.CadIntegration;
 using BRASAREX.CadIntegration.UI.Import_From_Ventsim;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.XmlSchemaImport;
 using Microsoft.Win32;
 
 namespace BRASAREX.CadIntegration
@@ -31,7 +30,7 @@ namespace BRASAREX.CadIntegration
         public override double OrderIndex { get { return 3.3; } }
 
         public override ImageSource Icon
-        { get { return UIHelpers.LoadDrawing("pack://application:,,,/3dCadIntegration;component/Images/add_from_ventsim_16.xaml"); } }
+        { get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/add_from_ventsim_16.xaml"); } }
 
         #endregion
 

@@ -1,6 +1,6 @@
 using Microsoft.Win32;
 
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 using System;
 

@@ -2,10 +2,9 @@
 
 using System;
 using BRASAREX.CadIntegration.Shell_Commands;
-using BRASAREX.CadIntegration.UI;
+using BRASAREX.CadIntegration;
 using BRASAREX.CadIntegration.UI.Import_From_Ventsim;
 using BRASAREX.CadIntegration.UI.StringConversionBase;
-using BRASAREX.CadIntegration.UI.StringConversionBase.Units;
 using BRASAREX.WelmeRen.Common;
 
 #endregion

@@ -23,7 +23,7 @@ namespace BRASAREX.CadIntegration
         {
             // Goes through the setter; 1 means no scaling.
             ScaleFactor = 1;
-            UnitOfLengthId = BRASAREX.GarsaVoShell.Common.RibLengthMeterUnit.IdValue;
+            UnitOfLengthId = BRASAREX.WelmeRen.Common.RibLengthMeterUnit.IdValue;
         }
 
         /// <summary>

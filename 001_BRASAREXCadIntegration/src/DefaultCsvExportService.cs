@@ -5,7 +5,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using BRASAREX.AirflowProperties;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using static BRASAREX.CadIntegration.ExportSchemaToCsvTask;
 
 namespace BRASAREX.CadIntegration

@@ -1,6 +1,6 @@
 using BRASAREX.AirflowProperties;
 using BRASAREX.Dxf;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using static BRASAREX.CadIntegration.ExportSchemaToDxfTask;
 
 namespace BRASAREX.CadIntegration

@@ -5,9 +5,8 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
-using BRASAREX.CadIntegration.UI.StringConversionBase.StringConversionModes;
-using BRASAREX.CadIntegration.UI.StringConversionBase.Units;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.CadIntegration.UI.StringConversionBase;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.CadIntegration
 {

@@ -10,8 +10,8 @@ using BRASAREX.CadIntegration.Entities.Indicators;
 using BRASAREX.CadIntegration.Utilities;
 using BRASAREX.Dxf;
 using BRASAREX.Dxf.AutoCad_Utilities;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
 
 namespace BRASAREX.CadIntegration
 {

@@ -6,8 +6,8 @@ using System.Windows;
 namespace BRASAREX.CadIntegration
 {
 	using System.Xml.Serialization;
-	using GarsaVoShell.Common;
-	using AirflowProperties;
+	using BRASAREX.WelmeRen.Common;
+	using BRASAREX.AirflowProperties;
 
 	/// <summary>
 	/// Exports visible ribs and the end nodes they use to a CAD schema, mapping scene Guids to

@@ -1,6 +1,6 @@
 using System.Windows.Input;
-using BRASAREX.CadIntegration.UI.StringConversionBase.StringConversionModes;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.CadIntegration.UI.StringConversionBase;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.CadIntegration
 {

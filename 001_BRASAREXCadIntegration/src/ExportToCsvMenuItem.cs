@@ -4,9 +4,7 @@ using System.Windows.Media;
 using Microsoft.Win32;
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.CadIntegration.DxfReader;
-using BRASAREX.WelmeRen.Common.XmlSchemaImport;
-using BRASAREX.WelmeRen.Common.Export;
+using BRASAREX.CadIntegration;
 
 namespace BRASAREX.CadIntegration
 {
@@ -29,7 +27,7 @@ namespace BRASAREX.CadIntegration
         public override double OrderIndex { get { return 3; } }
 
         public override ImageSource Icon
-        { get { return UIHelpers.LoadDrawing("pack://application:,,,/3dCadIntegration;component/Images/export_to_csv_16.xaml"); } }
+        { get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/export_to_csv_16.xaml"); } }
 
         #endregion
 

@@ -4,7 +4,7 @@ using System;
 using System.Security;
 using BRASAREX.CadIntegration.UI.Export.Csv;
 
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 using Microsoft.Win32;
 using System.IO;

@@ -1,12 +1,10 @@
 using System.Windows.Media;
-using BRASAREX.CadIntegration.DxfReader;
+using BRASAREX.CadIntegration;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.XmlSchemaImport;
 using Microsoft.Win32;
 using System.Xml.Serialization;
 using System.Windows;
 using BRASAREX.AirflowProperties;
-using BRASAREX.WelmeRen.Common.UI.Forms;
 
 namespace BRASAREX.CadIntegration
 {
@@ -29,7 +27,7 @@ namespace BRASAREX.CadIntegration
         public override double OrderIndex { get { return 2; } }
 
         public override ImageSource Icon
-        { get { return UIHelpers.LoadDrawing("pack://application:,,,/3dCadIntegration;component/Images/export_to_dxf_16.xaml"); } }
+        { get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/export_to_dxf_16.xaml"); } }
 
         #endregion
 

@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using BRASAREX.AirflowProperties;
 using BRASAREX.CadIntegration.Shell_Commands;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Export;
-using BRASAREX.WelmeRen.Common.XmlSchemaImport;
 using Microsoft.Win32;
 
 namespace BRASAREX.CadIntegration
@@ -42,7 +40,7 @@ namespace BRASAREX.CadIntegration
         /// Uses the same icon resource as CSV export.
         /// </summary>
         public override ImageSource Icon
-        { get { return UIHelpers.LoadDrawing("pack://application:,,,/3dCadIntegration;component/Images/export_to_csv_16.xaml"); } }
+        { get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/export_to_csv_16.xaml"); } }
 
         #endregion
 

@@ -1,5 +1,5 @@
 using BRASAREX.CadIntegration.Shell_Commands;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System.Windows.Media;
 
 namespace BRASAREX.CadIntegration
@@ -37,7 +37,7 @@ namespace BRASAREX.CadIntegration
 
         public override ImageSource Icon
         {
-            get { return UIHelpers.LoadDrawing("pack://application:,,,/3dCadIntegration;component/Images/export_to_csv_16.xaml"); }
+            get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/export_to_csv_16.xaml"); }
         }
 
         public override void Execute()

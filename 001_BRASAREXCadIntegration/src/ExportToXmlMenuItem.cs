@@ -1,6 +1,6 @@
 using System.Windows.Media;
 
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.CadIntegration
 {
@@ -35,7 +35,7 @@ namespace BRASAREX.CadIntegration
 
         public override ImageSource Icon
         {
-            get { return UIHelpers.LoadDrawing("pack://application:,,,/3dCadIntegration;component/Images/export_to_xml_16.xaml"); }
+            get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/export_to_xml_16.xaml"); }
         }
 
         public override void Execute()

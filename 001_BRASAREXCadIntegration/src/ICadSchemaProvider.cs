@@ -1,10 +1,8 @@
 using System;
-using BRASAREX.GarsaVoShell.Tables;
-using BRASAREX.GarsaVoShell.ViewModels;
+using BRASAREX;
 using System.Windows;
-using BRASAREX.CadIntegration.Views;
+using BRASAREX.CadIntegration;
 using System.Runtime.CompilerServices;
-using BRASAREX.Utilities.GarsaVoShell.Tables;
 
 namespace BRASAREX.CadIntegration
 {

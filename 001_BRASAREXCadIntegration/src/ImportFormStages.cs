@@ -1,19 +1,9 @@
-using BRASAREX.GarsaVoShell.Tables;
-using BRASAREX.GarsaVoShell.ViewModels;
+using BRASAREX;
 using BRASAREX.CadIntegration.Utilities;
-using BRASAREX.GarsaVoShell.ViewModels.Commands;
 using BRASAREX.Dxf;
-using BRASAREX.Dxf.Shapes;
 using System.Windows;
-using BRASAREX.Dxf.Utilities;
-using BRASAREX.GarsaVoShell.Dependency.Dialogs;
-using BRASAREX.GarsaVoShell.Dependency.Tables;
-using BRASAREX.CadIntegration.ViewModels;
-using BRASAREX.Utilities.GarsaVoShell.Plugins;
-using BRASAREX.GarsaVoShell.IoC.Contracts;
-using BRASAREX.GarsaVoShell.Core;
-using BRASAREX.L10n;
-using BRASAREX.GarsaVoShell.Core.Contracts;
+using BRASAREX.CadIntegration;
+using BRASAREX.WelmeRen.Core;
 
 namespace BRASAREX.CadIntegration
 {

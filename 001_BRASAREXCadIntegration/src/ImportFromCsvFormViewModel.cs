@@ -8,8 +8,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.CadIntegration.UI.StringConversionBase.StringConversionModes;
-using BRASAREX.CadIntegration.UI.StringConversionBase.Units;
+using BRASAREX.CadIntegration.UI.StringConversionBase;
 
 namespace BRASAREX.CadIntegration
 {

@@ -6,8 +6,8 @@ using Ninject;
 
 namespace BRASAREX.CadIntegration
 {
-	using GarsaVoShell.Common;
-	using AirflowProperties;
+	using BRASAREX.WelmeRen.Common;
+	using BRASAREX.AirflowProperties;
 
 	/// <summary>
 	/// Imports a CAD schema into the scene, placing each node and rib on a layer chosen by

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using static BRASAREX.CadIntegration.ExportSchemaToCsvTask;
 
 namespace BRASAREX.CadIntegration

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using BRASAREX.AirflowProperties;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.CadIntegration
 {

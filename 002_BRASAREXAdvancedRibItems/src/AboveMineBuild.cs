@@ -35,7 +35,7 @@ internal class AboveMineBuild : RibItemTemplateBase
 
     public override Guid? CreationModeId => DisplayPitheadsMode.ModeId;
 
-    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/upper_building.png");
+    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/upper_building.png");
 
     static AboveMineBuild()
     {

@@ -21,7 +21,7 @@ internal class CrossBridgeCrossing : RibItemTemplateBase
 
     public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/crossing.png");
+    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/crossing.png");
 
     public override double Scale => 1.512;
 

@@ -69,7 +69,7 @@ namespace BRASAREX.AdvancedRibItems{
 		}
 		
 		public override ImageSource IconSource{
-			get{return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/heading_16.png");}
+			get{return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/heading_16.png");}
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AdvancedRibItems
 {
@@ -119,7 +119,7 @@ namespace BRASAREX.AdvancedRibItems
         public override double Scale => 1.512;
 
         public override ImageSource IconSource =>
-            UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/inclined_shaft_round_16.png",
+            UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/inclined_shaft_round_16.png",
                 UriKind.RelativeOrAbsolute);
     }
 }

@@ -46,7 +46,7 @@ namespace BRASAREX.AdvancedRibItems{
 		}
 
 		public override ImageSource IconSource{
-			get{return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/position_16.png");}
+			get{return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/position_16.png");}
 		}
 	}
 }

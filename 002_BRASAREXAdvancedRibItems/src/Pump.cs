@@ -31,7 +31,7 @@ internal class Pump : RibItemTemplateBase
 
     public override Guid? CreationModeId => PipesDisplayModeId;
 
-    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/pump.png");
+    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/pump.png");
 
     public override double Scale => 1.512;
 

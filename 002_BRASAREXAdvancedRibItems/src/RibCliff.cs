@@ -48,7 +48,7 @@ internal class RibCliff : RibItemTemplateBase
 
     public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/a21.png");
+    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a21.png");
 
     /// <summary>
     /// Besides the general-purpose flag, this symbol exposes the segment alignment and rib rupture

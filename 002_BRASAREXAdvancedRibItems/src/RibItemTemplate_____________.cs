@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.WelmeRen.Common.Properties;
+using BRASAREX.WelmeRen.Common;
 using System.Windows.Media;
 using System.Windows;
 
@@ -53,7 +53,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/a1.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a1.png");
 
         /// <summary>
         /// Shared, frozen geometry, built once for all instances.

@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.WelmeRen.Common.Properties;
+using BRASAREX.WelmeRen.Common;
 using System.Windows.Media;
 using System.Windows;
 
@@ -54,7 +54,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/a33.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a33.png");
 
         /// <summary>
         /// Built once and frozen, so every instance shares one read-only geometry.

@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.WelmeRen.Common.Properties;
+using BRASAREX.WelmeRen.Common;
 using System.Windows.Media;
 using System.Windows;
 
@@ -76,6 +76,6 @@ namespace BRASAREX.AdvancedRibItems
         /// </summary>
         public override Guid? CreationModeId => BulkheadDisplayModeId;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/a15.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a15.png");
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.WelmeRen.Common.Properties;
+using BRASAREX.WelmeRen.Common;
 using System.Windows.Media;
 using System.Windows;
 
@@ -72,6 +72,6 @@ namespace BRASAREX.AdvancedRibItems
 
         public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/refrigerator.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/refrigerator.png");
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.WelmeRen.Common.Properties;
+using BRASAREX.WelmeRen.Common;
 using System.Windows.Media;
 using System.Windows;
 
@@ -35,7 +35,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/square_rib_mouth_16.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/square_rib_mouth_16.png");
 
         /// <summary>
         /// Three filled, closed figures that together tile the 15 × 15 square.

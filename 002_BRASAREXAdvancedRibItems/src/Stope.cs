@@ -40,7 +40,7 @@ namespace BRASAREX.AdvancedRibItems {
 
         public override ImageSource IconSource {
             get {
-                return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/stope_16.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/stope_16.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

@@ -21,7 +21,7 @@ internal class TubularCrossing : RibItemTemplateBase
 
     public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/tube_crossing.png");
+    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/tube_crossing.png");
 
     public override double Scale => 1.512;
 

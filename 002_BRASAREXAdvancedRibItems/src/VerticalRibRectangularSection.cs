@@ -66,5 +66,5 @@ internal class VerticalRibRectangularSection : RibItemTemplateBase
 
     public override Guid? CreationModeId => DisplayVerticalAirwaysMode.ModeId;
 
-    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/square_rib_section_16.png");
+    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/square_rib_section_16.png");
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AdvancedRibItems
 {
@@ -67,7 +67,7 @@ namespace BRASAREX.AdvancedRibItems
         public override Guid? CreationModeId => DisplayVerticalAirwaysMode.ModeId;
 
         public override ImageSource IconSource =>
-            UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/round_rib_mouth_16.png",
+            UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/round_rib_mouth_16.png",
                 UriKind.RelativeOrAbsolute);
     }
 }

@@ -67,5 +67,5 @@ internal class VerticalRibRoundSection : RibItemTemplateBase
 
     public override Guid? CreationModeId => DisplayVerticalAirwaysMode.ModeId;
 
-    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/round_rib_section_16.png");
+    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/round_rib_section_16.png");
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AdvancedRibItems
 {
@@ -45,7 +45,7 @@ namespace BRASAREX.AdvancedRibItems
         public override Guid? CreationModeId => DisplayVerticalAirwaysMode.ModeId;
 
         public override ImageSource IconSource =>
-            UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/gesenk.png",
+            UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/gesenk.png",
                 UriKind.RelativeOrAbsolute);
 
         public override IRibItemTemplate Copy()

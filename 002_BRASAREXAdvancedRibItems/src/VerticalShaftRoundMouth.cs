@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AdvancedRibItems
 {
@@ -83,7 +83,7 @@ namespace BRASAREX.AdvancedRibItems
         public override double Scale => 1.512;
 
         public override ImageSource IconSource =>
-            UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/a36.png",
+            UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a36.png",
                 UriKind.RelativeOrAbsolute);
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AdvancedRibItems
 {
@@ -33,7 +33,7 @@ namespace BRASAREX.AdvancedRibItems
             }
         }
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/vent_door_wood.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/vent_door_wood.png");
 
         public override object Value(string propertyName)
         {

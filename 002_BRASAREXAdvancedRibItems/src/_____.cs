@@ -54,7 +54,7 @@ namespace BRASAREX.AdvancedRibItems {
         public override Guid? CreationModeId { get { return GeneralObjectDisplayModeId; } }
         public override ImageSource IconSource {
             get {
-                return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/pump.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/pump.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

@@ -43,7 +43,7 @@ namespace BRASAREX.AdvancedRibItems {
 
         public override ImageSource IconSource {
             get {
-                return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/a28.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a28.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

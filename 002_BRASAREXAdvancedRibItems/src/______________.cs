@@ -54,7 +54,7 @@ namespace BRASAREX.AdvancedRibItems {
 
         public override ImageSource IconSource {
             get {
-                return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/a21.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a21.png", UriKind.RelativeOrAbsolute);
             }
         }
         public override bool HasPropertyEnabled(string propertyName) {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Helpers;
 
 namespace BRASAREX.AdvancedRibItems {
     /// <summary>
@@ -84,7 +83,7 @@ namespace BRASAREX.AdvancedRibItems {
 
         public override ImageSource IconSource {
             get {
-                return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/upper_building.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/upper_building.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

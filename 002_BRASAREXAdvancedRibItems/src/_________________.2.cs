@@ -55,7 +55,7 @@ namespace BRASAREX.AdvancedRibItems {
         public override Guid? CreationModeId { get { return GeneralObjectDisplayModeId; } }
         public override ImageSource IconSource {
             get {
-                return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/tube_crossing.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/tube_crossing.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AdvancedRibItems
 {
@@ -121,7 +121,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная открытая";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/open_door.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/open_door.png",
             UriKind.RelativeOrAbsolute);
     }
 
@@ -145,7 +145,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная открытая (бетонная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/open_door_concrete.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/open_door_concrete.png",
             UriKind.RelativeOrAbsolute);
     }
 
@@ -169,7 +169,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная открытая (деревянная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/open_door_wood.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/open_door_wood.png",
             UriKind.RelativeOrAbsolute);
     }
 
@@ -193,7 +193,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная открытая (кирпичная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/open_door_brick.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/open_door_brick.png",
             UriKind.RelativeOrAbsolute);
     }
 
@@ -217,7 +217,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная открытая (металлическая)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/open_door_metal.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/open_door_metal.png",
             UriKind.RelativeOrAbsolute);
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AdvancedRibItems
 {
@@ -134,7 +134,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Ventilation door, closed" : "Дверь вентиляционная закрытая";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/vent_door.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/vent_door.png",
             UriKind.RelativeOrAbsolute);
 
         public override object Value(string propertyName)
@@ -173,7 +173,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Ventilation door, closed (concrete)" : "Дверь вентиляционная закрытая (бетонная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/vent_door_concrete.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/vent_door_concrete.png",
             UriKind.RelativeOrAbsolute);
 
         public override object Value(string propertyName)
@@ -211,7 +211,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Ventilation door, closed (wood)" : "Дверь вентиляционная закрытая (деревянная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/vent_door_wood.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/vent_door_wood.png",
             UriKind.RelativeOrAbsolute);
 
         public override object Value(string propertyName)
@@ -250,7 +250,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Ventilation door, closed (brick)" : "Дверь вентиляционная закрытая (кирпичная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/vent_door_brick.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/vent_door_brick.png",
             UriKind.RelativeOrAbsolute);
 
         public override object Value(string propertyName)
@@ -289,7 +289,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Ventilation door, closed (metal)" : "Дверь вентиляционная закрытая (металлическая)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/vent_door_metal.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/vent_door_metal.png",
             UriKind.RelativeOrAbsolute);
 
         public override object Value(string propertyName)

@@ -60,7 +60,7 @@ namespace BRASAREX.AdvancedRibItems {
         public override Guid? CreationModeId { get { return GeneralObjectDisplayModeId; } }
         public override ImageSource IconSource {
             get {
-                return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/crossing.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/crossing.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

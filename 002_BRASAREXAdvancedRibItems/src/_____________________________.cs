@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AdvancedRibItems
 {
@@ -119,7 +119,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная решетчатая";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/grating.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/grating.png",
             UriKind.RelativeOrAbsolute);
     }
 
@@ -143,7 +143,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная решетчатая (бетонная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/grating_concrete.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/grating_concrete.png",
             UriKind.RelativeOrAbsolute);
     }
 
@@ -167,7 +167,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная решетчатая (деревянная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/grating_wood.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/grating_wood.png",
             UriKind.RelativeOrAbsolute);
     }
 
@@ -191,7 +191,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Дверь вентиляционная решетчатая (кирпичная)";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/AdvancedRibItems;component/Images/grating_brick.png",
+        public override ImageSource IconSource => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/grating_brick.png",
             UriKind.RelativeOrAbsolute);
     }
 }

@@ -71,7 +71,7 @@ namespace BRASAREX.AdvancedRibItems{
 		}
 
 		public override ImageSource IconSource{
-			get{return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/a36.png");}
+			get{return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a36.png");}
 		}
 	}
 }

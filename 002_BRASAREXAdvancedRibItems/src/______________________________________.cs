@@ -64,7 +64,7 @@ namespace BRASAREX.AdvancedRibItems{
 		}
 
 		public override ImageSource IconSource{
-			get{return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/round_rib_mouth_16.png");}
+			get{return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/round_rib_mouth_16.png");}
 		}
 
 		public override bool HasPropertyEnabled(string propertyName){

@@ -45,7 +45,7 @@ namespace BRASAREX.AdvancedRibItems{
 		}
 
 		public override ImageSource IconSource{
-			get{return UIHelpers.CreateImageSource("pack://application:,,,/AdvancedRibItems;component/Images/gesenk.png");}
+			get{return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/gesenk.png");}
 		}
 
 		public override IRibItemTemplate Copy(){

@@ -38,7 +38,7 @@ namespace BRASAREX.AeroNetDataProvider
 
         public override ImageSource Icon
         {
-            get { return UIHelpers.CreateImageSource("pack://application:,,,/AeroNetDataProvider;component/Images/open_from_file_16.png", UriKind.RelativeOrAbsolute); }
+            get { return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/open_from_file_16.png", UriKind.RelativeOrAbsolute); }
         }
 
         public override void Execute()

@@ -1,6 +1,6 @@
 using System;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Shell.Services.Backgrounds;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Shell.Services.Backgrounds;
 using Microsoft.Win32;
 using NLog;
 

@@ -4,8 +4,8 @@ namespace BRASAREX
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Input;
-    using MineSoftShell.Common;
-    using EmergencyResponsePlan;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.EmergencyPlan;
 
     /// <summary>
     /// Команда для применения настроек отображения по умолчанию

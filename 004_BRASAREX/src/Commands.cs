@@ -5,9 +5,8 @@ using System.Windows;
 using System.Windows.Input;
 
 using Microsoft.Win32;
-using BRASAREX.AirflowProperties.ViewModels;
+using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.AirflowProperties;
 using BRASAREX.WelmeRen.Core;
 using BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages;
 

@@ -3,8 +3,8 @@ namespace BRASAREX
     using System;
     using System.Linq;
     using System.Windows;
-    using MineSoftShell.Common;
-    using EmergencyResponsePlan;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.EmergencyPlan;
 
     /// <summary>
     /// Команда для удаления всех прикрепленных документов

@@ -8,8 +8,8 @@ using System.ServiceModel.Channels;
 using System.Xml;
 
 using BRASAREX.MI.ProductLicensingServer;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -5,7 +5,7 @@ using System.Xml;
 namespace BRASAREX
 {
 	// Объект для управления элементарными поперечными сечениями 
-	public class ExcelRibTypeService : MineSoftShell.Common.DataDocumentService
+	public class ExcelRibTypeService : BRASAREX.WelmeRen.Common.DataDocumentService
 	{
 		#region Поля, Константы и Статические методы
 
@@ -154,12 +154,12 @@ namespace BRASAREX
 			// rib types. Each section is optional. Rib types must come last, or AddRibType drops
 			// every reference to a type not yet loaded. Existing entries are not cleared first, so
 			// loading merges into the catalog, and on an Id clash the stored object is kept.
-			MineSoftShell.Common.XmlHelper.ReadXmlTag(reader,
+			BRASAREX.WelmeRen.Common.XmlHelper.ReadXmlTag(reader,
 																								null,
 																								() =>
 																								{
 																									if (reader.LocalName == CrossSectionTypesTag)
-																										MineSoftShell.Common.XmlHelper.ReadXmlTag(reader,
+																										BRASAREX.WelmeRen.Common.XmlHelper.ReadXmlTag(reader,
 																																															null,
 																																															() =>
 																																															{
@@ -178,7 +178,7 @@ namespace BRASAREX
                                                                                                     // than a text node.
                                                                                                     reader.MoveToContent();
                                                                                                     if (reader.LocalName == SurfaceTypesTag)
-                                                                                                        MineSoftShell.Common.XmlHelper.ReadXmlTag(reader,
+                                                                                                        BRASAREX.WelmeRen.Common.XmlHelper.ReadXmlTag(reader,
                                                                                                                                                                                         null,
                                                                                                                                                                                         () =>
                                                                                                                                                                                         {
@@ -191,7 +191,7 @@ namespace BRASAREX
                                                                                                                                                                                         });
                                                                                                     reader.MoveToContent();
                                                                                                     if (reader.LocalName == RibTypesTag)
-                                                                                                        MineSoftShell.Common.XmlHelper.ReadXmlTag(reader,
+                                                                                                        BRASAREX.WelmeRen.Common.XmlHelper.ReadXmlTag(reader,
                                                                                                                                                                                         null,
                                                                                                                                                                                         () =>
                                                                                                                                                                                         {
@@ -210,25 +210,25 @@ namespace BRASAREX
 			if (writer == null)
 				throw new ArgumentNullException("writer");
 
-			MineSoftShell.Common.XmlHelper.WriteXmlTag(writer, XmlTag, () =>
+			BRASAREX.WelmeRen.Common.XmlHelper.WriteXmlTag(writer, XmlTag, () =>
 			{
 				// An empty collection writes no section tag at all, and ReadXml treats a missing
 				// section as empty. Sections are written in the order ReadXml expects, with rib
 				// types last.
 				if (_crossSectionTypes.Count > 0)
-					MineSoftShell.Common.XmlHelper.WriteXmlTag(writer, CrossSectionTypesTag, () =>
+					BRASAREX.WelmeRen.Common.XmlHelper.WriteXmlTag(writer, CrossSectionTypesTag, () =>
 					{
 						foreach (ExcelCrossSectionType el in _crossSectionTypes.Values)
 							el.WriteXml(writer);
 					});
 				if (_surfaceTypes.Count > 0)
-					MineSoftShell.Common.XmlHelper.WriteXmlTag(writer, SurfaceTypesTag, () =>
+					BRASAREX.WelmeRen.Common.XmlHelper.WriteXmlTag(writer, SurfaceTypesTag, () =>
 					{
 						foreach (ExcelSurfaceType el in _surfaceTypes.Values)
 							el.WriteXml(writer);
 					});
 				if (_ribTypes.Count > 0)
-					MineSoftShell.Common.XmlHelper.WriteXmlTag(writer, RibTypesTag, () =>
+					BRASAREX.WelmeRen.Common.XmlHelper.WriteXmlTag(writer, RibTypesTag, () =>
 					{
 						foreach (ExcelRibType el in _ribTypes.Values)
 							el.WriteXml(writer);

@@ -27,7 +27,7 @@ namespace BRASAREX
 
         public ImageSource Icon
         {
-            get { return UIHelpers.CreateImageSource(@"pack://application:,,,/AirRequirements;component/Images/seal.png", UriKind.RelativeOrAbsolute); }
+            get { return UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/seal.png", UriKind.RelativeOrAbsolute); }
         }
 
         public double CalculationOrderIndex

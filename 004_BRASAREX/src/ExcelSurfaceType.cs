@@ -84,7 +84,7 @@ namespace BRASAREX
     {
       if (writer == null) throw new ArgumentNullException("writer");
 
-      MineSoftShell.Common.XmlHelper.WriteXmlTag(writer, XmlTag, () =>
+      BRASAREX.WelmeRen.Common.XmlHelper.WriteXmlTag(writer, XmlTag, () =>
                                                                    {
                                                                      writer.WriteAttributeString(IdAttribute, Id.ToString());
                                                                      writer.WriteAttributeString(NameAttribute, Name);

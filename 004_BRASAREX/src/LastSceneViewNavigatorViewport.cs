@@ -2,8 +2,8 @@ using System;
 using System.Globalization;
 using System.Windows;
 
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Core;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Core;
 
 namespace BRASAREX
 {

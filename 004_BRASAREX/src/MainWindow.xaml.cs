@@ -11,7 +11,7 @@ using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Common.MessageService;
 using BRASAREX.WelmeRen.Core;
-using BRASAREX.Properties;
+using BRASAREX;
 using Fluent;
 using Color = System.Windows.Media.Color;
 using DataObject = System.Windows.DataObject;

@@ -8,7 +8,6 @@ using BRASAREX.WelmeRen.Core;
 using System.Globalization;
 using System.IO;
 
-using BRASAREX.WelmeRen.Common.UI;
 
 namespace BRASAREX
 {

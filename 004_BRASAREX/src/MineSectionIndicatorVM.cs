@@ -45,7 +45,7 @@ namespace BRASAREX
 
 
         public IMineSectionIndicator Indicator { get; private set; }
-        public MineSoftShell.Common.MineSection MineSection { get; private set; }
+        public BRASAREX.WelmeRen.Common.MineSection MineSection { get; private set; }
 
 
         public string ValueStr => Indicator.ValueStr(MineSection);

@@ -292,7 +292,7 @@ namespace BRASAREX
                 return;
                         
             // The add-site button follows the hierarchy rules of the clicked section.
-            bool isAllowed = MineSoftShell.Common.HierarchySitesRuleService.AddSiteIsAllowed(mineSection.MineSection);
+            bool isAllowed = BRASAREX.WelmeRen.Common.HierarchySitesRuleService.AddSiteIsAllowed(mineSection.MineSection);
             _btnAddSite.IsEnabled = isAllowed;
         }
 

@@ -1,8 +1,8 @@
 using System;
 using System.Globalization;
 
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Core;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Core;
 
 namespace BRASAREX
 {

@@ -2,9 +2,9 @@ namespace BRASAREX
 {
     using System;
     using Fluent;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using Ninject;
-    using EmergencyResponsePlan;
+    using BRASAREX.EmergencyPlan;
 
     /// <summary>
     /// Команда для окрытия редактора сочетаний клавиш

@@ -5,8 +5,8 @@ namespace BRASAREX
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Windows.Input;
-    using MineSoftShell.Common;
-    using EmergencyResponsePlan;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.EmergencyPlan;
 
     /// <summary>
     /// Команда для открытия сайта технической поддержки

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Core;
-using BRASAREX.Properties;
+using BRASAREX;
 
 namespace BRASAREX
 {

@@ -3,9 +3,9 @@ namespace BRASAREX
     using System;
     using System.Collections.Generic;
     using System.Windows.Input;
-    using MineSoftShell.Common;
-    using PrintEngine;
-    using EmergencyResponsePlan;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.PrintEngine;
+    using BRASAREX.EmergencyPlan;
 
     /// <summary>
     /// Команда для печати всей схемы

@@ -1,9 +1,9 @@
 namespace BRASAREX
 {
     using System;
-    using MineSoftShell.Common;
-    using PrintEngine;
-    using EmergencyResponsePlan;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.PrintEngine;
+    using BRASAREX.EmergencyPlan;
 
     /// <summary>
     /// Команда для печати текущего экрана

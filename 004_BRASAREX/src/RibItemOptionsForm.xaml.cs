@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 namespace BRASAREX
 {
 	internal partial class RibItemOptionsForm : UserControl, IOptionsForm, IComponentConnector

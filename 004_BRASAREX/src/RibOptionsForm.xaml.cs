@@ -1,6 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;

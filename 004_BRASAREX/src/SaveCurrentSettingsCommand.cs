@@ -1,8 +1,8 @@
 namespace BRASAREX
 {
     using System;
-    using MineSoftShell.Common;
-    using EmergencyResponsePlan;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.EmergencyPlan;
 
     /// <summary>
     /// Команда для сохранения текущих настроек отображения

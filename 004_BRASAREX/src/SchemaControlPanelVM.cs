@@ -5,7 +5,6 @@ using BRASAREX.WelmeRen.Common;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Ninject;
-using BRASAREX.WelmeRen.Common.NinjectControl;
 
 namespace BRASAREX
 {

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Emergency_response_plan;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.PrintEngine;
 

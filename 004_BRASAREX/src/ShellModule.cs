@@ -1,10 +1,9 @@
 using Ninject.Modules;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Core;
-using BRASAREX.GarsaVoShell.Core.Services;
-using BRASAREX.FansProps.Core;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Core;
+using BRASAREX.WelmeRen.Core.Services;
+using BRASAREX;
 using BRASAREX.AirflowProperties;
-using BRASAREX.AirflowProperties.Core;
 
 namespace BRASAREX
 {
@@ -192,7 +191,7 @@ namespace BRASAREX
             Kernel.Bind<IShellCommand>().To<AddBackgroundCommand>();
             Kernel.Bind<IShellCommand>().To<AddViewFrameCommand>();
             Kernel.Bind<IShellCommand>().To<EnableScenePanningCommand>();
-            Kernel.Bind<IShellCommand>().To<GarsaVoShell.Common.RestoreSceneViewCommand>();
+            Kernel.Bind<IShellCommand>().To<BRASAREX.WelmeRen.Common.RestoreSceneViewCommand>();
             Kernel.Bind<IShellCommand>().To<ZoomInCommand>();
             Kernel.Bind<IShellCommand>().To<ZoomOutCommand>();
             Kernel.Bind<IShellCommand>().To<DisplayHideAllBackgroundsCommand>();
@@ -216,7 +215,7 @@ namespace BRASAREX
             Kernel.Bind<IShellCommand>().To<OpenDocumentPanelCommand>();
             Kernel.Bind<IShellCommand>().To<DeleteAllDocumentsShellCommand>();
             Kernel.Bind<IShellCommand>().To<OpenShortcutEditorCommand>();
-            Kernel.Bind<IShellCommand>().To<GarsaVoShell.Common.RepeatLastShellCommand>();
+            Kernel.Bind<IShellCommand>().To<BRASAREX.WelmeRen.Common.RepeatLastShellCommand>();
             Kernel.Bind<IShellCommand>().To<TurnVerticalsHorizontalsModeOnOffCommand>();
             Kernel.Bind<IShellCommand>().To<TurnSharedSegmentsModeOnOffCommand>();
             Kernel.Bind<IShellCommand>().To<TurnParallelSegmentsModeOnOffCommand>();
@@ -311,7 +310,7 @@ namespace BRASAREX
             Kernel.Bind<ILoadHandler>().To<RibItemEconomicCostsTemplateLoadHandler>().InSingletonScope();
             Kernel.Bind<ILoadHandler>().To<PrintEngine.PrintTemplatesLoadHandler>().InSingletonScope();
 
-            Kernel.Bind<ICheckHandler>().To<GarsaVoShell.Common.Shell.Services.Backgrounds.BackgroundSchemaLoadHandler>().InSingletonScope();
+            Kernel.Bind<ICheckHandler>().To<BRASAREX.WelmeRen.Common.Shell.Services.Backgrounds.BackgroundSchemaLoadHandler>().InSingletonScope();
 
             // Единицы измерения и размерности
             Kernel.Bind<ISystemOfUnits>().To<StandardSystemOfUnits>().InSingletonScope();

@@ -1,10 +1,10 @@
-using BRASAREX.EmergencyResponsePlan;
+using BRASAREX.EmergencyPlan;
 
 namespace BRASAREX
 {
     using System;
     using System.Linq;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Команда для отключения всех объектов

@@ -3,8 +3,8 @@ namespace BRASAREX
     using System;
     using System.Collections.Generic;
     using System.Windows.Input;
-    using MineSoftShell.Common;
-    using EmergencyResponsePlan;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.EmergencyPlan;
 
     /// <summary>
     /// Команда для отключения всех индикаторов

@@ -3,7 +3,7 @@ using System.IO;
 using System.ServiceModel;
 using System.Threading;
 using System.Windows;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX
 {

@@ -7,12 +7,11 @@ using System.Net;
 using System.ServiceModel;
 using BRASAREX.Models;
 using BRASAREX.MI.ProductLicensingServer;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Annotations;
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
+using BRASAREX;
 using Newtonsoft.Json;
 using NLog;
-using BRASAREX.Properties;
 
 namespace BRASAREX
 {

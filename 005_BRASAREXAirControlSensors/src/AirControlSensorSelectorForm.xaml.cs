@@ -1,8 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.AirControlSensors.Properties;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.AirControlSensors;
 
 namespace BRASAREX.AirControlSensors
 {

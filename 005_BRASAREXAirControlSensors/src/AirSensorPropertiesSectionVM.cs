@@ -2,7 +2,7 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Ninject;
 
 namespace BRASAREX.AirControlSensors

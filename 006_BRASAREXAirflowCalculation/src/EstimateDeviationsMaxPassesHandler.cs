@@ -3,7 +3,7 @@ using System.Globalization;
 
 namespace BRASAREX.AirflowCalculation
 {
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     public class EstimateDeviationsMaxPassesHandler : ISettingsHandler
     {

@@ -52,7 +52,7 @@ namespace BRASAREX.AirflowCalculation
         /// </summary>
         public string Text(Guid textId, Guid languageId)
         {
-            bool isEnglish = languageId == MineSoftShell.Common.EnglishUILanguage.IdValue;
+            bool isEnglish = languageId == BRASAREX.WelmeRen.Common.EnglishUILanguage.IdValue;
             if (textId == DefaultRibParamsId) return (isEnglish ? "Airway Defaults" : "Параметры выработки по умолчанию");
             else if (textId == RibCrossAreaId) return (isEnglish ? "Cross-sectional area:" : "Площадь сечения:");
             else if (textId == RibAlphaId) return (isEnglish ? "Friction factor:" : "Коэффициент α:");

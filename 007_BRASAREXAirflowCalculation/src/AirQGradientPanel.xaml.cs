@@ -1,5 +1,5 @@
 using BRASAREX.AirflowProperties;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX;
 
 namespace BRASAREX.AirflowCalculation
 {

@@ -1,6 +1,6 @@
 using BRASAREX.AirflowProperties;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
 using BRASAREX.PipeCalculation;
 using Ninject;
 using System;

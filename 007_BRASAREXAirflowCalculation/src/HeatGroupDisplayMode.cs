@@ -20,7 +20,7 @@ namespace BRASAREX.AirflowCalculation
             get
             {
                 // Icon is loaded from a packed resource in the viewer assembly on each get.
-                return UIHelpers.LoadDrawing("pack://application:,,,/AirflowCalculationViewer;component/Images/tgd_group_16.xaml");
+                return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/tgd_group_16.xaml");
             }
         }
 

@@ -25,14 +25,14 @@ namespace BRASAREX.AirflowCalculation
         {
             get
             {
-                return UIHelpers.LoadDrawing("pack://application:,,,/AirflowCalculationViewer;component/Images/heat_display_32.xaml");
+                return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/heat_display_32.xaml");
             }
         }
         public override ImageSource SmallCategoryIcon
         {
             get
             {
-                return UIHelpers.LoadDrawing("pack://application:,,,/AirflowCalculationViewer;component/Images/heat_display_16.xaml");
+                return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/heat_display_16.xaml");
             }
         }
 

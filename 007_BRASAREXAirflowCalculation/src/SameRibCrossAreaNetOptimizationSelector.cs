@@ -1,7 +1,7 @@
 namespace BRASAREX.AirflowCalculation
 {
     using System;
-    using AirflowProperties;
+    using BRASAREX.AirflowProperties;
     using BRASAREX.WelmeRen.Common;
 
 

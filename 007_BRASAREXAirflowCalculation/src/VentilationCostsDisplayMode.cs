@@ -39,12 +39,12 @@ namespace BRASAREX.AirflowCalculation
 
         public override ImageSource LargeCategoryIcon
         {
-            get { return UIHelpers.LoadDrawing("pack://application:,,,/AirflowCalculationViewer;component/Images/cost_display_32.xaml"); }
+            get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/cost_display_32.xaml"); }
         }
 
         public override ImageSource SmallCategoryIcon
         {
-            get { return UIHelpers.LoadDrawing("pack://application:,,,/AirflowCalculationViewer;component/Images/cost_display_16.xaml"); }
+            get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/cost_display_16.xaml"); }
         }
     }
 }

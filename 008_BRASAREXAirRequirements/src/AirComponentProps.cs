@@ -1,7 +1,5 @@
 using BRASAREX.AirflowProperties;
-using BRASAREX.AirRequirements.UI.Properties;
-using BRASAREX.AirRequirements.UI.Properties.MineSection;
-using BRASAREX.AirRequirements.UI.Properties.RibItems.Blasting.Dalnora.RibType;
+using BRASAREX.AirRequirements;
 using BRASAREX.AirRequirements.VolumeWeight;
 using BRASAREX.WelmeRen.Common;
 using System;
@@ -3604,7 +3602,7 @@ namespace BRASAREX.AirRequirements
 
             // The default of 5 Pa is converted to millimetres of water column, about 0.51 mm since
             // 1 mm w.c. is about 9.81 Pa. The stored value is therefore in mm w.c., not pascals.
-            double sealDeltaP = MineSoftShell.Common.Conversions.FromPascalToMmWaterColumn(5);
+            double sealDeltaP = BRASAREX.WelmeRen.Common.Conversions.FromPascalToMmWaterColumn(5);
             string str = component.CustomFields[SealDeltaPField];
             if (!string.IsNullOrEmpty(str))
             {

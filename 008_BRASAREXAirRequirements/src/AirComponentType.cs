@@ -21,7 +21,7 @@ namespace BRASAREX.AirRequirements
 
         public Guid Id => IdValue;
         public string Name => IoC.LanguageIsEnglish ? "Seal" : "Глухая перемычка";
-        public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/AirRequirements;component/Images/seal.png", UriKind.RelativeOrAbsolute);
+        public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/seal.png", UriKind.RelativeOrAbsolute);
         /// <summary>
         /// Types are ordered by this index; 4 places seals after lower-indexed types such as the
         /// unknown type at 0.
@@ -45,7 +45,7 @@ namespace BRASAREX.AirRequirements
 
         public Guid Id => IdValue;
         public string Name => IoC.LanguageIsEnglish ? "Unknown component" : "Неизвестный компонент";
-        public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/AirRequirements;component/Images/green.png", UriKind.RelativeOrAbsolute);
+        public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/green.png", UriKind.RelativeOrAbsolute);
         /// <summary>
         /// Index 0 keeps unknown components ahead of every type with a positive index.
         /// </summary>

@@ -4,7 +4,7 @@ namespace BRASAREX.AirRequirements
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// This class holds the required air flow per factor. Every operation returns a new instance
@@ -296,33 +296,33 @@ namespace BRASAREX.AirRequirements
             {
                 if (double.IsPositiveInfinity(MaxT.MinValue.Value))
                 {
-                    return MineSoftShell.Common.IoC.LanguageIsEnglish ? "Tmax unlimited" : "Tmax неограниченно";
+                    return BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Tmax unlimited" : "Tmax неограниченно";
                 }
             }
             var sb = new StringBuilder();
             if (MaxT.CoMaxTime != null)
             {
-                var maxCo = MineSoftShell.Common.IoC.UnitDisplayValueStr(EngineStayTimeQuantity.IdValue, MaxT.CoMaxTime.Value) + " " + MineSoftShell.Common.IoC.UnitStr(EngineStayTimeQuantity.IdValue);
-                var maxCoText = MineSoftShell.Common.IoC.LanguageIsEnglish ? "Tmax for gas CO: " + maxCo : "Tmax для газа CO: " + maxCo;
+                var maxCo = BRASAREX.WelmeRen.Common.IoC.UnitDisplayValueStr(EngineStayTimeQuantity.IdValue, MaxT.CoMaxTime.Value) + " " + BRASAREX.WelmeRen.Common.IoC.UnitStr(EngineStayTimeQuantity.IdValue);
+                var maxCoText = BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Tmax for gas CO: " + maxCo : "Tmax для газа CO: " + maxCo;
                 sb.Append(maxCoText);
                 sb.Append(Environment.NewLine);
             }
             else
             {
-                var maxCoText = MineSoftShell.Common.IoC.LanguageIsEnglish ? "Tmax for gas CO: unlimited" : "Tmax для газа CO: неограничено";
+                var maxCoText = BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Tmax for gas CO: unlimited" : "Tmax для газа CO: неограничено";
                 sb.Append(maxCoText);
                 sb.Append(Environment.NewLine);
             }
 
             if (MaxT.NoxMaxTime != null)
             {
-                var maxNox = MineSoftShell.Common.IoC.UnitDisplayValueStr(EngineStayTimeQuantity.IdValue, MaxT.NoxMaxTime.Value) + " " + MineSoftShell.Common.IoC.UnitStr(EngineStayTimeQuantity.IdValue);
-                var maxNoxText = MineSoftShell.Common.IoC.LanguageIsEnglish ? "Tmax for gas NOx: " + maxNox : "Tmax для газа NOx: " + maxNox;
+                var maxNox = BRASAREX.WelmeRen.Common.IoC.UnitDisplayValueStr(EngineStayTimeQuantity.IdValue, MaxT.NoxMaxTime.Value) + " " + BRASAREX.WelmeRen.Common.IoC.UnitStr(EngineStayTimeQuantity.IdValue);
+                var maxNoxText = BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Tmax for gas NOx: " + maxNox : "Tmax для газа NOx: " + maxNox;
                 sb.Append(maxNoxText);
             }
             else
             {
-                var maxNoxText = MineSoftShell.Common.IoC.LanguageIsEnglish ? "Tmax for gas NOx: unlimited" : "Tmax для газа NOx: неограничено";
+                var maxNoxText = BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Tmax for gas NOx: unlimited" : "Tmax для газа NOx: неограничено";
                 sb.Append(maxNoxText);
             }
 
@@ -339,12 +339,12 @@ namespace BRASAREX.AirRequirements
             // This assumes every key is a factor that AirService knows; an unknown id would throw
             // here, unlike in ToString.
             var orderedFactorQs = FactorQs.OrderBy(p => AirService.Default.Factor(p.Key).OrderIndex).ToList();
-            var unitStr = MineSoftShell.Common.IoC.UnitStr(AirQQuantity.IdValue);
+            var unitStr = BRASAREX.WelmeRen.Common.IoC.UnitStr(AirQQuantity.IdValue);
             for (var i = 0; i < orderedFactorQs.Count; i++)
             {
                 var fq = orderedFactorQs[i];
                 var factorName = AirService.Default.Factor(fq.Key).Name;
-                var qDisplayValueStr = MineSoftShell.Common.IoC.UnitDisplayValueStr(AirQQuantity.IdValue, fq.Value);
+                var qDisplayValueStr = BRASAREX.WelmeRen.Common.IoC.UnitDisplayValueStr(AirQQuantity.IdValue, fq.Value);
                 if (fq.Value > 0)
                 {
                     if (sb.Length > 0)
@@ -359,7 +359,7 @@ namespace BRASAREX.AirRequirements
                 }
             }
 
-            if ((Engine.IdValue == component.TypeId) && _availableCalculationMethods.Contains(MineSoftShell.Common.IoC.MethodCalculatingAmountAir))
+            if ((Engine.IdValue == component.TypeId) && _availableCalculationMethods.Contains(BRASAREX.WelmeRen.Common.IoC.MethodCalculatingAmountAir))
             {
                 sb.Append(Environment.NewLine);
                 sb.Append(Environment.NewLine);
@@ -367,13 +367,13 @@ namespace BRASAREX.AirRequirements
                 {
                     if (double.IsPositiveInfinity(MaxT.MinValue.Value))
                     {
-                        var unlimited = MineSoftShell.Common.IoC.LanguageIsEnglish ? "unlimited" : "неограниченно";
+                        var unlimited = BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "unlimited" : "неограниченно";
                         var text = "Tmax " + unlimited;
                         sb.Append(text);
                     }
                     else
                     {
-                        sb.Append("Tmax = " + MineSoftShell.Common.IoC.UnitDisplayValueStr(EngineStayTimeQuantity.IdValue, MaxT.MinValue.Value) + " " + MineSoftShell.Common.IoC.UnitStr(EngineStayTimeQuantity.IdValue));
+                        sb.Append("Tmax = " + BRASAREX.WelmeRen.Common.IoC.UnitDisplayValueStr(EngineStayTimeQuantity.IdValue, MaxT.MinValue.Value) + " " + BRASAREX.WelmeRen.Common.IoC.UnitStr(EngineStayTimeQuantity.IdValue));
                     }
                 }
                 else

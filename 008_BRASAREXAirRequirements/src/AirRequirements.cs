@@ -1,9 +1,6 @@
 using BRASAREX.AirflowProperties;
-using BRASAREX.AirflowProperties.AirRequirements;
-using BRASAREX.AirflowProperties.AirRequirements.Queries;
-using BRASAREX.AirflowProperties.Properties;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Module.Route;
+using BRASAREX;
 using System;
 using System.Collections.Generic;
 using System.Windows;

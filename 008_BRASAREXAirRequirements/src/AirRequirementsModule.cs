@@ -1,10 +1,8 @@
 namespace BRASAREX.AirRequirements
 {
     using System;
-    using BRASAREX.AirRequirements.Algorithms.FanCalculationAlgorithm;
-    using BRASAREX.AirRequirements.Properties;
-    using BRASAREX.AirRequirements.Units.Compound;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.AirRequirements;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// The module is the single registration point for this plugin. The host calls Initialize and

@@ -2,27 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using BRASAREX.AirRequirements.Calculation.Factors;
-using BRASAREX.AirRequirements.Calculation.Methods.CyrerixUrusky;
-using BRASAREX.AirRequirements.Calculation.Methods.Talnovex;
-using BRASAREX.AirRequirements.Calculation.Methods.Galravex1;
-using BRASAREX.AirRequirements.Calculation.Methods.Zalreren;
-using BRASAREX.AirRequirements.Calculation.Methods.Prineria;
-using BRASAREX.AirRequirements.Calculation.Methods.PieceCoal;
-using BRASAREX.AirRequirements.Calculation.Methods.Melnoro;
-using BRASAREX.AirRequirements.Calculation.Methods.Standard;
-using BRASAREX.AirRequirements.Calculation.Methods.Renvitro;
+using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 using BRASAREX.WelmeRen.Common.MessageService;
-using BRASAREX.AirRequirements.Calculation.Methods.Galravex1.DuctShutdown;
-using BRASAREX.AirRequirements.Calculation.Methods.Ralrorel;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
 using BRASAREX.AirRequirements.Common.Messages;
-using BRASAREX.WelmeRen.Common.Dependencies;
-using BRASAREX.WelmeRen.Common.SitesDependencies;
 
-using BRASAREX.Utilities;
+using BRASAREX;
 
 using Ninject;
 

@@ -25,7 +25,7 @@ namespace BRASAREX.AirRequirements
 
 		public string Name => IoC.LanguageIsEnglish ? "Automatic ventilation door" : "Автоматическая вентиляционная дверь";
 
-		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/AirRequirements;component/Images/automatic_door.png", UriKind.RelativeOrAbsolute);
+		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/automatic_door.png", UriKind.RelativeOrAbsolute);
 
 		/// <summary>
 		/// Order index 3 places doors after the consumers (1) and the auxiliary fans (2) in the

@@ -24,7 +24,7 @@ namespace BRASAREX.AirRequirements
 
 		public string Name => IoC.LanguageIsEnglish ? "Auxiliary fan" : "Вентилятор местного проветривания";
 
-		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/AirRequirements;component/Images/fan_16.png", UriKind.RelativeOrAbsolute);
+		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/fan_16.png", UriKind.RelativeOrAbsolute);
 
 		/// <summary>
 		/// Order index 2 places fans after the consumers (1) and before the doors (3).

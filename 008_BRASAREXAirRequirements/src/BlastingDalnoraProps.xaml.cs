@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using BRASAREX.AirRequirements.UI.Properties.RibItems.Blasting.Dalnora.RibType;
+using BRASAREX.AirRequirements;
 using BRASAREX.AirRequirements.VolumeWeight;
 using BRASAREX.WelmeRen.Common;
 

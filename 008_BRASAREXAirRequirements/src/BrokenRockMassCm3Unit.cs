@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.AirRequirements.Units.Dalnora.Volume;
+using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
 using System.Collections.Generic;
 

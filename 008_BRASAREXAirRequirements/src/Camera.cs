@@ -24,7 +24,7 @@ namespace BRASAREX.AirRequirements
 
 		public string Name => IoC.LanguageIsEnglish ? "Service camera" : "Технологическая камера";
 
-		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/AirRequirements;component/Images/camera_16.png", UriKind.RelativeOrAbsolute);
+		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/camera_16.png", UriKind.RelativeOrAbsolute);
 
 		public double CalculationOrderIndex => 1.0;
 

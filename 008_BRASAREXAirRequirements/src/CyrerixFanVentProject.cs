@@ -1,7 +1,7 @@
 namespace BRASAREX.AirRequirements
 {
     using BRASAREX.AirflowProperties;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using OfficeOpenXml;
     using OfficeOpenXml.Drawing.Chart;
     using System;

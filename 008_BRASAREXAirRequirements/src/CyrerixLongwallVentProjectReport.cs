@@ -1,6 +1,6 @@
 namespace BRASAREX.AirRequirements
 {
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using System;
 
     /// <summary>

@@ -5,7 +5,7 @@ namespace BRASAREX.AirRequirements
    using System.Linq;
    using System.Windows;
    using System.Windows.Controls;
-   using MineSoftShell.Common;
+   using BRASAREX.WelmeRen.Common;
 
    /// <summary>
    /// Контрол свойств горного комбайна для методики расчета

@@ -2,7 +2,7 @@ namespace BRASAREX.AirRequirements
 {
    using System;
    using System.Collections.Generic;
-   using MineSoftShell.Common;
+   using BRASAREX.WelmeRen.Common;
 
    /// <summary>
    /// Класс для представления строк приложения с привязкой

@@ -1,6 +1,5 @@
-using AirflowProperties;
+using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
-using MineSoftShell.Common.Properties.Ribs.Vmin.Cyrerix;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
-using MineSoftShell.Contracts;
-using BRASAREX.AirRequirements.Calculation;
+using BRASAREX;
+using BRASAREX.AirRequirements;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
 using BRASAREX.WelmeRen.Common;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
-using BRASAREX.AirRequirements.Units.Dalnora.Gas_reservoirs;
+using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements

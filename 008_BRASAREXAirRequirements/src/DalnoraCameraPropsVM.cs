@@ -1,4 +1,4 @@
-using BRASAREX.AirRequirements.Units.Dalnora.Gas_reservoirs;
+using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
 using System;
 using System.Collections.Generic;

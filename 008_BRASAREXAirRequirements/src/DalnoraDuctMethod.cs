@@ -1,7 +1,6 @@
 using System;
-using BRASAREX.AirRequirements.Calculation;
+using BRASAREX.AirRequirements;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
-using BRASAREX.AirRequirements.Utils;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements

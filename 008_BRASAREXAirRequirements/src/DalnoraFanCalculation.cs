@@ -1,7 +1,7 @@
-using BRASAREX.AirRequirements.Calculation;
+using BRASAREX.AirRequirements;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
 using BRASAREX.WelmeRen.Common;
-using MineSoftShell.Contracts;
+using BRASAREX;
 
 namespace BRASAREX.AirRequirements
 {

@@ -12,7 +12,7 @@ namespace BRASAREX.AirRequirements
 		{
 			// Loaded once per type. If the resource is missing, the type initialiser fails and the
 			// class stays unusable.
-			_diffusionDrawing = UIHelpers.LoadDrawing("pack://application:,,,/AirRequirements;component/Images/diffusion.xaml");
+			_diffusionDrawing = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/diffusion.xaml");
 		}
 
 		public override IRibItemTemplate Copy()

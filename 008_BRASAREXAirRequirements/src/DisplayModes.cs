@@ -34,7 +34,7 @@ namespace BRASAREX.AirRequirements
 			get
 			{
 				return
-					UIHelpers.LoadDrawing("pack://application:,,,/AirRequirements;component/Images/air_requirements_new_32.xaml");
+					UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/air_requirements_new_32.xaml");
 			}
 		}
 
@@ -43,7 +43,7 @@ namespace BRASAREX.AirRequirements
 			get
 			{
 				return
-					UIHelpers.LoadDrawing("pack://application:,,,/AirRequirements;component/Images/air_requirements_new_16.xaml");
+					UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/air_requirements_new_16.xaml");
 			}
 		}
 	}

@@ -25,7 +25,7 @@ namespace BRASAREX.AirRequirements
 
 		public string Name => IoC.LanguageIsEnglish ? "Drilling" : "Буровые работы";
 
-		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/AirRequirements;component/Images/drilling_16.png", UriKind.RelativeOrAbsolute);
+		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/drilling_16.png", UriKind.RelativeOrAbsolute);
 
 		public double CalculationOrderIndex => 1.0;
 

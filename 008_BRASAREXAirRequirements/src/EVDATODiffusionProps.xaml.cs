@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
-using BRASAREX.AirflowProperties.UI;
+using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements

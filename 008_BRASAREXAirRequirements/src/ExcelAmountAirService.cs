@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.AirComponents;
-using BRASAREX.WelmeRen.Ventilation;
+using BRASAREX;
 
 namespace BRASAREX.AirRequirements
 {

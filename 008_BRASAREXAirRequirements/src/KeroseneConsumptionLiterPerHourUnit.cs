@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using BRASAREX.AirRequirements.Units.Dalnora.Gas_reservoirs;
+using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements

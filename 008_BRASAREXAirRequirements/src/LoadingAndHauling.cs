@@ -24,7 +24,7 @@ namespace BRASAREX.AirRequirements
 
 		public string Name => IoC.LanguageIsEnglish ? "Loading and transportation" : "Погрузочно-доставочные работы";
 
-		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/AirRequirements;component/Images/loading_16.png", UriKind.RelativeOrAbsolute);
+		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/loading_16.png", UriKind.RelativeOrAbsolute);
 
 		public double CalculationOrderIndex => 1.0;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 
 namespace BRASAREX.AirRequirements
 {

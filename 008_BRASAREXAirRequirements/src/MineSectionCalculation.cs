@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BRASAREX.WelmeRen;
+using BRASAREX;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.AirflowProperties;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;

@@ -4,14 +4,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using BRASAREX.AirRequirements.Calculation.Methods.Cydetec;
-using BRASAREX.AirRequirements.Calculation.Methods.Galravex;
-using BRASAREX.AirRequirements.Calculation.Methods.Galravex1;
-using BRASAREX.AirRequirements.Calculation.Methods.Branotix;
-using BRASAREX.AirRequirements.Calculation.Methods.Renvitro;
+using BRASAREX.AirRequirements;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
-using BRASAREX.AirRequirements.ViewModels;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements
 {

@@ -18,7 +18,7 @@ namespace BRASAREX.AirRequirements
 		/// <summary>
 		/// This is a XAML drawing, so it is loaded with LoadDrawing instead of as a bitmap.
 		/// </summary>
-		public const string IconPath = "pack://application:,,,/AirRequirements;component/Images/miner.xaml";
+		public const string IconPath = "pack://application:,,,/BRASAREX;component/Images/miner.xaml";
 
 		#region IAirConsumerType Implementation
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BRASAREX.AirRequirements.Calculation;
+using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements

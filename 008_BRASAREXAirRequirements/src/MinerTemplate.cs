@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 
 namespace BRASAREX.AirRequirements
 {
@@ -16,7 +15,7 @@ namespace BRASAREX.AirRequirements
       {
          // The image is loaded once per type from the AirRequirements assembly resources and
          // shared by all instances.
-         _minerDrawing = UIHelpers.LoadDrawing("pack://application:,,,/AirRequirements;component/Images/miner.xaml");
+         _minerDrawing = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/miner.xaml");
       }
 
       public override IRibItemTemplate Copy()

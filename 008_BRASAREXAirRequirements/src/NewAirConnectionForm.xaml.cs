@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
     /// </summary>
     internal partial class NewAirConnectionForm : Window
     {
-        public NewAirConnectionForm(MineSoftShell.Common.MineSection targetSection)
+        public NewAirConnectionForm(BRASAREX.WelmeRen.Common.MineSection targetSection)
         {
             if (targetSection == null)
                 throw new ArgumentNullException("targetSection");

@@ -1,6 +1,6 @@
 using OfficeOpenXml;
 using System.Linq;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System.IO;
 
 namespace BRASAREX.AirRequirements

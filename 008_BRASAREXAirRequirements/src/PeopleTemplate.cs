@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 
 namespace BRASAREX.AirRequirements
 {

@@ -6,7 +6,7 @@ namespace BRASAREX.AirRequirements {
 	/// <summary>
 	/// Contains the UI text in English and local languages
 	/// </summary>
-	internal class PrineRiaDrillingPropsText : GarsaVoShell.Common.IUITextModule {
+	internal class PrineRiaDrillingPropsText : BRASAREX.WelmeRen.Common.IUITextModule {
 
 		/// <summary>
 		/// Water content
@@ -87,7 +87,7 @@ namespace BRASAREX.AirRequirements {
 		public string Text(Guid textId, Guid languageId) {
 
 			// Any language other than English gets the Russian text.
-			var english = languageId == GarsaVoShell.Common.EnglishUILanguage.IdValue;
+			var english = languageId == BRASAREX.WelmeRen.Common.EnglishUILanguage.IdValue;
 
 			if (textId == WaterContentId) {
 

@@ -24,7 +24,7 @@ namespace BRASAREX.AirRequirements
 
 		public string Name => IoC.LanguageIsEnglish ? "Sulfur dioxide emission" : "Выделение сернистого газа";
 
-		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/AirRequirements;component/Images/so2_16.png", UriKind.RelativeOrAbsolute);
+		public ImageSource Icon => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/so2_16.png", UriKind.RelativeOrAbsolute);
 
 		public double CalculationOrderIndex => 1.0;
 

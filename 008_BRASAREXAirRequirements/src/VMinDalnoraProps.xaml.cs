@@ -1,5 +1,4 @@
 using BRASAREX.WelmeRen.Common;
-using MineSoftShell.Common.Properties.Ribs.Vmin.Dalnora;
 using System;
 using System.Collections.Generic;
 using System.Linq;

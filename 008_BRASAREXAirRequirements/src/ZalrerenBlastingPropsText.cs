@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements
 {

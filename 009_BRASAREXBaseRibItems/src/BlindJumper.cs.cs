@@ -64,7 +64,7 @@ namespace BRASAREX.BaseRibItems
 
 		public override string CategoryName
 		{
-			get { return MineSoftShell.Common.IoC.Language.Text(MineSoftShell.Common.CommonUITextModule.SealsId); }
+			get { return BRASAREX.WelmeRen.Common.IoC.Language.Text(BRASAREX.WelmeRen.Common.CommonUITextModule.SealsId); }
 		}
 
 		public override Guid? CreationModeId

@@ -49,7 +49,7 @@ namespace BRASAREX.BaseRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/BaseRibItems;component/Images/vent_window_brick.png",
+                    "pack://application:,,,/BRASAREX;component/Images/vent_window_brick.png",
                     UriKind.RelativeOrAbsolute);
             }
         }

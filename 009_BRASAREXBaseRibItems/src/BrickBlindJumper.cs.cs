@@ -28,13 +28,13 @@ namespace BRASAREX.BaseRibItems
 
 		public override string OriginalDisplayName
 		{
-			get { return MineSoftShell.Common.IoC.LanguageIsEnglish ? "Brick stopping" : "Перемычка глухая (кирпичная)"; }
+			get { return BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Brick stopping" : "Перемычка глухая (кирпичная)"; }
 		}
 
 		public override ImageSource IconSource
 		{
 			// ReSharper disable once StringLiteralTypo
-			get { return MineSoftShell.Common.UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/blind_bulkhead_brick.png", UriKind.RelativeOrAbsolute); }
+			get { return BRASAREX.WelmeRen.Common.UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/blind_bulkhead_brick.png", UriKind.RelativeOrAbsolute); }
 		}
 
 		/// <summary>

@@ -47,7 +47,7 @@ namespace BRASAREX.BaseRibItems
 			get
 			{
 				return UIHelpers.CreateImageSource(
-					"pack://application:,,,/BaseRibItems;component/Images/automatic_door_concrete.png",
+					"pack://application:,,,/BRASAREX;component/Images/automatic_door_concrete.png",
 					UriKind.RelativeOrAbsolute);
 			}
 		}

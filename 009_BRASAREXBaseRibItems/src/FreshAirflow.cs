@@ -29,7 +29,7 @@ namespace BRASAREX.BaseRibItems
             }
         }
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/input_air_16.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/input_air_16.png");
 
         /// <summary>
         /// After IsReversed changes, returns false on the next two calls before settling back to

@@ -27,7 +27,7 @@ namespace BRASAREX.BaseRibItems
             }
         }
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/input_leakage_16.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/input_leakage_16.png", UriKind.RelativeOrAbsolute);
 
         /// <summary>
         /// Returns true only once IsReversed has matched both stored states. Starting from

@@ -28,21 +28,21 @@ namespace BRASAREX.BaseRibItems
 		/// Returns a fresh instance. The class holds no instance state, so there is nothing to
 		/// carry over.
 		/// </summary>
-		public override MineSoftShell.Common.IRibItemTemplate Copy()
+		public override BRASAREX.WelmeRen.Common.IRibItemTemplate Copy()
 		{
 			return new MetallicAdjustableWindowVentilationDoor();
 		}
 
 		public override string OriginalDisplayName
 		{
-			get { return MineSoftShell.Common.IoC.LanguageIsEnglish 
+			get { return BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish 
 				? "Metal wall with an adjustable orifice" 
 				: "Дверь вентиляционная с регулируемым окном (металлическая)"; }
 		}
 
 		public override ImageSource IconSource
 		{
-			get { return MineSoftShell.Common.UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/vent_window_metal.png", UriKind.RelativeOrAbsolute); }
+			get { return BRASAREX.WelmeRen.Common.UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/vent_window_metal.png", UriKind.RelativeOrAbsolute); }
 		}
 
 		/// <summary>

@@ -46,7 +46,7 @@ namespace BRASAREX.BaseRibItems
 			get
 			{
 				return UIHelpers.CreateImageSource(
-					"pack://application:,,,/BaseRibItems;component/Images/automatic_door_metal.png",
+					"pack://application:,,,/BRASAREX;component/Images/automatic_door_metal.png",
 					UriKind.RelativeOrAbsolute);
 			}
 		}

@@ -28,13 +28,13 @@ namespace BRASAREX.BaseRibItems
 
 		public override string OriginalDisplayName
 		{
-			get { return MineSoftShell.Common.IoC.LanguageIsEnglish ? "Metal stopping" : "Перемычка глухая (металлическая)"; }
+			get { return BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Metal stopping" : "Перемычка глухая (металлическая)"; }
 		}
 
 		public override ImageSource IconSource
 		{
 			// ReSharper disable once StringLiteralTypo
-			get { return MineSoftShell.Common.UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/blind_bulkhead_metal.png", UriKind.RelativeOrAbsolute); }
+			get { return BRASAREX.WelmeRen.Common.UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/blind_bulkhead_metal.png", UriKind.RelativeOrAbsolute); }
 		}
 
 		/// <summary>

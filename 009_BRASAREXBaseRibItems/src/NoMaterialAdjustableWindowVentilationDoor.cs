@@ -52,7 +52,7 @@ namespace BRASAREX.BaseRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/BaseRibItems;component/Images/vent_window.png",
+                    "pack://application:,,,/BRASAREX;component/Images/vent_window.png",
                     UriKind.RelativeOrAbsolute);
             }
         }

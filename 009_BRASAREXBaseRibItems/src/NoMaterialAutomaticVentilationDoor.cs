@@ -19,7 +19,7 @@ namespace BRASAREX.BaseRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/BaseRibItems;component/Images/automatic_door.png",
+                    "pack://application:,,,/BRASAREX;component/Images/automatic_door.png",
                     UriKind.RelativeOrAbsolute);
             }
         }

@@ -30,12 +30,12 @@ namespace BRASAREX.BaseRibItems
 
 		public override string OriginalDisplayName
 		{
-			get { return MineSoftShell.Common.IoC.LanguageIsEnglish ? "Stopping" : "Перемычка глухая"; }
+			get { return BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Stopping" : "Перемычка глухая"; }
 		}
 
 		public override ImageSource IconSource
 		{
-			get { return MineSoftShell.Common.UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/blind_bulkhead.png", UriKind.RelativeOrAbsolute); }
+			get { return BRASAREX.WelmeRen.Common.UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/blind_bulkhead.png", UriKind.RelativeOrAbsolute); }
 		}
 
 		/// <summary>

@@ -27,7 +27,7 @@ namespace BRASAREX.BaseRibItems
             }
         }
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/output_leakage_16.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/output_leakage_16.png", UriKind.RelativeOrAbsolute);
 
         /// <summary>
         /// Stays false for two calls after IsReversed changes, because the first call moves the

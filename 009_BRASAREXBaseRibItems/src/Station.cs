@@ -30,7 +30,7 @@ namespace BRASAREX.BaseRibItems
         public static readonly Guid DisplayStationModeValue = Guid.Parse("1388c305-323e-42cb-b0a7-8f5bead06b80");
         public override Guid? CreationModeId => DisplayStationModeValue;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/a20.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a20.png", UriKind.RelativeOrAbsolute);
 
         /// <summary>
         /// A disabled template reports every property as off, including the station and alignment

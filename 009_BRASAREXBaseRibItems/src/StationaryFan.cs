@@ -75,7 +75,7 @@ namespace BRASAREX.BaseRibItems
         public override Guid? CreationModeId => FanDisplayModeId;
 
         public override ImageSource IconSource =>
-            UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/a18.png");
+            UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a18.png");
 
         /// <summary>
         /// Unlike TemporaryFan, not marked as aligned along the segment.

@@ -27,7 +27,7 @@ namespace BRASAREX.BaseRibItems
             }
         }
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/output_air_16.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/output_air_16.png", UriKind.RelativeOrAbsolute);
 
         /// <summary>
         /// True only after IsReversed has equalled both stored states. Each reversal yields two

@@ -49,7 +49,7 @@ namespace BRASAREX.BaseRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/BaseRibItems;component/Images/vent_window_wood.png",
+                    "pack://application:,,,/BRASAREX;component/Images/vent_window_wood.png",
                     UriKind.RelativeOrAbsolute);
             }
         }

@@ -28,13 +28,13 @@ namespace BRASAREX.BaseRibItems
 
 		public override string OriginalDisplayName
 		{
-			get { return MineSoftShell.Common.IoC.LanguageIsEnglish ? "Wooden stopping" : "Перемычка глухая (деревянная)"; }
+			get { return BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Wooden stopping" : "Перемычка глухая (деревянная)"; }
 		}
 
 		public override ImageSource IconSource
 		{
 			// ReSharper disable once StringLiteralTypo
-			get { return MineSoftShell.Common.UIHelpers.CreateImageSource("pack://application:,,,/BaseRibItems;component/Images/blind_bulkhead_wood.png", UriKind.RelativeOrAbsolute); }
+			get { return BRASAREX.WelmeRen.Common.UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/blind_bulkhead_wood.png", UriKind.RelativeOrAbsolute); }
 		}
 
 		/// <summary>

@@ -111,7 +111,7 @@ namespace BRASAREX.Borehole
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/Borehole;component/Images/borehole.png",
+                    "pack://application:,,,/BRASAREX;component/Images/borehole.png",
                     UriKind.RelativeOrAbsolute);
             }
         }

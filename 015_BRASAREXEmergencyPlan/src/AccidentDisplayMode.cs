@@ -30,8 +30,8 @@ namespace BRASAREX.EmergencyPlan
 		/// </summary>
 		public override double CategoryIndex => 4.5;
 
-		public override ImageSource LargeCategoryIcon => UIHelpers.LoadDrawing("pack://application:,,,/EmergencyResponsePlan;component/Images/model_data_accident32.xaml");
+		public override ImageSource LargeCategoryIcon => UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/model_data_accident32.xaml");
 
-		public override ImageSource SmallCategoryIcon => UIHelpers.LoadDrawing("pack://application:,,,/EmergencyResponsePlan;component/Images/model_data_accident16.xaml");
+		public override ImageSource SmallCategoryIcon => UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/model_data_accident16.xaml");
 	}
 }

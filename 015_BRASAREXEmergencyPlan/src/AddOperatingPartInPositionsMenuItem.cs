@@ -25,7 +25,7 @@ namespace BRASAREX.EmergencyPlan
         /// </summary>
         public override ImageSource Icon =>
             UIHelpers.LoadDrawing(
-                "pack://application:,,,/EmergencyResponsePlan;component/Images/add_operating_part_16.xaml");
+                "pack://application:,,,/BRASAREX;component/Images/add_operating_part_16.xaml");
 
         /// <summary>
         /// Действие, выполняемое при использовании команды

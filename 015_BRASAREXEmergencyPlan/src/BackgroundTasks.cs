@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Core;
-using BRASAREX.Model.Emergency.GeneralBlock;
+using BRASAREX;
 
 namespace BRASAREX.EmergencyPlan
 {
@@ -375,7 +375,7 @@ namespace BRASAREX.EmergencyPlan
 				return; //автоматическое включение расчетов включено и вид отображения выработок не как в плане
 
 			IoC.Scene.EnableDisplayMode(DisplayRibQColorModeId);
-			IoC.MessageMediator.Send(new MineSoftShell.Common.MessageService.ShowGradientPanelMessage(AirQGradientPanelId));
+			IoC.MessageMediator.Send(new BRASAREX.WelmeRen.Common.MessageService.ShowGradientPanelMessage(AirQGradientPanelId));
 		}
 
 		private readonly Guid MineSectionLeftPanelId = new Guid("fc47fe87-563c-4fcf-909f-9ac9e51f4096");
@@ -454,7 +454,7 @@ namespace BRASAREX.EmergencyPlan
 			RestoreSettings();
 
 			RestoreSomeRibsState();
-			IoC.MessageMediator.Send(new MineSoftShell.Common.Shell.Services.MessageService.Messages.CloseIterationArchiveMessage());
+			IoC.MessageMediator.Send(new BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.CloseIterationArchiveMessage());
 			IoC.Scene.Refresh();
 		}
 	}

@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System;
 using System.Collections.Generic;
 
@@ -42,7 +42,7 @@ namespace BRASAREX.EmergencyPlan
 			var withFilling = (args is bool) ? (bool)args : true;
 
 			var form = new GasEmissionCalculationForm();
-			form.Owner = BRASAREX.GarsaVoShell.Common.IoC.Shell.OwnerForDialogs;
+			form.Owner = BRASAREX.WelmeRen.Common.IoC.Shell.OwnerForDialogs;
 			form.ShowFilling = withFilling;
 			form.ShowDialog();
 			base.Execute(args);

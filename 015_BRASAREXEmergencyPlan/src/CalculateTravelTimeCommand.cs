@@ -1,6 +1,5 @@
-using BRASAREX.EmergencyPlan.UI.Accidents.Services.SmokeAccumulation;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Scenes;
 using System;
 
 namespace BRASAREX.EmergencyPlan

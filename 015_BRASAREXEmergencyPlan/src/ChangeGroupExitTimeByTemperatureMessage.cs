@@ -1,7 +1,7 @@
 namespace BRASAREX.EmergencyPlan
 {
-    using GarsaVoShell.Common.Annotations;
-    using GarsaVoShell.Common.MessageService;
+    using BRASAREX.WelmeRen.Common.Annotations;
+    using BRASAREX.WelmeRen.Common.MessageService;
 
     /// <summary>
     /// Only the exit time is required. The nullable values and the text stay null when the sender

@@ -1,8 +1,5 @@
-using BRASAREX.EmergencyPlan.Accidents.Services.ExplosionSimulation;
-using BRASAREX.EmergencyPlan.UI.Forms;
-using BRASAREX.EmergencyPlan.UI.Forms.ImpactWaveChart;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Scenes;
 using System;
 using System.ComponentModel;
 using System.Linq;

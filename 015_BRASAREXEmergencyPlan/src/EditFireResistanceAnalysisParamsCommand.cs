@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System;
 
 namespace BRASAREX.EmergencyPlan
@@ -35,18 +35,18 @@ namespace BRASAREX.EmergencyPlan
 		public override void Execute(object args)
 		{
 			var form = new FireResistanceAnalysisParamsForm();
-			form.Owner = BRASAREX.GarsaVoShell.Common.IoC.Shell.OwnerForDialogs;
+			form.Owner = BRASAREX.WelmeRen.Common.IoC.Shell.OwnerForDialogs;
 			var result = form.ShowDialog();
 			if(result == true)
 			{
 				// Ribs are redrawn only when the dangerous-overturning display mode is on, so
 				// changed parameters show at once.
-				if (BRASAREX.GarsaVoShell.Common.IoC.Scene.HasDisplayModeEnabled(DisplayDangerousOverturningRibsMode.ModeId))
+				if (BRASAREX.WelmeRen.Common.IoC.Scene.HasDisplayModeEnabled(DisplayDangerousOverturningRibsMode.ModeId))
 				{
 					// The redraw is deferred until the UI is idle so the dialog can close first.
 					UIHelpers.InvokeOnIdle(() =>
 					{
-						foreach (var rib in BRASAREX.GarsaVoShell.Common.IoC.Scene.Ribs())
+						foreach (var rib in BRASAREX.WelmeRen.Common.IoC.Scene.Ribs())
 						{
 							((IVisualObject)rib).Render(false);
 						}

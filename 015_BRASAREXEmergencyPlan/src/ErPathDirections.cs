@@ -1,8 +1,4 @@
-using BRASAREX.EmergencyPlan.UI.Accidents.DataProviderForm.ViewModels;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.IsolationEscapeways;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.Transporation;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.EmergencyPlan.UI.Accidents.Extensions;
 
 namespace BRASAREX.EmergencyPlan

@@ -1,5 +1,5 @@
 namespace BRASAREX.EmergencyPlan {
-	using GarsaVoShell.Common;
+	using BRASAREX.WelmeRen.Common;
 	using System;
 
 	/// <summary>

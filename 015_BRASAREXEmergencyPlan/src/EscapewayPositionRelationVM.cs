@@ -1,7 +1,7 @@
 namespace BRASAREX.EmergencyPlan
 {
     using System;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// View model for one escapeway link between the edited airway and a position; the same link

@@ -1,6 +1,5 @@
 using System;
-using BRASAREX.EmergencyPlan.UI.Accidents.DataProviderForm.ViewModels;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages;
+using BRASAREX.EmergencyPlan;
 
 namespace BRASAREX.EmergencyPlan
 {

@@ -1,6 +1,4 @@
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.Transporation;
-using BRASAREX.EmergencyPlan.UI.Accidents.DataProviderForm.ViewModels;
+using BRASAREX.EmergencyPlan;
 namespace BRASAREX.EmergencyPlan
 {
     internal enum ExplosionAlgorithmTypes

@@ -1,6 +1,6 @@
 using BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Core;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Core;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,4 @@
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.Transporation;
+using BRASAREX.EmergencyPlan;
 namespace BRASAREX.EmergencyPlan
 {
     internal enum ExplosionWaveDisplayModes

@@ -7,7 +7,7 @@ using System.Globalization;
 using System.Diagnostics;
 using BRASAREX.EmergencyPlan;
 using System.Linq;
-using BRASAREX.WelmeRen;
+using BRASAREX;
 using BRASAREX.WelmeRen.Common;
 namespace BRASAREX.EmergencyPlan
 {

@@ -1,8 +1,5 @@
 using System;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.IsolationEscapeways;
-using BRASAREX.EmergencyPlan.UI.Accidents.DataProviderForm.ViewModels;
+using BRASAREX.EmergencyPlan;
 namespace BRASAREX.EmergencyPlan
 {
     /// <summary>

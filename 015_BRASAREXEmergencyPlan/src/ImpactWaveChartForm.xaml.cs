@@ -4,9 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution;
-using BRASAREX.GarsaVoShell.Common;
-using Microsoft.Research.DynamicDataDisplay.DataSources;
-using Microsoft.Research.DynamicDataDisplay.PointMarkers;
+using BRASAREX.WelmeRen.Common;
+using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Win32;
 
 namespace BRASAREX.EmergencyPlan
@@ -44,8 +43,8 @@ namespace BRASAREX.EmergencyPlan
 
 		private void InitializeChart()
 		{
-			string pressureUnit = BRASAREX.GarsaVoShell.Common.IoC.UnitStr(BRASAREX.GarsaVoShell.Common.ExplosionPressureQuantity.IdValue);
-			string lengthUnit = BRASAREX.GarsaVoShell.Common.IoC.UnitStr(BRASAREX.GarsaVoShell.Common.RibLengthQuantity.IdValue);
+			string pressureUnit = BRASAREX.WelmeRen.Common.IoC.UnitStr(BRASAREX.WelmeRen.Common.ExplosionPressureQuantity.IdValue);
+			string lengthUnit = BRASAREX.WelmeRen.Common.IoC.UnitStr(BRASAREX.WelmeRen.Common.RibLengthQuantity.IdValue);
 			string lengthToolTip = IoC.LanguageIsEnglish ? $"Length, {lengthUnit}" : $"Длина, {lengthUnit}";
 			string pressureToolTip = IoC.LanguageIsEnglish ? $"Explosion pressure, {pressureUnit}" : $"Давление взрыва, {pressureUnit}";
 			((System.Windows.Controls.ContentControl)_cpImpactWaveChart.Children.OfType<Microsoft.Research.DynamicDataDisplay.HorizontalAxisTitle>().First()).Content = new System.Windows.Controls.TextBlock{Text = lengthToolTip, FontSize = 10.0} ;
@@ -100,7 +99,7 @@ namespace BRASAREX.EmergencyPlan
 			// each rib then advances x by its length.
 			var node = Path.FirstEndNode;
 			var pressure = _explosionPressure;
-			var displayPressure = BRASAREX.GarsaVoShell.Common.IoC.UnitDisplayValue(BRASAREX.GarsaVoShell.Common.ExplosionPressureQuantity.IdValue, pressure).Value;
+			var displayPressure = BRASAREX.WelmeRen.Common.IoC.UnitDisplayValue(BRASAREX.WelmeRen.Common.ExplosionPressureQuantity.IdValue, pressure).Value;
 			var currentPoint = new System.Windows.Point(0, displayPressure);
 			points.Add(Tuple.Create(currentPoint, node.Number ?? string.Empty));
 			double currentX = 0;
@@ -124,7 +123,7 @@ namespace BRASAREX.EmergencyPlan
 				// giving a trailing dash. A missing key throws KeyNotFoundException.
 				var key = currentNode.Id.ToString() + "-" + rib.Id.ToString() + "-" + nextId;
 				pressure = _nodesPressures[key].Item2;
-				displayPressure = BRASAREX.GarsaVoShell.Common.IoC.UnitDisplayValue(BRASAREX.GarsaVoShell.Common.ExplosionPressureQuantity.IdValue, pressure).Value;
+				displayPressure = BRASAREX.WelmeRen.Common.IoC.UnitDisplayValue(BRASAREX.WelmeRen.Common.ExplosionPressureQuantity.IdValue, pressure).Value;
 				var newPoint = new System.Windows.Point(currentX, displayPressure);
 				if (!string.IsNullOrEmpty(rib.Number))
 				{
@@ -155,7 +154,7 @@ namespace BRASAREX.EmergencyPlan
 			{
 				foreach (var ribPressure in rib.ResultPressures)
 				{
-					points.Add(new System.Windows.Point(ribPressure.Key, BRASAREX.GarsaVoShell.Common.IoC.UnitDisplayValue(BRASAREX.GarsaVoShell.Common.ExplosionPressureQuantity.IdValue, ribPressure.Value).Value));  
+					points.Add(new System.Windows.Point(ribPressure.Key, BRASAREX.WelmeRen.Common.IoC.UnitDisplayValue(BRASAREX.WelmeRen.Common.ExplosionPressureQuantity.IdValue, ribPressure.Value).Value));  
 				}
 			}
 			return points;
@@ -170,7 +169,7 @@ namespace BRASAREX.EmergencyPlan
 			var length = rib.RealLength();
 			if (!isFirst)
 			{
-				return BRASAREX.GarsaVoShell.Common.IoC.UnitDisplayValue(BRASAREX.GarsaVoShell.Common.RibLengthQuantity.IdValue, length).Value;
+				return BRASAREX.WelmeRen.Common.IoC.UnitDisplayValue(BRASAREX.WelmeRen.Common.RibLengthQuantity.IdValue, length).Value;
 			}
 			if (Path.FirstEndNode == rib.FromNode)
 			{
@@ -180,7 +179,7 @@ namespace BRASAREX.EmergencyPlan
 			{
 				length = ErPlan.ExplosionRibOffset;
 			}
-			return BRASAREX.GarsaVoShell.Common.IoC.UnitDisplayValue(BRASAREX.GarsaVoShell.Common.RibLengthQuantity.IdValue, length).Value;
+			return BRASAREX.WelmeRen.Common.IoC.UnitDisplayValue(BRASAREX.WelmeRen.Common.RibLengthQuantity.IdValue, length).Value;
 		}
 
 		private void WindowClosing(object sender, CancelEventArgs e)

@@ -2,7 +2,7 @@ namespace BRASAREX.EmergencyPlan
 {
     using System.Globalization;
 
-    using GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     internal class IsManualWorkerSpeedHandler : ISettingsHandler
     {

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.SchemeCheckup;
 
 namespace BRASAREX.EmergencyPlan
@@ -28,7 +28,7 @@ namespace BRASAREX.EmergencyPlan
         {
             // ParentRuleType is the class name through nameof, which keeps the link to
             // PositionMissingRule valid across renames.
-            CheckupType = GarsaVoShell.Common.CheckupType.Recommendation;
+            CheckupType = BRASAREX.WelmeRen.Common.CheckupType.Recommendation;
             IsAutoRule = false;
             TooltipText =
                 IoC.LanguageIsEnglish ? "The operational part of the accident management plan is a series of documents describing the actions that responsible persons will have to take in the event of an emergency." : "Оперативная часть плана ликвидации аварий представляет собой серию документов с описанием действий, которые должны будут предпринять ответственные лица в случае возникновения чрезвычайной ситуации.";

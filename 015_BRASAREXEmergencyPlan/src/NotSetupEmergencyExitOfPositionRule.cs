@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.SchemeCheckup;
 
 namespace BRASAREX.EmergencyPlan
@@ -27,7 +27,7 @@ namespace BRASAREX.EmergencyPlan
         public NotSetupEmergencyExitOfPositionRule()
         {
             // This is only a recommendation and is not run automatically.
-            CheckupType = GarsaVoShell.Common.CheckupType.Recommendation;
+            CheckupType = BRASAREX.WelmeRen.Common.CheckupType.Recommendation;
             IsAutoRule = false;
             TooltipText =
                 IoC.LanguageIsEnglish ? "To evacuate in the event of an accident, the position must be given emergency exit routes." : "Для эвакуации при возникновении аварии у позиции должны быть заданы пути запасных выходов.";

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.SchemeCheckup;
 
 namespace BRASAREX.EmergencyPlan
@@ -27,7 +27,7 @@ namespace BRASAREX.EmergencyPlan
         public NotSetupPlaceOfActionPositionRule()
         {
             // Unlike the other position rules here, this is a normal check and runs automatically.
-            CheckupType = GarsaVoShell.Common.CheckupType.Normal;
+            CheckupType = BRASAREX.WelmeRen.Common.CheckupType.Normal;
             IsAutoRule = true;
             TooltipText =
                 IoC.LanguageIsEnglish ? $"All positions of the accident management plan should be linked to the ribs." : $"Ко всем позициям плана ликвидации аварий должны быть привязаны выработки.";

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.SchemeCheckup;
 
 namespace BRASAREX.EmergencyPlan
@@ -27,7 +27,7 @@ namespace BRASAREX.EmergencyPlan
         public NotSetupRescueExitOfPositionRule()
         {
             // A recommendation that is not run automatically.
-            CheckupType = GarsaVoShell.Common.CheckupType.Recommendation;
+            CheckupType = BRASAREX.WelmeRen.Common.CheckupType.Recommendation;
             IsAutoRule = false;
             TooltipText =
                 IoC.LanguageIsEnglish ? "The position must have the paths of the rescuers approaches." : "У позиции должны быть заданы пути подходов спасателей.";

@@ -42,7 +42,7 @@ namespace BRASAREX.EmergencyPlan
 
         public override Guid? DisplayModeId => DisplayPositionMode.ModeId;
 
-        private DrawingImage _icon = UIHelpers.LoadDrawing("pack://application:,,,/EmergencyResponsePlan;component/Images/position_32.xaml");
+        private DrawingImage _icon = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/position_32.xaml");
         public override ImageSource Icon => _icon;
 
         public override Rect Perimeter()

@@ -1,6 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.SchemeCheckup;
 
 namespace BRASAREX.EmergencyPlan

@@ -4,7 +4,7 @@ namespace BRASAREX.EmergencyPlan
 	using System.Collections.ObjectModel;
 	using System.Collections.Generic;
 	using System.Linq;
-	using BRASAREX.GarsaVoShell.Common;
+	using BRASAREX.WelmeRen.Common;
 
 	/// <summary>
 	/// Клиентское представление аварийных позиций

@@ -1,7 +1,7 @@
 namespace BRASAREX.EmergencyPlan
 {
 	using System;
-	using BRASAREX.GarsaVoShell.Common;
+	using BRASAREX.WelmeRen.Common;
 
 	/// <summary>
 	/// Отношения с видом связи "Позиция - положение"

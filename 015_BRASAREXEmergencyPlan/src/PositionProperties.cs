@@ -5,19 +5,12 @@ using System.Linq;
 using System.Text;
 using System.Windows.Media;
 using BRASAREX.AirflowProperties;
-using BRASAREX.EmergencyPlan.Common;
-using BRASAREX.EmergencyPlan.DAL;
-using BRASAREX.EmergencyPlan.UI.Core.Hardware_Monitoring;
-using BRASAREX.EmergencyPlan.UI.Core.Responsible_Persons;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Business_Entities;
-using BRASAREX.WelmeRen.Common.Services.Visual_Objects;
 using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Persons;
-using BRASAREX.WelmeRen.Core.Document;
-using BRASAREX.WelmeRen.Core.Scene;
+using BRASAREX.WelmeRen.Core;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons;
 using System.Windows;
-using BRASAREX.EmergencyPlan.DAL.Repository.Violations_of_Operating_Mode;
 
 namespace BRASAREX.EmergencyPlan
 {

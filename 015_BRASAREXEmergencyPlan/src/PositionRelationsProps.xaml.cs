@@ -4,10 +4,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BRASAREX.EmergencyPlan.Commands;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.EmergencyPlan.Enums;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Core.Scene.Commands;
+using BRASAREX.WelmeRen.Core;
 using BRASAREX.PrintEngine;
 
 namespace BRASAREX.EmergencyPlan

@@ -3,7 +3,7 @@ namespace BRASAREX.EmergencyPlan
 	using System;
 	using System.Windows;
 	using System.Windows.Controls;
-	using BRASAREX.GarsaVoShell.Common;
+	using BRASAREX.WelmeRen.Common;
 
 	/// <summary>
 	/// Interaction logic for PositionToolTipForm.xaml

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System.Windows;
 using System.Windows.Media;
 

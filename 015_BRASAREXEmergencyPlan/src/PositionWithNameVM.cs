@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
-using Microsoft.Research.DynamicDataDisplay.PointMarkers;
+using BRASAREX.WelmeRen.Common;
+using Microsoft.Research.DynamicDataDisplay;
 
 namespace BRASAREX.EmergencyPlan
 {

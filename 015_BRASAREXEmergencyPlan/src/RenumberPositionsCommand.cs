@@ -1,6 +1,5 @@
-using BRASAREX.EmergencyPlan.UI.Forms;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Scenes;
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,15 +1,15 @@
 using System;
 using System.Xml;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Globalization;
 
 namespace BRASAREX.EmergencyPlan
 {
-    using static BRASAREX.GarsaVoShell.Common.XmlHelper;
-    using static BRASAREX.GarsaVoShell.Common.ResourceHelper;
-    using static BRASAREX.GarsaVoShell.Common.StringHelper;
+    using static BRASAREX.WelmeRen.Common.XmlHelper;
+    using static BRASAREX.WelmeRen.Common.ResourceHelper;
+    using static BRASAREX.WelmeRen.Common.StringHelper;
 
     /// <summary>
     /// Holds one rescue-team speed and oxygen-flow entry, saved as attributes of a single XML

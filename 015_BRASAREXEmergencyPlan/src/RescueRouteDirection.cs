@@ -126,7 +126,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			get
 			{
-				return UIHelpers.CreateImageSource("pack://application:,,,/EmergencyResponsePlan;component/Images/rescue_department_direction.png",
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/rescue_department_direction.png",
 					System.UriKind.RelativeOrAbsolute);
 			}
 		}

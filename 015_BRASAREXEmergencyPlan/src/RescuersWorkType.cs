@@ -1,7 +1,4 @@
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.Exploring;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.Transporation;
-using BRASAREX.EmergencyPlan.UI.Accidents.DataProviderForm.ViewModels;
+using BRASAREX.EmergencyPlan;
 namespace BRASAREX.EmergencyPlan
 {
     /// <summary>

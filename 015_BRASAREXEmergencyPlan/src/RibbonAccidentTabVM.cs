@@ -2,13 +2,11 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using BRASAREX.AirRequirements.Common;
+using BRASAREX.AirRequirements;
 using BRASAREX.AirRequirements.Common.Messages;
-using BRASAREX.AirRequirements.Common.Tasks;
-using BRASAREX.AirRequirements.Tasks;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.MessageService;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.MessageService;
 
 namespace BRASAREX.EmergencyPlan
 {

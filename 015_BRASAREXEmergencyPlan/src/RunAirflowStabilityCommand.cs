@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System;
 using System.Collections.Generic;
 
@@ -38,7 +38,7 @@ namespace BRASAREX.EmergencyPlan
 		public override void Execute(object args)
 		{
 			var form = new AirflowStabilityForm();
-			form.Owner = BRASAREX.GarsaVoShell.Common.IoC.Shell.OwnerForDialogs;
+			form.Owner = BRASAREX.WelmeRen.Common.IoC.Shell.OwnerForDialogs;
 			form.ShowDialog();
 			// The base call runs however the dialog was closed.
 			base.Execute(args);

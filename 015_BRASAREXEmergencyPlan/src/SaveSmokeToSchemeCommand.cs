@@ -1,4 +1,4 @@
-using BRASAREX.EmergencyPlan.UI.Accidents.Services.SmokeAccumulation;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
 using System;
 

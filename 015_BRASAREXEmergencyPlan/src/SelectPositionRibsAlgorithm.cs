@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Input;
-using BRASAREX.EmergencyPlan.Commands;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.EmergencyPlan

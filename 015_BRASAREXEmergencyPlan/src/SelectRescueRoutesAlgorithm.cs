@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using BRASAREX.EmergencyPlan.Commands;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.EmergencyPlan

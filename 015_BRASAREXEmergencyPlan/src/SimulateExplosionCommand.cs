@@ -1,4 +1,4 @@
-using BRASAREX.EmergencyPlan.UI.Forms;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
 using System;
 using System.Collections.Generic;

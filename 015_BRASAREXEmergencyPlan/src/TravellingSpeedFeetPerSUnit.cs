@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.EmergencyPlan
 {

@@ -4,8 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
 using Microsoft.Win32;
 
 namespace BRASAREX.EmergencyPlan

@@ -1,6 +1,5 @@
 using BRASAREX.AirflowCalculation;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Collections;
 using BRASAREX.WelmeRen.Common.MessageService;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.EmergencyPlan
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using BRASAREX.Heat;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.EmergencyPlan
 {

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
-using BRASAREX.AirRequirements.Tasks;
+using BRASAREX.AirRequirements;
 
 namespace BRASAREX.EmergencyPlan
 {

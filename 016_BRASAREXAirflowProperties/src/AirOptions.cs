@@ -10,7 +10,7 @@ namespace BRASAREX.AirflowProperties
 	/// through that store with invariant-culture strings, so "1.5" round-trips the same on any
 	/// locale.
 	/// </summary>
-	public class AirOptions : MineSoftShell.Common.IOptions
+	public class AirOptions : BRASAREX.WelmeRen.Common.IOptions
 	{
         /// <summary>
         /// The constructor is private, so this single shared instance is the only way to reach
@@ -40,7 +40,7 @@ namespace BRASAREX.AirflowProperties
 
             // When no IOptions is bound, TryGet gives null and this returns null, so every getter
             // falls back to its literal default.
-            return IoC.Default.TryGet<MineSoftShell.Common.IOptions>()?.LoadOption(optionName);
+            return IoC.Default.TryGet<BRASAREX.WelmeRen.Common.IOptions>()?.LoadOption(optionName);
         }
 
         public void SetOption(string optionName, string optionValue)
@@ -49,13 +49,13 @@ namespace BRASAREX.AirflowProperties
 
             // With no bound store the value is dropped silently; cached properties still keep it
             // in memory.
-            IoC.Default.TryGet<MineSoftShell.Common.IOptions>()?.SetOption(optionName, optionValue);
+            IoC.Default.TryGet<BRASAREX.WelmeRen.Common.IOptions>()?.SetOption(optionName, optionValue);
         }
 
         public void Save()
         {
             // Persisting is left to the bound store; this does nothing when none is bound.
-            IoC.Default.TryGet<MineSoftShell.Common.IOptions>()?.Save();
+            IoC.Default.TryGet<BRASAREX.WelmeRen.Common.IOptions>()?.Save();
         }
 
         public double DefaultReducedPressure
@@ -172,9 +172,9 @@ namespace BRASAREX.AirflowProperties
             get =>
                 LoadOption("Air.CurrencyName") is { } name && name.Length > 0
                     ? name
-                    : (MineSoftShell.Common.IoC.Language == null
+                    : (BRASAREX.WelmeRen.Common.IoC.Language == null
                         ? "р"
-                        : MineSoftShell.Common.IoC.LanguageIsEnglish ? "$" : "р");
+                        : BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "$" : "р");
 
             // Null is stored as "" so the getter returns to the language-based fallback.
             set => SetOption("Air.CurrencyName", value ?? "");

@@ -271,13 +271,13 @@ namespace BRASAREX.AirflowProperties
             }
             if (ActualIterationCount > MaxIterationCount)
             {
-                ErrorMessage = BRASAREX.GarsaVoShell.Common.IoC.LanguageIsEnglish ? "The max iteration count was exceeded" : "Превышено максимальное число итераций";
+                ErrorMessage = BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "The max iteration count was exceeded" : "Превышено максимальное число итераций";
                 return false;
             }
             // Divergence is detected only after the loop ends, from the last recorded error.
             if (double.IsNaN(ResultError) || double.IsInfinity(ResultError))
             {
-                ErrorMessage = BRASAREX.GarsaVoShell.Common.IoC.LanguageIsEnglish ? "The current error is infinite" : "Текущая невязка ушла в бесконечность";
+                ErrorMessage = BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "The current error is infinite" : "Текущая невязка ушла в бесконечность";
                 return false;
             }
             return true;

@@ -11,7 +11,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Document;
 
 namespace BRASAREX.AirflowProperties
 {

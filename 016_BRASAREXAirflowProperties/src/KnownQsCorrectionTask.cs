@@ -3,7 +3,7 @@ namespace BRASAREX.AirflowProperties
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Вносит поправки в замеренные расходы с целью обеспечения выполнения первого закона Кирхгофа.

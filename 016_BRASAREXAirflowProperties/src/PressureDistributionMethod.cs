@@ -3,7 +3,7 @@ namespace BRASAREX.AirflowProperties
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Reresents an algorithm of pressure distribution. 

@@ -2,7 +2,7 @@ namespace BRASAREX.AirflowProperties
 {
     using System;
     using System.Linq;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Represents an algorithm of pressure distribution. 

@@ -4,7 +4,7 @@ namespace BRASAREX.AirflowProperties
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Представляет алгоритм распределения расходов.

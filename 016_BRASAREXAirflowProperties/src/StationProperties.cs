@@ -67,7 +67,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static bool StationQIsUserDefined(this MineSoftShell.Common.IRibItem ribItem)
+        public static bool StationQIsUserDefined(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -86,7 +86,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <param name="value">Значение</param>
         /// <exception cref="ArgumentNullException"></exception>
-        public static void SetStationQIsUserDefined(this MineSoftShell.Common.IRibItem ribItem, bool value)
+        public static void SetStationQIsUserDefined(this BRASAREX.WelmeRen.Common.IRibItem ribItem, bool value)
         {
             if (ribItem == null)
             {
@@ -103,7 +103,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Участок</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static double? StationUserDefinedQ(this MineSoftShell.Common.IRibItem ribItem)
+        public static double? StationUserDefinedQ(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -127,7 +127,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Участок</param>
         /// <param name="q">Расход</param>
         /// <exception cref="ArgumentNullException"></exception>
-        public static void SetStationUserDefinedQ(this MineSoftShell.Common.IRibItem ribItem, double? q)
+        public static void SetStationUserDefinedQ(this BRASAREX.WelmeRen.Common.IRibItem ribItem, double? q)
         {
             if (ribItem == null)
             {
@@ -146,7 +146,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double AirVelocity(this MineSoftShell.Common.IRibItem ribItem)
+        private static double AirVelocity(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -169,7 +169,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static StationCrossSectionTypes CrossSectionType(this MineSoftShell.Common.IRibItem ribItem)
+        private static StationCrossSectionTypes CrossSectionType(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -208,7 +208,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double UserDefinedCrossSectionArea(this MineSoftShell.Common.IRibItem ribItem)
+        private static double UserDefinedCrossSectionArea(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -238,7 +238,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double CircleDiameter(this MineSoftShell.Common.IRibItem ribItem)
+        private static double CircleDiameter(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -261,7 +261,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double RectangleSizeA(this MineSoftShell.Common.IRibItem ribItem)
+        private static double RectangleSizeA(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -282,7 +282,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double RectangleSizeB(this MineSoftShell.Common.IRibItem ribItem)
+        private static double RectangleSizeB(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -303,7 +303,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double TrapeziumSizeA(this MineSoftShell.Common.IRibItem ribItem)
+        private static double TrapeziumSizeA(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -324,7 +324,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double TrapeziumSizeB(this MineSoftShell.Common.IRibItem ribItem)
+        private static double TrapeziumSizeB(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -345,7 +345,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double ArcSizeA(this MineSoftShell.Common.IRibItem ribItem)
+        private static double ArcSizeA(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -366,7 +366,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double ArcSizeB(this MineSoftShell.Common.IRibItem ribItem)
+        private static double ArcSizeB(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -387,7 +387,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        private static double ArcSizeC(this MineSoftShell.Common.IRibItem ribItem)
+        private static double ArcSizeC(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -409,7 +409,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static bool StationQIsPrecise(this MineSoftShell.Common.IRibItem ribItem)
+        public static bool StationQIsPrecise(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -428,7 +428,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <param name="qIsPrecise">Значение</param>
         /// <exception cref="ArgumentNullException"></exception>
-        public static void SetStationQIsPrecise(this MineSoftShell.Common.IRibItem ribItem, bool qIsPrecise)
+        public static void SetStationQIsPrecise(this BRASAREX.WelmeRen.Common.IRibItem ribItem, bool qIsPrecise)
         {
             if (ribItem == null)
             {
@@ -444,7 +444,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static bool StationIsUsedInCalculation(this MineSoftShell.Common.IRibItem ribItem)
+        public static bool StationIsUsedInCalculation(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -463,7 +463,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция воздухораспределения</param>
         /// <param name="isUsed">Значение</param>
         /// <exception cref="ArgumentNullException"></exception>
-        public static void SetStationIsUsedInCalculation(this MineSoftShell.Common.IRibItem ribItem, bool isUsed)
+        public static void SetStationIsUsedInCalculation(this BRASAREX.WelmeRen.Common.IRibItem ribItem, bool isUsed)
         {
             if (ribItem == null)
             {
@@ -479,7 +479,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static double? CalculateStationQ(this MineSoftShell.Common.IRibItem ribItem)
+        public static double? CalculateStationQ(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -492,7 +492,7 @@ namespace BRASAREX.AirflowProperties
 
             // Only the most recent airflow measurement is used. Null means the station has no such
             // measurement.
-            return MineSoftShell.Common.IoC.Measurements.LastMeasurement(ribItem.Id, MineSoftShell.Common.AirQQuantity.IdValue)?.MeasuredValue();
+            return BRASAREX.WelmeRen.Common.IoC.Measurements.LastMeasurement(ribItem.Id, BRASAREX.WelmeRen.Common.AirQQuantity.IdValue)?.MeasuredValue();
         }
         
         /// <summary>
@@ -501,7 +501,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static double? CalculateCrossSectionArea(this MineSoftShell.Common.IRibItem ribItem)
+        public static double? CalculateCrossSectionArea(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -512,7 +512,7 @@ namespace BRASAREX.AirflowProperties
 
             // Area is computed from the latest airflow measurement, not from the legacy
             // cross-section fields. Those fields are only read while converting.
-            var lastMeasurement = MineSoftShell.Common.IoC.Measurements.LastMeasurement(ribItem.Id, MineSoftShell.Common.AirQQuantity.IdValue);
+            var lastMeasurement = BRASAREX.WelmeRen.Common.IoC.Measurements.LastMeasurement(ribItem.Id, BRASAREX.WelmeRen.Common.AirQQuantity.IdValue);
             return lastMeasurement == null ? (double?)null : MeasurementProps.CalculateCrossArea(lastMeasurement);
         }
         
@@ -522,7 +522,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="ribItem">Станция</param>
         /// <returns></returns>
         /// <exception cref="ArgumentNullException"></exception>
-        public static double? CalculateAirVelocity(this MineSoftShell.Common.IRibItem ribItem)
+        public static double? CalculateAirVelocity(this BRASAREX.WelmeRen.Common.IRibItem ribItem)
         {
             if (ribItem == null)
             {
@@ -533,7 +533,7 @@ namespace BRASAREX.AirflowProperties
 
             // Velocity also comes from the latest airflow measurement, so all three Calculate*
             // methods read the same record.
-            var lastMeasurement = MineSoftShell.Common.IoC.Measurements.LastMeasurement(ribItem.Id, MineSoftShell.Common.AirQQuantity.IdValue);
+            var lastMeasurement = BRASAREX.WelmeRen.Common.IoC.Measurements.LastMeasurement(ribItem.Id, BRASAREX.WelmeRen.Common.AirQQuantity.IdValue);
             return lastMeasurement == null ? (double?)null : MeasurementProps.AirVelocity(lastMeasurement);
         }
 
@@ -541,7 +541,7 @@ namespace BRASAREX.AirflowProperties
         /// Прочитать устаревшие измерения
         /// </summary>
         /// <param name="station"></param>
-        private static void ReadLegacyMeasurements(this MineSoftShell.Common.IRibItem station)
+        private static void ReadLegacyMeasurements(this BRASAREX.WelmeRen.Common.IRibItem station)
         {
             // Both branches end with the station marked as user-defined and its stored Q cleared,
             // so a second call finds no Q and adds nothing. Without that, every Calculate* call
@@ -553,14 +553,14 @@ namespace BRASAREX.AirflowProperties
                 {
                     // The user-entered airflow is moved into a measurement of the user-defined
                     // type, keyed by the station's Id.
-                    var measurement = new MineSoftShell.Common.Measurement
+                    var measurement = new BRASAREX.WelmeRen.Common.Measurement
                     {
                         ObjectId = station.Id,
                         TypeId = UserDefinedQMeasurementType.IdValue
                     };
                     measurement.SetQ(userDefinedQ.Value);
 
-                    MineSoftShell.Common.IoC.Measurements.AddMeasurement(measurement);
+                    BRASAREX.WelmeRen.Common.IoC.Measurements.AddMeasurement(measurement);
                     // Clearing the stored Q after adding the measurement keeps it from being
                     // converted again on the next read.
                     station.SetStationUserDefinedQ(null);
@@ -571,7 +571,7 @@ namespace BRASAREX.AirflowProperties
                 // The station is not user-defined, so its legacy velocity and all section sizes
                 // are copied into one velocity-and-area measurement. Sizes for shapes other than
                 // the selected type are stored as well.
-                var measurement = new MineSoftShell.Common.Measurement
+                var measurement = new BRASAREX.WelmeRen.Common.Measurement
                 {
                     ObjectId = station.Id,
                     TypeId = QByVAndSMeasurementType.IdValue
@@ -591,7 +591,7 @@ namespace BRASAREX.AirflowProperties
                 measurement.SetArcSizeB(station.ArcSizeB());
                 measurement.SetArcSizeC(station.ArcSizeC());
 
-                MineSoftShell.Common.IoC.Measurements.AddMeasurement(measurement);
+                BRASAREX.WelmeRen.Common.IoC.Measurements.AddMeasurement(measurement);
 
                 // Setting the flag to true sends later calls into the first branch. There the
                 // stored Q is null, so no further velocity-and-area measurement is created from

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirflowProperties
 {
@@ -14,8 +14,8 @@ namespace BRASAREX.AirflowProperties
         /// AirflowCalculationViewer assembly, so that assembly must be loadable when this type is
         /// first used.
         /// </summary>
-        private static readonly DrawingImage _categoryIcon = UIHelpers.LoadDrawing("pack://application:,,,/AirflowCalculationViewer;component/Images/view_model_data_new_32.xaml");
-        private static readonly DrawingImage _smallCategoryIcon = UIHelpers.LoadDrawing("pack://application:,,,/AirflowCalculationViewer;component/Images/view_model_data_new_16.xaml");
+        private static readonly DrawingImage _categoryIcon = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/view_model_data_new_32.xaml");
+        private static readonly DrawingImage _smallCategoryIcon = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/view_model_data_new_16.xaml");
 
         /// <summary>
         /// Fixed id for the output-data category; it must stay constant and differ from the

@@ -1,5 +1,5 @@
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirflowProperties
 {
@@ -17,6 +17,6 @@ namespace BRASAREX.AirflowProperties
         /// </summary>
         public override double GroupIndex => 3.0;
 
-        public override ImageSource GroupIcon => UIHelpers.LoadDrawing("pack://application:,,,/RallaTec;component/Resources/Images/emergency_response_plan_16.xaml");
+        public override ImageSource GroupIcon => UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Resources/Images/emergency_response_plan_16.xaml");
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirflowProperties
 {
@@ -19,6 +19,6 @@ namespace BRASAREX.AirflowProperties
         /// </summary>
         public override double CategoryIndex => 6.0;
 
-        public override ImageSource LargeCategoryIcon => UIHelpers.LoadDrawing("pack://application:,,,/RallaTec;component/Resources/Images/source_data_heat_32.xaml");
+        public override ImageSource LargeCategoryIcon => UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Resources/Images/source_data_heat_32.xaml");
     }
 }

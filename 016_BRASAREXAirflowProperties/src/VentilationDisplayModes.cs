@@ -14,7 +14,7 @@ namespace BRASAREX.AirflowProperties
 
         public override ImageSource GroupIcon =>
             UIHelpers.LoadDrawing(
-                "pack://application:,,,/RallaTec;component/Resources/Images/ventilation_group_16.xaml");
+                "pack://application:,,,/BRASAREX;component/Resources/Images/ventilation_group_16.xaml");
     }
 
     public abstract class FanInputDataCategoryDisplayMode : VentilationGroupDisplayMode
@@ -34,11 +34,11 @@ namespace BRASAREX.AirflowProperties
 
         public override ImageSource LargeCategoryIcon =>
             UIHelpers.LoadDrawing(
-                "pack://application:,,,/RallaTec;component/Resources/Images/source_data_ventilation_32.xaml");
+                "pack://application:,,,/BRASAREX;component/Resources/Images/source_data_ventilation_32.xaml");
 
         public override ImageSource SmallCategoryIcon =>
             UIHelpers.LoadDrawing(
-                "pack://application:,,,/RallaTec;component/Resources/Images/source_data_ventilation_16.xaml");
+                "pack://application:,,,/BRASAREX;component/Resources/Images/source_data_ventilation_16.xaml");
     }
 
     public abstract class FanModelDataDisplayMode : VentilationGroupDisplayMode
@@ -53,10 +53,10 @@ namespace BRASAREX.AirflowProperties
         static FanModelDataDisplayMode()
         {
             _categoryIcon = UIHelpers.LoadDrawing(
-              "pack://application:,,,/AirflowCalculationViewer;component/Images/view_model_data_new_32.xaml");
+              "pack://application:,,,/BRASAREX;component/Images/view_model_data_new_32.xaml");
 
             _smallCategoryIcon = UIHelpers.LoadDrawing(
-                "pack://application:,,,/AirflowCalculationViewer;component/Images/view_model_data_new_16.xaml");
+                "pack://application:,,,/BRASAREX;component/Images/view_model_data_new_16.xaml");
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BRASAREX.MineSoft.Auxiliary.Extensions;
+using BRASAREX;
 
 namespace BRASAREX.WelmeRen.Common
 {

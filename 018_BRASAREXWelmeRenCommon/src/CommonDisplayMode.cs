@@ -21,7 +21,7 @@ namespace BRASAREX.WelmeRen.Common
 
 		public override ImageSource GroupIcon {
 			get {
-				return UIHelpers.LoadDrawing("pack://application:,,,/RallaTec;component/Resources/Images/instead_of_general_16x16.xaml");
+				return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Resources/Images/instead_of_general_16x16.xaml");
 			}
 		}
 	}

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.WelmeRen.Common.Localization;
-using BRASAREX.PackageCommon;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX;
 using PLS.Messages;
 using System.Windows.Input;
 

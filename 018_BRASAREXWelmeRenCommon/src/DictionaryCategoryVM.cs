@@ -4,7 +4,7 @@ namespace BRASAREX.WelmeRen.Common
     using System.Collections.ObjectModel;
     using System.Linq;
 
-    using BRASAREX.ProductLicensingServer.Messages;
+    using BRASAREX;
 
     internal class DictionaryCategoryVM : ViewModelBase
     {

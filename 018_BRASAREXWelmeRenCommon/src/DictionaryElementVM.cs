@@ -1,7 +1,7 @@
 namespace BRASAREX.WelmeRen.Common
 {
 	using System;
-    using BRASAREX.ProductLicensingServer.Messages;
+    using BRASAREX;
 
     /// <summary>
     /// Класс, представляющий элемент словаря.

@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Serialization;
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX;
 
 namespace BRASAREX.WelmeRen.Common
 {

@@ -6,8 +6,8 @@ namespace BRASAREX.WelmeRen.Common
     using System.Linq;
     using System.Windows;
     using System.Xml.Serialization;
-    using BRASAREX.ProductLicensingServer.Messages;
-    using BRASAREX.WelmeRen.Common.Properties;
+    using BRASAREX;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Окно для отображения словаря.

@@ -8,8 +8,8 @@ namespace BRASAREX.WelmeRen.Common
     using System.Windows;
     using System.Windows.Input;
     using Ninject;
-    using BRASAREX.ProductLicensingServer.Messages;
-    using BRASAREX.WelmeRen.Common.Properties;
+    using BRASAREX;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// ViewModel для окна со словарем.

@@ -33,14 +33,14 @@ namespace BRASAREX.WelmeRen.Common
 		public override ImageSource LargeCategoryIcon
 		{
 			get {
-				return UIHelpers.LoadDrawing("pack://application:,,,/EmergencyResponsePlan;component/Images/emergency_response_plan_32.xaml");
+				return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/emergency_response_plan_32.xaml");
 			}
 		}
 
 		public override ImageSource SmallCategoryIcon
 		{
 			get {
-				return UIHelpers.LoadDrawing("pack://application:,,,/EmergencyResponsePlan;component/Images/emergency_response_plan_16.xaml");
+				return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/emergency_response_plan_16.xaml");
 			}
 		}
 	}

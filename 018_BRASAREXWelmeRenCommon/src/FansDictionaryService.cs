@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BRASAREX.WelmeRen.Common.Services.Dictionary;
+using BRASAREX.WelmeRen.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX;
 
 namespace BRASAREX.WelmeRen.Common
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX;
 using NLog;
 
 namespace BRASAREX.WelmeRen.Common

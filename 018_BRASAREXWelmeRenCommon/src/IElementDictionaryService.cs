@@ -1,4 +1,4 @@
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX;
 
 namespace BRASAREX.WelmeRen.Common
 {

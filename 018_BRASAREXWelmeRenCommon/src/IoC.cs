@@ -1,6 +1,5 @@
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Common.MessageService;
-using BRASAREX.WelmeRen.Common.Services.Dictionary;
 using Ninject;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX;
 using NLog;
 
 namespace BRASAREX.WelmeRen.Common

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Globalization;
-using BRASAREX.WelmeRen.Common.Services.Dictionary;
+using BRASAREX.WelmeRen.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using BRASAREX.ProductLicensingServer.Messages;
+using BRASAREX;
 
 namespace BRASAREX.WelmeRen.Common
 {

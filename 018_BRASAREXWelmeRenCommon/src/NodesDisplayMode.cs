@@ -42,7 +42,7 @@ namespace BRASAREX.WelmeRen.Common
 		public override ImageSource SmallCategoryIcon
 		{
 			get {
-				return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX.WelmeRen.Common;component/Images/display_nodes_new_16.xaml");
+				return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/display_nodes_new_16.xaml");
 			}
 		}
 

@@ -1,5 +1,5 @@
 using BRASAREX.WelmeRen.Common.Annotations;
-using BRASAREX.WelmeRen.Common.Properties;
+using BRASAREX.WelmeRen.Common;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,7 +1,7 @@
 namespace BRASAREX.WelmeRen.Common
 {
     using System.Collections.Generic;
-    using BRASAREX.ProductLicensingServer.Messages;
+    using BRASAREX;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System;

@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace BRASAREX.WelmeRen.Common
 {
-    using BRASAREX.ProductLicensingServer.Messages;
+    using BRASAREX;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using BRASAREX.WelmeRen.Common.Annotations;
-using BRASAREX.WelmeRen.Common.Properties;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.WelmeRen.Common
 {

@@ -1,8 +1,6 @@
 namespace BRASAREX.WelmeRen.Common
 {
-    using BRASAREX.WelmeRen.Assets;
-    using BRASAREX.WelmeRen.VisualObjects;
-    using BRASAREX.WelmeRen.VisualObjects.Rib;
+    using BRASAREX;
     using Ninject;
     using PLS.WelmeRen.Common;
     using PLS.Modularity.BaseClasses;

@@ -1,6 +1,6 @@
 namespace BRASAREX.WelmeRen.Common
 {
-    using BRASAREX.ProductLicensingServer.Messages;
+    using BRASAREX;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System;

@@ -1,6 +1,6 @@
 namespace BRASAREX.WelmeRen.Common
 {
-    using BRASAREX.WelmeRen.VisualObjects;
+    using BRASAREX;
     using PLS.Modularity.BaseClasses;
     using System.Collections.Generic;
     using System.Linq;

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-using BRASAREX.WelmeRen.Common.Shell.Services.OptionsService;
+using BRASAREX.WelmeRen.Common;
 
 using Ninject;
 

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common.Annotations;
-using BRASAREX.WelmeRen.Common.Subsystems;
+using BRASAREX.WelmeRen.Common;
 using Ninject;
 
 // ReSharper disable CheckNamespace

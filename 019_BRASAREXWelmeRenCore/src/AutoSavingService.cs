@@ -1,6 +1,6 @@
 namespace BRASAREX.WelmeRen.Core
 {
-    using Common;
+    using BRASAREX.WelmeRen.Common;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Security;

@@ -4,7 +4,7 @@ namespace BRASAREX.WelmeRen.Core
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
-    using Common;
+    using BRASAREX.WelmeRen.Common;
     using BRASAREX.AirflowProperties;
 
     /// <summary>

@@ -1,8 +1,5 @@
 using System;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.ClrHelpers;
-using BRASAREX.WelmeRen.Common.Geometry;
-using BRASAREX.WelmeRen.Common.Physics;
 
 namespace BRASAREX.WelmeRen.Core
 {

@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Document;
 using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Precautions_List;
 using BRASAREX.WelmeRen.Core.Services;
 using NLog;

@@ -6,7 +6,7 @@ namespace BRASAREX.WelmeRen.Core
     using System.Linq;
     using System.Windows;
     using System.Windows.Media;
-    using Common;
+    using BRASAREX.WelmeRen.Common;
     using Ninject;
 
     public class Rib : VisualObjectWithIndicators, IRib, ITopLayerLevelObject, ILayerLevelObject, IVisualObject, IPropertyBag, IObjectWithId, IDirectedVisualObject, ITextSearchable, IVisualObjectWithIndicators, IObjectWithCustomFields, ICloneable

@@ -1,7 +1,6 @@
-using BRASAREX.WelmeRen.Common.Properties;
+using BRASAREX.WelmeRen.Common;
 using System.Collections.Generic;
 using System.Linq;
-using BRASAREX.WelmeRen.Common;
 using System.ComponentModel;
 using Ninject;
 

@@ -2,8 +2,8 @@ namespace BRASAREX.PipeProperties
 {
     using System;
     using System.Globalization;
-    using AirflowProperties;
-    using MineSoftShell.Common;
+    using BRASAREX.AirflowProperties;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Extension methods for retrieving and updating <see cref="IRibItem"/> objects.

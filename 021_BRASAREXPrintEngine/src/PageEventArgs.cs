@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.PrintEngine.Annotations;
+using BRASAREX.PrintEngine;
 
 namespace BRASAREX.PrintEngine
 {

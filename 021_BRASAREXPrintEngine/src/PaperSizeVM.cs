@@ -1,8 +1,8 @@
 using System;
 using System.Drawing.Printing;
 using System.Windows;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.PrintEngine.Annotations;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.PrintEngine;
 
 namespace BRASAREX.PrintEngine
 {

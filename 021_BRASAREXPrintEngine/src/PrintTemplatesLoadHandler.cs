@@ -3,9 +3,9 @@ namespace BRASAREX.PrintEngine
     /// <summary>
     /// Loads the shared service instance; mergeOption is passed through unchanged.
     /// </summary>
-    public class PrintTemplatesLoadHandler : GarsaVoShell.Common.ILoadHandler
+    public class PrintTemplatesLoadHandler : BRASAREX.WelmeRen.Common.ILoadHandler
     {
-        public void Load(GarsaVoShell.Common.IDataProvider dataProvider, bool mergeOption)
+        public void Load(BRASAREX.WelmeRen.Common.IDataProvider dataProvider, bool mergeOption)
         {
             PrintTemplatesService.Default.Load(dataProvider, mergeOption);
         }

@@ -33,7 +33,7 @@ namespace BRASAREX.FileDataProvider
         /// <summary>
         /// Иконка команды.
         /// </summary>
-        public override ImageSource Icon => UIHelpers.LoadDrawing("pack://application:,,,/FileDataProvider;component/Images/add_from_file_16.xaml");
+        public override ImageSource Icon => UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/add_from_file_16.xaml");
 
         /// <summary>
         /// Выполнить команду.

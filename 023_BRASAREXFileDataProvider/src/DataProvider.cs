@@ -9,10 +9,10 @@ using System.Text;
 using System.Windows;
 using System.Xml;
 using BRASAREX.AirflowProperties;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.MessageService;
-using BRASAREX.GarsaVoShell.Common.Shell.Services.Backgrounds;
-using BRASAREX.GarsaVoShell.Common.Shell.Services.MessageService.Messages;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.MessageService;
+using BRASAREX.WelmeRen.Common.Shell.Services.Backgrounds;
+using BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages;
 using Microsoft.Win32;
 using Ninject;
 

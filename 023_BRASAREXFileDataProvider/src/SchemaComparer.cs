@@ -66,7 +66,7 @@ namespace BRASAREX.FileDataProvider
             var yDistortion = GetDoubleOption(options, "OYDistortion");
             var zAngle = GetDoubleOption(options, "OverheadAngle");
             var zDistortion = GetDoubleOption(options, "OZDistortion");
-            IoC.MessageMediator.Send(new MineSoftShell.Common.Shell.Services.MessageService.Messages.ApplyProjectionSettingsMessage(
+            IoC.MessageMediator.Send(new BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.ApplyProjectionSettingsMessage(
                 projectionType,
                 northAngle,
                 xoyAngle,
@@ -78,7 +78,7 @@ namespace BRASAREX.FileDataProvider
 
         private void RestoreProjectionSettings()
         {
-            IoC.MessageMediator.Send(new MineSoftShell.Common.Shell.Services.MessageService.Messages.ApplyProjectionSettingsMessage(
+            IoC.MessageMediator.Send(new BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.ApplyProjectionSettingsMessage(
                 _projectionType,
                 _northAngle,
                 _xoyAngle,

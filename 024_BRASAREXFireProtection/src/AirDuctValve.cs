@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.PipeProperties;
 using System;
 using System.Windows;
@@ -145,7 +145,7 @@ namespace BRASAREX.FireProtection
         {
             get
             {
-                return UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/a46.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a46.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

@@ -76,7 +76,7 @@ internal class ConnectionPointFireExtinguishingTechnique : RibItemTemplateBase
     public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Connection point for fire extinguishing technique" : "Пункт подключения пожаротушащей техники";
     public override string CategoryName => IoC.Language.Text(FireProtectionText.FireProtectionId);
     public override Guid? CreationModeId => DisplayCoalFireProtectionMode.ModeId;
-    public override ImageSource? IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/ppt.png", UriKind.RelativeOrAbsolute);
+    public override ImageSource? IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/ppt.png", UriKind.RelativeOrAbsolute);
     public override bool IsVisible => IoC.Scene.HasDisplayModeEnabled(DisplayCoalFireProtectionMode.ModeId) && base.IsVisible;
     public override bool IsDisabledByDefault => true;
 

@@ -1,6 +1,6 @@
 namespace BRASAREX.FireProtection
 {
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using System;
     using System.Windows;
     using System.Windows.Media;
@@ -100,7 +100,7 @@ namespace BRASAREX.FireProtection
 
         // Иконка для отображения в интерфейсе 
         public override ImageSource IconSource => UIHelpers.CreateImageSource(
-                "pack://application:,,,/FireProtection;component/Images/uphvm.png", UriKind.RelativeOrAbsolute);
+                "pack://application:,,,/BRASAREX;component/Images/uphvm.png", UriKind.RelativeOrAbsolute);
 
 
         /// <summary>

@@ -93,7 +93,7 @@ namespace BRASAREX.FireProtection
         {
             get
             {
-                return UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/water_tap_16.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/water_tap_16.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

@@ -1,6 +1,6 @@
 namespace BRASAREX.FireProtection
 {
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using BRASAREX.PipeProperties;
     using System;
     using System.Linq;

@@ -1,6 +1,6 @@
 namespace BRASAREX.FireProtection
 {
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using System;
     using System.Collections.Generic;
 

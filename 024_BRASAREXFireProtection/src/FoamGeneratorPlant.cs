@@ -67,6 +67,6 @@ namespace BRASAREX.FireProtection
         public override Guid? CreationModeId => DisplayCoalFireProtectionMode.ModeId;
 
         public override System.Windows.Media.ImageSource IconSource =>
-            UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/a11.png", UriKind.RelativeOrAbsolute);
+            UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a11.png", UriKind.RelativeOrAbsolute);
     }
 }

@@ -98,7 +98,7 @@ namespace BRASAREX.FireProtection
         {
             get
             {
-                return UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/a48.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a48.png", UriKind.RelativeOrAbsolute);
             }
         }
 

@@ -70,6 +70,6 @@ namespace BRASAREX.FireProtection
 
         public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/tv_16.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/tv_16.png", UriKind.RelativeOrAbsolute);
     }
 }

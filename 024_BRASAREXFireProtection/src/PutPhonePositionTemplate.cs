@@ -67,6 +67,6 @@ namespace BRASAREX.FireProtection
 
         public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/a4.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a4.png", UriKind.RelativeOrAbsolute);
     }
 }

@@ -4,7 +4,7 @@ namespace BRASAREX.FireProtection
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Media;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Toolbox template for the fire-sandbox materials point, drawn from a single static group of

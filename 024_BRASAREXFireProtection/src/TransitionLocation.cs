@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;    
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.PipeProperties;
 
 namespace BRASAREX.FireProtection
@@ -60,7 +60,7 @@ namespace BRASAREX.FireProtection
         {
             get
             {
-                return UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/duct_connector_16.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/duct_connector_16.png", UriKind.RelativeOrAbsolute);
             }
         }
 

@@ -59,7 +59,7 @@ namespace BRASAREX.FireProtection
         {
             get
             {
-                return UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/vgk.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/vgk.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

@@ -79,7 +79,7 @@ internal class VGKStationaryPoint : RibItemTemplateBase
     /// The icon comes from a packed image in the FireProtection assembly, not from the drawing. The
     /// path must match the resource name.
     /// </summary>
-    public override ImageSource? IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/vgks.png", UriKind.RelativeOrAbsolute);
+    public override ImageSource? IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/vgks.png", UriKind.RelativeOrAbsolute);
 
     #endregion
 }

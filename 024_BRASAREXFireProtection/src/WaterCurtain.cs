@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;    
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.FireProtection
 {
@@ -138,7 +138,7 @@ namespace BRASAREX.FireProtection
 		{
 			get
 			{
-				return UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/water_screen_16.png", UriKind.RelativeOrAbsolute);
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/water_screen_16.png", UriKind.RelativeOrAbsolute);
 			}
 		}
 

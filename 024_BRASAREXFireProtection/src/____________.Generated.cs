@@ -2,7 +2,7 @@ namespace BRASAREX.FireProtection {
     using System;
     using System.Windows;
     using System.Windows.Media;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using BRASAREX.PipeProperties;
     /// <summary>Пожарный кран.</summary>
     internal class ПожарныйКран : RibItemTemplateBase {
@@ -66,7 +66,7 @@ namespace BRASAREX.FireProtection {
         public override Guid? CreationModeId => DisplayPipesAndDuctsMode.ModeId;
 
         /// <inheritdoc/>
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/water_tap_16.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/water_tap_16.png", UriKind.RelativeOrAbsolute);
 
         /// <inheritdoc/>
         public override bool HasPropertyEnabled(string propertyName) {

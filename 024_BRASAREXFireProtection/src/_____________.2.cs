@@ -34,7 +34,7 @@ namespace BRASAREX.FireProtection
 
         public override string CategoryName => IoC.Language.Text(FireProtectionText.FireProtectionId);
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/duct_connector_16.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/duct_connector_16.png", UriKind.RelativeOrAbsolute);
 
         public override bool HasPropertyEnabled(string propertyName)
         {

@@ -88,7 +88,7 @@ namespace BRASAREX.FireProtection
 
         public override string CategoryName => IoC.Language.Text(FireProtectionText.FireProtectionId);
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/water_screen_16.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/water_screen_16.png", UriKind.RelativeOrAbsolute);
 
         public override bool HasPropertyEnabled(string propertyName)
         {

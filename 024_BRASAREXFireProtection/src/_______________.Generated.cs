@@ -2,7 +2,7 @@ namespace BRASAREX.FireProtection {
     using System;
     using System.Windows;
     using System.Windows.Media;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     /// <summary>Пункт радиосвязи.</summary>
     internal class ПунктРадиосвязи : RibItemTemplateBase {
         private static readonly StreamGeometry Geometry;
@@ -61,6 +61,6 @@ namespace BRASAREX.FireProtection {
         public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
         /// <inheritdoc/>
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/a27.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a27.png", UriKind.RelativeOrAbsolute);
     }
 }

@@ -2,7 +2,7 @@ namespace BRASAREX.FireProtection {
     using System;
     using System.Windows;
     using System.Windows.Media;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using BRASAREX.PipeProperties;
     /// <summary>Задвижка на водопроводе.</summary>
     internal class ЗадвижкаНаВодопроводе : RibItemTemplateBase {
@@ -80,7 +80,7 @@ namespace BRASAREX.FireProtection {
         public override double Scale => 1.512;
 
         /// <inheritdoc/>
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/a46.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a46.png", UriKind.RelativeOrAbsolute);
 
         /// <inheritdoc/>
         public override bool HasPropertyEnabled(string propertyName) {

@@ -80,7 +80,7 @@ namespace BRASAREX.FireProtection
 
         public override double Scale => 1.512;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/a48.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a48.png", UriKind.RelativeOrAbsolute);
 
         /// <summary>
         /// Enables segment alignment and the general-purpose property. Other names fall through to

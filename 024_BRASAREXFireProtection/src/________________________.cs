@@ -95,7 +95,7 @@ namespace BRASAREX.FireProtection
 
         public override double Scale => 1.512;
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/FireProtection;component/Images/a12.png", UriKind.RelativeOrAbsolute);
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a12.png", UriKind.RelativeOrAbsolute);
 
         public override bool HasPropertyEnabled(string propertyName)
         {

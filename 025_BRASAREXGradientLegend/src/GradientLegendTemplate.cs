@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.GradientLegend
 {
@@ -51,12 +51,12 @@ namespace BRASAREX.GradientLegend
     /// <summary>
     /// Иконка шаблона в списке шаблонов.
     /// </summary>
-    private static DrawingImage _icon = UIHelpers.LoadDrawing("pack://application:,,,/GradientLegend;component/Images/gradient_legend_32.xaml");
+    private static DrawingImage _icon = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/gradient_legend_32.xaml");
 
     /// <summary>
     /// Маленькая иконка шаблона в списке шаблонов.
     /// </summary>
-    private static DrawingImage _smallIcon = UIHelpers.LoadDrawing("pack://application:,,,/GradientLegend;component/Images/gradient_legend_16.xaml");
+    private static DrawingImage _smallIcon = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/gradient_legend_16.xaml");
 
     /// <summary>
     /// Код шаблона узла.

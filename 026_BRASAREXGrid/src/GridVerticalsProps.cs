@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.Grid
 {
@@ -10,7 +10,7 @@ namespace BRASAREX.Grid
     /// </summary>
     internal partial class GridVerticalsProps : UserControl, IVisualObjectPropertiesSection
     {
-        BRASAREX.GarsaVoShell.Common.INode _node = null;
+        BRASAREX.WelmeRen.Common.INode _node = null;
 
         public GridVerticalsProps()
         {
@@ -55,7 +55,7 @@ namespace BRASAREX.Grid
         public bool IsApplicable(IVisualObject visualObject)
         {
             // Only nodes with item code 1007 get this section.
-            return (visualObject is BRASAREX.GarsaVoShell.Common.INode node && node.ItemCode == 1007);
+            return (visualObject is BRASAREX.WelmeRen.Common.INode node && node.ItemCode == 1007);
         }
 
         public void RegisterEventHandlers()
@@ -67,7 +67,7 @@ namespace BRASAREX.Grid
             if (visualObject == null)
                 throw new ArgumentNullException("visualObject");
 
-            _node = visualObject as BRASAREX.GarsaVoShell.Common.INode;
+            _node = visualObject as BRASAREX.WelmeRen.Common.INode;
 
             if (_node == null)
                 return;
@@ -89,7 +89,7 @@ namespace BRASAREX.Grid
         /// <summary>
         /// Записывает данные из компонетов интерфейса в узел
         /// </summary>
-        public BRASAREX.GarsaVoShell.Common.ISceneCommand Save()
+        public BRASAREX.WelmeRen.Common.ISceneCommand Save()
         {
             if (_node == null)
                 return null;

@@ -1,6 +1,6 @@
 namespace BRASAREX.Grid
 {
-using GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using System;
 using System.Collections.Generic;
 

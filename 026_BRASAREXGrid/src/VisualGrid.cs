@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Common;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Common;
 
 namespace BRASAREX.Grid
 {
@@ -15,7 +15,7 @@ namespace BRASAREX.Grid
 		private double _titlesMinX, _titlesMinY, _titlesMaxX, _titlesMaxY;
 		public const int CodeValue = 1007;
 
-		private static ImageSource _icon = UIHelpers.LoadDrawing("pack://application:,,,/Grid;component/Images/grid_new_32.xaml");
+		private static ImageSource _icon = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/grid_new_32.xaml");
 
 		public double RotationAngle { get; set; }
 
@@ -72,7 +72,7 @@ namespace BRASAREX.Grid
 
 		private void Action(MessageService.Message message)
 		{
-			BRASAREX.GarsaVoShell.Common.Shell.Services.MessageService.Messages.ChangeSchemeScaleFactorMessage changeSchemeScaleFactorMessage = message as BRASAREX.GarsaVoShell.Common.Shell.Services.MessageService.Messages.ChangeSchemeScaleFactorMessage;
+			BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.ChangeSchemeScaleFactorMessage changeSchemeScaleFactorMessage = message as BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.ChangeSchemeScaleFactorMessage;
 			if (changeSchemeScaleFactorMessage != null)
 			{
 				// The factor is multiplied rather than replaced, so successive scheme scale

@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Fluent;
 using System;
 using System.Windows;
@@ -70,6 +70,6 @@ namespace BRASAREX.Heat
 			IoC.LanguageIsEnglish ? "Cooler" : "Установка холодильная";
 
 		public override ImageSource IconSource =>
-			UIHelpers.CreateImageSource(@"pack://application:,,,/HeatViewer;component/Images/refrigerator.png", UriKind.RelativeOrAbsolute);
+			UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/refrigerator.png", UriKind.RelativeOrAbsolute);
 	}
 }

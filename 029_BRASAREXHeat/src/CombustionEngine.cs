@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Fluent;
 using System;
 using System.Windows;
@@ -79,6 +79,6 @@ namespace BRASAREX.Heat
 			IoC.LanguageIsEnglish ? "Motor equipment" : "Самоходное двигательное оборудование";
 
 		public override ImageSource IconSource =>
-			UIHelpers.CreateImageSource(@"pack://application:,,,/HeatViewer;component/Images/combustion_engine_16.png", UriKind.RelativeOrAbsolute);
+			UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/combustion_engine_16.png", UriKind.RelativeOrAbsolute);
 	}
 }

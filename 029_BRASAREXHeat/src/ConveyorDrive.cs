@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Fluent;
 using System;
 using System.Linq;
@@ -33,7 +33,7 @@ namespace BRASAREX.Heat
 			IoC.LanguageIsEnglish ? "Conveyor drive" : "Привод конвейера";
 
 		public override ImageSource IconSource =>
-			UIHelpers.CreateImageSource(@"pack://application:,,,/HeatViewer;component/Images/conveyor_drive_16.png", UriKind.RelativeOrAbsolute);
+			UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/conveyor_drive_16.png", UriKind.RelativeOrAbsolute);
 
 		public override void OnRender(DrawingContext ctx)
 		{

@@ -1,7 +1,6 @@
 using System;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Expert.HeatModel;
-using BRASAREX.WelmeRen.Expert.HeatSceneElements;
+using BRASAREX;
 
 namespace BRASAREX.Heat
 {

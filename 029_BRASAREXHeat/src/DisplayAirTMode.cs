@@ -1,8 +1,6 @@
 using System;
-using BRASAREX.WelmeRen.ModelView;
+using BRASAREX;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Expert.HeatSceneElements;
-using BRASAREX.WelmeRen.Expert.HeatModel;
 
 namespace BRASAREX.Heat
 {

@@ -1,7 +1,7 @@
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
 using System;
-using BRASAREX.WelmeRen.Expert.HeatModel;
+using BRASAREX;
 
 namespace BRASAREX.Heat
 {

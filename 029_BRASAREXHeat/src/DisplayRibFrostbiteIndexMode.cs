@@ -1,8 +1,7 @@
 using System;
-using BRASAREX.WelmeRen.ModelView;
+using BRASAREX;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.AirflowProperties;
-using BRASAREX.WelmeRen.Expert;
 
 namespace BRASAREX.Heat
 {

@@ -1,9 +1,7 @@
 using System;
 using BRASAREX.AirflowProperties;
-using BRASAREX.WelmeRen.ModelView;
+using BRASAREX;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Navigator;
-using BRASAREX.WelmeRen.Expert.HeatSceneElements;
 
 namespace BRASAREX.Heat
 {

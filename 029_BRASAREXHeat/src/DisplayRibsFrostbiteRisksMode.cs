@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using BRASAREX.WelmeRen.ModelView;
+using BRASAREX;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.AirflowProperties;
-using BRASAREX.WelmeRen.Common.Entity;
-using BRASAREX.WelmeRen.Expert;
-using BRASAREX.WelmeRen.Expert.HeatSceneElements;
 using System.ComponentModel;
 
 namespace BRASAREX.Heat

@@ -1,10 +1,7 @@
 using System;
-using BRASAREX.WelmeRen.ModelView;
+using BRASAREX;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.AirflowProperties;
-using BRASAREX.WelmeRen.Common.Entity;
-using BRASAREX.WelmeRen.Expert.HeatSceneElements;
-using BRASAREX.WelmeRen.Expert;
 using System.ComponentModel;
 
 namespace BRASAREX.Heat

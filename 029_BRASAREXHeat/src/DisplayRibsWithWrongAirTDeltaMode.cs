@@ -1,10 +1,7 @@
 using System;
 using BRASAREX.AirflowProperties;
-using BRASAREX.WelmeRen.ModelView;
+using BRASAREX;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Expert;
-using BRASAREX.WelmeRen.Expert.HeatSceneElements;
-using BRASAREX.WelmeRen.Expert.HeatModel;
 
 namespace BRASAREX.Heat
 {

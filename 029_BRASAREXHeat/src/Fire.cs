@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Fluent;
 
 namespace BRASAREX.Heat
@@ -52,6 +52,6 @@ namespace BRASAREX.Heat
 			IoC.LanguageIsEnglish ? "Fire" : "Пожар";
 
 		public override ImageSource IconSource =>
-			UIHelpers.CreateImageSource(@"pack://application:,,,/HeatViewer;component/Images/fire_16.png", UriKind.RelativeOrAbsolute);
+			UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/fire_16.png", UriKind.RelativeOrAbsolute);
 	}
 }

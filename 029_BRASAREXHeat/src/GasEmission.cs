@@ -107,6 +107,6 @@ namespace BRASAREX.Heat
 
         public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Gas emission" : "Выброс газа";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/HeatViewer;component/Images/gas_emission_16.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/gas_emission_16.png");
     }
 }

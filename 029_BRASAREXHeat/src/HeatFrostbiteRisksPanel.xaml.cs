@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using BRASAREX.AirflowProperties;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.Heat
 {

@@ -55,6 +55,6 @@ namespace BRASAREX.Heat
 
         public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Heater" : "Установка калориферная";
 
-        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/HeatViewer;component/Images/a35.png");
+        public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a35.png");
     }
 }

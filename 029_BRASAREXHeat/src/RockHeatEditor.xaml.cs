@@ -1,9 +1,9 @@
-using BRASAREX.Heat.Properties;
+using BRASAREX.Heat;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using Settings=BRASAREX.Heat.Properties.Settings;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 #nullable enable
 namespace BRASAREX.Heat
 {

@@ -1,5 +1,5 @@
 using System.Globalization;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.Heat
 {

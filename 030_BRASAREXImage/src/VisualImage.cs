@@ -3,8 +3,8 @@ using System.IO;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Shell.Services.Backgrounds;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Shell.Services.Backgrounds;
 
 namespace BRASAREX.Image
 {
@@ -46,7 +46,7 @@ namespace BRASAREX.Image
 
 		public override ImageSource Icon
 		{
-			get { return UIHelpers.LoadDrawing("pack://application:,,,/Image;component/Images/background_32.xaml"); }
+			get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/background_32.xaml"); }
 		}
 
 		/// <summary>

@@ -3,7 +3,7 @@ namespace BRASAREX.IndustrialControlSystem
     using System;
     using System.Windows;
     using System.Windows.Threading;
-    using GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Логика взаимодействия для IcsCalculationForm.xaml.

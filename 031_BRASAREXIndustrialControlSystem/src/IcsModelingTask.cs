@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using BRASAREX.WelmeRen.Common.UI.MapViewer;
 
 
 namespace BRASAREX.IndustrialControlSystem

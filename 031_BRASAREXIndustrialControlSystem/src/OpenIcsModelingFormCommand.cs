@@ -1,6 +1,6 @@
 namespace BRASAREX.IndustrialControlSystem
 {
-    using GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using System;
 
     /// <summary>

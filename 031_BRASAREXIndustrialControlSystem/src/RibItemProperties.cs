@@ -1,7 +1,7 @@
 namespace BRASAREX.IndustrialControlSystem
 {
-    using AirflowProperties;
-    using GarsaVoShell.Common;
+    using BRASAREX.AirflowProperties;
+    using BRASAREX.WelmeRen.Common;
     using System;
     using System.Collections.Generic;
     using System.Globalization;

@@ -3,7 +3,7 @@ namespace BRASAREX.IndustrialControlSystem
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Обработчик удаления вентиляционных дверей.

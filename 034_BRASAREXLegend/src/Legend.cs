@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using System.Linq;
 
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 using System.Windows;
 
@@ -41,7 +41,7 @@ namespace BRASAREX.Legend {
         /// a single refresh pass over all legends.
         /// </summary>
         static Legend() {
-            _icon = UIHelpers.LoadDrawing("pack://application:,,,/Legend;component/Images/legend_32.xaml");
+            _icon = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/legend_32.xaml");
             // Adding a node, rib or rib item can introduce a new symbol. Layer additions are
             // ignored here because a layer lists only once it holds visible ribs.
             IoC.Scene.VisualObjectAdded += (o, e) => {
@@ -95,8 +95,8 @@ namespace BRASAREX.Legend {
             }
         }
 
-        static void Action(GarsaVoShell.Common.MessageService.Message message) {
-            if (!(message is GarsaVoShell.Common.MessageService.UpdateLegendMessage))
+        static void Action(BRASAREX.WelmeRen.Common.MessageService.Message message) {
+            if (!(message is BRASAREX.WelmeRen.Common.MessageService.UpdateLegendMessage))
                 return;
             UpdateAllLegendsOnSchema();
         }

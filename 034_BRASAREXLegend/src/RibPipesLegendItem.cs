@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.Legend
 {

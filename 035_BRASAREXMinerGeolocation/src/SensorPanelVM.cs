@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.MinerGeolocation
 {
@@ -168,7 +168,7 @@ namespace BRASAREX.MinerGeolocation
         {
             get
             {
-                return UpdatingIsTurnedOn ? "pack://application:,,,/MinerGeolocation;component/Images/power_off.png" : "pack://application:,,,/MinerGeolocation;component/Images/power_on.png";
+                return UpdatingIsTurnedOn ? "pack://application:,,,/BRASAREX;component/Images/power_off.png" : "pack://application:,,,/BRASAREX;component/Images/power_on.png";
             }
         }
 

@@ -1,5 +1,5 @@
 using ClosedXML.Excel;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Microsoft.Win32;
 using System;
 using System.Windows;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Ninject;
 
 namespace BRASAREX.Note
@@ -111,7 +111,7 @@ namespace BRASAREX.Note
 		/// <summary>
 		/// Loaded once and shared by all note templates.
 		/// </summary>
-		static DrawingImage _icon = UIHelpers.LoadDrawing("pack://application:,,,/Note;component/Images/inscription_32.xaml");
+		static DrawingImage _icon = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/inscription_32.xaml");
 
 		public const int CodeValue = 1004;
 

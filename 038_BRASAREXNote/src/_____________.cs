@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Ninject.Modules;
 using BRASAREX.Note.UI.Position_Coordinates;
 

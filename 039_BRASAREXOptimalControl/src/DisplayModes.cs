@@ -37,12 +37,12 @@ namespace BRASAREX.OptimalControl
         {
             // The pack URI points at the OptimalControl assembly, so renaming that assembly or
             // moving the image breaks the icon.
-            get { return UIHelpers.LoadDrawing("pack://application:,,,/OptimalControl;component/Images/optimal_control_32.xaml"); }
+            get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/optimal_control_32.xaml"); }
         }
 
         public override ImageSource SmallCategoryIcon
         {
-            get { return UIHelpers.LoadDrawing("pack://application:,,,/OptimalControl;component/Images/optimal_control_16.xaml"); }
+            get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/optimal_control_16.xaml"); }
         }
     }
 

@@ -131,7 +131,7 @@ namespace BRASAREX.OptionalRibItems
 		{
 			get
 			{
-				return UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/a39.png", UriKind.RelativeOrAbsolute);
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a39.png", UriKind.RelativeOrAbsolute);
 			}
 		}
 	}

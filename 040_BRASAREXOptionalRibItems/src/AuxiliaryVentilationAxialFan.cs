@@ -92,7 +92,7 @@ namespace BRASAREX.OptionalRibItems
 		{
 			get
 			{
-				return UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/a17.png", UriKind.RelativeOrAbsolute);
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a17.png", UriKind.RelativeOrAbsolute);
 			}
 		}
 

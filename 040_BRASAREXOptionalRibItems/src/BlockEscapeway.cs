@@ -88,7 +88,7 @@ namespace BRASAREX.OptionalRibItems
 
 		public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-		public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/block_escapeway_16.png", UriKind.RelativeOrAbsolute);
+		public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/block_escapeway_16.png", UriKind.RelativeOrAbsolute);
 
 		public override double Scale => 3.024;
 	}

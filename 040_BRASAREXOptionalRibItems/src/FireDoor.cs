@@ -48,7 +48,7 @@ namespace BRASAREX.OptionalRibItems
 		/// </summary>
 		public override Guid? CreationModeId => BulkheadDisplayModeId;
 		
-		public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/fire_door_16.png", UriKind.RelativeOrAbsolute);
+		public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/fire_door_16.png", UriKind.RelativeOrAbsolute);
 
 		public override object Value(string propertyName)
 		{

@@ -158,7 +158,7 @@ namespace BRASAREX.OptionalRibItems
 		{
 			get
 			{
-				return UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/a19.png", UriKind.RelativeOrAbsolute);
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a19.png", UriKind.RelativeOrAbsolute);
 			}
 		}
 	}

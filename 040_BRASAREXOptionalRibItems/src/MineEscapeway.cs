@@ -80,7 +80,7 @@ namespace BRASAREX.OptionalRibItems
 
 		public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 
-		public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/mine_escapeway_16.png", UriKind.RelativeOrAbsolute);
+		public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/mine_escapeway_16.png", UriKind.RelativeOrAbsolute);
 
 		public override double Scale => 3.024;
 	}

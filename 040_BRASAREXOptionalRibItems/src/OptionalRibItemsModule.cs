@@ -1,6 +1,5 @@
 using System;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 
 namespace BRASAREX.OptionalRibItems
 {

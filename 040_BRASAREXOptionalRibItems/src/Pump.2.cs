@@ -170,7 +170,7 @@ namespace BRASAREX.OptionalRibItems
 		{
 			get
 			{
-				return UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/pump_16.png", UriKind.RelativeOrAbsolute);
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/pump_16.png", UriKind.RelativeOrAbsolute);
 			}
 		}
 	}

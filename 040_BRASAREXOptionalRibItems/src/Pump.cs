@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 
 namespace BRASAREX.OptionalRibItems
 {
@@ -134,7 +133,7 @@ namespace BRASAREX.OptionalRibItems
         {
             get
             {
-                return UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/pump_16.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/pump_16.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

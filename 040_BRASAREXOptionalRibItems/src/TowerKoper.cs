@@ -133,7 +133,7 @@ namespace BRASAREX.OptionalRibItems
 		{
 			get
 			{
-				return UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/a26.png", UriKind.RelativeOrAbsolute);
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a26.png", UriKind.RelativeOrAbsolute);
 			}
 		}
 

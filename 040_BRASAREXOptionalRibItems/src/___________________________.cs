@@ -1,6 +1,5 @@
 using System;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 using System.Windows;
 using System.Windows.Media;
 
@@ -80,7 +79,7 @@ namespace BRASAREX.OptionalRibItems
         {
             get
             {
-                return UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/a3.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a3.png", UriKind.RelativeOrAbsolute);
             }
         }
 

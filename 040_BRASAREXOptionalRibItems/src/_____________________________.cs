@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 
 namespace BRASAREX.OptionalRibItems
 {
@@ -110,7 +109,7 @@ namespace BRASAREX.OptionalRibItems
         {
             get
             {
-                return UIHelpers.CreateImageSource("pack://application:,,,/OptionalRibItems;component/Images/a39.png", UriKind.RelativeOrAbsolute);
+                return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a39.png", UriKind.RelativeOrAbsolute);
             }
         }
     }

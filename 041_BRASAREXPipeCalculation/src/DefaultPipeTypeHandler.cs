@@ -1,8 +1,8 @@
 namespace BRASAREX.PipeCalculation
 {
     using System.Linq;
-    using MineSoftShell.Common;
-    using PipeProperties;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.PipeProperties;
 
     /// <summary>
     /// Обработчик установки типа трубы по умолчанию для новых труб.

@@ -1,7 +1,7 @@
 namespace BRASAREX.PipeCalculation
 {
     using System;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Режим отображения скоростей воды в водопроводах.

@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Ninject;
 using BRASAREX.PipeCalculation.Units.Liquid;
 using BRASAREX.PipeCalculation.UI.Options;
@@ -29,58 +29,58 @@ namespace BRASAREX.PipeCalculation
 			Kernel.Bind<ISearchQuery>().To<WaterShortageQuery>().InSingletonScope();
 			
 			// Обработчик закидывания файлов с насосными установками
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IFileDropHandler>().To<PumpFileDropHandler>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IDefaultPropsHandler>().To<DefaultPipeTypeHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IFileDropHandler>().To<PumpFileDropHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IDefaultPropsHandler>().To<DefaultPipeTypeHandler>().InSingletonScope();
 			
 			// This binding and the command bindings below have no scope, so Ninject builds a new
 			// instance on each resolution. The handlers, templates, indicators, quantities and
 			// units use InSingletonScope and are built once per kernel.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibbonTab>().To<PipeRibbonTab>();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IShellCommand>().To<OpenPipeEditorCommand>();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IShellCommand>().To<OpenPumpEditorCommand>();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IShellCommand>().To<CalculateWaterFlowCommand>();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IShellCommand>().To<LoadPumpsCommand>();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IShellCommand>().To<SavePumpsCommand>();	  
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IShellCommand>().To<EditWaterFlowCalculationParametersCommand>();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibbonTab>().To<PipeRibbonTab>();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IShellCommand>().To<OpenPipeEditorCommand>();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IShellCommand>().To<OpenPumpEditorCommand>();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IShellCommand>().To<CalculateWaterFlowCommand>();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IShellCommand>().To<LoadPumpsCommand>();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IShellCommand>().To<SavePumpsCommand>();	  
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IShellCommand>().To<EditWaterFlowCalculationParametersCommand>();
 			// ToConstant registers one instance built right here while Initialize runs. Its
 			// constructor runs even if the section is never requested, and every resolution of
 			// IVisualObjectPropertiesSection shares that object.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IVisualObjectPropertiesSection>().ToConstant(new PipeProps());
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IVisualObjectPropertiesSection>().ToConstant(new PipeNodeProps());
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IVisualObjectPropertiesSection>().ToConstant(new PumpProps());
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IVisualObjectPropertiesSection>().ToConstant(new ValveProps());
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IVisualObjectPropertiesSection>().ToConstant(new WaterReducerProps());
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IVisualObjectPropertiesSection>().ToConstant(new PipeProps());
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IVisualObjectPropertiesSection>().ToConstant(new PipeNodeProps());
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IVisualObjectPropertiesSection>().ToConstant(new PumpProps());
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IVisualObjectPropertiesSection>().ToConstant(new ValveProps());
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IVisualObjectPropertiesSection>().ToConstant(new WaterReducerProps());
 			
 			// One load handler per template service, paired with the save handler of the same
 			// service below. Add or remove them together.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ILoadHandler>().To<PipeTemplateServiceLoadHandler>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ILoadHandler>().To<PumpTemplateServiceLoadHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ILoadHandler>().To<PipeTemplateServiceLoadHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ILoadHandler>().To<PumpTemplateServiceLoadHandler>().InSingletonScope();
 			
 			// The save handlers are transient, unlike their load counterparts above. Any state a
 			// save handler keeps lasts only for one resolution.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ISaveHandler>().To<PipeTemplateServiceSaveHandler>();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ISaveHandler>().To<PumpTemplateServiceSaveHandler>();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ISaveHandler>().To<PipeTemplateServiceSaveHandler>();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ISaveHandler>().To<PumpTemplateServiceSaveHandler>();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibSplitHandler>().To<PipeRibSplitHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibSplitHandler>().To<PipeRibSplitHandler>().InSingletonScope();
 			
 			// visual objects
 			// -- end nodes
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodePostRenderTemplate>().To<WaterConsumerTemplate>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodePostRenderTemplate>().To<WaterTankTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodePostRenderTemplate>().To<WaterConsumerTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodePostRenderTemplate>().To<WaterTankTemplate>().InSingletonScope();
 						
 			// This is the only end-node pre-render template. The other end-node templates draw
 			// after the node, and this one draws before it.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodePreRenderTemplate>().To<WaterShortageTemplate>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodePostRenderTemplate>().To<WaterConsumerValveTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodePreRenderTemplate>().To<WaterShortageTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodePostRenderTemplate>().To<WaterConsumerValveTemplate>().InSingletonScope();
 			
 			// -- pipes
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibPreRenderTemplate>().To<PipeTypeColorTemplate>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibPostRenderTemplate>().To<WaterflowDirectionTemplate>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibPostRenderTemplate>().To<LargeWaterVelocityTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibPreRenderTemplate>().To<PipeTypeColorTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibPostRenderTemplate>().To<WaterflowDirectionTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibPostRenderTemplate>().To<LargeWaterVelocityTemplate>().InSingletonScope();
 			
 			// -- items
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibItemPreRenderTemplate>().To<PumpDirectionsTemplate>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibItemPreRenderTemplate>().To<ClosedWaterReducerTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibItemPreRenderTemplate>().To<PumpDirectionsTemplate>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibItemPreRenderTemplate>().To<ClosedWaterReducerTemplate>().InSingletonScope();
 			
 			// UI
 			// - modes
@@ -105,112 +105,112 @@ namespace BRASAREX.PipeCalculation
 			Kernel.Bind<ISceneDisplayMode>().To<DisplayNodeDescription>();
 			
 			// - indicators
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibIndicator>().To<PipeDiameterIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibIndicator>().To<PipeWaterFlowIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibIndicator>().To<PipeWaterVelocityIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibIndicator>().To<PipeDeltaPIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibIndicator>().To<PipePressureNaturalIndicator>().InSingletonScope();				
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibIndicator>().To<PipeDiameterIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibIndicator>().To<PipeWaterFlowIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibIndicator>().To<PipeWaterVelocityIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibIndicator>().To<PipeDeltaPIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibIndicator>().To<PipePressureNaturalIndicator>().InSingletonScope();				
 			// - end nodes indicators
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodeIndicator>().To<WaterBalanceIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodeIndicator>().To<WaterTapPressureIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodeIndicator>().To<WaterBalanceIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodeIndicator>().To<WaterTapPressureIndicator>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodeIndicator>().To<RequiredWaterFlowIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodeIndicator>().To<CalculatedPIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibEndNodeIndicator>().To<NodeDescriptionIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodeIndicator>().To<RequiredWaterFlowIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodeIndicator>().To<CalculatedPIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibEndNodeIndicator>().To<NodeDescriptionIndicator>().InSingletonScope();
 
 			// - item indicators
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibItemIndicator>().To<WaterReducerOutputPIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibItemIndicator>().To<WaterReducerDeltaPIndicator>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IRibItemIndicator>().To<WaterReducerResistanceIndicator>().InSingletonScope();			
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibItemIndicator>().To<WaterReducerOutputPIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibItemIndicator>().To<WaterReducerDeltaPIndicator>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IRibItemIndicator>().To<WaterReducerResistanceIndicator>().InSingletonScope();			
 			
 			// DISPLAY unit - pressure is pipe pressure
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<PipePressureQuantity>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<PipeDiameterQuantity>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<PipeSpecificRQuantity>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<PipeHydraulicRQuantity>().InSingletonScope();						
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<WaterFlowQuantity>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<WaterVelocityQuantity>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<PipeLengthQuantity>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<PipeRQuantity>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<PumpPressureQuantity>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantity>().To<PumpSpeedQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<PipePressureQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<PipeDiameterQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<PipeSpecificRQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<PipeHydraulicRQuantity>().InSingletonScope();						
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<WaterFlowQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<WaterVelocityQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<PipeLengthQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<PipeRQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<PumpPressureQuantity>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantity>().To<PumpSpeedQuantity>().InSingletonScope();
 			
 			// Pump pressure units come in two groups. The MPa, KWater, atmosphere and bar units
 			// are added near the end of this list.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressureFootWaterUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressureMWaterUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressurePsiUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressureInchWaterUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressurePaUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressureMmWaterUnit>().InSingletonScope();			
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressureFootWaterUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressureMWaterUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressurePsiUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressureInchWaterUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressurePaUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressureMmWaterUnit>().InSingletonScope();			
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipePressureMeterUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipePressureMPaUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipePressureTechnicalAtmosphereUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipePressurePsiUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipePressureFootUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipePressureBarUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipePressureMeterUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipePressureMPaUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipePressureTechnicalAtmosphereUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipePressurePsiUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipePressureFootUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipePressureBarUnit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeDiameterMmUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeDiameterInUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeDiameterMmUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeDiameterInUnit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeSpecificRNS2PerM9Unit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeSpecificRNS2PerM8Unit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeSpecificRS2PerM6Unit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeSpecificRS2PerFt6Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeSpecificRNS2PerM9Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeSpecificRNS2PerM8Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeSpecificRS2PerM6Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeSpecificRS2PerFt6Unit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<WaterFlowM3PerHourUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<WaterFlowLiterPerSUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<WaterFlowUsGallonPerMinuteUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<WaterFlowUkGallonPerMinuteUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<WaterFlowFt3PerMinuteUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<WaterFlowFt3PerHourUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<WaterFlowM3PerHourUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<WaterFlowLiterPerSUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<WaterFlowUsGallonPerMinuteUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<WaterFlowUkGallonPerMinuteUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<WaterFlowFt3PerMinuteUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<WaterFlowFt3PerHourUnit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<WaterVelocityMeterPerSUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<WaterVelocityFeetPerSUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<WaterVelocityMeterPerSUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<WaterVelocityFeetPerSUnit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeLengthMeterUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeLengthFootUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeLengthMeterUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeLengthFootUnit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeRNS2PerM8Unit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeRS2PerM5Unit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeRS2PerFt5Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeRNS2PerM8Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeRS2PerM5Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeRS2PerFt5Unit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpSpeedRpmUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpSpeedHertzUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpSpeedRpmUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpSpeedHertzUnit>().InSingletonScope();
 			
 			
 			// Liquid density and hydraulic resistance units are registered without a matching
 			// quantity in this module.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<LiquidDensityKgPerM3Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<LiquidDensityKgPerM3Unit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<HydraulicResistanceAtkinsonUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<HydraulicResistanceKMurgUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<HydraulicResistanceMurgUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<HydraulicResistanceMMurgUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<HydraulicResistanceAtkinsonUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<HydraulicResistanceKMurgUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<HydraulicResistanceMurgUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<HydraulicResistanceMMurgUnit>().InSingletonScope();
 			
 			
 			// These mega-scaled specific resistance units sit apart from the other specific
 			// resistance units above, but they share the same quantity name prefix.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeSpecificRMegaNS2PerM8Unit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PipeSpecificRMegaNS2PerM9Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeSpecificRMegaNS2PerM8Unit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PipeSpecificRMegaNS2PerM9Unit>().InSingletonScope();
 			
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressureMPaUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressureKWaterUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressureAtmosphereUnit>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IPhysicalQuantityUnit>().To<PumpPressureBarUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressureMPaUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressureKWaterUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressureAtmosphereUnit>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IPhysicalQuantityUnit>().To<PumpPressureBarUnit>().InSingletonScope();
 			
 			// OPTIONS
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.IOptionsForm>().To<PipeOptionsForm>().InSingletonScope();			
+			Kernel.Bind<BRASAREX.WelmeRen.Common.IOptionsForm>().To<PipeOptionsForm>().InSingletonScope();			
 			// Each handler owns one water flow calculation setting: iteration limit, allowed
 			// error, method, contour method factor step, and the fixed-Q pump maximum pressure and
 			// delta.
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ISettingsHandler>().To<WaterFlowMaxIterationCountHandler>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ISettingsHandler>().To<WaterFlowMaxErrorHandler>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ISettingsHandler>().To<WaterFlowCalculationMethodHandler>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ISettingsHandler>().To<WaterFlowContourFlowMethodFactorStepHandler>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ISettingsHandler>().To<WaterFlowFixedQPumpMaxPressureHandler>().InSingletonScope();
-			Kernel.Bind<BRASAREX.GarsaVoShell.Common.ISettingsHandler>().To<WaterFlowFixedQPumpDeltaHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ISettingsHandler>().To<WaterFlowMaxIterationCountHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ISettingsHandler>().To<WaterFlowMaxErrorHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ISettingsHandler>().To<WaterFlowCalculationMethodHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ISettingsHandler>().To<WaterFlowContourFlowMethodFactorStepHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ISettingsHandler>().To<WaterFlowFixedQPumpMaxPressureHandler>().InSingletonScope();
+			Kernel.Bind<BRASAREX.WelmeRen.Common.ISettingsHandler>().To<WaterFlowFixedQPumpDeltaHandler>().InSingletonScope();
 		}
 		
 		/// <summary>

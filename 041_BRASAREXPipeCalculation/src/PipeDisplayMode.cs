@@ -1,7 +1,7 @@
 namespace BRASAREX.PipeCalculation
 {
     using System.Windows.Media;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Базовый класс для режимов отображения схемы с водопроводами.
@@ -22,7 +22,7 @@ namespace BRASAREX.PipeCalculation
         /// </summary>
         public override double GroupIndex => 6.0;
 
-        public override ImageSource GroupIcon => UIHelpers.LoadDrawing("pack://application:,,,/PipeCalculation;component/Images/plumbing_16.xaml");
+        public override ImageSource GroupIcon => UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/plumbing_16.xaml");
 
         #endregion
     }

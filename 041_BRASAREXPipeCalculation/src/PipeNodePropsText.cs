@@ -82,7 +82,7 @@ namespace BRASAREX.PipeCalculation
     public string Text(Guid textId, Guid languageId)
     {
       // Only an exact match with the English language id selects English.
-      var eng = languageId == MineSoftShell.Common.EnglishUILanguage.IdValue;
+      var eng = languageId == BRASAREX.WelmeRen.Common.EnglishUILanguage.IdValue;
       if (textId == NodeTypeId)
       {
         if (!eng)

@@ -2,7 +2,7 @@ namespace BRASAREX.PipeCalculation
 {
     using System;
     using System.Windows.Media;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Базовый класс для режимов отображения схемы с водопроводами, предназначенных для вывода РАСЧЕТНЫХ данных.
@@ -24,7 +24,7 @@ namespace BRASAREX.PipeCalculation
         /// </summary>
         public override double CategoryIndex => 2.0;
 
-        public override ImageSource LargeCategoryIcon => UIHelpers.LoadDrawing("pack://application:,,,/PipeCalculation;component/Images/model_data_new32.xaml");
+        public override ImageSource LargeCategoryIcon => UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/model_data_new32.xaml");
 
         #endregion
     }

@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 
 namespace BRASAREX.PipeCalculation

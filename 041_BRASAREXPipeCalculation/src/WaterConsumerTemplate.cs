@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.PipeProperties;
 
 namespace BRASAREX.PipeCalculation
@@ -14,9 +14,9 @@ namespace BRASAREX.PipeCalculation
 	{
 		public const double IconScale = 1.8;
 
-		private DrawingImage _consumerOnImage = UIHelpers.LoadDrawing("pack://application:,,,/PipeCalculation;component/Images/consumer_on.xaml");
+		private DrawingImage _consumerOnImage = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/consumer_on.xaml");
 
-		private DrawingImage _consumerOffImage = UIHelpers.LoadDrawing("pack://application:,,,/PipeCalculation;component/Images/consumer_off.xaml");
+		private DrawingImage _consumerOffImage = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/consumer_off.xaml");
 
 		public double OrderIndex => 10.0;
 

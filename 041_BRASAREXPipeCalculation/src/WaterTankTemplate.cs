@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.PipeProperties;
 
 namespace BRASAREX.PipeCalculation
@@ -13,7 +13,7 @@ namespace BRASAREX.PipeCalculation
 	{
 		public const double IconScale = 1.8;
 
-		private DrawingImage _tankImage = UIHelpers.LoadDrawing("pack://application:,,,/PipeCalculation;component/Images/tank.xaml");
+		private DrawingImage _tankImage = UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/tank.xaml");
 
 		public double OrderIndex => 10.0;
 

@@ -4,9 +4,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using Ninject;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.MessageService;
-using BRASAREX.GarsaVoShell.Common.Shell.Services.MessageService.Messages;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.MessageService;
+using BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages;
 
 namespace BRASAREX.Polygon
 {
@@ -109,7 +109,7 @@ namespace BRASAREX.Polygon
 		/// Loaded once per type and shared by all instances.
 		/// </summary>
 		private static DrawingImage _icon =
-			GarsaVoShell.Common.UIHelpers.LoadDrawing("pack://application:,,,/Polygon;component/Images/polygon_32.xaml");
+			BRASAREX.WelmeRen.Common.UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/polygon_32.xaml");
 
 		///<summary>
 		///Сервер сообщений.

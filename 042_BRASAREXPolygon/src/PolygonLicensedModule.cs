@@ -1,6 +1,6 @@
 using System;
 using Ninject.Modules;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.Polygon.UI.Properties.Position_Coordinates;
 
 namespace BRASAREX.Polygon

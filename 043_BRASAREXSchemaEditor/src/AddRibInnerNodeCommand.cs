@@ -3,7 +3,7 @@ namespace BRASAREX.SchemaEditor
     using System;
     using System.Windows;
     using JetBrains.Annotations;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using Ninject;
 
     /// <summary>

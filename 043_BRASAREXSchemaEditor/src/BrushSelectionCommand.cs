@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Common = BRASAREX.GarsaVoShell.Common;
+using Common = BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.SchemaEditor
 {

@@ -1,5 +1,5 @@
 using System;
-using Common = BRASAREX.GarsaVoShell.Common;
+using Common = BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.SchemaEditor
 {

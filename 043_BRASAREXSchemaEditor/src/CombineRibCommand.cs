@@ -1,6 +1,6 @@
 namespace BRASAREX.SchemaEditor
 {
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Joins both end nodes of an airway to the airways that meet them, and each end is handled by

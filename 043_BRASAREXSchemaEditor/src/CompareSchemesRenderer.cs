@@ -1,6 +1,6 @@
 using System;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Core;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Core;
 using System.Windows;
 using System.Windows.Media;
 

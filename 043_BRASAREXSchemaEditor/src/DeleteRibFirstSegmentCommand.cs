@@ -2,7 +2,7 @@ namespace BRASAREX.SchemaEditor
 {
     using System.Collections.Generic;
     using System.Linq;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Removes the first segment of an airway. When the airway has only one segment, the whole

@@ -2,7 +2,7 @@ namespace BRASAREX.SchemaEditor
 {
     using System.Collections.Generic;
     using System.Linq;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Mirror of the first-segment command: it removes the last segment, or deletes the whole

@@ -1,7 +1,7 @@
 namespace BRASAREX.SchemaEditor
 {
     using System.Linq;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Splits an airway off shared end nodes by giving it a private copy of each end that other

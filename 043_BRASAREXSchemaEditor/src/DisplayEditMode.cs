@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Media;
 
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.SchemaEditor
 {
@@ -66,7 +66,7 @@ namespace BRASAREX.SchemaEditor
 
         public override ImageSource GroupIcon
         {
-            get { return UIHelpers.LoadDrawing("pack://application:,,,/AirflowCalculationViewer;component/Images/tgd_group_16.xaml"); }
+            get { return UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/tgd_group_16.xaml"); }
         }
 
         public override Guid CategoryId

@@ -5,7 +5,7 @@ namespace BRASAREX.SchemaEditor
     /// <summary>
     /// Команда для редактирования НАПРАВЛЕНИЯ НА СЕВЕР на схеме.
     /// </summary>
-    internal class EditSchemaNorthShellCommand : MineSoftShell.Common.ShellCommandBase
+    internal class EditSchemaNorthShellCommand : BRASAREX.WelmeRen.Common.ShellCommandBase
     {
         #region Идентификатор команды
 
@@ -28,7 +28,7 @@ namespace BRASAREX.SchemaEditor
         {
             get
             {
-                if (MineSoftShell.Common.IoC.LanguageIsEnglish) return "Edit the schema north direction";
+                if (BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish) return "Edit the schema north direction";
                 return "Редактирование направления на север на схеме";
             }
         }
@@ -36,7 +36,7 @@ namespace BRASAREX.SchemaEditor
         /// <summary>
         /// Наименование категории, под которой будет функционировать команда.
         /// </summary>
-        public override string CategoryName => MineSoftShell.Common.IoC.Language.Text(MineSoftShell.Common.CommonUITextModule.HomeId);
+        public override string CategoryName => BRASAREX.WelmeRen.Common.IoC.Language.Text(BRASAREX.WelmeRen.Common.CommonUITextModule.HomeId);
 
         /// <summary>
         /// Может ли команда автоматически повторяться при отжатой клавише мыши. Используется в меню, ленте.
@@ -51,7 +51,7 @@ namespace BRASAREX.SchemaEditor
         {
             // окно для указания направление на север на схеме.
             var northPropsWindow = new NorthPropsWindow
-                { Owner = MineSoftShell.Common.IoC.Shell.OwnerForDialogs };
+                { Owner = BRASAREX.WelmeRen.Common.IoC.Shell.OwnerForDialogs };
             // The dialog result is not checked, so the steps below run whether the user confirmed
             // or cancelled.
             northPropsWindow.ShowDialog();

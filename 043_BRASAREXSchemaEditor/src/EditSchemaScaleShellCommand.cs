@@ -5,7 +5,7 @@ namespace BRASAREX.SchemaEditor
     /// <summary>
     /// Команда для редактирования масштаба схемы.
     /// </summary>
-    internal class EditSchemaScaleShellCommand : MineSoftShell.Common.ShellCommandBase
+    internal class EditSchemaScaleShellCommand : BRASAREX.WelmeRen.Common.ShellCommandBase
     {
         #region Идентификатор команды
 
@@ -28,7 +28,7 @@ namespace BRASAREX.SchemaEditor
         {
             get
             {
-                if (MineSoftShell.Common.IoC.LanguageIsEnglish) return "Edit the schema scale";
+                if (BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish) return "Edit the schema scale";
                 return "Редактирование масштаба схемы";
             }
         }
@@ -36,7 +36,7 @@ namespace BRASAREX.SchemaEditor
         /// <summary>
         /// Наименование категории, под которой будет функционировать команда.
         /// </summary>
-        public override string CategoryName => MineSoftShell.Common.IoC.Language.Text(MineSoftShell.Common.CommonUITextModule.HomeId);
+        public override string CategoryName => BRASAREX.WelmeRen.Common.IoC.Language.Text(BRASAREX.WelmeRen.Common.CommonUITextModule.HomeId);
 
         /// <summary>
         /// Может ли команда автоматически повторяться при отжатой клавише мыши. Используется в меню, ленте.
@@ -50,7 +50,7 @@ namespace BRASAREX.SchemaEditor
         public override void Execute(Object args)
         {
             // окно для редактирования масшатаба схемы.
-            var schemaScaleWindow = new SchemaScaleWindow { Owner = MineSoftShell.Common.IoC.Shell.OwnerForDialogs };
+            var schemaScaleWindow = new SchemaScaleWindow { Owner = BRASAREX.WelmeRen.Common.IoC.Shell.OwnerForDialogs };
             // The result is ignored, so edit mode and the redraw below happen even when the window
             // was cancelled.
             schemaScaleWindow.ShowDialog();
@@ -58,7 +58,7 @@ namespace BRASAREX.SchemaEditor
             RibbonEditTabVM.Default.TurnEditModeOn();
             // This redraws the scene so a changed scale shows at once. Unlike the north command,
             // this one refreshes explicitly.
-            MineSoftShell.Common.IoC.Scene.Refresh();
+            BRASAREX.WelmeRen.Common.IoC.Scene.Refresh();
 
             // This runs only after the modal window has closed and the scene has been refreshed.
             base.Execute(args);

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.SchemaEditor
 {

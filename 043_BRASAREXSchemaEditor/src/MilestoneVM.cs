@@ -2,7 +2,7 @@ using System;
 using System.Windows.Input;
 using System.Windows.Media;
 using BRASAREX.AirflowProperties;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.SchemaEditor
 {

@@ -1,6 +1,6 @@
 namespace BRASAREX.SchemaEditor
 {
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Moves an item along its airway by a tenth of the current segment's screen length. It crosses

@@ -1,6 +1,6 @@
 namespace BRASAREX.SchemaEditor
 {
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Перечисление, определяющее способ выбора объектов в анализе

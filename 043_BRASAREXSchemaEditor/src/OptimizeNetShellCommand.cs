@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Ninject;
 
 namespace BRASAREX.SchemaEditor

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Common = BRASAREX.GarsaVoShell.Common;
+using Common = BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.SchemaEditor
 {

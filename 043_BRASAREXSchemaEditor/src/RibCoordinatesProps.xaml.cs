@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using BRASAREX.GarsaVoShell.Common;
-using IRib = BRASAREX.GarsaVoShell.Common.IRib;
+using BRASAREX.WelmeRen.Common;
+using IRib = BRASAREX.WelmeRen.Common.IRib;
 
 namespace BRASAREX.SchemaEditor
 {
@@ -20,12 +20,12 @@ namespace BRASAREX.SchemaEditor
 
         public double OrderIndex => 1;
 
-        public string DisplayName => BRASAREX.GarsaVoShell.Common.IoC.LanguageIsEnglish ? "Airway Coordinates" : "Координаты выработки";
+        public string DisplayName => BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Airway Coordinates" : "Координаты выработки";
 
         public System.Guid TabId =>
             new System.Guid("cb140a26-98a5-431e-8363-65d54bdb6c96");
 
-        public string TabDisplayName => BRASAREX.GarsaVoShell.Common.IoC.LanguageIsEnglish ? "Coordinates" : "Координаты";
+        public string TabDisplayName => BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish ? "Coordinates" : "Координаты";
 
         public double TabOrderIndex => 10;
 

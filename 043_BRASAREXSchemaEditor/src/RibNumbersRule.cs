@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.BlocksEditor;
-using BRASAREX.GarsaVoShell.Common.Graphics.DataTemplates;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.SchemaEditor
 {

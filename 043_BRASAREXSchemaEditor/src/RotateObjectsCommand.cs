@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Common;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Common;
 using BRASAREX.SchemaEditor.Scene.Commands.Transformations.TransformationService;
 
 namespace BRASAREX.SchemaEditor;

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Shell.Services.MessageService.Messages;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages;
 using BRASAREX.SchemaEditor.Scene.Commands.Transformations.TransformationService;
 
 namespace BRASAREX.SchemaEditor

@@ -1,9 +1,9 @@
 using System.Linq;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Ninject;
 using Ninject.Parameters;
 
-using BRASAREX.GarsaVoShell.Core;
+using BRASAREX.WelmeRen.Core;
 
 namespace BRASAREX.SchemaEditor
 {

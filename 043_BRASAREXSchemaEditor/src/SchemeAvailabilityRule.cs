@@ -2,7 +2,7 @@ namespace BRASAREX.SchemaEditor
 {
     using System.Collections.Generic;
     using System.Linq;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Проверка наличия выработок в схеме

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Phrases;
-using BRASAREX.GarsaVoShell.Common.Scalars;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.SchemaEditor
 {

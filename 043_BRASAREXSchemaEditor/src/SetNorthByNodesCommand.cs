@@ -2,8 +2,8 @@ namespace BRASAREX.SchemaEditor
 {
     using System;
     using System.Windows;
-    using MineSoftShell.Common;
-    using MineSoftShell.Common.Shell.Services.MessageService.Messages;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages;
 
     /// <summary>
     /// Sets the ground rotation so that the direction between two nodes becomes north.

@@ -3,7 +3,7 @@ namespace BRASAREX.SchemaEditor
     using System;
     using System.Threading.Tasks;
     using System.Windows;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Switches to a parallel projection with an overhead angle in radians and a positive vertical

@@ -1,7 +1,7 @@
 namespace BRASAREX.SchemaEditor
 {
     using System;
-    using MineSoftShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Renumbers one airway and keeps the previous number so undo can put it back.

@@ -2,8 +2,8 @@ namespace BRASAREX.SchemaEditor
 {
     using System;
     using System.Windows;
-    using MineSoftShell.Common;
-    using MineSoftShell.Common.Shell.Services.MessageService.Messages;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages;
 
     /// <summary>
     /// Sets the real horizontal scale from two nodes and the true distance between them in meters.

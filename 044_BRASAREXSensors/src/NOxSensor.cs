@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 using DrawingContext = System.Windows.Media.DrawingContext;
 using Point = System.Windows.Point;
@@ -52,7 +52,7 @@ namespace BRASAREX.Sensors
 		{
 			get
 			{
-				return UIHelpers.CreateImageSource("pack://application:,,,/Sensors;component/Images/nox_16.png",
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/nox_16.png",
 				                                   UriKind.RelativeOrAbsolute);
 			}
 		}

@@ -1,7 +1,7 @@
 namespace BRASAREX.Table
 {
     using System;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Page frame for A0 portrait: one 816 mm column over a 4 mm credit strip and a 1175 mm body,

@@ -1,7 +1,7 @@
 namespace BRASAREX.Table
 {
     using System;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Frame for A1 landscape: one 816 mm column over a 4 mm credit strip and a 580 mm body, 584 mm

@@ -1,7 +1,7 @@
 namespace BRASAREX.Table
 {
     using System;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Frame for A1 portrait: one 569 mm column over a 4 mm credit strip and an 827 mm body, 831 mm

@@ -1,7 +1,7 @@
 namespace BRASAREX.Table
 {
     using System;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Frame for A4 portrait: one 185 mm column over a 4 mm credit strip and a 283 mm body, 287 mm

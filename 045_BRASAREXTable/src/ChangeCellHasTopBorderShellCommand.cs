@@ -4,7 +4,7 @@ namespace BRASAREX.Table
     using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using Fluent;
 
     /// <summary>

@@ -4,7 +4,7 @@ namespace BRASAREX.Table
     using System.ComponentModel;
     using System.Windows;
     using ClosedXML.Excel;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using Microsoft.Win32;
 
     /// <summary>

@@ -2,7 +2,7 @@ namespace BRASAREX.Table
 {
     using System;
     using System.ComponentModel;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using Fluent;
 
     /// <summary>

@@ -3,7 +3,7 @@ namespace BRASAREX.Table
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
     using Ninject;
     using Ninject.Parameters;
 

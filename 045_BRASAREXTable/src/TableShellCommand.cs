@@ -1,7 +1,7 @@
 namespace BRASAREX.Table
 {
     using System.Linq;
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Базовый класс для ShellCommand'ов, связанных с таблицами.

@@ -19,7 +19,7 @@ namespace BRASAREX.VentJournal
 
         public override ImageSource Icon => UIHelpers
             .LoadDrawing(
-              "pack://application:,,,/3dCadIntegration;component/Images/export_to_csv_16.xaml");
+              "pack://application:,,,/BRASAREX;component/Images/export_to_csv_16.xaml");
 
         /// <summary>
         /// Blocks until the form closes; the form does the export itself.

@@ -1,8 +1,8 @@
 namespace BRASAREX.VentSurvey
 {
 	using System;
-	using AirflowProperties;
-	using MineSoftShell.Common;
+	using BRASAREX.AirflowProperties;
+	using BRASAREX.WelmeRen.Common;
 
 	/// <summary>
 	/// Undoable command that sets a bulkhead's parameters so that its resistance matches a target

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using BRASAREX.AirflowProperties;
 using System.Windows.Input;
 
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.VentSurvey
 {

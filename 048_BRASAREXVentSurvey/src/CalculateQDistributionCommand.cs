@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using System.Windows.Input;
 
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.VentSurvey
 {

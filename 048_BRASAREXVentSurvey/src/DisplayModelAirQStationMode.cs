@@ -1,8 +1,8 @@
 namespace BRASAREX.VentSurvey
 {
 	using System;
-	using AirflowProperties;
-	using MineSoftShell.Common;
+	using BRASAREX.AirflowProperties;
+	using BRASAREX.WelmeRen.Common;
 	
 	/// <summary>
 	/// Indicator display mode; while it is enabled, StationModelQIndicator shows on every station.

@@ -1,8 +1,8 @@
 namespace BRASAREX.VentSurvey
 {
 	using System.Globalization;
-	using AirflowProperties;
-	using MineSoftShell.Common;
+	using BRASAREX.AirflowProperties;
+	using BRASAREX.WelmeRen.Common;
 
 	/// <summary>
 	/// Pressure settings are written and read with the invariant culture so files stay portable

@@ -1,7 +1,7 @@
 namespace BRASAREX.VentSurvey
 {
-	using AirflowProperties;
-	using MineSoftShell.Common;
+	using BRASAREX.AirflowProperties;
+	using BRASAREX.WelmeRen.Common;
 
 	internal class QDistributionSkipPreciseQsHandler : ISettingsHandler
 	{

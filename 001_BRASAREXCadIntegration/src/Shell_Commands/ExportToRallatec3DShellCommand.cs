@@ -1,4 +1,4 @@
-using BRASAREX.CadIntegration.Tasks.Export.TXT.Rallatec3D;
+using BRASAREX.CadIntegration;
 using BRASAREX.WelmeRen.Common;
 using Microsoft.Win32;
 using System;

@@ -1,4 +1,4 @@
-using BRASAREX.CadIntegration.Tasks.Export.TXT.Task;
+using BRASAREX.CadIntegration;
 using BRASAREX.CadIntegration.UI.Export.Txt;
 using BRASAREX.WelmeRen.Common;
 using Microsoft.Win32;

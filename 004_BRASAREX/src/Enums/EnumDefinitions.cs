@@ -1,5 +1,5 @@
-using BRASAREX.ExportDataLibrary;
-using BRASAREX.WelmeRen.Common.ViewModels;
+using BRASAREX;
+using BRASAREX.WelmeRen.Common;
 using System;
 
 namespace BRASAREX.Enums

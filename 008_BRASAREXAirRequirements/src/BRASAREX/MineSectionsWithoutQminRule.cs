@@ -4,8 +4,8 @@ namespace BRASAREX
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
-    using MineSoftShell.Common;
-    using SchemeCheckup;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.SchemeCheckup;
 
     /// <inheritdoc />
     /// <summary>

@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows;
 using System.Xml;
 using Ninject;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.FileDataProvider;
 
 namespace BRASAREX.DbDataProvider

@@ -1,6 +1,6 @@
 using System;
 using System.Data.Odbc;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.DbDataProvider
 {

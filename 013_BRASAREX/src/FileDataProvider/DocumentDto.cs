@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Xml;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.FileDataProvider
 {

@@ -1,7 +1,7 @@
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Annotations;
-using BRASAREX.GarsaVoShell.Common.MessageService;
-using BRASAREX.GarsaVoShell.Common.Shell.Services.MessageService.Messages;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
+using BRASAREX.WelmeRen.Common.MessageService;
+using BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages;
 using Ninject;
 using Ninject.Parameters;
 using System;

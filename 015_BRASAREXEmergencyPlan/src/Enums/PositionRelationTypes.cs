@@ -1,5 +1,5 @@
 using BRASAREX.EmergencyPlan.Enums;
-using BRASAREX.EmergencyPlan.UI.Scenario.Goto.PositionRedactors.Stages.BridgingWorks;
+using BRASAREX.EmergencyPlan;
 
 namespace BRASAREX.EmergencyPlan.Enums
 {

@@ -1,5 +1,5 @@
 using BRASAREX.AirflowProperties;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using BRASAREX.SchemeCheckup;
 using System;
 using System.Collections.Generic;

@@ -7,8 +7,8 @@ namespace BRASAREX
     using System.Threading;
     using System.Threading.Tasks;
     using System.Windows;
-    using WelmeRen.Common;
-    using WelmeRen.Common.Annotations;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Annotations;
     using Ninject;
 
     /// <summary>

@@ -4,8 +4,8 @@ namespace BRASAREX
     using System.Collections.ObjectModel;
     using System.Windows.Input;
     using System.Windows.Media;
-    using WelmeRen.Common;
-    using WelmeRen.Common.Annotations;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Annotations;
     using ICommand = System.Windows.Input.ICommand;
 
     /// <summary>

@@ -1,8 +1,8 @@
 namespace BRASAREX
 {
     using System;
-    using WelmeRen.Common;
-    using WelmeRen.Common.Annotations;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Annotations;
 
     /// <summary>
     /// Wraps a single verification item for binding; the item is required and never replaced.

@@ -1,7 +1,7 @@
 namespace BRASAREX
 {
-    using WelmeRen.Common;
-    using WelmeRen.Common.Annotations;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Annotations;
 
     /// <summary>
     /// Category for emergency response plan rules, named in English or Russian by the current

@@ -18,23 +18,23 @@ namespace BRASAREX
 		/// Ribs of the target section; FindStartRibsOnTargetSection and CalculateResultValue walk
 		/// over these.
 		/// </summary>
-		private readonly HashSet<WelmeRen.Common.IRib> _targetSectionRibs = new HashSet<WelmeRen.Common.IRib>();
+		private readonly HashSet<BRASAREX.WelmeRen.Common.IRib> _targetSectionRibs = new HashSet<BRASAREX.WelmeRen.Common.IRib>();
 		/// <summary>
 		/// Filled but not read during the calculation; sibling sections are taken from the parent
 		/// instead.
 		/// </summary>
-		private readonly HashSet<WelmeRen.Common.IRib> _parentSectionRibs = new HashSet<WelmeRen.Common.IRib>();
-		private readonly HashSet<WelmeRen.Common.IRib> _otherSectionsRibs = new HashSet<WelmeRen.Common.IRib>();
+		private readonly HashSet<BRASAREX.WelmeRen.Common.IRib> _parentSectionRibs = new HashSet<BRASAREX.WelmeRen.Common.IRib>();
+		private readonly HashSet<BRASAREX.WelmeRen.Common.IRib> _otherSectionsRibs = new HashSet<BRASAREX.WelmeRen.Common.IRib>();
 
 		/// <summary>
 		/// Mixed share of marked air at each node, kept between 0 and 1 because every rib value is
 		/// a 0 or 1 seed or a node value.
 		/// </summary>
-		private readonly Dictionary<WelmeRen.Common.IRibEndNode, double> _endNodeValues = new Dictionary<WelmeRen.Common.IRibEndNode, double>();
-		private readonly Dictionary<WelmeRen.Common.IRib, double> _ribValues = new Dictionary<WelmeRen.Common.IRib, double>();
+		private readonly Dictionary<BRASAREX.WelmeRen.Common.IRibEndNode, double> _endNodeValues = new Dictionary<BRASAREX.WelmeRen.Common.IRibEndNode, double>();
+		private readonly Dictionary<BRASAREX.WelmeRen.Common.IRib, double> _ribValues = new Dictionary<BRASAREX.WelmeRen.Common.IRib, double>();
 
-		private readonly HashSet<WelmeRen.Common.IRib> _startRibs = new HashSet<WelmeRen.Common.IRib>();
-		private readonly HashSet<WelmeRen.Common.IRib> _endRibs = new HashSet<WelmeRen.Common.IRib>();
+		private readonly HashSet<BRASAREX.WelmeRen.Common.IRib> _startRibs = new HashSet<BRASAREX.WelmeRen.Common.IRib>();
+		private readonly HashSet<BRASAREX.WelmeRen.Common.IRib> _endRibs = new HashSet<BRASAREX.WelmeRen.Common.IRib>();
 
 		private QProperties _property;
 		/// <summary>
@@ -52,7 +52,7 @@ namespace BRASAREX
 		/// Constructor for the class
 		/// </summary>
 		/// <param name="targetSection">Target section for calculating the property</param>
-		public MineSectionQCalculation(WelmeRen.Common.MineSection targetSection)
+		public MineSectionQCalculation(BRASAREX.WelmeRen.Common.MineSection targetSection)
 		{
 			TargetSection = targetSection ?? throw new ArgumentNullException(nameof(targetSection));
 		}
@@ -74,7 +74,7 @@ namespace BRASAREX
 		/// <summary>
 		/// Target section to calculate
 		/// </summary>
-		public WelmeRen.Common.MineSection TargetSection { get; }
+		public BRASAREX.WelmeRen.Common.MineSection TargetSection { get; }
 
 		/// <summary>
 		/// Property (Q or Recirculation) to calculate
@@ -252,7 +252,7 @@ namespace BRASAREX
 
 		private void FindStartRibsOnTargetSection(Queue<PathInfo> pathInfos)
 		{
-			var visitedNodes = new HashSet<WelmeRen.Common.IRibEndNode>();
+			var visitedNodes = new HashSet<BRASAREX.WelmeRen.Common.IRibEndNode>();
 
 			var targetSectionRibs = _targetSectionRibs.ToList();
 			for (var i = 0; i < targetSectionRibs.Count; i++)
@@ -282,7 +282,7 @@ namespace BRASAREX
 
 		private void FindStartRibsOnOtherSections(Queue<PathInfo> pathInfos)
 		{
-			var visitedNodes = new HashSet<WelmeRen.Common.IRibEndNode>();
+			var visitedNodes = new HashSet<BRASAREX.WelmeRen.Common.IRibEndNode>();
 
 			var otherSectionRibs = _otherSectionsRibs.ToList();
 			for (var i = 0; i < otherSectionRibs.Count; i++)
@@ -320,8 +320,8 @@ namespace BRASAREX
 		/// become start ribs when startPaths is true, otherwise end ribs.
 		/// </summary>
 		private void FindStartRibsNearNode(
-			WelmeRen.Common.IRibEndNode endNode,
-			HashSet<WelmeRen.Common.IRib> areaRibs,
+			BRASAREX.WelmeRen.Common.IRibEndNode endNode,
+			HashSet<BRASAREX.WelmeRen.Common.IRib> areaRibs,
 			Queue<PathInfo> pathInfos,
 			bool startPaths)
 		{
@@ -371,7 +371,7 @@ namespace BRASAREX
 			}
 		}
 
-		private void SetEndNodeValue(WelmeRen.Common.IRibEndNode endNode, double value)
+		private void SetEndNodeValue(BRASAREX.WelmeRen.Common.IRibEndNode endNode, double value)
 		{
 			if (!_endNodeValues.ContainsKey(endNode))
 			{
@@ -383,12 +383,12 @@ namespace BRASAREX
 			}
 		}
 
-		private double EndNodeValue(WelmeRen.Common.IRibEndNode endNode)
+		private double EndNodeValue(BRASAREX.WelmeRen.Common.IRibEndNode endNode)
 		{
 			return _endNodeValues.ContainsKey(endNode) ? _endNodeValues[endNode] : 0;
 		}
 
-		private void SetRibValue(WelmeRen.Common.IRib rib, double value)
+		private void SetRibValue(BRASAREX.WelmeRen.Common.IRib rib, double value)
 		{
 			if (_ribValues.ContainsKey(rib))
 			{
@@ -406,7 +406,7 @@ namespace BRASAREX
 		/// Example: inflows 3 (value 1) and 1 (value 0), outflow 4 give 3/4 = 0.75. Ribs with |Q|
 		/// below MinQ are ignored.
 		/// </summary>
-		private double CalculateEndNodeValue(WelmeRen.Common.IRibEndNode endNode)
+		private double CalculateEndNodeValue(BRASAREX.WelmeRen.Common.IRibEndNode endNode)
 		{
 			double newValue = 0;
 			double outputQ = 0;
@@ -508,7 +508,7 @@ namespace BRASAREX
 			CalculatedValue = 0;
 			double weightsSum = 0;
 
-			var visitedEndNodes = new HashSet<WelmeRen.Common.IRibEndNode>();
+			var visitedEndNodes = new HashSet<BRASAREX.WelmeRen.Common.IRibEndNode>();
 
 			var targetSectionRibs = _targetSectionRibs.ToList();
 			for (var i = 0; i < targetSectionRibs.Count; i++)
@@ -549,7 +549,7 @@ namespace BRASAREX
 		/// Net flow from target ribs at a node: ribs leaving count plus, ribs entering count minus;
 		/// negatives clamp to 0.
 		/// </summary>
-		private double TargetSectionInputQ(WelmeRen.Common.IRibEndNode endNode)
+		private double TargetSectionInputQ(BRASAREX.WelmeRen.Common.IRibEndNode endNode)
 		{
 			double Q = 0;
 
@@ -581,10 +581,10 @@ namespace BRASAREX
 
 		private struct PathInfo
 		{
-			public WelmeRen.Common.IRib NextRib;
-			public WelmeRen.Common.IRib PreviousRib;
-			public WelmeRen.Common.IRibEndNode NextEndNode;
-			public WelmeRen.Common.IRibEndNode PreviousEndNode;
+			public BRASAREX.WelmeRen.Common.IRib NextRib;
+			public BRASAREX.WelmeRen.Common.IRib PreviousRib;
+			public BRASAREX.WelmeRen.Common.IRibEndNode NextEndNode;
+			public BRASAREX.WelmeRen.Common.IRibEndNode PreviousEndNode;
 			public int PathLength;
 			/// <summary>
 			/// 1 means fully marked air, 0 means none.

@@ -5,8 +5,8 @@ namespace BRASAREX
     using System.Collections.Specialized;
     using System.Threading;
     using System.Threading.Tasks;
-    using WelmeRen.Common;
-    using WelmeRen.Common.Annotations;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Annotations;
 
     /// <summary>
     /// Category over the rules the user deferred; it runs no checks and only lets rules be made

@@ -1,6 +1,6 @@
 namespace BRASAREX
 {
-    using WelmeRen.Common.Annotations;
+    using BRASAREX.WelmeRen.Common.Annotations;
 
     /// <summary>
     /// Settings holder for a ribbon item template; both values may stay unset, Disabling being

@@ -1,7 +1,7 @@
 namespace BRASAREX
 {
-    using WelmeRen.Common;
-    using WelmeRen.Common.Annotations;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Annotations;
 
     /// <summary>
     /// Category for scheme building rules, named in English or Russian at construction.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Globalization;
-using BRASAREX.MinerGeolocation.UI.Options;
+using BRASAREX.MinerGeolocation;
 
 namespace BRASAREX.MinerGeolocation.Data_Provider
 {

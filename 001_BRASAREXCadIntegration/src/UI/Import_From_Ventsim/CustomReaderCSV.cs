@@ -4,7 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Microsoft.VisualBasic.FileIO;
 
 namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common.Annotations;
 
 namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 {

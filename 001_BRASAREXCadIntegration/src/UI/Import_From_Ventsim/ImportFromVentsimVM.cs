@@ -6,12 +6,9 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 
-using BRASAREX.CadIntegration.UI.StringConversionBase.Units;
-using BRASAREX.CadIntegration.UI.StringConversionBase.StringConversionModes;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Annotations;
-using BRASAREX.GarsaVoShell.Common.Bulkheads;
-using BRASAREX.GarsaVoShell.Common.Exceptions;
+using BRASAREX.CadIntegration.UI.StringConversionBase;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
 
 namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 {

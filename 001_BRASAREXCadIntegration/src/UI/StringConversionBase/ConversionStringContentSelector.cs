@@ -1,5 +1,4 @@
 using BRASAREX.CadIntegration.UI.StringConversionBase;
-using BRASAREX.CadIntegration.UI.StringConversionBase.StringConversionModes;
 using System.Windows;
 using System.Windows.Controls;
 

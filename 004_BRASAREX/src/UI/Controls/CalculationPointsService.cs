@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common.Annotations;
 using System.Windows;
 
 namespace BRASAREX.UI.Controls

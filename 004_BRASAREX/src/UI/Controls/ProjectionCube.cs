@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common.Annotations;
 using System;
 using System.Windows;
 using System.Windows.Media;

@@ -1,5 +1,5 @@
-using BRASAREX.GarsaVoShell.Common.Annotations;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
+using BRASAREX.WelmeRen.Common;
 using System;
 using System.Windows;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common.Annotations;
 using Math = System.Math;
 
 namespace BRASAREX.UI.Controls

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using JetBrains.Annotations;
 
 using Microsoft.Research.DynamicDataDisplay;
-using Microsoft.Research.DynamicDataDisplay.DataSources;
 using Microsoft.Win32;
 
 using BRASAREX.EmergencyPlan;

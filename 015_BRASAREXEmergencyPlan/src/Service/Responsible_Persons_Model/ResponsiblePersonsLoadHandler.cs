@@ -1,4 +1,4 @@
-using BRASAREX.EmergencyPlan.Properties;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons;
 using BRASAREX.WelmeRen.Common;
 

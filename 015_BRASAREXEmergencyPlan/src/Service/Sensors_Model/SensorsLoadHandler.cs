@@ -1,4 +1,4 @@
-using BRASAREX.EmergencyPlan.Properties;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Precaution_Sensors;
 using BRASAREX.WelmeRen.Common;
 

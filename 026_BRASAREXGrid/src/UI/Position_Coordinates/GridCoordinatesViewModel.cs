@@ -3,7 +3,7 @@ namespace BRASAREX.Grid.UI.Position_Coordinates
     using System;
     using System.Windows;
 
-    using GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <summary>
     /// Shows a selected node's position in display units and moves the node when any coordinate is

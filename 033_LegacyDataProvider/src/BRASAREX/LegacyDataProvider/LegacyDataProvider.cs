@@ -1,5 +1,5 @@
 using BRASAREX.LegacyDataProvider.Properties;
-using BRASAREX.GarsaVoShell.Common;
+using BRASAREX.WelmeRen.Common;
 using Ninject;
 using Ninject.Parameters;
 using System;

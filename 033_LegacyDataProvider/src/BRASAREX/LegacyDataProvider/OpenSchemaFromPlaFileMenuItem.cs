@@ -27,7 +27,7 @@ namespace BRASAREX.LegacyDataProvider
 
     public override double OrderIndex => 1;
 
-    public override ImageSource Icon => UIHelpers.CreateImageSource(@"pack://application:,,,/LegacyDataProvider;component/Images/open_from_file_16.png", UriKind.RelativeOrAbsolute);
+    public override ImageSource Icon => UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/open_from_file_16.png", UriKind.RelativeOrAbsolute);
 
     public override void Execute()
     {

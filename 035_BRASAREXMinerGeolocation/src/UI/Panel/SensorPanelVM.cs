@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Input;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.MinerGeolocation.Data_Provider;
-using BRASAREX.MinerGeolocation.UI.Options;
+using BRASAREX.MinerGeolocation;
 
 namespace BRASAREX.MinerGeolocation.UI.Panel
 {
@@ -214,8 +214,8 @@ namespace BRASAREX.MinerGeolocation.UI.Panel
         {
             get
             {
-                return _updatingIsTurnedOn ? "pack://application:,,,/MinerGeolocation;component/Images/power_off.png" 
-                                             : "pack://application:,,,/MinerGeolocation;component/Images/power_on.png";
+                return _updatingIsTurnedOn ? "pack://application:,,,/BRASAREX;component/Images/power_off.png" 
+                                             : "pack://application:,,,/BRASAREX;component/Images/power_on.png";
             }
         }
 

@@ -84,7 +84,7 @@ namespace Northward.Scene.Node_Templates
 
         public override double OrderIndex => 10;
 
-        public override ImageSource Icon => UIHelpers.LoadDrawing("pack://application:,,,/Northward;component/Images/image_32.xaml");
+        public override ImageSource Icon => UIHelpers.LoadDrawing("pack://application:,,,/BRASAREX;component/Images/image_32.xaml");
 
 
         public override Rect Perimeter()

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using BRASAREX.CadIntegration.UI.StringConversionBase;
-using BRASAREX.CadIntegration.UI.StringConversionBase.StringConversionModes;
 
 namespace BRASAREX.CadIntegration.UI.Export.Csv
 {

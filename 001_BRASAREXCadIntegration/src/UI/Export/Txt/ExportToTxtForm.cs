@@ -4,12 +4,10 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using BRASAREX.CadIntegration.UI.Export.Data;
+using BRASAREX.CadIntegration;
 using BRASAREX.CadIntegration.UI.Export.Data.Ventsim;
 using BRASAREX.CadIntegration.UI.StringConversionBase;
-using BRASAREX.CadIntegration.UI.StringConversionBase.Units;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.CadIntegration.UI.StringConversionBase.StringConversionModes;
 
 namespace BRASAREX.CadIntegration.UI.Export.Txt
 {

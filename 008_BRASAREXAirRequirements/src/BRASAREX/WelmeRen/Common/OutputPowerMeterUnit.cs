@@ -2,7 +2,7 @@ namespace BRASAREX.WelmeRen.Common
 {
     using System;
     using System.Collections.Generic;
-    using AirRequirements.Units.Dalnora.OutputPower;
+    using BRASAREX.AirRequirements;
 
     /// <summary>
     /// This is a meter unit belonging to the output-power quantity. Display and internal values are

@@ -1,4 +1,4 @@
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common.Annotations;
 // ReSharper disable CheckNamespace
 // ReSharper disable InconsistentNaming
 // ReSharper disable UnusedMember.Local

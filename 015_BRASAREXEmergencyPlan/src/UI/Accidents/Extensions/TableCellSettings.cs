@@ -1,5 +1,5 @@
 using System;
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common.Annotations;
 using DocumentFormat.OpenXml.Wordprocessing;
 using TableWidthUnitValues = DocumentFormat.OpenXml.Wordprocessing.TableWidthUnitValues;
 

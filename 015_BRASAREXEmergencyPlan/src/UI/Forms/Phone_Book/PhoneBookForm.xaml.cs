@@ -1,4 +1,4 @@
-using BRASAREX.EmergencyPlan.Properties;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
 using System.Windows;
 using System.Windows.Input;

@@ -1,6 +1,6 @@
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Core.NInject;
-using BRASAREX.WelmeRen.UI.Components.TextBox;
+using BRASAREX.WelmeRen.Core;
+using BRASAREX;
 using Ninject;
 using System;
 using System.CodeDom.Compiler;

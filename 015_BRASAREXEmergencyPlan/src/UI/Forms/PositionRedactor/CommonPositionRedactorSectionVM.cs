@@ -1,5 +1,5 @@
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Core.NInject;
+using BRASAREX.WelmeRen.Core;
 using Ninject;
 using System;
 using System.Collections.Generic;

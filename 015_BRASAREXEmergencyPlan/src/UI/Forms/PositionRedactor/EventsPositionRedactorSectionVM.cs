@@ -8,7 +8,6 @@ using BRASAREX.EmergencyPlan.UI.Forms.Phone_Book;
 using BRASAREX.EmergencyPlan.UI.Forms.Responsible_Persons;
 using BRASAREX.EmergencyPlan.UI.Forms.SensorsData;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.Services;
 using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Persons;
 
 namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor

@@ -1,7 +1,6 @@
-using BRASAREX.EmergencyPlan.Properties;
+using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Core;
-using BRASAREX.WelmeRen.Core.NInject;
 using Ninject;
 using System;
 using System.CodeDom.Compiler;

@@ -6,10 +6,10 @@ using System.Windows;
 using System.Windows.Input;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons;
 using BRASAREX.EmergencyPlan.UI.Forms.Phone_Book;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Services.Visual_Objects.Node.Precautions_List;
-using BRASAREX.GarsaVoShell.Common.Services.Visual_Objects.Node.Responsible_Persons;
-using ResponsiblePersonModel = BRASAREX.GarsaVoShell.Common.Services.Visual_Objects.Node.Responsible_Persons.ResponsiblePersonModel;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Precautions_List;
+using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Persons;
+using ResponsiblePersonModel = BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Persons.ResponsiblePersonModel;
 
 namespace BRASAREX.EmergencyPlan.UI.Forms.Responsible_Persons
 {

@@ -8,10 +8,10 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.SensorsData
     using System.Windows;
     using System.Windows.Input;
 
-    using BRASAREX.GarsaVoShell.Common;
-    using BRASAREX.EmergencyPlan.Properties;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.EmergencyPlan;
     using BRASAREX.EmergencyPlan.UI.Accidents.Services.Precaution_Sensors;
-    using Common = BRASAREX.GarsaVoShell.Common;
+    using Common = BRASAREX.WelmeRen.Common;
     /// <summary>
     /// Модель представления для быстрого добавления нового объекта.
     /// </summary>

@@ -3,8 +3,8 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.SensorsData
     using System.Windows;
     using System.Windows.Input;
 
-    using BRASAREX.GarsaVoShell.Common;
-    using BRASAREX.EmergencyPlan.Properties;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.EmergencyPlan;
 
     internal partial class SensorsForm
     {

@@ -3,7 +3,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.SensorsData
     using System;
     using System.Collections.Generic;
 
-    using BRASAREX.GarsaVoShell.Common;
+    using BRASAREX.WelmeRen.Common;
 
     /// <exclude />
     internal class SensorsFormText : IUITextModule

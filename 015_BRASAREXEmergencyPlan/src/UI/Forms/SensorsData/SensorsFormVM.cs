@@ -7,10 +7,10 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.SensorsData
     using System.Windows;
     using System.Windows.Input;
 
-    using BRASAREX.GarsaVoShell.Common;
-    using BRASAREX.EmergencyPlan.UI.Accidents.Services;
+    using BRASAREX.WelmeRen.Common;
+    using BRASAREX.EmergencyPlan;
     using BRASAREX.EmergencyPlan.UI.Accidents.Services.Precaution_Sensors;
-    using Common = BRASAREX.GarsaVoShell.Common;
+    using Common = BRASAREX.WelmeRen.Common;
 
     public class SensorsFormVM : ViewModelBase
     {

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using System.Windows;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Annotations;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
 
 namespace BRASAREX.Polygon.UI.Properties.Position_Coordinates
 {

@@ -1,7 +1,7 @@
 namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
 {
-    using AirRequirements.UI.Properties.RibItems.Blasting.Dalnora.RibType;
-    using AirRequirements.VolumeWeight;
+    using BRASAREX.AirRequirements;
+    using BRASAREX.AirRequirements.VolumeWeight;
     using System;
 
     /// <summary>
@@ -38,7 +38,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
         /// nothing else reads it. Range errors from the coefficient tables can only come through
         /// the dead-end branch, because only that branch calls them.
         /// </summary>
-        public AirConsumption Calculate(IAirComponent component, MineSoftShell.Common.MineSection section)
+        public AirConsumption Calculate(IAirComponent component, BRASAREX.WelmeRen.Common.MineSection section)
         {
             if (component == null)
             {

@@ -1,6 +1,6 @@
 using System;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Services.Visual_Objects.Node.Responsible_Persons;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Persons;
 // ReSharper disable UnusedMember.Local
 // ReSharper disable AssignmentIsFullyDiscarded
 // ReSharper disable ValueParameterNotUsed

@@ -5,7 +5,6 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using BRASAREX.EmergencyPlan.UI.Accidents.Extensions;
 using BRASAREX.WelmeRen.Common;
-using BRASAREX.WelmeRen.Common.IoC;
 using JustificationValues = DocumentFormat.OpenXml.Wordprocessing.JustificationValues;
 
 namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Services.Visual_Objects.Node.Phone_Book;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Phone_Book;
 
 namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons
 {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.Services.Visual_Objects.Node.Precautions_List;
-using BRASAREX.GarsaVoShell.Common.Services.Visual_Objects.Node.Responsible_Persons;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Precautions_List;
+using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Persons;
 
 namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons
 {

@@ -19,14 +19,14 @@ namespace BRASAREX.AirRequirements.Common.Messages
 
 	public sealed class OrderPositionsMessage : Message
 	{
-		public OrderPositionsMessage(WelmeRen.Common.ObjectCategories objectCategory, int startNumber, bool continueNumbering)
+		public OrderPositionsMessage(BRASAREX.WelmeRen.Common.ObjectCategories objectCategory, int startNumber, bool continueNumbering)
 		{
 			ObjectCategory = objectCategory;
 			StartNumber = startNumber;
 			ContinueNumbering = continueNumbering;
 		}
 
-		public WelmeRen.Common.ObjectCategories ObjectCategory { get; }
+		public BRASAREX.WelmeRen.Common.ObjectCategories ObjectCategory { get; }
 		public int StartNumber { get; }
 		public bool ContinueNumbering { get; }
 

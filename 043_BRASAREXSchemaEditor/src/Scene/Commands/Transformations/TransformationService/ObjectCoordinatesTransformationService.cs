@@ -4,9 +4,9 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using BRASAREX.GarsaVoShell.Common;
-using BRASAREX.GarsaVoShell.Common.MessageService;
-using BRASAREX.GarsaVoShell.Common.Shell.Services.MessageService.Messages;
+using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.MessageService;
+using BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages;
 
 namespace BRASAREX.SchemaEditor.Scene.Commands.Transformations.TransformationService
 {

@@ -5,8 +5,8 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 	using System.Windows;
 	using System.Windows.Controls;
 	using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
-	using BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels.Messages;
-	using BRASAREX.AirRequirements.ViewModels;
+	using BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels;
+	using BRASAREX.AirRequirements;
 	using BRASAREX.WelmeRen.Common;
 	using BRASAREX.WelmeRen.Common.MessageService;
 
@@ -102,7 +102,7 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 			}
 		}
 
-		public MineSectionStockPropsViewModel(MineSoftShell.Common.MineSection section, Window ownerWindow) : base(section, ownerWindow)
+		public MineSectionStockPropsViewModel(BRASAREX.WelmeRen.Common.MineSection section, Window ownerWindow) : base(section, ownerWindow)
 		{ }
 
 		/// <summary>
@@ -279,7 +279,7 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 		/// Walks up past ancestors whose section type is empty and returns the first set type.
 		/// Returns -1 when no such ancestor exists.
 		/// </summary>
-		public int GetNearestParentSectionType(MineSoftShell.Common.MineSection section)
+		public int GetNearestParentSectionType(BRASAREX.WelmeRen.Common.MineSection section)
 		{
 			if (section.Parent() != null && MineSectionProps.MineSectionTypeIsEmpty(section.Parent()))
 			{
@@ -472,7 +472,7 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 
 		private bool CurrentMethodCalculatingIsTypeTwo()
 		{
-			return MineSoftShell.Common.IoC.MethodCalculatingAmountAir == TalnovexMethod.IdValue || MineSoftShell.Common.IoC.MethodCalculatingAmountAir == CydetecMethod.IdValue;
+			return BRASAREX.WelmeRen.Common.IoC.MethodCalculatingAmountAir == TalnovexMethod.IdValue || BRASAREX.WelmeRen.Common.IoC.MethodCalculatingAmountAir == CydetecMethod.IdValue;
 		}
 	}
 }
