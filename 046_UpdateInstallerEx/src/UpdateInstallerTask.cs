@@ -144,9 +144,10 @@ namespace UpdateInstallerEx
         public string DocumentToOpenPath { get; set; }
 
         private Thread _installThread;
-        private const string MainProgramName = "RallaTec";
-        private const string MainProgramPath = @"\RallaTec.exe";
-        private const string ConfigFilePath = @"\RallaTec.exe.config";
+        // The main program as BRASAREX.csproj builds it: BRASAREX.exe, its App.config copied as BRASAREX.dll.config.
+        private const string MainProgramName = "BRASAREX";
+        private const string MainProgramPath = @"\BRASAREX.exe";
+        private const string ConfigFilePath = @"\BRASAREX.dll.config";
         private const string OldVersionFolderPath = @"\Old version";
         private const string UpdateInstallerFileName = "UpdateInstaller.exe";
 
