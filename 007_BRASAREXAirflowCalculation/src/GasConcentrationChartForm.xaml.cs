@@ -11,6 +11,8 @@ using BRASAREX.AirflowProperties;
 using BRASAREX.AirflowCalculation.Properties;
 using BRASAREX.WelmeRen.Common;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
+using Microsoft.Research.DynamicDataDisplay.PointMarkers;
 using Microsoft.Win32;
 
 namespace BRASAREX.AirflowCalculation

@@ -6,6 +6,8 @@ using System.Windows;
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
+using Microsoft.Research.DynamicDataDisplay.PointMarkers;
 using Microsoft.Win32;
 
 namespace BRASAREX.AirflowCalculation

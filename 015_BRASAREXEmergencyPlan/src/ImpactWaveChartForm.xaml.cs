@@ -5,7 +5,8 @@ using System.Linq;
 using System.Windows;
 using BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution;
 using BRASAREX.WelmeRen.Common;
-using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
+using Microsoft.Research.DynamicDataDisplay.PointMarkers;
 using Microsoft.Win32;
 
 namespace BRASAREX.EmergencyPlan

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.PointMarkers;
 
 namespace BRASAREX.EmergencyPlan
 {

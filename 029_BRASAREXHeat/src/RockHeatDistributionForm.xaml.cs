@@ -2,6 +2,7 @@ using BRASAREX.AirflowProperties;
 using BRASAREX.Heat;
 using BRASAREX.WelmeRen.Common;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,5 +1,6 @@
 using BRASAREX.WelmeRen.Common;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

@@ -7,6 +7,8 @@ using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.PointMarkers;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
 
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
 using Microsoft.Win32;
 
 namespace BRASAREX.AirflowCalculation

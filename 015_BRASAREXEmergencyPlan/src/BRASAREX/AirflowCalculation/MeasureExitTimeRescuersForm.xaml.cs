@@ -8,6 +8,7 @@ using System.Windows.Media;
 using JetBrains.Annotations;
 
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
 using Microsoft.Win32;
 
 using BRASAREX.EmergencyPlan;

@@ -1,6 +1,7 @@
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Common.Annotations;
 using Microsoft.Research.DynamicDataDisplay;
+using Microsoft.Research.DynamicDataDisplay.DataSources;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
