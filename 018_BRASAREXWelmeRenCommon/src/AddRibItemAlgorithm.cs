@@ -49,7 +49,7 @@ namespace BRASAREX.WelmeRen.Common
             var hitRib = IoC.Navigator.HitTestVisibleRib(e);
             if (hitRib != null && hitRib.Layer.IsEditable)
             {
-                var ribSegment = hitRib.ClosestSegment(mouseLocation, out var p);
+                var ribSegment = hitRib.ClosestSegment(mouseLocation, out Point p);
                 if (ribSegment != null && ribSegment.Rib != null && ribSegment.Rib.IsVisible)
                 {
                     // The offset is the distance from the segment's FromNode to the nearest point

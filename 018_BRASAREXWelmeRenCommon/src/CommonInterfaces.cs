@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX;
-using PLS.Messages;
 using System.Windows.Input;
 
 namespace BRASAREX.WelmeRen.Common {
@@ -510,7 +509,7 @@ namespace BRASAREX.WelmeRen.Common {
         /// <summary>
         /// Отрезок выработки , к которой была привязана данная точка ведения
         /// </summary>
-        Common.IRibSegment RibSegment { get; set; }
+        IRibSegment RibSegment { get; set; }
 
         /// <summary>
         /// Смещение от начала отрезка
@@ -1182,6 +1181,16 @@ namespace BRASAREX.WelmeRen.Common {
         /// <param name="dashStyle">Стиль штриха</param>
         /// <returns>Графический объект</returns>
         Pen Pen(Brush brush, double thickness, DashStyle dashStyle);
+
+        /// <summary>
+        /// Перо толщиной 1 для заданной кисти
+        /// </summary>
+        Pen Pen(Brush brush) => Pen(brush, 1d);
+
+        /// <summary>
+        /// Перо со стилем штриха, по умолчанию толщиной 1
+        /// </summary>
+        Pen Pen(Brush brush, DashStyle dashStyle, double thickness = 1d) => Pen(brush, thickness, dashStyle);
 
         /// <summary>
         /// Найти графический объект для заданных аргументов

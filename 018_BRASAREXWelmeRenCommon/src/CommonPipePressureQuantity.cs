@@ -1,5 +1,4 @@
 using System;
-using PLS.Messages;
 
 namespace BRASAREX.WelmeRen.Common
 {

@@ -1,4 +1,3 @@
-using PLS.Messages;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -369,11 +368,11 @@ namespace BRASAREX.WelmeRen.Common
         /// </summary>
         /// <param name="package">Пакет другой сцены для сравнения</param>
         /// <param name="isOriginal">Флаг, показывающий, является ли сравнение для базовой сцены</param>
-        /// <returns>Кортеж из (отсутствующих идентификаторов, совпадающих идентификаторов)</returns>
-        public virtual (List<Guid> missingIDs, List<Guid> matchedIDs) CompareSchemes(Package package, bool isOriginal = false)
+        /// <returns>Кортеж из (идентификаторов созданных выработок, идентификаторов созданных вентобъектов)</returns>
+        public virtual (List<Guid> createdRibsIds, List<Guid> createdRibItemsIds) CompareSchemes(Package package, bool isOriginal = false)
         {
             // Two new empty lists are returned on every call, so callers may fill or change them;
-            // the first item holds the missing ids, the second the matched ones.
+            // the first item holds the created rib ids, the second the created rib item ids.
             return (new List<Guid>(), new List<Guid>());
         }
 

@@ -1,4 +1,3 @@
-using PLS.Messages;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -8,6 +8,7 @@ namespace BRASAREX.WelmeRen.Common
     using System.Xml.Serialization;
     using BRASAREX;
     using BRASAREX.WelmeRen.Common;
+    using BRASAREX.WelmeRen.Common.Properties;
 
     /// <summary>
     /// Окно для отображения словаря.

@@ -21,7 +21,7 @@ namespace BRASAREX.WelmeRen.Common
         /// </summary>
         bool Load(bool mergeOption = false);
 
-        (List<System.Guid> origRibs, List<System.Guid> origNodes) CompareSchemes(Package package, bool isOriginal = false);
+        (List<System.Guid> createdRibsIds, List<System.Guid> createdRibItemsIds) CompareSchemes(Package package, bool isOriginal = false);
 
         IEnumerable<INode> LoadPositions(Package package);
 

@@ -18,6 +18,10 @@ namespace BRASAREX.WelmeRen.Common
         /// user group is for custom ( ad-hoc ) roles
         /// </summary>
         User,
+        /// <summary>
+        /// group of a person read without one
+        /// </summary>
+        Common,
     }
 
     /// <summary>

@@ -122,7 +122,7 @@ namespace BRASAREX.WelmeRen.Common
 
         public static bool AppIsRunFromStarter { get; set; }
 
-        public static IMessageMediator MessageMediator => Common.MessageService.MessageMediator.Instance;
+        public static IMessageMediator MessageMediator => MessageService.MessageMediator.Instance;
 
         public static bool IsSmokeActive { get; set; } = false;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Ninject;
-using PLS.Utils.Controls;
 
 namespace BRASAREX.WelmeRen.Common
 {

@@ -1,6 +1,5 @@
 using Ninject;
 using Ninject.Syntax;
-using PLS.Messages;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

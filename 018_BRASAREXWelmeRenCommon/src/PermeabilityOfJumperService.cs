@@ -51,7 +51,7 @@ namespace BRASAREX.WelmeRen.Common
             XmlModel = IoC.DictionaryCategoriesService.PrepareXmlDataForFilter(XmlModel, DictionaryKey);
             // Only entries of the selected category reach AddAllElements, so filtering has to come
             // before it.
-            FromJsonModels = BRASAREX.WelmeRen.Common.Services.Dictionary.DictionaryCategoriesService.FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
+            FromJsonModels = DictionaryCategoriesService.FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
             AddAllElements();
         }
 

@@ -50,7 +50,7 @@ namespace BRASAREX.WelmeRen.Common
         private void ConvertObjectToXml(Guid? selectedCategoryId)
         {
             XmlModel = IoC.DictionaryCategoriesService.PrepareXmlDataForFilter(XmlModel, DictionaryKey);
-            FromJsonModels = BRASAREX.WelmeRen.Common.Services.Dictionary.DictionaryCategoriesService.FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
+            FromJsonModels = DictionaryCategoriesService.FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
             AddAllElements();
         }
 

@@ -2,8 +2,6 @@ namespace BRASAREX.WelmeRen.Common
 {
     using BRASAREX;
     using Ninject;
-    using PLS.WelmeRen.Common;
-    using PLS.Modularity.BaseClasses;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -2,9 +2,6 @@
 
 using System;
 using System.Windows.Media;
-using PLS.Geology;
-using PLS.Messages.Console;
-using PLS.Models;
 
 #endregion
 

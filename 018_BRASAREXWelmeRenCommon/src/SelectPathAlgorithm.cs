@@ -1,4 +1,3 @@
-using PLS.Messages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -194,7 +193,7 @@ namespace BRASAREX.WelmeRen.Common
                 return;
             }
             textLabel.IsShow = !textLabel.IsShow;
-            textLabel.Render(forceMotion: false);
+            textLabel.Render(false);
         }
 
         /// <summary>
@@ -217,7 +216,7 @@ namespace BRASAREX.WelmeRen.Common
                     return;
                 }
                 lastLabel.IsShow = true;
-                lastLabel.Render(forceMotion: false);
+                lastLabel.Render(false);
             }
         }
 
@@ -253,7 +252,7 @@ namespace BRASAREX.WelmeRen.Common
             if (firstLabel != null)
             {
                 firstLabel.IsShow = true;
-                firstLabel.Render(forceMotion: false);
+                firstLabel.Render(false);
             }
             var lastLabel = _textLabels.LastOrDefault().text;
             if (lastLabel is null)
@@ -357,7 +356,7 @@ namespace BRASAREX.WelmeRen.Common
             }
 
             IoC.Scene.AddVisualObject(textLabel);
-            textLabel.Render(forceMotion: false);
+            textLabel.Render(false);
         }
         /// <summary>
         /// Удаляем комментарии на узлах

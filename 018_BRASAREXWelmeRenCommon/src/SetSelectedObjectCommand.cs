@@ -1,7 +1,6 @@
 namespace BRASAREX.WelmeRen.Common
 {
     using BRASAREX;
-    using PLS.Modularity.BaseClasses;
     using System.Collections.Generic;
     using System.Linq;
 

@@ -47,7 +47,7 @@ namespace BRASAREX.WelmeRen.Common
             XmlModel = IoC.DictionaryCategoriesService.PrepareXmlDataForFilter(XmlModel, DictionaryKey);
             // Filtering comes before AddAllElements, so only entries of the selected category
             // become fragments.
-            FromJsonModels = BRASAREX.WelmeRen.Common.Services.Dictionary.DictionaryCategoriesService.FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
+            FromJsonModels = DictionaryCategoriesService.FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
             AddAllElements();
         }
 

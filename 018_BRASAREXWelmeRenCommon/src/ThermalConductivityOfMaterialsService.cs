@@ -51,7 +51,7 @@ namespace BRASAREX.WelmeRen.Common
             XmlModel = IoC.DictionaryCategoriesService.PrepareXmlDataForFilter(XmlModel, DictionaryKey);
             // Filtering comes before AddAllElements, so unselected categories never reach the XML
             // model.
-            FromJsonModels = BRASAREX.WelmeRen.Common.Services.Dictionary.DictionaryCategoriesService.FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
+            FromJsonModels = DictionaryCategoriesService.FilteringElements(FromJsonModels, selectedCategoryId, DictionaryKey);
             AddAllElements();
         }
 

@@ -138,7 +138,7 @@ namespace BRASAREX.WelmeRen.Common
                     textY = verticalOffset;
                     break;
                 default:
-                    Debug.AssertAlways("Indicators location is unknown");
+                    System.Diagnostics.Debug.Fail("Indicators location is unknown");
                     break;
             }
             Point textAnchorPoint = new Point(textX, textY);
@@ -308,7 +308,7 @@ namespace BRASAREX.WelmeRen.Common
                         return barMarkCenter + new Vector(indX.Value, indY.Value);
                     break;
                 default:
-                    Debug.AssertAlways("Unexpected indicators location mode");
+                    System.Diagnostics.Debug.Fail("Unexpected indicators location mode");
                     break;
             }
             // Falls back to (0,0) when the mode is unknown or the stored offsets are missing.
@@ -340,7 +340,7 @@ namespace BRASAREX.WelmeRen.Common
                     offsetLocation = indicatorsLocation + new Vector(0, verticalOffset);
                     break;
                 default:
-                    Debug.AssertAlways("unknown indicators location");
+                    System.Diagnostics.Debug.Fail("unknown indicators location");
                     break;
             }
             // Uses the same angle formula as RenderIndicatorsText so the hit point matches the

@@ -11,7 +11,7 @@ namespace BRASAREX.WelmeRen.Common
         /// <summary>
         /// Implementation of setting bookmark text
         /// </summary>
-        public static bool SetBookmarkText(this Document document, string bookmarkName, string text)
+        public static bool SetBookmarkText(this DocumentFormat.OpenXml.Wordprocessing.Document document, string bookmarkName, string text)
         {
             //get bookmark by name
             var bookmarkStart = document.Descendants<BookmarkStart>().FirstOrDefault(item => item.Name.Value == bookmarkName);
@@ -86,7 +86,7 @@ namespace BRASAREX.WelmeRen.Common
         /// <summary>
         /// Removes a table row with a bookmark placed in it
         /// </summary>
-        public static void RemoveTableRow(this Document document, string insideRowBookmarkName)
+        public static void RemoveTableRow(this DocumentFormat.OpenXml.Wordprocessing.Document document, string insideRowBookmarkName)
         {
             var tableRow = FindTableRowWithBookmarkInside(document, insideRowBookmarkName);
             if (tableRow != null)
@@ -99,7 +99,7 @@ namespace BRASAREX.WelmeRen.Common
         /// Matches only when the start marker sits directly in a paragraph that sits directly in a
         /// cell of a row. Any other nesting returns null.
         /// </summary>
-        public static TableRow FindTableRowWithBookmarkInside(Document document, string bookmarkName)
+        public static TableRow FindTableRowWithBookmarkInside(DocumentFormat.OpenXml.Wordprocessing.Document document, string bookmarkName)
         {
             var bookmarkStart = document.Descendants<BookmarkStart>().FirstOrDefault(item => item.Name.Value == bookmarkName);
 
@@ -128,7 +128,7 @@ namespace BRASAREX.WelmeRen.Common
             return row;
         }
 
-        public static Table FindTableWithBookmarkInside(this Document document, string bookmarkName)
+        public static Table FindTableWithBookmarkInside(this DocumentFormat.OpenXml.Wordprocessing.Document document, string bookmarkName)
         {
             var row = FindTableRowWithBookmarkInside(document, bookmarkName);
 
@@ -183,7 +183,7 @@ namespace BRASAREX.WelmeRen.Common
                     }), justification);
         }
 
-        public static void DeleteBookmarkContent(this Document document, string bookmarkName)
+        public static void DeleteBookmarkContent(this DocumentFormat.OpenXml.Wordprocessing.Document document, string bookmarkName)
         {
             //get bookmark by name
             var bookmarkStart = document.Descendants<BookmarkStart>().FirstOrDefault(item => item.Name.Value == bookmarkName);

@@ -26,14 +26,18 @@ namespace Ninject
 
     public class StandardKernel : IKernel
     {
-        private readonly List<Binding> _bindings = new List<Binding>();
+        private readonly Dictionary<Type, List<Binding>> _bindings = new Dictionary<Type, List<Binding>>();
         private readonly List<NinjectModule> _modules = new List<NinjectModule>();
 
         public IBindingToSyntax<T> Bind<T>()
         {
             var binding = new Binding(typeof(T));
             lock (_bindings)
-                _bindings.Add(binding);
+            {
+                if (!_bindings.TryGetValue(typeof(T), out var bindings))
+                    _bindings.Add(typeof(T), bindings = new List<Binding>());
+                bindings.Add(binding);
+            }
             return new BindingSyntax<T>(binding);
         }
 
@@ -103,7 +107,7 @@ namespace Ninject
         private List<Binding> BindingsOf(Type service)
         {
             lock (_bindings)
-                return _bindings.Where(b => b.Service == service).ToList();
+                return _bindings.TryGetValue(service, out var bindings) ? bindings.ToList() : new List<Binding>();
         }
 
         private object Resolve(Type service, ConstructorArgument[] arguments, bool unique)

@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using BRASAREX.WelmeRen.Common;
+using Xunit;
+
+namespace BRASAREX.Tests.WelmeRenCommon
+{
+    /// <summary>
+    /// Picking a handbook value: the REST handbook's JSON becomes the elements offered to the
+    /// user, narrowed to the chosen category.
+    /// </summary>
+    [Collection("IoC")]
+    public class HandbookTests
+    {
+        private static readonly Guid EnginesPowerDictionaryId = new Guid("a996e44c-acd7-4c83-863f-4d981321b680");
+
+        private const string EnginesPowerJson =
+            "{\"1\": {\"name\": \"D-160\", \"value\": 118.5, \"manufacturer\": \"ChTZ\", \"type\": \"diesel\"}," +
+            " \"2\": {\"name\": \"D-245\", \"value\": 77, \"manufacturer\": \"MMZ\", \"type\": \"diesel\"}}";
+
+        private static JsonDictionaryField<T> Field<T>(T value) => new JsonDictionaryField<T>(null, null, value);
+
+        [Fact]
+        public void HandbookJsonGivesElementsOfTheChosenCategory()
+        {
+            IoC.SkipAssemblyLoading = true;
+            var all = RestApiDictionariesKeyMap.GetDictionaryModel(EnginesPowerDictionaryId, EnginesPowerJson, null).XmlModel;
+            Assert.Equal(new[] { ("D-160", "118.5"), ("D-245", "77") }, all.Elements.Select(e => (e.DisplayName, e.Value)));
+            Assert.Empty(all.Categories);
+
+            var filterId = Guid.NewGuid();
+            var mmz = Guid.NewGuid();
+            var filter = new DictionaryCategories
+            {
+                IdDictionary = Field("engines_power"),
+                FilterName = Field("Manufacturer"),
+                FieldName = Field("manufacturer"),
+                IsEnabled = Field(true),
+                GuidFilter = Field(filterId.ToString()),
+                Values = new System.Collections.Generic.List<DictionaryCategoriesValues>
+                {
+                    new DictionaryCategoriesValues { GuidValue = Guid.NewGuid(), Value = "ChTZ" },
+                    new DictionaryCategoriesValues { GuidValue = mmz, Value = "MMZ" }
+                }
+            };
+            IoC.DictionaryCategoriesService.Filters.Add(filter);
+            try
+            {
+                var model = RestApiDictionariesKeyMap.GetDictionaryModel(EnginesPowerDictionaryId, EnginesPowerJson, mmz).XmlModel;
+
+                Assert.Equal("D-245", model.Elements.Single().DisplayName);
+                Assert.Equal(new Guid?[] { null, filterId, filterId }, model.Categories.Select(c => c.ParentId));
+                Assert.Equal("MMZ", model.Categories.Single(c => c.Id == mmz).DisplayName);
+            }
+            finally
+            {
+                IoC.DictionaryCategoriesService.Filters.Remove(filter);
+            }
+        }
+    }
+}
