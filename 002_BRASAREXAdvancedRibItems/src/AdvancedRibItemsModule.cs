@@ -32,12 +32,6 @@ namespace BRASAREX.AdvancedRibItems
             Kernel.Bind<IRibItemTemplate>()
                 .To<ПогашеннаяВыработка>();
 
-            Kernel.Bind<IRibItemTemplate>()
-                .To<СкладРеспираторов>();
-
-            Kernel.Bind<IRibItemTemplate>()
-                .To<ПунктОбменаСамоспасателей>();
-
             // The heater template reads DisplayHeatersMode.ModeId, which is registered at the end
             // of this method.
             Kernel.Bind<IRibItemTemplate>()
@@ -45,19 +39,19 @@ namespace BRASAREX.AdvancedRibItems
 
             // Сечение выработки квадратное
             Kernel.Bind<IRibItemTemplate>()
-                .To<СечениеВертикальнойВыработкиКвадратное>();
+                .To<VerticalRibRectangularSection>();
 
             // Сечение выработки круглое
             Kernel.Bind<IRibItemTemplate>()
-                .To<СечениеВертикальнойВыработкиКруглое>();
+                .To<VerticalRibRoundSection>();
 
             // Устье выработки квадратное
             Kernel.Bind<IRibItemTemplate>()
-                .To<УстьеВертикальнойВыработкиКвадратное>();
+                .To<VerticalRibRectangularMouth>();
 
             // Устье выработки круглое
             Kernel.Bind<IRibItemTemplate>()
-                .To<УстьеВертикальнойВыработкиКруглое>();
+                .To<VerticalRibRoundMouth>();
 
             // Дверь вентиляционная закрытая
             Kernel.Bind<IRibItemTemplate>()
@@ -117,7 +111,7 @@ namespace BRASAREX.AdvancedRibItems
                 .To<ПеремычкаБарьерная>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<КроссингТипаПерекрестныйМост>();
+                .To<CrossBridgeCrossing>();
 
             Kernel.Bind<IRibItemTemplate>()
                 .To<ПеремычкаСПроемомБезМатериала>();
@@ -135,37 +129,34 @@ namespace BRASAREX.AdvancedRibItems
                 .To<ПеремычкаСПроемомМеталлическая>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<ТрубчатыйКроссинг>();
+                .To<TubularCrossing>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<Медпункт>();
+                .To<MedicalPost>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<КамераХраненияППМ>();
+                .To<Pump>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<Насос>();
+                .To<VerticalShaftRectangularMouth>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<УстьеВертикальногоСтволаПрямоугольное>();
+                .To<VerticalShaftRoundMouth>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<УстьеВертикальногоСтволаКруглое>();
-
-            Kernel.Bind<IRibItemTemplate>()
-                .To<НадшахтноеЗдание>();
+                .To<AboveMineBuild>();
 
             Kernel.Bind<IRibItemTemplate>()
                 .To<ПриводКонвейера>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<ОбрывВыработки>();
+                .To<RibCliff>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<УстьеНаклонногоСтволаПрямоугольное>();
+                .To<ObliqueShaftRectangularMouth>();
 
             Kernel.Bind<IRibItemTemplate>()
-                .To<УстьеНаклонногоСтволаКруглое>();
+                .To<ObliqueShaftRoundMouth>();
 
             Kernel.Bind<IRibItemTemplate>()
                 .To<Stope>();
@@ -189,6 +180,9 @@ namespace BRASAREX.AdvancedRibItems
             // creation mode.
             Kernel.Bind<ISceneDisplayMode>()
                 .To<DisplayHeatersMode>();
+
+            Kernel.Bind<ISceneDisplayMode>()
+                .To<DisplayVerticalAirwaysMode>();
         }
 
         public override string DisplayName

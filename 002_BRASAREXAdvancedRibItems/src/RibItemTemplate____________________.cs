@@ -69,7 +69,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override int Code => 15;
 
-        public override string CategoryName => IoC.Language.Text(Common.CommonUITextModule.CommonId);
+        public override string CategoryName => IoC.Language.Text(CommonUITextModule.CommonId);
 
         /// <summary>
         /// Unlike the other templates here, this one is created in the bulkhead display mode.

@@ -68,7 +68,7 @@ namespace BRASAREX.AdvancedRibItems
 
         public override string OriginalDisplayName => "Установка холодильная";
 
-        public override string CategoryName => IoC.Language.Text(Common.CommonUITextModule.CommonId);
+        public override string CategoryName => IoC.Language.Text(CommonUITextModule.CommonId);
 
         public override Guid? CreationModeId => GeneralObjectDisplayModeId;
 

@@ -102,7 +102,7 @@ namespace BRASAREX.AdvancedRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/AdvancedRibItems;"
+                    "pack://application:,,,/BRASAREX;"
                         + "component/Images/barrier.png",
                     UriKind.RelativeOrAbsolute);
             }

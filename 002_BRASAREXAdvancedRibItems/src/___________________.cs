@@ -139,7 +139,7 @@ namespace BRASAREX.AdvancedRibItems
             {
                 return UIHelpers.CreateImageSource(
                     "pack://application:,,,/"
-                    + "AdvancedRibItems;component/Images/"
+                    + "BRASAREX;component/Images/"
                     + "sail_bulkhead.png",
                     UriKind.RelativeOrAbsolute);
             }

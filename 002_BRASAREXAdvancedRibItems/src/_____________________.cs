@@ -128,7 +128,7 @@ namespace BRASAREX.AdvancedRibItems
             {
                 return UIHelpers.CreateImageSource(
                     "pack://application:,,,/"
-                    + "AdvancedRibItems;component/Images/a35.png",
+                    + "BRASAREX;component/Images/a35.png",
                     UriKind.RelativeOrAbsolute);
             }
         }

@@ -76,7 +76,7 @@ namespace BRASAREX.AdvancedRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/AdvancedRibItems;"
+                    "pack://application:,,,/BRASAREX;"
                         + "component/Images/arc_concrete.png",
                     UriKind.RelativeOrAbsolute);
             }

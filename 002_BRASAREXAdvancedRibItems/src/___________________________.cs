@@ -34,6 +34,8 @@ namespace BRASAREX.AdvancedRibItems
         /// </summary>
         public override double Scale => 1.512;
 
+        public override bool GOST => true;
+
         public override void OnRender(DrawingContext ctx)
         {
             double l = RibThickness();
@@ -82,6 +84,10 @@ namespace BRASAREX.AdvancedRibItems
 
         public override bool HasPropertyEnabled(string propertyName)
         {
+            if (IsDisabled)
+            {
+                return false;
+            }
             if (propertyName == IsAlignedAlongSegmentProperty)
             {
                 return true;
@@ -145,6 +151,10 @@ namespace BRASAREX.AdvancedRibItems
                 // 9.80665 ≈ 9.81e-6.
                 return Math.Pow(0.001, 2) * 9.80665;
             }
+            if (propertyName == BulkheadEnergyOfDestructionProperty)
+            {
+                return 0.16;
+            }
             if (propertyName == DurabilityProperty)
             {
                 return 10000;
@@ -183,6 +193,10 @@ namespace BRASAREX.AdvancedRibItems
                 // 0.003182² × 9.80665 ≈ 9.93e-5.
                 return Math.Pow(0.003182, 2) * 9.80665;
             }
+            if (propertyName == BulkheadEnergyOfDestructionProperty)
+            {
+                return 0.08;
+            }
             if (propertyName == DurabilityProperty)
             {
                 return 10000;
@@ -220,6 +234,10 @@ namespace BRASAREX.AdvancedRibItems
             {
                 // 0.016052² × 9.80665 ≈ 2.53e-3.
                 return Math.Pow(0.016052, 2) * 9.80665;
+            }
+            if (propertyName == BulkheadEnergyOfDestructionProperty)
+            {
+                return 0.01;
             }
             if (propertyName == DurabilityProperty)
             {

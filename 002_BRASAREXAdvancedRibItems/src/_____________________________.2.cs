@@ -71,7 +71,7 @@ namespace BRASAREX.AdvancedRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/AdvancedRibItems;"
+                    "pack://application:,,,/BRASAREX;"
                         + "component/Images/arc.png",
                     UriKind.RelativeOrAbsolute);
             }

@@ -74,7 +74,7 @@ namespace BRASAREX.AdvancedRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/AdvancedRibItems;"
+                    "pack://application:,,,/BRASAREX;"
                         + "component/Images/arc_metal.png",
                     UriKind.RelativeOrAbsolute);
             }

@@ -67,7 +67,7 @@ namespace BRASAREX.AdvancedRibItems
             get
             {
                 return UIHelpers.CreateImageSource(
-                    "pack://application:,,,/AdvancedRibItems;"
+                    "pack://application:,,,/BRASAREX;"
                         + "component/Images/grating_metal.png",
                     UriKind.RelativeOrAbsolute);
             }

@@ -24,24 +24,6 @@ namespace BRASAREX.CoalFireProtection
             // these bindings and returns them together when all instances are requested, while
             // asking for a single instance would fail as ambiguous. A template class left out of
             // this list is not registered by this module.
-            Kernel.Bind<IRibItemTemplate>().To<ОчагПожара>();
-            Kernel.Bind<IRibItemTemplate>().To<РаспространениеПожара>();
-            Kernel.Bind<IRibItemTemplate>().To<МестоВзрыва>();
-            Kernel.Bind<IRibItemTemplate>().To<РаспространениеВзрывнойВолны>();
-            Kernel.Bind<IRibItemTemplate>().To<МестоПроникновенияВоды>();
-            Kernel.Bind<IRibItemTemplate>().To<СуфлярноеВыделениеГаза>();
-            Kernel.Bind<IRibItemTemplate>().To<ВнезапныйВыбросГаза>();
-            Kernel.Bind<IRibItemTemplate>().To<МестоВзрываГазаПыли>();
-            Kernel.Bind<IRibItemTemplate>().To<МестоГорногоУдара>();
-            Kernel.Bind<IRibItemTemplate>().To<СмертельноТравмированный>();
-            Kernel.Bind<IRibItemTemplate>().To<Травмированный>();
-            Kernel.Bind<IRibItemTemplate>().To<ПодземнаяБаза>();
-            Kernel.Bind<IRibItemTemplate>().To<НаземнаяБаза>();
-            Kernel.Bind<IRibItemTemplate>().To<ОтделениеВДвижении>();
-            Kernel.Bind<IRibItemTemplate>().To<ОтделениеНаМестеРабот>();
-            Kernel.Bind<IRibItemTemplate>().To<РеспираторщикВДвижении>();
-            Kernel.Bind<IRibItemTemplate>().To<КомандирВзвода>();
-            Kernel.Bind<IRibItemTemplate>().To<КомандирОтделения>();
             Kernel.Bind<IRibItemTemplate>().To<ОгнетушительПереносной>();
             Kernel.Bind<IRibItemTemplate>().To<ОгнетушительПередвижной>();
             Kernel.Bind<IRibItemTemplate>().To<РукавПожарный>();

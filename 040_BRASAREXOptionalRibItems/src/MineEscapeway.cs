@@ -18,7 +18,7 @@ namespace BRASAREX.OptionalRibItems
 			{
 				if (RibItemProps.Orientation(ribItem) == Orientations.Vertical)
 				{
-					if (ribItem.LocationMode == RibItemLocationModes.DirectionMode)
+					if (ribItem.LocationMode == RibItemLocationModes.OnRib)
 					{
 						var rotate = new RotateTransform(90);
 						rotate.Freeze();
@@ -46,7 +46,7 @@ namespace BRASAREX.OptionalRibItems
 			{
 				if (RibItemProps.Orientation(ribItem2) == Orientations.Vertical)
 				{
-					if (ribItem2.LocationMode == RibItemLocationModes.DirectionMode)
+					if (ribItem2.LocationMode == RibItemLocationModes.OnRib)
 					{
 						ctx.Pop();
 					}
