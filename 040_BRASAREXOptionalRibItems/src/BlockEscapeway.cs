@@ -82,6 +82,8 @@ namespace BRASAREX.OptionalRibItems
 
 		public override int Code => 149;
 
+		public override bool IsVisible => IoC.Scene.HasDisplayModeEnabled(DisplayEmergencyExitMode.ModeId) && base.IsVisible;
+
 		public override string OriginalDisplayName => !IoC.LanguageIsEnglish ? "Блоковый запасный выход" : "Block escapeway";
 
 		public override string CategoryName => IoC.Language.Text(CommonUITextModule.CommonId);

@@ -74,6 +74,8 @@ namespace BRASAREX.OptionalRibItems
 
 		public override int Code => 150;
 
+		public override bool IsVisible => IoC.Scene.HasDisplayModeEnabled(DisplayEmergencyExitMode.ModeId) && base.IsVisible;
+
 		public override string OriginalDisplayName => !IoC.LanguageIsEnglish ? "Общешахтный запасный выход" : "Mine escapeway";
 
 		public override string CategoryName => IoC.Language.Text(CommonUITextModule.CommonId);
