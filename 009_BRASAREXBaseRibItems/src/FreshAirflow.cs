@@ -129,9 +129,9 @@ namespace BRASAREX.BaseRibItems
                     }
                 }
 
-                // One-segment placement ignores the chosen side. The offset follows reversal
+                // Floating placement ignores the chosen side. The offset follows reversal
                 // alone.
-                if (this.RibItem.LocationMode == RibItemLocationModes.OneSegment)
+                if (this.RibItem.LocationMode == RibItemLocationModes.Floating)
                 {
                     if (this.RibItem.IsReversed == false)
                     {

@@ -16,7 +16,7 @@ namespace BRASAREX.BaseRibItems
         public NoFanOnSchema()
         {
             IsAutoRule = true;
-            CheckupType = CheckupType.Critical;
+            CheckupType = CheckupType.Error;
             ErrorText = IoC.LanguageIsEnglish
                 ? "The model does not contain thrust sources"
                 : "Модель не содержит источников тяги";
@@ -24,7 +24,7 @@ namespace BRASAREX.BaseRibItems
                 ? "Air traffic simulation requires that there is at least one thrust source in the network. It is necessary to install a fan in the development."
                 : "Для моделирования движения воздуха требуется, чтобы в сети был хотя бы один источник тяги. Необходимо установить в выработке вентилятор.";
             // Nested under the atmosphere-connection rule by its type name.
-            ParentRuleType = nameof(NotConnectionAtmosphereRule);
+            ParentRuleType = "NotConnectionAtmosphereRule";
         }
 
         public override void SetupPendingErrorName()

@@ -76,7 +76,7 @@ namespace BRASAREX.AirflowProperties
 
 		private double? DefaultPermeability()
 		{
-			return IoC.RibItemTemplates?.Template(BulkheadItemCode)?.Value<double>(RibItemTemplateBase.AirPermeabilityProperty);
+			return IoC.RibItemTemplates?.Template(BulkheadItemCode)?.Value(RibItemTemplateBase.AirPermeabilityProperty) as double?;
 		}
 
 		#endregion

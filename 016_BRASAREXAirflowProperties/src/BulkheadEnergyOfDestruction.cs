@@ -92,7 +92,7 @@ namespace BRASAREX.AirflowProperties
 		private double? DefaultEnergyOfDestruction()
 		{
 			// Null when no template service is registered or there is no template for this code.
-			return IoC.RibItemTemplates?.Template(BulkheadItemCode)?.Value<double>(RibItemTemplateBase.BulkheadEnergyOfDestructionProperty);
+			return IoC.RibItemTemplates?.Template(BulkheadItemCode)?.Value(RibItemTemplateBase.BulkheadEnergyOfDestructionProperty) as double?;
 		}
 
 		#endregion

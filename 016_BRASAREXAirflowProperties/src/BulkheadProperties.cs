@@ -456,12 +456,12 @@ namespace BRASAREX.AirflowProperties
 
     private static string VentModeFieldValue(IRibItem ribItem, Guid modeId, string fieldName)
     {
-      return VentModeUtils.VentModeFieldValue(ribItem, VentModeObjectTypes.Rib, modeId, fieldName);
+      return VentModeUtils.VentModeFieldValue(ribItem, VentModeObjectTypes.Bulkheads, modeId, fieldName);
     }
 
     private static void SetVentModeFieldValue(IRibItem ribItem, Guid modeId, string fieldName, string value)
     {
-      VentModeUtils.SetVentModeFieldValue(ribItem, VentModeObjectTypes.Rib, modeId, fieldName, value);
+      VentModeUtils.SetVentModeFieldValue(ribItem, VentModeObjectTypes.Bulkheads, modeId, fieldName, value);
     }
   }
 }

@@ -1471,7 +1471,7 @@ namespace BRASAREX.AirflowProperties
         {
             return VentModeUtils.VentModeFieldValue(
                 ribItem,
-                VentModeObjectTypes.None,
+                VentModeObjectTypes.Fans,
                 modeId,
                 fieldName);
         }
@@ -1487,7 +1487,7 @@ namespace BRASAREX.AirflowProperties
         {
             VentModeUtils.SetVentModeFieldValue(
                 ribItem,
-                VentModeObjectTypes.None,
+                VentModeObjectTypes.Fans,
                 modeId,
                 fieldName,
                 value);

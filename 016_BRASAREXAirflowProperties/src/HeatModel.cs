@@ -1359,7 +1359,7 @@ namespace BRASAREX.AirflowProperties
 				SaveRibDataListsToFile(fileName);
 				var shell = BRASAREX.WelmeRen.Common.IoC.Shell;
 				// With no shell the temp file is still written and deleted, but nothing is stored.
-				shell?.DataProvider.ImportDocument(fileName, DocumentTypes.Service, DataFileName);
+				shell?.DataProvider.ImportDocument(fileName, Document.DocumentTypes.Service, DataFileName);
 				File.Delete(fileName);
 			});
 		}

@@ -278,12 +278,12 @@ namespace BRASAREX.AirflowProperties
         /// </summary>
         private static string VentModeFieldValue(IRibItem ribItem, Guid modeId, string fieldName)
         {
-            return VentModeUtils.VentModeFieldValue(ribItem, VentModeObjectTypes.Heater, modeId, fieldName);
+            return VentModeUtils.VentModeFieldValue(ribItem, VentModeObjectTypes.Heaters, modeId, fieldName);
         }
 
         private static void SetVentModeFieldValue(IRibItem ribItem, Guid modeId, string fieldName, string value)
         {
-            VentModeUtils.SetVentModeFieldValue(ribItem, VentModeObjectTypes.Heater, modeId, fieldName, value);
+            VentModeUtils.SetVentModeFieldValue(ribItem, VentModeObjectTypes.Heaters, modeId, fieldName, value);
         }
 
         #endregion шаблоны

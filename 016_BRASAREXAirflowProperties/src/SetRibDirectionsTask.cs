@@ -13,7 +13,7 @@ namespace BRASAREX.AirflowProperties
 
         public void Run()
         {
-            ContainerCommand = new ContainerCommand(null);
+            ContainerCommand = new ContainerCommand((string)null);
 
             var ribs = IoC.Scene.Ribs().ToList();
             for (int i = 0, l = ribs.Count; i < l; i++)

@@ -76,15 +76,15 @@ namespace BRASAREX.AirflowProperties
             {
             if (ribItem.Template.HasPropertyEnabled(RibItemTemplateBase.IsFanProperty))
                 {
-                return VentModeObjectTypes.BrasarexFan;
+                return VentModeObjectTypes.Fans;
                 }
             if (ribItem.Template.HasPropertyEnabled(RibItemTemplateBase.IsBulkheadProperty))
                 {
-                return VentModeObjectTypes.BrasarexBulkhead;
+                return VentModeObjectTypes.Bulkheads;
                 }
             if (ribItem.Template.HasPropertyEnabled(RibItemTemplateBase.IsHeaterProperty))
                 {
-                return VentModeObjectTypes.BrasarexHeater;
+                return VentModeObjectTypes.Heaters;
                 }
 
             return null;

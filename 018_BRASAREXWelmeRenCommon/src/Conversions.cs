@@ -133,5 +133,9 @@ namespace BRASAREX.WelmeRen.Common
 			// 568".
 			return value.ToString("#,#", nf);
 		}
+
+		public static double FromRadiansToDegrees(this double radians) => radians * 180 / Math.PI;
+
+		public static double FromDegreesToRadians(this double degrees) => degrees * Math.PI / 180;
 	}
 }

@@ -82,12 +82,12 @@ namespace BRASAREX.WelmeRen.Common
         }
 
         /// <summary>
-        /// Bounds of the rectangle turned about the origin.
+        /// Bounds of the rectangle turned about the centre (the origin by default).
         /// </summary>
-        public static Rect Rotate(this Rect rect, double angle)
+        public static Rect Rotate(this Rect rect, double angle, Point center = default)
         {
             var matrix = Matrix.Identity;
-            matrix.Rotate(angle);
+            matrix.RotateAt(angle, center.X, center.Y);
             rect.Transform(matrix);
             return rect;
         }
@@ -103,5 +103,21 @@ namespace BRASAREX.WelmeRen.Common
                                     Math.Max(rect.Top, Math.Min(center.Y, rect.Bottom)));
             return (center - nearest).LengthSquared <= radius * radius;
         }
+
+        /// <summary>
+        /// Above on the scene (smaller Y) than the line through linePoint1 and linePoint2 at the
+        /// point's X; for a vertical line, right of it.
+        /// </summary>
+        public static bool PointIsAboveLine(this Point point, Point linePoint1, Point linePoint2)
+        {
+            var dx = linePoint2.X - linePoint1.X;
+            if (dx == 0)
+                return point.X > linePoint1.X;
+            return point.Y < linePoint1.Y + (linePoint2.Y - linePoint1.Y) * (point.X - linePoint1.X) / dx;
+        }
+
+        public static bool EpsilonEqualsTo(this double value, double otherValue) => Math.Abs(value - otherValue) < double.Epsilon;
+
+        public static bool EpsilonEqualsToZero(this double value) => Math.Abs(value) < double.Epsilon;
     }
 }

@@ -459,7 +459,7 @@ namespace BRASAREX.WelmeRen.Common
         /// <summary>
         /// isPanel tells whether the change came from the panel.
         /// </summary>
-        void SetVentMode(Guid? ventModeId, bool isPanel);
+        void SetVentMode(Guid? ventModeId, bool isPanel = false);
 
         /// <summary>
         /// Vent mode used by default.

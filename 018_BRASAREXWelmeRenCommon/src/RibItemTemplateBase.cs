@@ -185,5 +185,7 @@ namespace BRASAREX.WelmeRen.Common
             group.Transform = transform;
             return group;
         }
+
+        protected IScene Scene => IoC.Scene;
     }
 }

@@ -4,20 +4,20 @@ using System.Linq;
 namespace BRASAREX.WelmeRen.Common
 {
     /// <summary>
-    /// The scene objects that were added, removed or changed.
+    /// The scene objects that were added, removed or changed; a change may also name a layer.
     /// </summary>
     public class VisualObjectEventArgs : EventArgs
     {
-        public VisualObjectEventArgs(IVisualObject[] targetObjects)
+        public VisualObjectEventArgs(object[] targetObjects)
         {
-            TargetObjects = targetObjects ?? new IVisualObject[0];
+            TargetObjects = targetObjects ?? new object[0];
         }
 
-        public IVisualObject[] TargetObjects { get; }
+        public object[] TargetObjects { get; }
 
         /// <summary>
         /// The first of TargetObjects, or null.
         /// </summary>
-        public IVisualObject TargetObject => TargetObjects.FirstOrDefault();
+        public object TargetObject => TargetObjects.FirstOrDefault();
     }
 }

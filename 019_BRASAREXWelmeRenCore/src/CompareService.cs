@@ -176,9 +176,9 @@ namespace BRASAREX.WelmeRen.Core
             string designValue = IoC.LanguageIsEnglish ? "By design" : "Проектными данными";
             string userDefinedValue = IoC.LanguageIsEnglish ? "User defined" : "Вручную";
 
-            var result = type == AirRCalculationTypes.AirRCalcSurveyData ? surveyValue : designValue;
+            var result = type == AirRCalculationTypes.BySurvey ? surveyValue : designValue;
 
-            if (type == AirRCalculationTypes.AirRCalcUserDefined)
+            if (type == AirRCalculationTypes.UserDefined)
             {
                 result = userDefinedValue;
             }

@@ -208,7 +208,7 @@ namespace BRASAREX.WelmeRen.Core
 			double cartY = 0;
 			switch (ProjectionType)
 			{
-				case ProjectionTypes.OverheadProjection:
+				case ProjectionTypes.Parallel:
 					// Screen Y grows downward; flipping it gives an upward Cartesian axis.
 					screen1Y *= -1;
 					var overheadAngle = OverheadAngle - Math.PI / 2;
@@ -217,7 +217,7 @@ namespace BRASAREX.WelmeRen.Core
 					// is 0 (a side view); the result is then infinite.
 					cartY = (screen1Y + elevation * Math.Sin(overheadAngle)) / Math.Cos(overheadAngle);
 					break;
-				case ProjectionTypes.SimpleProjection:
+				case ProjectionTypes.Oblique:
 					var alpha1 = OYDistortion;
 					var alpha = OYAngle;
 					// Reverses the oblique projection in ScreenXY: the ground Y axis is drawn at
@@ -252,7 +252,7 @@ namespace BRASAREX.WelmeRen.Core
 			double screenY = 0;
 			switch (ProjectionType)
 			{
-				case ProjectionTypes.OverheadProjection:
+				case ProjectionTypes.Parallel:
 					var overheadAngle = OverheadAngle - Math.PI / 2;
 					screenX = tmp.X;
 					screenY = tmp.Y * Math.Cos(overheadAngle) - elevation * Math.Sin(overheadAngle);
@@ -260,7 +260,7 @@ namespace BRASAREX.WelmeRen.Core
 					// flip in NorthEast.
 					screenY *= -1;
 					break;
-				case ProjectionTypes.SimpleProjection:
+				case ProjectionTypes.Oblique:
 					var alpha1 = OYDistortion;
 					var alpha = OYAngle;
 					screenX = tmp.X + tmp.Y * alpha1 * Math.Cos(alpha);

@@ -534,7 +534,7 @@ namespace BRASAREX.WelmeRen.Core
             double num3 = this.Viewport.X + ((this.Viewport.Width * point.X) / this.ActualWidth);
             double num4 = this.Viewport.Y + ((this.Viewport.Height * point.Y) / this.ActualHeight);
             Point point2 = new Point(num3, num4);
-            Vector vector = point2.CreateVector(this.Center);
+            Vector vector = this.Center - point2;
             Vector vector2 = Vector.Multiply(d, vector);
             Point p = Vector.Add(vector2, point2);
             double num5 = this.Viewport.Width * d;

@@ -127,10 +127,10 @@ namespace BRASAREX.WelmeRen.Core
 				string curPositionVentType = CustomFields[PositionVentTypeField];
 				if (!string.IsNullOrEmpty(curPositionVentType))
 					return int.Parse(curPositionVentType, CultureInfo.InvariantCulture) == 2
-						       ? VentTypes.Unidirectional
-						       : VentTypes.Bidirectional;
+						       ? VentTypes.Reversed
+						       : VentTypes.Regular;
 			}
-			return VentTypes.Bidirectional;
+			return VentTypes.Regular;
 		}
 
 		public string GetPositionName()
@@ -257,7 +257,7 @@ namespace BRASAREX.WelmeRen.Core
 			if (Template != null)
 				selectionHasChanged |= Template.SetInnerSelection(location);
 
-			Render(refreshVisual: false);
+			Render(forceRefresh: false);
 			return selectionHasChanged;
 		}
 
@@ -479,7 +479,7 @@ namespace BRASAREX.WelmeRen.Core
 					{
 						var tt = CheckIfFileIsBeingUsed(doc.Item1);
 						if (!tt)
-							IoC.Shell.DataProvider.ImportDocument(doc.Item1, DocumentTypes.DotNone, doc.Item2);
+							IoC.Shell.DataProvider.ImportDocument(doc.Item1, Document.DocumentTypes.DotNone, doc.Item2);
 					}
 				}
 				catch (Exception)
@@ -800,7 +800,7 @@ namespace BRASAREX.WelmeRen.Core
 		{
 			if (Template != null && Template.Enlarge())
 			{
-				Render(refreshVisual: false);
+				Render(forceRefresh: false);
 				return true;
 			}
 
@@ -811,7 +811,7 @@ namespace BRASAREX.WelmeRen.Core
 		{
 			if (Template != null && Template.Reduce())
 			{
-				Render(refreshVisual: false);
+				Render(forceRefresh: false);
 				return true;
 			}
 

@@ -318,7 +318,7 @@ namespace BRASAREX.WelmeRen.Core
 				return new Point();
 			}
 
-			return GeometryExtensions.CalculateMiddlePoint(fromNode.Location, toNode.Location, RibSegmentOffset);
+			return GeometryExtensions.ExtendSegment(fromNode.Location, toNode.Location, RibSegmentOffset);
 		}
 	}
 }

@@ -505,7 +505,7 @@ namespace BRASAREX.WelmeRen.Core
                 if (ribItem.Template.CanAdd(false))
                 {
                     var copy = (IRibItem)ribItem.Copy();
-                    result.Segments[ribItem.RibSegment.Index].AddItem(copy, reattach: false);
+                    result.Segments[ribItem.RibSegment.Index].AddItem(copy, addToLayerLevel: false);
                 }
             }
 
@@ -1014,7 +1014,7 @@ namespace BRASAREX.WelmeRen.Core
                     {
                         _ribSegmentOffset = _closetSegmentToRefMarkPointLocation.DistanceTo(_closetSegmentToRefMarkPoint.FromNode.Location);
                     }
-                    Vector vect = _closetSegmentToRefMarkPoint.FromNode.Location.CalculateMiddlePoint(_closetSegmentToRefMarkPoint.ToNode.Location, _ribSegmentOffset) - this.FromNode.Location;
+                    Vector vect = _closetSegmentToRefMarkPoint.FromNode.Location.ExtendSegment(_closetSegmentToRefMarkPoint.ToNode.Location, _ribSegmentOffset) - this.FromNode.Location;
                     this.SetIndicatorsRefMarkX(vect.X);
                     this.SetIndicatorsRefMarkY(vect.Y);
                 }
@@ -1029,7 +1029,7 @@ namespace BRASAREX.WelmeRen.Core
                 {
                     _ribSegmentOffset = _closetSegmentToRefMarkPointLocation.DistanceTo(_closetSegmentToRefMarkPoint.FromNode.Location);
                 }
-                Vector vect = _closetSegmentToRefMarkPoint.FromNode.Location.CalculateMiddlePoint(_closetSegmentToRefMarkPoint.ToNode.Location, _ribSegmentOffset) - this.FromNode.Location;
+                Vector vect = _closetSegmentToRefMarkPoint.FromNode.Location.ExtendSegment(_closetSegmentToRefMarkPoint.ToNode.Location, _ribSegmentOffset) - this.FromNode.Location;
                 this.SetIndicatorsRefMarkX(vect.X);
                 this.SetIndicatorsRefMarkY(vect.Y);
             }
@@ -1855,7 +1855,7 @@ namespace BRASAREX.WelmeRen.Core
                     copy = Application.Current.Dispatcher.Invoke(() => (IRibItem)ribItem.Copy());
                 }
 
-                result.Segments[ribItem.RibSegment.Index].AddItem(copy, reattach: false);
+                result.Segments[ribItem.RibSegment.Index].AddItem(copy, addToLayerLevel: false);
             }
 
             result.Id = Id;

@@ -158,7 +158,7 @@ namespace BRASAREX.WelmeRen.Core
                     // Worked example: a from-node at (0,0), a to-node at (10,0) and an offset of 4
                     // give a point near (4,0). Subtracting the rib's from-node location makes the
                     // shift relative to the rib start.
-                    var shift = this._ribSegment.FromNode.Location.CalculateMiddlePoint(this._ribSegment.ToNode.Location, this._ribSegmentOffset) - this.Rib.FromNode.Location;
+                    var shift = this._ribSegment.FromNode.Location.ExtendSegment(this._ribSegment.ToNode.Location, this._ribSegmentOffset) - this.Rib.FromNode.Location;
                     this.SetIndicatorsRefMarkX(shift.X);
                     this.SetIndicatorsRefMarkY(shift.Y);
                 }
@@ -206,12 +206,11 @@ namespace BRASAREX.WelmeRen.Core
             set
             {
                 // Reassigning the same segment returns early. Without this check, the
-                // remove-then-add would pass through exceptionIfNotExists/exceptionIfNotExsits
-                // with the item momentarily absent.
+                // remove-then-add would take the item off its layer level and put it back.
                 if (this._ribSegment == value) return;
-                if (this._ribSegment != null) this._ribSegment.RemoveItem(this, exceptionIfNotExists: true);
+                if (this._ribSegment != null) this._ribSegment.RemoveItem(this, removeFromLayerLevel: true);
                 this._ribSegment = value;
-                if (value != null) this._ribSegment.AddItem(this, exceptionIfNotExsits: true);
+                if (value != null) this._ribSegment.AddItem(this, addToLayerLevel: true);
             }
         }
 
@@ -310,7 +309,7 @@ namespace BRASAREX.WelmeRen.Core
             var fromNode = this.RibSegment.FromNode;
             var toNode = this.RibSegment.ToNode;
             if (fromNode == null || toNode == null) return default(Point);
-            return fromNode.Location.CalculateMiddlePoint(toNode.Location, RibSegmentOffset);
+            return fromNode.Location.ExtendSegment(toNode.Location, RibSegmentOffset);
         }
 
         public void ChangeLocation(Point NewPoint)
@@ -336,7 +335,7 @@ namespace BRASAREX.WelmeRen.Core
                 _calculatedLocation = null;
             }
 
-            else if (LocationMode == RibItemLocationModes.RibItem)
+            else if (LocationMode == RibItemLocationModes.OnRib)
             {
                 // On-segment mode interpolates between the segment's nodes by RibSegmentOffset.
                 _calculatedLocation = CalculateLocationOnRib();
@@ -405,7 +404,7 @@ namespace BRASAREX.WelmeRen.Core
         private void RenderRefLine(DrawingContext ctx)
         {
             var perimeter = Perimeter();
-            var pen = RenderCache.Pen((RenderCache.SolidColorBrush(Colors.Black)), IndicatorsRefMarkThickness(),PenLineCap.Round,PenLineCap.Round);
+            var pen = RenderCache.Pen((RenderCache.SolidColorBrush(Colors.Black)), this.IndicatorsRefMarkThickness(),PenLineCap.Round,PenLineCap.Round);
             // The line sits 2 units below the perimeter. The connector goes to the nearer end of
             // that line: the left end when the segment point lies left of or level with the item.
             double y = perimeter.Bottom + 2;
@@ -675,7 +674,7 @@ namespace BRASAREX.WelmeRen.Core
             this.Render(false);
         }
 
-        public RibItemLocationModes LocationMode => FloatingLocation == null ? RibItemLocationModes.RibItem : RibItemLocationModes.Floating;
+        public RibItemLocationModes LocationMode => FloatingLocation == null ? RibItemLocationModes.OnRib : RibItemLocationModes.Floating;
 
         public Point? FloatingLocation
         {
@@ -685,7 +684,7 @@ namespace BRASAREX.WelmeRen.Core
                 {
                     var location = (Point)this["FloatingLocation"];
                     // A NaN X is the cached "no floating location" marker and maps back to null,
-                    // which makes LocationMode report RibItem.
+                    // which makes LocationMode report OnRib.
                     return double.IsNaN(location.X) ? (Point?)null : location;
                 }
                 var x = CustomFields["FloatingX"];

@@ -143,8 +143,8 @@ namespace BRASAREX.WelmeRen.Core
             var curve = IoC.LanguageIsEnglish ? "Pressure curve" : "Напорная характеристика";
             var fixedQuantity = IoC.LanguageIsEnglish ? "Fixed quantity" : "Постоянный расход";
             var fixedPressure = IoC.LanguageIsEnglish ? "Fixed pressure" : "Постоянный напор";
-            return type == FanTypes.WithPressureCurve ? curve :
-                type == FanTypes.WithFixedQuantity ? fixedQuantity :
+            return type == FanTypes.PressureCurve ? curve :
+                type == FanTypes.FixedQ ? fixedQuantity :
                 fixedPressure;
         }
     }

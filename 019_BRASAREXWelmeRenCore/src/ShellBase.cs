@@ -149,7 +149,7 @@ namespace BRASAREX.WelmeRen.Core
             // released before the provider is replaced below.
             DeleteCurrentAutoSaveFileIfAny();
             CloseOpenedFiles();
-            IoC.Scene.Clear(redrawScene: true, clearDocumentCache: true);
+            IoC.Scene.Clear(saveDefaultLayer: true, raiseSceneReloaded: true);
             IoC.MessageMediator.Send(new RefreshTemplatesMessage(true));
             // If no provider is flagged IsDefault, this assigns null, and the setter turns that
             // into a VanillaDataProvider.
@@ -194,7 +194,7 @@ namespace BRASAREX.WelmeRen.Core
                         }
                     }
                     
-                    IoC.Scene.RefreshAfterLoading(clearUndoRedoStack: true, mergeOption: mergeOption);
+                    IoC.Scene.RefreshAfterLoading(raiseSceneReloaded: true, isMerged: mergeOption);
                     this.RegisterRecentFile();
                     DataProvider.AfterLoad();
                 }
@@ -234,7 +234,7 @@ namespace BRASAREX.WelmeRen.Core
                             DataProvider.ImportDocument(provider.ExportDocument(template.Id, true), template.DocumentType, template.Id);
                         }
                     }
-                    IoC.Scene.RefreshAfterLoading(clearUndoRedoStack: true, mergeOption: mergeOption);
+                    IoC.Scene.RefreshAfterLoading(raiseSceneReloaded: true, isMerged: mergeOption);
                     this.RegisterRecentFile();
                 }
                 finally
@@ -304,7 +304,7 @@ namespace BRASAREX.WelmeRen.Core
                     if (!fileDataProvider.Load(fileName, false)) return;
                     this.DataProvider = fileDataProvider;
                     this.WindowTitle = fileDataProvider.SchemaName;
-                    IoC.Scene.RefreshAfterLoading(clearUndoRedoStack: true, mergeOption: false);
+                    IoC.Scene.RefreshAfterLoading(raiseSceneReloaded: true, isMerged: false);
                     this.RegisterRecentFile();
                 }
                 finally

@@ -53,7 +53,7 @@ namespace BRASAREX.PipeProperties
         {
             if (reader == null) throw new ArgumentNullException(nameof(reader));
 
-            XmlHelper.ReadXmlTag(reader, onBody: () =>
+            XmlHelper.ReadXmlTag(reader, content: () =>
             {
                 // Reads each consecutive "pipeTemplate" element. Duplicate Ids in the document
                 // keep only the first occurrence, because AddTemplate skips them.
@@ -70,7 +70,7 @@ namespace BRASAREX.PipeProperties
         {
             if (writer == null) throw new ArgumentNullException(nameof(writer));
 
-            XmlHelper.WriteXmlTag(writer, XmlTag, onBody: () => 
+            XmlHelper.WriteXmlTag(writer, XmlTag, action: () => 
             {
                 foreach(PipeTemplate template in Templates) 
                 {

@@ -115,23 +115,23 @@ namespace BRASAREX.PipeProperties
         {
             if (reader == null) throw new ArgumentNullException(nameof(reader));
 
-            XmlHelper.ReadXmlTag(reader, onHeader: () =>
+            XmlHelper.ReadXmlTag(reader, attributes: () =>
             {
                 // If a helper returns null, the ?? fallback stores Guid.Empty, an empty name or 0.
                 // A negative value read from the file is dropped by the setter, and the field
                 // keeps its current value.
-                Id = XmlHelper.ReadGuidAttribute(reader, IdField, requireAttribute: true) ?? Guid.Empty;
+                Id = XmlHelper.ReadGuidAttribute(reader, IdField, isRequired: true) ?? Guid.Empty;
                 DisplayName = XmlHelper.ReadStringAttribute(reader, DisplayNameField) ?? "";
                 // The order of MinSpeed and MaxSpeed does not matter, because the swap happens in
                 // the getters rather than the setters.
-                MinSpeed = XmlHelper.ReadDoubleAttribute(reader, MinSpeedField, requireAttribute: true) ?? 0;
-                MaxSpeed = XmlHelper.ReadDoubleAttribute(reader, MaxSpeedField, requireAttribute: true) ?? 0;
-                Q1 = XmlHelper.ReadDoubleAttribute(reader, Q1Field, requireAttribute: true) ?? 0;
-                Q2 = XmlHelper.ReadDoubleAttribute(reader, Q2Field, requireAttribute: true) ?? 0;
-                Q3 = XmlHelper.ReadDoubleAttribute(reader, Q3Field, requireAttribute: true) ?? 0;
-                Pressure1 = XmlHelper.ReadDoubleAttribute(reader, Pressure1Field, requireAttribute: true) ?? 0;
-                Pressure2 = XmlHelper.ReadDoubleAttribute(reader, Pressure2Field, requireAttribute: true) ?? 0;
-                Pressure3 = XmlHelper.ReadDoubleAttribute(reader, Pressure3Field, requireAttribute: true) ?? 0;
+                MinSpeed = XmlHelper.ReadDoubleAttribute(reader, MinSpeedField, isRequired: true) ?? 0;
+                MaxSpeed = XmlHelper.ReadDoubleAttribute(reader, MaxSpeedField, isRequired: true) ?? 0;
+                Q1 = XmlHelper.ReadDoubleAttribute(reader, Q1Field, isRequired: true) ?? 0;
+                Q2 = XmlHelper.ReadDoubleAttribute(reader, Q2Field, isRequired: true) ?? 0;
+                Q3 = XmlHelper.ReadDoubleAttribute(reader, Q3Field, isRequired: true) ?? 0;
+                Pressure1 = XmlHelper.ReadDoubleAttribute(reader, Pressure1Field, isRequired: true) ?? 0;
+                Pressure2 = XmlHelper.ReadDoubleAttribute(reader, Pressure2Field, isRequired: true) ?? 0;
+                Pressure3 = XmlHelper.ReadDoubleAttribute(reader, Pressure3Field, isRequired: true) ?? 0;
 
             });
         }
@@ -141,7 +141,7 @@ namespace BRASAREX.PipeProperties
             if (writer == null) throw new ArgumentNullException(nameof(writer));
 
             // The values are written as attributes of the pumpTemplate element.
-            XmlHelper.WriteXmlTag(writer, XmlTag, onBody: () =>
+            XmlHelper.WriteXmlTag(writer, XmlTag, action: () =>
             {
                 writer.WriteAttributeString(IdField, Id.ToString());
                 writer.WriteAttributeString(DisplayNameField, DisplayName);

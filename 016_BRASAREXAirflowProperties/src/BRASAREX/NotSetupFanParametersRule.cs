@@ -40,9 +40,9 @@ namespace BRASAREX
                 ? "A fan installation with unspecified parameters will affect the correctness of the simulation."
                 : "Вентиляторная установка с не заданными параметрами повлияет на корректность моделирования";
 
-            // Stored by type name, so renaming NoFanOnSchemaRule breaks the link to the parent
+            // Stored by type name, so renaming NoFanOnSchema breaks the link to the parent
             // rule.
-            base.ParentRuleType = nameof(NoFanOnSchemaRule);
+            base.ParentRuleType = nameof(BaseRibItems.NoFanOnSchema);
         }
 
         public override void SetupPendingErrorName() => ErrorText = IoC.LanguageIsEnglish

@@ -36,7 +36,7 @@ namespace BRASAREX
                 ? "For some calculations it is required that the model does not contain subnets. It is necessary to remove subnets or merge them into one network."
                 : "Для проведение некоторых расчетов требуется, чтобы модель не содержала подсетей. Необходимо удалить подсети или объединить их в одну сеть.";
 
-            base.ParentRuleType = nameof(SchemeAvailabilityRule);
+            base.ParentRuleType = "SchemeAvailabilityRule";
         }
 
         public override void SetupPendingErrorName() => ErrorText = IoC.LanguageIsEnglish
