@@ -14,7 +14,7 @@ namespace BRASAREX.WelmeRen.Common
             return (color.A << 24) | (color.R << 16) | (color.G << 8) | color.B;
         }
 
-        public static Color FromArgb(int argb)
+        public static Color FromArgb(this int argb)
         {
             return Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
         }

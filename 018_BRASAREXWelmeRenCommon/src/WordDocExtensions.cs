@@ -5,6 +5,8 @@ using System.Linq;
 
 namespace BRASAREX.WelmeRen.Common
 {
+    using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+
     public static class WordDocExtensions
     {
 

@@ -97,8 +97,7 @@ namespace BRASAREX.Table
 
                         importForm.ShowDialog();
                     }
-                },
-                null);
+                });
 
             // Выводим сообщение в оповещатор.
             base.Execute(args);

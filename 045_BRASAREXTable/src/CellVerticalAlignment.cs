@@ -1,0 +1,12 @@
+namespace BRASAREX.Table
+{
+    /// <summary>
+    /// Выравнивание текста ячейки по вертикали.
+    /// </summary>
+    internal enum CellVerticalAlignment
+    {
+        Top,
+        Center,
+        Bottom
+    }
+}
