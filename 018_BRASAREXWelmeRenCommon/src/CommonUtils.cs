@@ -57,7 +57,7 @@ namespace BRASAREX.WelmeRen.Common
         /// Parses with the invariant culture, so only "." is the decimal mark; failure returns
         /// defaultValue.
         /// </summary>
-        public static double StringToDouble(string value, double defaultValue = 0.0)
+        public static double StringToDouble(this string value, double defaultValue = 0.0)
         {
             double result;
             if (!double.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out result))

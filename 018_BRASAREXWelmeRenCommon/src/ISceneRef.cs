@@ -22,6 +22,10 @@ namespace BRASAREX.WelmeRen.Common
         /// group of a person read without one
         /// </summary>
         Common,
+        /// <summary>
+        /// group of a person read from a schema file without one
+        /// </summary>
+        Project,
     }
 
     /// <summary>
@@ -67,6 +71,13 @@ namespace BRASAREX.WelmeRen.Common
         ///         Відповідальний (role)            
         /// </summary>
         Responsible = 0x40,
+        DeputyHead = 0x80,
+        DeputyVentilation = 0x100,
+        Foreman = 0x200,
+        SeniorEngineer = 0x400,
+        Electrician = 0x800,
+        DeputyElectrician = 0x1000,
+        Agg = 0x2000,
     }
 }
 

@@ -8,5 +8,6 @@ namespace BRASAREX.WelmeRen.Common
         Fans,
         Bulkheads,
         Heaters,
+        Nothing,
     }
 }

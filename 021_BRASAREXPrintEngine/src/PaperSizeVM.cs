@@ -2,11 +2,12 @@ using System;
 using System.Drawing.Printing;
 using System.Windows;
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
 using BRASAREX.PrintEngine;
 
 namespace BRASAREX.PrintEngine
 {
-    public class PaperSizeVM : ViewModel
+    public class PaperSizeVM : NotifyObject
     {
         public PaperSize PaperSize { get; private set; }
 

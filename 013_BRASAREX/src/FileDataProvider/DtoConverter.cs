@@ -456,7 +456,7 @@ namespace BRASAREX.FileDataProvider
 
             // The field is stored as the string "True" and is written only when the file does not
             // already hold it.
-            SetDefaultValueForCustomField(ribDto, nameof(IRib.HasContactOreBody), true);
+            SetDefaultValueForCustomField(ribDto, "HasContactOreBody", true);
         }
 
         private void SetDefaultValueForCustomField<T>([NotNull] RibDto ribDto, [NotNull] string ribPropertyName, [NotNull] T value)
@@ -725,25 +725,25 @@ namespace BRASAREX.FileDataProvider
             {
                 switch (option.Name)
                 {
-                    case nameof(IGeolocationUtils.ProjectionType):
-                        // Only "1" means vertical; any other value, including null, gives azimuth.
+                    case nameof(IGeolocationService.ProjectionType):
+                        // Only "1" means oblique; any other value, including null, gives parallel.
                         ribProjectionType = option.Value == "1"
-                            ? ProjectionTypes.Vertical
-                            : ProjectionTypes.Azimuth;
+                            ? ProjectionTypes.Oblique
+                            : ProjectionTypes.Parallel;
                         break;
                     case "AngleBetweenNorthAndVertical":
                         ribGroundRotationAngle = option.Value.StringToDouble(ribGroundRotationAngle);
                         break;
-                    case nameof(IGeolocationUtils.OYAngle):
+                    case nameof(IGeolocationService.OYAngle):
                         ribOYAngle = option.Value.StringToDouble(ribOYAngle);
                         break;
-                    case nameof(IGeolocationUtils.OYDistortion):
+                    case nameof(IGeolocationService.OYDistortion):
                         ribOYDistortion = option.Value.StringToDouble(ribOYDistortion);
                         break;
-                    case nameof(IGeolocationUtils.OverheadAngle):
+                    case nameof(IGeolocationService.OverheadAngle):
                         ribOverheadAngle = option.Value.StringToDouble(ribOverheadAngle);
                         break;
-                    case nameof(IGeolocationUtils.OZDistortion):
+                    case nameof(IGeolocationService.OZDistortion):
                         ribOZDistortion = option.Value.StringToDouble(ribOZDistortion);
                         break;
                     default:

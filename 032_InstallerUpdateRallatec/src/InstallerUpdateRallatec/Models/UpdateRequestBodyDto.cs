@@ -1,4 +1,5 @@
 using InstallerUpdateRallatec.Utility;
+using BRASAREX.WelmeRen.Common;
 using NLog;
 using System;
 using System.Globalization;
