@@ -252,7 +252,7 @@ namespace BRASAREX.PrintEngine
                     this.CurrentPrinter = reader.ReadStringAttribute(CurrentPrinterAttribute);
                     this.PageRangeStr = reader.ReadStringAttribute(PageRangeStrAttribute);
                     // Stays null when the attribute is absent, unlike the other numbers.
-                    this.CopyCount = reader.ReadIntAttribute(CopyCountAttribute);
+                    this.CopyCount = reader.ReadIntAttribute(CopyCountAttribute, false);
                     this.PrintInReverseOrder = reader.ReadBoolAttribute(PrintInReverseOrderAttribute, true).GetValueOrDefault();
                     this.PageOrientationVisibility = reader.ReadBoolAttribute(PageOrientationVisibilityAttribute, true).GetValueOrDefault();
                     this.PortraitPageOrientation = reader.ReadBoolAttribute(PortraitPageOrientationAttribute, true).GetValueOrDefault();

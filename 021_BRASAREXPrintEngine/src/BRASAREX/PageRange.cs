@@ -95,7 +95,8 @@ namespace BRASAREX
 
         /// <summary>
         /// pageIndex counts printed pages only. With indexes 0, 1, 2 and 4 printed, pageIndex 3
-        /// gives 4. Returns 0 when no printed page matches.
+        /// gives 4; in reverse order it counts from the last printed page. Returns 0 when no printed
+        /// page matches.
         /// </summary>
         public int NextPrintedPageIndex(int pageIndex, bool reverseOrder)
         {
@@ -116,9 +117,6 @@ namespace BRASAREX
             }
             else
             {
-                // Mirrors pageIndex against the full page count, not the printed count, before
-                // counting printed pages from the end.
-                pageIndex = this._pages.Count - 1 - pageIndex;
                 for (int j = this._pages.Count - 1; j >= 0; j--)
                 {
                     if (this._pages[j])
