@@ -46,7 +46,7 @@ internal class Бергштрихи : RibItemTemplateBase
     public override string OriginalDisplayName => "Бергштрихи";
     public override string CategoryName => IoC.Language.Text(CommonUITextModule.CommonId);
     public override Guid? CreationModeId => GeneralObjectDisplayModeId;
-    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/a65.png", UriKind.RelativeOrAbsolute);
+    public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a65.png", UriKind.RelativeOrAbsolute);
     public override bool HasPropertyEnabled(string propertyName)
     {
         if (propertyName == IsAlignedAlongSegmentProperty) return true;

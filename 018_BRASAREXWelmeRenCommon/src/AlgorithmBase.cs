@@ -151,5 +151,14 @@ namespace BRASAREX.WelmeRen.Common
                 }
             }
         }
+
+        /// <summary>
+        /// The last click the view modes snap from; a tool sets it where it takes a click back.
+        /// </summary>
+        public Point? LastClickedPoint
+        {
+            get => _screenGeometry.LastClickPoint;
+            set => _screenGeometry.LastClickPoint = value;
+        }
     }
 }

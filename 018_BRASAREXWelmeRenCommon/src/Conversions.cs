@@ -60,7 +60,7 @@ namespace BRASAREX.WelmeRen.Common
 		/// Snaps a pixel length to whole millimetre steps: decimalPointInMms 1 rounds to 0.1 mm and
 		/// returns pixels.
 		/// </summary>
-		public static double RoundPixelsToMms(this double pixelsCount, int decimalPointInMms)
+		public static double RoundPixelsToMms(this double pixelsCount, int decimalPointInMms = 0)
 		{
 			if (decimalPointInMms < 0)
 				throw new ArgumentOutOfRangeException(nameof(decimalPointInMms));

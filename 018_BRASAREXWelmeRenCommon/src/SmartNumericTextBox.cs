@@ -22,6 +22,7 @@ namespace BRASAREX.WelmeRen.Common
             Children.Add(NumericTextBox);
             _extraButton.Click += (o, e) => _extraButtonClick?.Invoke(this, EventArgs.Empty);
             NumericTextBox.SelectedValueChanged += (o, e) => SelectedValueChanged?.Invoke(this, e);
+            _validationRules.Add(CheckRange);
         }
 
         public NumericTextBox NumericTextBox { get; } = new NumericTextBox();
@@ -103,6 +104,22 @@ namespace BRASAREX.WelmeRen.Common
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Bounds that SelectedValueIsValid checks (in display units); null means no bound.
+        /// </summary>
+        public double? Minimum { get; set; }
+
+        public double? Maximum { get; set; }
+
+        private CheckResult CheckRange(double? value)
+        {
+            if (value < Minimum)
+                return new CheckResult(true, string.Format(IoC.Language.Text(NumericTextBoxTextModule.TooSmallNumberId), Minimum));
+            if (value > Maximum)
+                return new CheckResult(true, string.Format(IoC.Language.Text(NumericTextBoxTextModule.TooBigNumberId), Maximum));
+            return new CheckResult();
         }
     }
 }

@@ -10,6 +10,8 @@ using System.Windows.Threading;
 
 namespace BRASAREX.WelmeRen.Common
 {
+    using Image = System.Windows.Controls.Image;
+
     /// <summary>
     /// Предоставляет статические методы для работы с UI элементами, включая проверку состояния окон,
     /// создание изображений, загрузку графических ресурсов и выполнение действий в контексте UI потока.

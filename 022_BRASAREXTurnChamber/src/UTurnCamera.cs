@@ -92,7 +92,7 @@ namespace BRASAREX.TurnChamber
 
 		public override System.Windows.Media.ImageSource IconSource
 		{
-			get { return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/a38.png", UriKind.RelativeOrAbsolute); }
+			get { return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/a38.png", UriKind.RelativeOrAbsolute); }
 		}
 	}
 }

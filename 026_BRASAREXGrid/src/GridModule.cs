@@ -34,6 +34,7 @@ namespace BRASAREX.Grid
             Kernel.Bind<IVisualObjectPropertiesSection>().To<GridHorizontalsProps>().InSingletonScope();
             Kernel.Bind<IVisualObjectPropertiesSection>().To<GridLinesProps>().InSingletonScope();
             Kernel.Bind<IVisualObjectPropertiesSection>().To<GridFontProps>().InSingletonScope();
+            Kernel.Bind<IVisualObjectPropertiesSection>().To<GridHiddenCellsProps>().InSingletonScope();
             Kernel.Bind<IVisualObjectPropertiesSection>().To<Grid.UI.Position_Coordinates.GridCoordinatesView>().InSingletonScope();
         }
 

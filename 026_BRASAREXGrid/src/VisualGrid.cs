@@ -70,7 +70,7 @@ namespace BRASAREX.Grid
 			IoC.MessageMediator.Subscribe(Action, this);
 		}
 
-		private void Action(MessageService.Message message)
+		private void Action(BRASAREX.WelmeRen.Common.MessageService.Message message)
 		{
 			BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.ChangeSchemeScaleFactorMessage changeSchemeScaleFactorMessage = message as BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.ChangeSchemeScaleFactorMessage;
 			if (changeSchemeScaleFactorMessage != null)
@@ -201,12 +201,12 @@ namespace BRASAREX.Grid
 			// title count. With titles on lines, titles mark the boundaries, so N titles give N-1
 			// rows. The result is clamped to at least one, so an empty or single-title list still
 			// yields one row.
-			int rowCount = GridProps.VerticalTextLocation(parentNode) == GridTextLocations.Left ? verticalTitles.Count : verticalTitles.Count - 1;
+			int rowCount = GridProps.VerticalTextLocation(parentNode) == GridTextLocations.CellCenters ? verticalTitles.Count : verticalTitles.Count - 1;
 			rowCount = Math.Max(rowCount, 1);
 			IList<string> horizontalTitles = GridProps.HorizontalTitles(parentNode);
 			// Columns follow the same rule as rows. For example, 5 titles give 5 columns when
 			// titles sit beside cells and 4 columns when they sit on lines.
-			int columnCount = GridProps.HorizontalTextLocation(parentNode) == GridTextLocations.Left ? horizontalTitles.Count : horizontalTitles.Count - 1;
+			int columnCount = GridProps.HorizontalTextLocation(parentNode) == GridTextLocations.CellCenters ? horizontalTitles.Count : horizontalTitles.Count - 1;
 			columnCount = Math.Max(columnCount, 1);
 			IGeolocationService geolocation = IoC.Geolocation;
 			// The azimuth is measured clockwise from north, so sin gives the east component and
@@ -337,7 +337,7 @@ namespace BRASAREX.Grid
 				// only where no visible cell follows underneath.
 				if (column == 0 || hiddenCells.Contains(Tuple.Create(row + 1, column)))
 				{
-					if (verticalTitlesLocation == GridTextLocations.Left)
+					if (verticalTitlesLocation == GridTextLocations.CellCenters)
 					{
 						RenderTitle(ctx, rowTitle, TitleLocations.Left, typeface, titleBrush, topLeft, bottomLeft);
 					}
@@ -354,7 +354,7 @@ namespace BRASAREX.Grid
 				// hidden right neighbour exposes the edge.
 				if (column == columnCount - 1 || hiddenCells.Contains(Tuple.Create(row + 1, column + 2)))
 				{
-					if (verticalTitlesLocation == GridTextLocations.Left)
+					if (verticalTitlesLocation == GridTextLocations.CellCenters)
 					{
 						RenderTitle(ctx, rowTitle, TitleLocations.Right, typeface, titleBrush, topRight, bottomRight);
 					}
@@ -371,7 +371,7 @@ namespace BRASAREX.Grid
 				// row 0 or hidden.
 				if (row == 0 || hiddenCells.Contains(Tuple.Create(row, column + 1)))
 				{
-					if (horizontalTitlesLocation == GridTextLocations.Left)
+					if (horizontalTitlesLocation == GridTextLocations.CellCenters)
 					{
 						RenderTitle(ctx, columnTitle, TitleLocations.Top, typeface, titleBrush, topLeft, topRight);
 					}
@@ -386,7 +386,7 @@ namespace BRASAREX.Grid
 				}
 				if (row == rowCount - 1 || hiddenCells.Contains(Tuple.Create(row + 2, column + 1)))
 				{
-					if (horizontalTitlesLocation == GridTextLocations.Left)
+					if (horizontalTitlesLocation == GridTextLocations.CellCenters)
 					{
 						RenderTitle(ctx, columnTitle, TitleLocations.Bottom, typeface, titleBrush, bottomLeft, bottomRight);
 					}
@@ -418,7 +418,7 @@ namespace BRASAREX.Grid
 		private void RenderTitle(DrawingContext ctx, string title, TitleLocations location, Typeface typeface, Brush titleBrush, Point fromPoint, Point toPoint)
 		{
 			FormattedText formattedText = IoC.RenderCache.FormattedText(title, typeface, GridProps.TextSize(ParentNode), titleBrush, 0, double.MaxValue, TextAlignment.Left);
-			Geometry geometry = IoC.RenderCache.FormattedTextGeometry(formattedText);
+			Geometry geometry = IoC.RenderCache.FormattedTextGeometry(formattedText, new Point());
 			double height = formattedText.Height;
 			double width = formattedText.Width;
 			TranslateTransform translate = new TranslateTransform();
@@ -465,7 +465,7 @@ namespace BRASAREX.Grid
 		private void RenderTitle(DrawingContext ctx, string title, TitleLocations location, Typeface typeface, Brush titleBrush, Point point)
 		{
 			FormattedText formattedText = IoC.RenderCache.FormattedText(title, typeface, GridProps.TextSize(ParentNode), titleBrush, 0, double.MaxValue, TextAlignment.Left);
-			Geometry geometry = IoC.RenderCache.FormattedTextGeometry(formattedText);
+			Geometry geometry = IoC.RenderCache.FormattedTextGeometry(formattedText, new Point());
 			double height = formattedText.Height;
 			double width = formattedText.Width;
 			TranslateTransform translate = new TranslateTransform();

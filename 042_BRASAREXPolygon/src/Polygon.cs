@@ -120,7 +120,7 @@ namespace BRASAREX.Polygon
 		///Конструктор класса реализации шаблона полигона. 
 		///</summary>
 		public Polygon() =>
-			_messageMediator.Subscribe<Message>(this.Action, this);
+			_messageMediator.Subscribe(this.Action, this);
 
 		/// <summary>
 		/// Rebuilds the vertex list when points change elsewhere, so selection and rendering never

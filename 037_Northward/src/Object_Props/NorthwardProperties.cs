@@ -2,6 +2,7 @@ using System;
 using System.Windows.Media;
 
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
 
 using Northward.Options;
 

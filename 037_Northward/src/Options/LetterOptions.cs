@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows.Media;
 
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Annotations;
 using Ninject;
 
 namespace Northward.Options

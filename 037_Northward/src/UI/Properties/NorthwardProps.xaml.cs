@@ -72,14 +72,16 @@ namespace Northward.UI.Properties
                 // divides by 100, so 48 gives a 0.48 factor and a 19.2 mm arrow (40 × 0.48).
                 if (_tbScale.SelectedValue != null)
                 {
-                    var value = _tbScale.ReadSelectedValueFromText();
+                    _tbScale.ReadSelectedValueFromText();
+                    var value = _tbScale.SelectedValue;
                     if (value < 48 && value != null)
                     {
                         _tbScale.SelectedValue = 48;
                     }
                     // The value written is read again from the box's text, not taken from
                     // SelectedValue.
-                    NorthwardProperties.SetScale(node, _tbScale.ReadSelectedValueFromText());
+                    _tbScale.ReadSelectedValueFromText();
+                    NorthwardProperties.SetScale(node, _tbScale.SelectedValue);
                 }
             }
             return null;
