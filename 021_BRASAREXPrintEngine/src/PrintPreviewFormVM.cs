@@ -492,7 +492,7 @@ namespace BRASAREX.PrintEngine
             for (var i = 0; i < range.PrintedPageCount; i++)
             {
                 var page = new FixedPage { Width = _pageSize.Width, Height = _pageSize.Height };
-                page.Children.Add(new Image { Source = new DrawingImage(_pages[range.NextPrintedPageIndex(i, PrintInReverseOrder)]), Width = _pageSize.Width, Height = _pageSize.Height });
+                page.Children.Add(new System.Windows.Controls.Image { Source = new DrawingImage(_pages[range.NextPrintedPageIndex(i, PrintInReverseOrder)]), Width = _pageSize.Width, Height = _pageSize.Height });
                 var content = new PageContent();
                 ((IAddChild)content).AddChild(page);
                 document.Pages.Add(content);
