@@ -53,7 +53,7 @@ namespace BRASAREX.VentJournal
 		private void PopulateStations()
 		{
 			_stations.Clear();
-			if (AirflowType == AirflowTypes.In)
+			if (AirflowType == AirflowTypes.Input)
 			{
 				// Only stations marked as used in the journal are listed, sorted by the same text
 				// the user sees, so two stations with equal number and location keep source order.
@@ -61,7 +61,7 @@ namespace BRASAREX.VentJournal
 			}
 			else
 			{
-				// Any airflow type other than In falls to the return-airflow list.
+				// Any airflow type other than Input falls to the return-airflow list.
 				_stations.AddRange(MineSectionProps.OutStations(Section).Where(s => RibItemsProps.IsUsedInJournal(s)).Select(s => new MineSectionStationVM(s)).OrderBy(s => s.DisplayName));
 			}
 		}
