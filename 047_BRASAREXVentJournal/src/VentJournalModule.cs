@@ -5,7 +5,7 @@ namespace BRASAREX.VentJournal
 {
     /// <summary>
     /// Вентиляционный журнал: замеры газов на замерных станциях, свойства станций и участков,
-    /// перенос замеров в узлы, выгрузка в CSV, режимы отображения участков.
+    /// расходы и утечки участков по замерам, отчёт Excel, перенос замеров в узлы, выгрузка в CSV.
     /// </summary>
     public class VentJournalModule : ModuleInfoBase
     {
@@ -62,6 +62,8 @@ namespace BRASAREX.VentJournal
             Kernel.Bind<IRibItemIndicator>().To<StationNOxIndicator>().InSingletonScope();
             Kernel.Bind<IRibItemIndicator>().To<StationSO2Indicator>().InSingletonScope();
             Kernel.Bind<IRibItemIndicator>().To<StationH2SIndicator>().InSingletonScope();
+            Kernel.Bind<IRibItemIndicator>().To<StationNumberIndicator>().InSingletonScope();
+            Kernel.Bind<ISceneDisplayMode>().To<DisplayStationNumbersMode>();
 
             // Свойства станций, вентиляторов и участков
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new StationProps());
@@ -75,6 +77,11 @@ namespace BRASAREX.VentJournal
             Kernel.Bind<IMineSectionDisplayMode>().To<DisplayOutputQMode>();
             Kernel.Bind<IMineSectionDisplayMode>().To<DisplayLeaksMode>();
             Kernel.Bind<IMineSectionDisplayMode>().To<DisplayLeakageFactorMode>();
+            Kernel.Bind<IMineSectionIndicator>().To<InputQIndicator>().InSingletonScope();
+            Kernel.Bind<IMineSectionIndicator>().To<OutputQIndicator>().InSingletonScope();
+            Kernel.Bind<IMineSectionIndicator>().To<LeaksIndicator>().InSingletonScope();
+            Kernel.Bind<IMineSectionIndicator>().To<LeakageFactorIndicator>().InSingletonScope();
+            Kernel.Bind<IMineSectionReport>().To<VentJournalReport>();
 
             Kernel.Bind<IVisualObjectDeleteHandler>().To<StationDeleteHandler>();
             Kernel.Bind<ISearchableField>().To<StationNumberField>();

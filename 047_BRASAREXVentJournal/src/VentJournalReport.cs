@@ -126,7 +126,7 @@ namespace BRASAREX.VentJournal
             if (exprMeasurement != null)
             {
                 q = exprMeasurement.MeasuredValue();
-                area = MeasurementProps.CalculateCrossArea(exprMeasurement);
+                area = exprMeasurement.CalculateCrossArea();
             }
             else
             {
@@ -229,47 +229,47 @@ namespace BRASAREX.VentJournal
                     cell26H.Value = IoC.UnitDisplayValue(AirRelativeHumidityQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
 
-                measurement = MeasurementByType(outStation, CH4MeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, CH4MeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell16CO.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
-                measurement = MeasurementByType(outStation, CO2MeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, CO2MeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell17CO2.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
-                measurement = MeasurementByType(outStation, O2MeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, O2MeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell18O2.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
-                measurement = MeasurementByType(outStation, COMeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, COMeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell19CH2.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
-                measurement = MeasurementByType(outStation, NOMeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, NOMeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell20NO.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
-                measurement = MeasurementByType(outStation, NO2MeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, NO2MeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell21NO2.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
-                measurement = MeasurementByType(outStation, NOxMeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, NOxMeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell22NOx.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
-                measurement = MeasurementByType(outStation, H2SMeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, H2SMeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell23H2S.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
                 }
-                measurement = MeasurementByType(outStation, SO2MeasurementProps.IdValue);
+                measurement = MeasurementByType(outStation, SO2MeasurementType.IdValue);
                 if (measurement != null)
                 {
                     cell24SO2.Value = IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, measurement.MeasuredValue(), true);
