@@ -5,6 +5,8 @@ using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.FileDataProvider
 {
+    using Sensors = BRASAREX.WelmeRen.Common.Sensors;
+
     /// <summary>
     /// Reads and writes one precaution record. The read order of persons, sensors, responsible
     /// person and contact must match the write order in WriteXml, because each reader expects its
