@@ -4,7 +4,6 @@ using BRASAREX.PipeProperties;
 using System;
 using System.Windows;
 using System.Windows.Media;
-using static BRASAREX.PipeProperties.ScaleProperty;
 using static BRASAREX.PipeProperties.RibProperties;
 
 namespace BRASAREX.FireProtection
@@ -57,7 +56,7 @@ namespace BRASAREX.FireProtection
             if (CheckRibProperties)
             {
                 // The pipe offset replaces the default only when rib properties are checked.
-                offset = WaterPipeObjectOffset(RibItem);
+                offset = RibItem.WaterPipeObjectOffset();
             }
 
             var pen = RenderCache.Pen(RenderCache.SolidColorBrush(System.Windows.Media.Colors.Red), 1);

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
-using static BRASAREX.PipeProperties.ScaleProperty;
 
 namespace BRASAREX.FireProtection
 {

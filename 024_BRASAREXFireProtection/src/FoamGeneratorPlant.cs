@@ -2,7 +2,6 @@ using BRASAREX.WelmeRen.Common;
 using System;
 using System.Windows;
 using System.Windows.Media;
-using static BRASAREX.PipeProperties.ScaleProperty;
 
 namespace BRASAREX.FireProtection
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Media;
 using static BRASAREX.PipeProperties.RibProperties;
 using BRASAREX.WelmeRen.Core;
-using static BRASAREX.PipeProperties.ScaleProperty;
 
 namespace BRASAREX.FireProtection
 {

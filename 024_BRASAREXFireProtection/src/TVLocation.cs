@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Collections.Generic;
 using BRASAREX.WelmeRen.Common;
-using static BRASAREX.PipeProperties.ScaleProperty;
 
 namespace BRASAREX.FireProtection
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 using BRASAREX.WelmeRen.Common;
 using System.Globalization;
-using static BRASAREX.PipeProperties.ScaleProperty;
 
 namespace BRASAREX.FireProtection
 {

@@ -44,6 +44,7 @@ namespace BRASAREX.FireProtection
             // WaterDuctValve uses this mode's id both to decide visibility and as its creation
             // mode. Removing this binding makes that symbol unavailable.
             Kernel.Bind<ISceneDisplayMode>().To<DisplayPipesMode>();
+            Kernel.Bind<ISceneDisplayMode>().To<DisplayCoalFireProtectionMode>();
 
             Kernel.Bind<IRibPostRenderTemplate>().To<FireProtectionTemplate>();
         }

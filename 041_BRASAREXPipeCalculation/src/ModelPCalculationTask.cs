@@ -5,6 +5,8 @@ using System.Runtime.CompilerServices;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.PipeProperties;
 using BRASAREX.AirflowProperties;
+using RibProperties = BRASAREX.PipeProperties.RibProperties;
+using RibEndNodeProperties = BRASAREX.PipeProperties.RibEndNodeProperties;
 
 namespace BRASAREX.PipeCalculation
 {
@@ -53,8 +55,8 @@ namespace BRASAREX.PipeCalculation
 
         private Boolean ConnectedToAtmosphere(IRibEndNode endNode)
         {
-            if (RibEndNodeProperties.NodeType(endNode) == NodeTypes.Inlet
-                || (RibEndNodeProperties.NodeType(endNode) == NodeTypes.Exhaust && RibEndNodeProperties.IsTurnedOn(endNode)))
+            if (RibEndNodeProperties.NodeType(endNode) == NodeTypes.Tank
+                || (RibEndNodeProperties.NodeType(endNode) == NodeTypes.Consumer && RibEndNodeProperties.IsTurnedOn(endNode)))
             {
                 return true;
             }
@@ -170,7 +172,7 @@ namespace BRASAREX.PipeCalculation
             IoC.Scene.Ribs()
                 .Where(r => RibProperties.HasWaterPipe(r) && RibProperties.WaterFlow(r) >= 0 && ConnectedToAtmosphere(r.FromNode))
                 .Select(r => r.FromNode)
-                .Where(en => RibEndNodeProperties.NodeType(en) == NodeTypes.Inlet)
+                .Where(en => RibEndNodeProperties.NodeType(en) == NodeTypes.Tank)
                 .ToList().ForEach(n =>
                 {
                     RibEndNodeProperties.SetWaterP(n, 0);
@@ -179,7 +181,7 @@ namespace BRASAREX.PipeCalculation
             IoC.Scene.Ribs()
                 .Where(r => RibProperties.HasWaterPipe(r) && RibProperties.WaterFlow(r) <= 0 && ConnectedToAtmosphere(r.ToNode))
                 .Select(r => r.ToNode)
-                .Where(en => RibEndNodeProperties.NodeType(en) == NodeTypes.Inlet)
+                .Where(en => RibEndNodeProperties.NodeType(en) == NodeTypes.Tank)
                 .ToList().ForEach(n =>
                 {
                     RibEndNodeProperties.SetWaterP(n, 0);

@@ -45,7 +45,7 @@ namespace BRASAREX.PipeCalculation
 				throw new ArgumentNullException("ribEndNode");
 			}
 			// Vacant nodes never get a description, even when the display mode is on.
-			if (RibEndNodeProperties.NodeType(ribEndNode) == NodeTypes.Vacant)
+			if (RibEndNodeProperties.NodeType(ribEndNode) == NodeTypes.PipeJoint)
 			{
 				return false;
 			}

@@ -96,8 +96,8 @@ namespace BRASAREX.PipeCalculation
 
         public Visibility ConsumerPropsVisibility { get { return NodeType == (int)NodeTypes.Consumer ? Visibility.Visible : Visibility.Collapsed; } }
         public Visibility TankParamsVisibility { get { return NodeType == (int)NodeTypes.Tank ? Visibility.Visible : Visibility.Collapsed; } }
-        public Visibility NodeSpecificRVisibility { get { return NodeTypeResistance == (int)NodeResistanceTypes.SpecificResistance ? Visibility.Visible : Visibility.Collapsed; } }
-        public Visibility OutletHoleDiameterVisibility { get { return NodeTypeResistance == (int)NodeResistanceTypes.Hole ? Visibility.Visible : Visibility.Collapsed; } }
+        public Visibility NodeSpecificRVisibility { get { return NodeTypeResistance == (int)NodeResistanceTypes.ByHand ? Visibility.Visible : Visibility.Collapsed; } }
+        public Visibility OutletHoleDiameterVisibility { get { return NodeTypeResistance == (int)NodeResistanceTypes.DesignData ? Visibility.Visible : Visibility.Collapsed; } }
 
         public string NodeDescription
         {

@@ -18,7 +18,7 @@ namespace BRASAREX.PipeCalculation
             if (newRib == null) throw new ArgumentNullException("newRib");
 			// The new rib's start node is the split point; it is reset to Normal so it is not left
 			// with a copied special type such as water consumer.
-			RibEndNodeProperties.SetNodeType(newRib.FromNode, NodeTypes.Normal);
+			RibEndNodeProperties.SetNodeType(newRib.FromNode, NodeTypes.PipeJoint);
 		}
 
 		public void Restore()

@@ -99,7 +99,7 @@ namespace BRASAREX.PipeCalculation
 				// 0.1, speed 1.0.
 				double? intQ = ForAllRibs(r => (double?)r.WaterFlow(), (q1, q2) => Math.Abs(q1.Value - q2.Value) < 0.001);
 
-				return IoC.UnitDisplayValue(WaterFlowQuantity.IdValue, intQ, roundOff: true);
+				return IoC.UnitDisplayValue(WaterFlowQuantity.IdValue, intQ, roundValue: true);
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace BRASAREX.PipeCalculation
 						pump => (double?)pump.PumpPressure().Pressure(pump.Rib.Q),
 						(p1, p2) => Math.Abs(p1.Value - p2.Value) < 0.001);
 
-				return IoC.UnitDisplayValue(PumpPressureQuantity.IdValue, intPressure, roundOff: true);
+				return IoC.UnitDisplayValue(PumpPressureQuantity.IdValue, intPressure, roundValue: true);
 			}
 		}
 
@@ -150,7 +150,7 @@ namespace BRASAREX.PipeCalculation
 						pump => (double?)pump.PumpFixedPressure(),
 						(p1, p2) => Math.Abs(p1.Value - p2.Value) < 0.1);
 
-				return IoC.UnitDisplayValue(PumpPressureQuantity.IdValue, intPressure, roundOff: true);
+				return IoC.UnitDisplayValue(PumpPressureQuantity.IdValue, intPressure, roundValue: true);
 			}
 			set
 			{
@@ -159,7 +159,7 @@ namespace BRASAREX.PipeCalculation
 
 				// The display value is converted back to internal units before being stored on
 				// each pump.
-				double pressure = IoC.UnitInternalValue(PumpPressureQuantity.IdValue, value, roundOff: true).Value;
+				double pressure = IoC.UnitInternalValue(PumpPressureQuantity.IdValue, value, roundValue: true).Value;
 
 				UpdateAllPumps(pump => pump.SetPumpFixedPressure(pressure));
 
@@ -189,14 +189,14 @@ namespace BRASAREX.PipeCalculation
 						pump => (double?)pump.PumpFixedQ(),
 						(p1, p2) => Math.Abs(p1.Value - p2.Value) < 0.1);
 
-				return IoC.UnitDisplayValue(WaterFlowQuantity.IdValue, intFlow, roundOff: true);
+				return IoC.UnitDisplayValue(WaterFlowQuantity.IdValue, intFlow, roundValue: true);
 			}
 			set
 			{
 				if (!value.HasValue)
 					return;
 
-				double pressure = IoC.UnitInternalValue(WaterFlowQuantity.IdValue, value, roundOff: true).Value;
+				double pressure = IoC.UnitInternalValue(WaterFlowQuantity.IdValue, value, roundValue: true).Value;
 
 				UpdateAllPumps(pump => pump.SetPumpFixedQ(pressure));
 
@@ -318,8 +318,8 @@ namespace BRASAREX.PipeCalculation
 				// Speed range text follows the UI language; an empty string means no template is
 				// resolved.
 				return string.Format(IoC.LanguageIsEnglish ? "from {0} to {1} {2}" : "от {0} до {1} {2}",
-						IoC.UnitDisplayValueStr(PumpSpeedQuantity.IdValue, minS, roundOff: true, intoQuotes: false),
-						IoC.UnitDisplayValueStr(PumpSpeedQuantity.IdValue, maxS, roundOff: true, intoQuotes: false),
+						IoC.UnitDisplayValueStr(PumpSpeedQuantity.IdValue, minS, roundValue: true),
+						IoC.UnitDisplayValueStr(PumpSpeedQuantity.IdValue, maxS, roundValue: true),
 						IoC.UnitStr(PumpSpeedQuantity.IdValue));
 			}
 		}
@@ -336,14 +336,14 @@ namespace BRASAREX.PipeCalculation
 						pump => (double?)pump.PumpSpeed(),
 						(s1, s2) => Math.Abs(s1.Value - s2.Value) < 1.0);
 
-				return IoC.UnitDisplayValue(PumpSpeedQuantity.IdValue, speed, roundOff: true);
+				return IoC.UnitDisplayValue(PumpSpeedQuantity.IdValue, speed, roundValue: true);
 			}
 			set
 			{
 				if (!value.HasValue)
 					return;
 
-				double speed = IoC.UnitInternalValue(PumpSpeedQuantity.IdValue, value, roundOff: true).Value;
+				double speed = IoC.UnitInternalValue(PumpSpeedQuantity.IdValue, value, roundValue: true).Value;
 
 				UpdateAllPumps(pump => pump.SetPumpSpeed(speed));
 
@@ -414,7 +414,7 @@ namespace BRASAREX.PipeCalculation
 				return;
 
 			// Only pumps with a performance curve get a chart.
-			if (pump.PumpType() != PumpTypes.PCurve)
+			if (pump.PumpType() != PumpTypes.PressureCurve)
 				return;
 
 			// Horizontal axis title
@@ -508,8 +508,8 @@ namespace BRASAREX.PipeCalculation
 							   render.Pen(render.SolidColorBrush(Colors.Black), 1.0),
 							   new CircleElementPointMarker { Size = 10.0, Brush = mainBrush, Fill = Brushes.White,
 							   ToolTipText = string.Format(tooltipFormat,
-							   IoC.UnitDisplayValueStr(PumpPressureQuantity.IdValue, Math.Abs(actualH), roundOff: true, intoQuotes: false), IoC.UnitStr(PumpPressureQuantity.IdValue),
-								IoC.UnitDisplayValueStr(WaterFlowQuantity.IdValue, Math.Abs(actualQ), roundOff: true, intoQuotes: false), IoC.UnitStr(WaterFlowQuantity.IdValue)) },
+							   IoC.UnitDisplayValueStr(PumpPressureQuantity.IdValue, Math.Abs(actualH), roundValue: true), IoC.UnitStr(PumpPressureQuantity.IdValue),
+								IoC.UnitDisplayValueStr(WaterFlowQuantity.IdValue, Math.Abs(actualQ), roundValue: true), IoC.UnitStr(WaterFlowQuantity.IdValue)) },
 							   new PenDescription());
 
 			// Remove other lines

@@ -37,7 +37,7 @@ namespace BRASAREX.PipeCalculation
             if (endNode == null) throw new ArgumentNullException("endNode");
             // The node type is checked first, so the display mode never shows this indicator on
             // non-consumer nodes.
-            if (RibEndNodeProperties.NodeType(endNode) != NodeTypes.WaterConsumer)
+            if (RibEndNodeProperties.NodeType(endNode) != NodeTypes.Consumer)
                 return false;
             // With the flow demand display mode on, every consumer node shows the value; otherwise
             // only nodes with the indicator attached.

@@ -43,7 +43,7 @@ namespace BRASAREX.PipeCalculation
 			}
 			// The vacant check comes first, so vacant nodes stay hidden even when the balance mode
 			// is enabled.
-			if (RibEndNodeProperties.NodeType(ribEndNode) == NodeTypes.Vacant)
+			if (RibEndNodeProperties.NodeType(ribEndNode) == NodeTypes.PipeJoint)
 			{
 				return false;
 			}

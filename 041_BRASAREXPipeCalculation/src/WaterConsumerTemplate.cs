@@ -31,11 +31,11 @@ namespace BRASAREX.PipeCalculation
 			{
 				return false;
 			}
-			if (RibEndNodeProperties.NodeType(endNode) != NodeTypes.WaterTap)
+			if (RibEndNodeProperties.NodeType(endNode) != NodeTypes.Consumer)
 			{
 				return false;
 			}
-			if (RibEndNodeProperties.ConsumerType(endNode) != ConsumerTypes.Consumer)
+			if (RibEndNodeProperties.ConsumerType(endNode) != ConsumerTypes.ConventionalSign)
 			{
 				return false;
 			}

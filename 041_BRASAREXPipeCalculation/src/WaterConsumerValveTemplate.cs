@@ -74,11 +74,11 @@ namespace BRASAREX.PipeCalculation
 			{
 				return false;
 			}
-			if (RibEndNodeProperties.NodeType(endNode) != NodeTypes.WaterTap)
+			if (RibEndNodeProperties.NodeType(endNode) != NodeTypes.Consumer)
 			{
 				return false;
 			}
-			if (RibEndNodeProperties.ConsumerType(endNode) != ConsumerTypes.Valve)
+			if (RibEndNodeProperties.ConsumerType(endNode) != ConsumerTypes.FireValve)
 			{
 				return false;
 			}

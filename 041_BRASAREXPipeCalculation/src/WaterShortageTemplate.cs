@@ -38,7 +38,7 @@ namespace BRASAREX.PipeCalculation
 			{
 				throw new ArgumentNullException("node");
 			}
-			if (RibEndNodeProperties.NodeType(node) != NodeTypes.WaterTap)
+			if (RibEndNodeProperties.NodeType(node) != NodeTypes.Consumer)
 			{
 				return false;
 			}

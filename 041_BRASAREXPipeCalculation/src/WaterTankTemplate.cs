@@ -28,7 +28,7 @@ namespace BRASAREX.PipeCalculation
 			{
 				return false;
 			}
-			if (RibEndNodeProperties.NodeType(endNode) != NodeTypes.WaterTank)
+			if (RibEndNodeProperties.NodeType(endNode) != NodeTypes.Tank)
 			{
 				return false;
 			}

@@ -42,7 +42,7 @@ namespace BRASAREX.PipeCalculation
 			{
 				throw new ArgumentNullException("ribEndNode");
 			}
-			if (RibEndNodeProperties.NodeType(ribEndNode) != NodeTypes.WaterTap)
+			if (RibEndNodeProperties.NodeType(ribEndNode) != NodeTypes.Consumer)
 			{
 				return false;
 			}

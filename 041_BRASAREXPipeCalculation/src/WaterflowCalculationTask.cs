@@ -5,6 +5,7 @@ using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.PipeProperties;
 using Math = System.Math;
+using RibProperties = BRASAREX.PipeProperties.RibProperties;
 
 namespace BRASAREX.PipeCalculation
 {
@@ -470,11 +471,11 @@ namespace BRASAREX.PipeCalculation
         private static bool ConnectedToAtmosphere(IRibEndNode node)
         {
             var type = node.NodeType(); 
-            if (type == NodeTypes.Atmosphere)
+            if (type == NodeTypes.Tank)
             {
                 return true;
             }
-            if (type == NodeTypes.MineAtmosphere && node.IsTurnedOn())
+            if (type == NodeTypes.Consumer && node.IsTurnedOn())
             {
                 return true;
             }
@@ -503,7 +504,7 @@ namespace BRASAREX.PipeCalculation
                 if (ConnectedToAtmosphere(rib.FromNode) &&
                     !net.NodesAreConnected(AtmosphereNodeId, rib.FromNode.Id))
                 {
-                    AiredRib fakeRib = net.AddRib(rib.FromNode.Id, AtmosphereNodeId);
+                    AiredRib fakeRib = (AiredRib)net.AddRib(rib.FromNode.Id, AtmosphereNodeId);
                     var atmRes = rib.FromNode.GetFixedResistance();
                     fakeRib.IsAtmosphere = true;
                     fakeRib.FixedResistance = atmRes;
@@ -514,7 +515,7 @@ namespace BRASAREX.PipeCalculation
                 {
                     // The direction is reversed relative to the from-node case: atmosphere to
                     // node.
-                    AiredRib fakeRib = net.AddRib(AtmosphereNodeId, rib.ToNode.Id);
+                    AiredRib fakeRib = (AiredRib)net.AddRib(AtmosphereNodeId, rib.ToNode.Id);
                     var atmRes = rib.ToNode.GetFixedResistance();
                     fakeRib.IsAtmosphere = true;
                     fakeRib.FixedResistance = atmRes;
