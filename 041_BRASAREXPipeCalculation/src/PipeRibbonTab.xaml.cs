@@ -17,6 +17,7 @@ namespace BRASAREX.PipeCalculation
         {
             InitializeComponent();
             this.DataContext = new PipeRibbonTabVM();
+            this.Header = IoC.Language.Text(PipeRibbonTabText.RibbonHeaderId);
         }
 
         #endregion
