@@ -22,11 +22,6 @@ namespace BRASAREX.PipeCalculation
 			// The view model loads templates in its constructor, so the list is filled before the
 			// window is shown.
 			this.DataContext = new PipeEditorVM();
-			Title = IoC.Language.Text(PipeEditorText.TitleId);
-			_cName.Header = IoC.Language.Text(PipeEditorText.PipeNameId);
-			_cDiameter.Header = IoC.Language.Text(PipeEditorText.PipeDiameterId);
-			_cWallThickness.Header = IoC.Language.Text(PipeEditorText.WallThicknessId);
-			_cMaxVelocity.Header = IoC.Language.Text(PipeEditorText.MaxVelocityId);
 
 			// Load window size.
 			ErrorHandler.TryReadSettings(() =>

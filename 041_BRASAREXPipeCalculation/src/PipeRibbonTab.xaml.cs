@@ -17,7 +17,6 @@ namespace BRASAREX.PipeCalculation
         {
             InitializeComponent();
             this.DataContext = new PipeRibbonTabVM();
-            this.Header = IoC.Language.Text(PipeRibbonTabText.RibbonHeaderId);
         }
 
         #endregion

@@ -1,5 +1,4 @@
 using System.Windows;
-using BRASAREX.WelmeRen.Common;
 using System.Windows.Input;
 
 namespace BRASAREX.PipeCalculation
@@ -13,11 +12,6 @@ namespace BRASAREX.PipeCalculation
 		{
 			InitializeComponent();
 			this.DataContext = new PumpEditorVM();
-			Title = IoC.Language.Text(PumpEditorText.TitleId);
-			_btImport.Content = IoC.Language.Text(PumpEditorText.ImportId);
-			_cName.Header = IoC.Language.Text(PumpEditorText.PumpDisplayNameId);
-			_cMinSpeed.Header = IoC.Language.Text(PumpEditorText.PumpMinSpeedId);
-			_cMaxSpeed.Header = IoC.Language.Text(PumpEditorText.PumpMaxSpeedId);
 		}
 
 		private void WindowKeyDown(object sender, KeyEventArgs e)
