@@ -1,6 +1,6 @@
 using BRASAREX.WelmeRen.Common;
 using System.Windows;
-using BRASAREX.PipeCalculation;
+using BRASAREX.PipeCalculation.Properties;
 using System.ComponentModel;
 using System.Windows.Input;
 using BRASAREX.PipeProperties;

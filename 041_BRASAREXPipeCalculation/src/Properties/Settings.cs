@@ -1,4 +1,4 @@
-namespace BRASAREX.PipeCalculation {
+namespace BRASAREX.PipeCalculation.Properties {
     
     /// <summary>
     /// User settings of the pipe calculation windows (their last sizes).
