@@ -44,5 +44,13 @@ namespace BRASAREX.WelmeRen.Common
 
         #endregion
 
+        /// <summary>
+        /// Вызывает PropertyChanged для свойства, заданного выражением: RaisePropertyChanged(() => Property).
+        /// </summary>
+        protected void RaisePropertyChanged<T>(System.Linq.Expressions.Expression<Func<T>> propertyExpression)
+        {
+            RaisePropertyChanged(((System.Linq.Expressions.MemberExpression)propertyExpression.Body).Member.Name);
+        }
+
     }
 }

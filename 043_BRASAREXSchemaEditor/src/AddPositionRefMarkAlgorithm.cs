@@ -53,7 +53,7 @@ namespace BRASAREX.SchemaEditor
             var rib = IoC.Navigator.HitTestVisibleRib(e);
             if (rib != null && rib.Layer.IsEditable)
             {
-                var coordinates = rib.ClosestSegment(mousePos, out var p);
+                var coordinates = rib.ClosestSegment(mousePos, out Point p);
                 if (coordinates?.Rib == null || !coordinates.Rib.IsVisible)
                     return;
 

@@ -51,7 +51,7 @@ namespace BRASAREX.SchemaEditor
                 return;
             }
 
-            var cmd = new ContainerCommand(null);
+            var cmd = new ContainerCommand((string)null);
             foreach (var node in selectedNodes)
             {
                 // Nodes without a template are skipped, so the container can end up empty and is

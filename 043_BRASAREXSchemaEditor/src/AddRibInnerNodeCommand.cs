@@ -51,7 +51,7 @@ namespace BRASAREX.SchemaEditor
         {
             // Picks the segment nearest the click and the projected point on it, so the vertex
             // lands on the airway line, not at the raw click.
-            var closestSegment = _rib.ClosestSegment(_newInnerNodeLocation, out var closest);
+            var closestSegment = _rib.ClosestSegment(_newInnerNodeLocation, out Point closest);
 
             if (closestSegment == null)
             {

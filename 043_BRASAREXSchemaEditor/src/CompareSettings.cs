@@ -58,13 +58,13 @@ namespace BRASAREX.SchemaEditor
             // temporary ones.
             foreach (var rib in IoC.Scene.VisibleRibs())
             {
-                rib.AuraColor = HighlightModes.Normal;
+                rib.AuraColor = HighlightModes.None;
                 rib.ToolTipInfo = string.Empty;
             }
 
             foreach (var ribItem in IoC.Scene.VisibleRibItems())
             {
-                ribItem.AuraColor = HighlightModes.Normal;
+                ribItem.AuraColor = HighlightModes.None;
                 ribItem.ToolTipInfo = string.Empty;
             }
         }

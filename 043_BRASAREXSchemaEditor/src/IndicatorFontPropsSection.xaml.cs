@@ -128,10 +128,10 @@ namespace BRASAREX.SchemaEditor
                 _fontPanel.TextFontSize = null;
             }
             // Расположение индикаторов
-            if (_editedObjects.All(i => i.IndicatorsLocation() == firstObject.IndicatorsLocation()))
+            if (_editedObjects.All(i => ObjectWithIndicators.IndicatorsLocation(i) == ObjectWithIndicators.IndicatorsLocation(firstObject)))
             {
                 _cbLocation.SelectedItem = _cbLocation.Items.OfType<ComboBoxItem>()
-                    .FirstOrDefault(i => (IndicatorLocations)i.Tag == firstObject.IndicatorsLocation());
+                    .FirstOrDefault(i => (IndicatorLocations)i.Tag == ObjectWithIndicators.IndicatorsLocation(firstObject));
             }
             else
             {

@@ -111,7 +111,7 @@ namespace BRASAREX.SchemaEditor
             }
 
             var relativeZero = _visualObject.IndicatorsRelativeZero();
-            if (_visualObject.IndicatorsLocationMode == IndicatorLocationModes.OnRib)
+            if (_visualObject.IndicatorsLocationMode == IndicatorLocationModes.Auto)
             {
                 Point markLocation;
                 // In OnRib mode a fixed reference mark is required; with none stored, one is

@@ -150,7 +150,7 @@ namespace BRASAREX.SchemaEditor
             {
                 // All nodes get their document in one container command, so the whole attachment
                 // is registered as a single step.
-                var cmd = new ContainerCommand(null);
+                var cmd = new ContainerCommand((string)null);
 
                 for (int i = 0; i < _editedNodes.Count; i++)
                 {

@@ -33,13 +33,13 @@ namespace BRASAREX.SchemaEditor
         {
             switch(RibItemCategory)
             {
-                case Common.ObjectCategories.AllObjects:
+                case Common.ObjectCategories.All:
                     return Common.IoC.Scene.RibItems(itemCode);
 
-                case Common.ObjectCategories.VisibleObjects:
+                case Common.ObjectCategories.VisibleOnly:
                     return Common.IoC.Scene.RibItems(itemCode).Where(i => i.IsVisible);
 
-                case Common.ObjectCategories.SelectedObjects:
+                case Common.ObjectCategories.SelectedOnly:
                     return Common.IoC.Scene.SelectedObjects.OfType<Common.IRibItem>().Where(i => i.ItemCode == itemCode);
 
                 default:
@@ -50,7 +50,7 @@ namespace BRASAREX.SchemaEditor
 
         public int Replace(int fromItemCode, int toItemCode)
         {
-            var containerCommand = ContainerCommand = new Common.ContainerCommand(null);
+            var containerCommand = ContainerCommand = new Common.ContainerCommand((string)null);
             // Materialized before executing, since changing ItemCode would otherwise alter the
             // lazily filtered sequence.
             var ribItems = TargetRibItems(fromItemCode).ToList();

@@ -859,7 +859,7 @@ namespace BRASAREX.SchemaEditor
                         FormatDataAsTable(worksheet, currentRowIndex - 2);
 
                         workbook.SaveAs(fileName);
-                    }, null))
+                    }))
             {
                 // Opens the saved workbook with the program the shell associates with the file
                 // type.

@@ -48,7 +48,7 @@ namespace BRASAREX.SchemaEditor
                 return false;
             }
 
-            if (_rib.IndicatorsLocationMode != IndicatorLocationModes.OnRib)
+            if (_rib.IndicatorsLocationMode != IndicatorLocationModes.Auto)
             {
                 return false;
             }
@@ -86,7 +86,7 @@ namespace BRASAREX.SchemaEditor
 
             // The label attaches to the closest segment, with the offset measured from that
             // segment's FromNode.
-            var closestSegment = _rib.ClosestSegment(newPosition, out var closestSegmentPoint);
+            var closestSegment = _rib.ClosestSegment(newPosition, out Point closestSegmentPoint);
             _rib.SetIndicatorsSegmentIndex(_rib.Segments.IndexOf(closestSegment));
             _rib.SetIndicatorsSegmentOffset(closestSegment.FromNode.Location.DistanceTo(closestSegmentPoint));
 
@@ -100,22 +100,22 @@ namespace BRASAREX.SchemaEditor
             {
                 if (!newPosition.PointIsAboveLine(fromNodePosition, toNodePosition))
                 {
-                    _rib.SetIndicatorsLocation(IndicatorLocations.Below);
+                    _rib.SetIndicatorsLocation(IndicatorLocations.Bottom);
                 }
                 else
                 {
-                    _rib.SetIndicatorsLocation(IndicatorLocations.Above);
+                    _rib.SetIndicatorsLocation(IndicatorLocations.Top);
                 }
             }
             else
             {
                 if (newPosition.X <= fromNodePosition.X)
                 {
-                    _rib.SetIndicatorsLocation(IndicatorLocations.Below);
+                    _rib.SetIndicatorsLocation(IndicatorLocations.Bottom);
                 }
                 else
                 {
-                    _rib.SetIndicatorsLocation(IndicatorLocations.Above);
+                    _rib.SetIndicatorsLocation(IndicatorLocations.Top);
                 }
             }
 

@@ -31,7 +31,7 @@ namespace BRASAREX.SchemaEditor
             bool ribsWereMerged;
             var ribs = TargetRibs();
 
-            var containerCommand = new ContainerCommand(null);
+            var containerCommand = new ContainerCommand((string)null);
 
             do
             {

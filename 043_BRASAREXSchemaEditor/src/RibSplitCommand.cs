@@ -84,9 +84,9 @@ namespace BRASAREX.SchemaEditor
 				IoC.Measurements.RemoveMeasurement(m.Id);
 			}
 
-			rib.Render(restoreFromCache: false);
-			splittedRib.Render(restoreFromCache: false);
-			splittedRib.ToNode.Render(restoreFromCache: false);
+			rib.Render(false);
+			splittedRib.Render(false);
+			splittedRib.ToNode.Render(false);
 
 			return splittedRib;
 		}
@@ -173,7 +173,7 @@ namespace BRASAREX.SchemaEditor
 			{
 				rib.ToNode.LayerLevel.RemoveVisualObject(rib.ToNode);
 				rib.LayerLevel.AddVisualObject(rib.ToNode);
-				rib.ToNode.Render(restoreFromCache: false);
+				rib.ToNode.Render(false);
 			}
 		}
 
@@ -334,7 +334,7 @@ namespace BRASAREX.SchemaEditor
 			_rib.UserDefinedLength = _initialUserDefinedLength;
 			RestoreIndicators();
 
-			_rib.Render(restoreFromCache: false);
+			_rib.Render(false);
 			IoC.Scene.RaiseVisualObjectChanged(_rib);
 		}
 

@@ -28,7 +28,7 @@ namespace BRASAREX.SchemaEditor
 
             // All per-object reductions are grouped in one container, so a single Undo reverts the
             // whole selection.
-            var cmd = new ContainerCommand(null);
+            var cmd = new ContainerCommand((string)null);
             foreach (var obj in IoC.Scene.SelectedObjects)
                 cmd.Add(new ReduceObjectCommand(obj));
             // If the selection is empty, an empty container is still executed and registered.

@@ -28,7 +28,7 @@ namespace BRASAREX.SchemaEditor
 
             // The enlargements are grouped into one container, so one Undo reverses all of them
             // together.
-            var cmd = new ContainerCommand(null);
+            var cmd = new ContainerCommand((string)null);
             foreach (var obj in IoC.Scene.SelectedObjects)
                 cmd.Add(new EnlargeObjectCommand(obj));
             // An empty selection still produces an empty container, which is then executed and

@@ -18,7 +18,7 @@ namespace BRASAREX.SchemaEditor
 
         public SetMeasuringStationNumbersTask()
         {
-            Category = ObjectCategories.None;
+            Category = ObjectCategories.All;
             StartNumber = 1;
             ContinueNumbering = true;
         }
@@ -61,12 +61,12 @@ namespace BRASAREX.SchemaEditor
                 // is kept.
                 foreach (var rI in itemsInRibs)
                 {
-                    if (Category == ObjectCategories.Visible && !rI.IsVisible)
+                    if (Category == ObjectCategories.VisibleOnly && !rI.IsVisible)
                     {
                         continue;
                     }
 
-                    if (Category == ObjectCategories.Selected && !rI.IsSelected)
+                    if (Category == ObjectCategories.SelectedOnly && !rI.IsSelected)
                     {
                         continue;
                     }

@@ -49,16 +49,16 @@ namespace BRASAREX.SchemaEditor
         {
             get
             {
-                // The index order must match the ComboBoxItem order in XAML: All, Simulation,
-                // Ventilation. Any other index falls back to All.
+                // The index order must match the ComboBoxItem order in XAML: All, Visible,
+                // Selected. Any other index falls back to All.
                 switch (_cbCategory.SelectedIndex)
                 {
                     case 0:
                         return ObjectCategories.All;
                     case 1:
-                        return ObjectCategories.Simulation;
+                        return ObjectCategories.VisibleOnly;
                     case 2:
-                        return ObjectCategories.Ventilation;
+                        return ObjectCategories.SelectedOnly;
                     default:
                         return ObjectCategories.All;
                 }
@@ -213,31 +213,31 @@ namespace BRASAREX.SchemaEditor
 
         /// <summary>
         /// All four boxes share one grid cell, so exactly one must be visible for the chosen type.
-        /// Airways are tagged as VisualObjectTypes.Schema in XAML.
+        /// Airways are tagged as VisualObjectTypes.Ribs in XAML.
         /// </summary>
         private void CbObjectTypeChanged(object sender, SelectionChangedEventArgs e)
         {
             switch (ObjectType)
             {
-                case VisualObjectTypes.Schema:
+                case VisualObjectTypes.Ribs:
                     _tbStartNumberAirways.Visibility = Visibility.Visible;
                     _tbStartNumberNodes.Visibility = Visibility.Collapsed;
                     _tbStartNumberPositions.Visibility = Visibility.Collapsed;
                     _tbStartNumberMeasuringStation.Visibility = Visibility.Collapsed;
                     break;
-                case VisualObjectTypes.Node:
+                case VisualObjectTypes.EndNodes:
                     _tbStartNumberNodes.Visibility = Visibility.Visible;
                     _tbStartNumberAirways.Visibility = Visibility.Collapsed;
                     _tbStartNumberPositions.Visibility = Visibility.Collapsed;
                     _tbStartNumberMeasuringStation.Visibility = Visibility.Collapsed;
                     break;
-                case VisualObjectTypes.BarometricPosition:
+                case VisualObjectTypes.Positions:
                     _tbStartNumberPositions.Visibility = Visibility.Visible;
                     _tbStartNumberAirways.Visibility = Visibility.Collapsed;
                     _tbStartNumberNodes.Visibility = Visibility.Collapsed;
                     _tbStartNumberMeasuringStation.Visibility = Visibility.Collapsed;
                     break;
-                case VisualObjectTypes.MeasuringStation:
+                case VisualObjectTypes.MeasuringStations:
                     _tbStartNumberMeasuringStation.Visibility = Visibility.Visible;
                     _tbStartNumberPositions.Visibility = Visibility.Collapsed;
                     _tbStartNumberAirways.Visibility = Visibility.Collapsed;

@@ -39,7 +39,7 @@ namespace BRASAREX.SchemaEditor
             // a message sent through the mediator, not by a task here.
             switch (form.ObjectType)
             {
-                case VisualObjectTypes.Rib:
+                case VisualObjectTypes.Ribs:
                     {
                         var task = new SetRibNumbersTask()
                         {
@@ -50,7 +50,7 @@ namespace BRASAREX.SchemaEditor
                         task.Run();
                         break;
                     }
-                case VisualObjectTypes.RibEndNode:
+                case VisualObjectTypes.EndNodes:
                     {
                         var task = new SetRibEndNodeNumbersTask
                         {
@@ -61,7 +61,7 @@ namespace BRASAREX.SchemaEditor
                         task.Run();
                         break;
                     }
-                case VisualObjectTypes.RibItem:
+                case VisualObjectTypes.Positions:
                     {
                         // Positions are numbered through an OrderPositionsMessage sent to the
                         // mediator rather than by a task in this file.
@@ -69,7 +69,7 @@ namespace BRASAREX.SchemaEditor
                         IoC.MessageMediator.Send(message);
                         break;
                     }
-                case VisualObjectTypes.MeasuringStation:
+                case VisualObjectTypes.MeasuringStations:
                     {
                         var task = new SetMeasuringStationNumbersTask
                         {

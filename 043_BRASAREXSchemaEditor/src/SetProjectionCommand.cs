@@ -436,7 +436,7 @@ namespace BRASAREX.SchemaEditor
 
         public static Point GetSchemaCenter()
         {
-            return RotateObjectsCommand.SchemaCenterInPhysicalCoordinates(IoC.Scene.Ribs().ToArray(), useVisibleArea:true);
+            return RotateObjectsCommand.SchemaCenterInPhysicalCoordinates(IoC.Scene.Ribs().ToArray(), useScreenCoordinate:true);
         }
 
         public static void MoveStaticObjectIfNeeded(Point schemaCenterBefore)

@@ -14,7 +14,7 @@ namespace BRASAREX.SchemaEditor
 
         public SetRibEndNodeNumbersTask()
         {
-            Category = ObjectCategories.None;
+            Category = ObjectCategories.All;
             StartNumber = 1;
             ContinueNumbering = true;
         }
@@ -43,12 +43,12 @@ namespace BRASAREX.SchemaEditor
             {
                 foreach (var node in layer.RibEndNodes().OrderBy(node => node.Location.X + node.Location.Y))
                 {
-                    if (Category == ObjectCategories.Visible && !node.IsVisible)
+                    if (Category == ObjectCategories.VisibleOnly && !node.IsVisible)
                     {
                         continue;
                     }
 
-                    if (Category == ObjectCategories.Selected && !node.IsSelected)
+                    if (Category == ObjectCategories.SelectedOnly && !node.IsSelected)
                     {
                         continue;
                     }

@@ -29,7 +29,7 @@ namespace BRASAREX.SchemaEditor
 
         public SetRibNumbersTask()
         {
-            Category = Common.ObjectCategories.AllObjects;
+            Category = Common.ObjectCategories.All;
             StartNumber = 1;
             ContinueNumbering = true;
         }
@@ -61,10 +61,10 @@ namespace BRASAREX.SchemaEditor
                 foreach (var rib in layer.Ribs().OrderBy(r => r.FromNode.Location.X + r.FromNode.Location.Y)
                     .ToList())
                 {
-                    if (Category == Common.ObjectCategories.VisibleObjects && !rib.IsVisible)
+                    if (Category == Common.ObjectCategories.VisibleOnly && !rib.IsVisible)
                         continue;
 
-                    if (Category == Common.ObjectCategories.SelectedObjects && !rib.IsSelected)
+                    if (Category == Common.ObjectCategories.SelectedOnly && !rib.IsSelected)
                         continue;
 
                     _ribs.Add(rib);
@@ -102,7 +102,7 @@ namespace BRASAREX.SchemaEditor
 
         public int Run()
         {
-            var containerCommand = ContainerCommand = new Common.ContainerCommand(null);
+            var containerCommand = ContainerCommand = new Common.ContainerCommand((string)null);
             var ribNumbersCount = 0;
 
             RibsOrderedByLayer();

@@ -37,11 +37,11 @@ namespace BRASAREX.SchemaEditor
             var currentProjectionType = geolocation.ProjectionType;
             switch(currentProjectionType)
             {
-                case ProjectionTypes.Undefined:
-                    geolocation.PrevProjectionType = ProjectionTypes.Undefined;
+                case ProjectionTypes.Parallel:
+                    geolocation.PrevProjectionType = ProjectionTypes.Parallel;
                     break;
-                case ProjectionTypes.Local:
-                    geolocation.PrevProjectionType = ProjectionTypes.Local;
+                case ProjectionTypes.Oblique:
+                    geolocation.PrevProjectionType = ProjectionTypes.Oblique;
                     break;
                 default:
                     geolocation.PrevProjectionType = geolocation.PrevProjectionType;
@@ -99,11 +99,11 @@ namespace BRASAREX.SchemaEditor
             var currentProjectionType = geolocation.ProjectionType;
             switch (currentProjectionType)
             {
-                case ProjectionTypes.Undefined:
-                    geolocation.PrevProjectionType = ProjectionTypes.Undefined;
+                case ProjectionTypes.Parallel:
+                    geolocation.PrevProjectionType = ProjectionTypes.Parallel;
                     break;
-                case ProjectionTypes.Local:
-                    geolocation.PrevProjectionType = ProjectionTypes.Local;
+                case ProjectionTypes.Oblique:
+                    geolocation.PrevProjectionType = ProjectionTypes.Oblique;
                     break;
                 default:
                     geolocation.PrevProjectionType = geolocation.PrevProjectionType;
