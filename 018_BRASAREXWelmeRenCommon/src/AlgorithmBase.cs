@@ -82,11 +82,7 @@ namespace BRASAREX.WelmeRen.Common
         /// </summary>
         protected virtual void FinishOrCancel(IAlgorithm newAlgo = null)
         {
-            if (_mouseLocationCorrectors != null)
-            {
-                foreach (var corrector in _mouseLocationCorrectors)
-                    corrector.Finish();
-            }
+            FinishAllMouseCorrectors();
 
             FinishedOrCancelled?.Invoke(this, EventArgs.Empty);
         }
@@ -150,6 +146,27 @@ namespace BRASAREX.WelmeRen.Common
                     corrector.Finish();
                 }
             }
+        }
+
+        /// <summary>
+        /// The point the view modes snap from; a tool sets it where a click really landed (e.g. the
+        /// node it attached to), otherwise it is the last left click.
+        /// </summary>
+        protected Point? LastClickedPoint
+        {
+            get => _screenGeometry.LastClickPoint;
+            set => _screenGeometry.LastClickPoint = value;
+        }
+
+        /// <summary>
+        /// Removes the guide lines of all view modes.
+        /// </summary>
+        protected void FinishAllMouseCorrectors()
+        {
+            if (_mouseLocationCorrectors == null)
+                return;
+            foreach (var corrector in _mouseLocationCorrectors)
+                corrector.Finish();
         }
     }
 }

@@ -7,6 +7,12 @@ namespace BRASAREX.WelmeRen.Common
     {
         Error,
         Warning,
-        Empty
+        Empty,
+        Recommendation,
+        Mandatory,
+        Optional,
+        Infrastructure,
+        IdealScheme,
+        ObjectCreating
     }
 }

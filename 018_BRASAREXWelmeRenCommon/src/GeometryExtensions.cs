@@ -119,5 +119,16 @@ namespace BRASAREX.WelmeRen.Common
         public static bool EpsilonEqualsTo(this double value, double otherValue) => Math.Abs(value - otherValue) < double.Epsilon;
 
         public static bool EpsilonEqualsToZero(this double value) => Math.Abs(value) < double.Epsilon;
+
+        /// <summary>
+        /// True when the point lies within the rectangle spanned by two points (a point already on
+        /// their line then lies on the segment between them); a margin of 1e-5 absorbs rounding.
+        /// </summary>
+        public static bool IsBetweenTwoPoints(this Point point, Point first, Point second)
+        {
+            const double margin = 1e-5;
+            return point.X >= Math.Min(first.X, second.X) - margin && point.X <= Math.Max(first.X, second.X) + margin
+                && point.Y >= Math.Min(first.Y, second.Y) - margin && point.Y <= Math.Max(first.Y, second.Y) + margin;
+        }
     }
 }

@@ -82,7 +82,7 @@ namespace BRASAREX.SchemaEditor
             var addRibModes = RibOptions.Default.AddRibMode;
             // The creation panel is shown only when there is a shell and the add mode is not None.
             // Only in that case is the previous panel remembered.
-            if (IoC.Shell != null && addRibModes != AddRibModes.None)
+            if (IoC.Shell != null && addRibModes != AddRibModes.NoCoordinates)
             {
                 _oldCurrentPanelId = IoC.Shell.PanelContainer.CurrentPanelId;
                 RibCreationPanel.Default.PanelIsVisible = true;
@@ -401,7 +401,7 @@ namespace BRASAREX.SchemaEditor
                 {
                     // The temporary ToNode is deleted and replaced by the attached node. With
                     // createNewRib, a new airway then continues from that node.
-                    _addedRib.ToNode.DeleteVisualObject();
+                    DeleteCommand.DeleteVisualObject(_addedRib.ToNode);
                     _addedRib.ToNode = ribEndNode;
                     AdjustRibEndNodeLayerLevelAfterAttachment(_addedRib, ribEndNode);
                 }
@@ -450,7 +450,7 @@ namespace BRASAREX.SchemaEditor
                 // т.к., это фактически семечко с длиной менее чем Thickness
                 if (_addedRib.FirstSegment.Length < _addedRib.Thickness)
                 {
-                    _addedRib.DeleteVisualObject();
+                    DeleteCommand.DeleteVisualObject(_addedRib);
                     Finish();
                     return true;
                 }
@@ -558,7 +558,7 @@ namespace BRASAREX.SchemaEditor
             }
             // With no inner nodes left, a right click throws away the whole airway and cancels the
             // tool.
-            _addedRib.DeleteVisualObject();
+            DeleteCommand.DeleteVisualObject(_addedRib);
             Cancel();
             IoC.Scene.Refresh();
         }
@@ -617,7 +617,7 @@ namespace BRASAREX.SchemaEditor
                     Finish();
                     return true;
                 }
-                _addedRib.DeleteVisualObject();
+                DeleteCommand.DeleteVisualObject(_addedRib);
                 Cancel();
                 return true;
             }
@@ -704,7 +704,7 @@ namespace BRASAREX.SchemaEditor
         public override void Cancel(IAlgorithm newAlgo = null)
         {
             if (_addedRib != null)
-                _addedRib.DeleteVisualObject();
+                DeleteCommand.DeleteVisualObject(_addedRib);
 
             base.Cancel();
         }

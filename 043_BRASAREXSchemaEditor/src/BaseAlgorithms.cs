@@ -148,7 +148,7 @@ namespace BRASAREX.SchemaEditor
         /// </summary>
         private System.Windows.Point RapturePoint(IRib rib, Point mouseLocation)
         {
-            rib.ClosestSegment(mouseLocation, out var point);
+            rib.ClosestSegment(mouseLocation, out Point point);
             return point;
         }
 
@@ -285,7 +285,7 @@ namespace BRASAREX.SchemaEditor
             var pastingObjectOffset = System.Windows.Point.Subtract(locationInScene, clipboardObjectsBounds.TopLeft);
 
             // All pastes go into one container command, so one undo removes the whole paste.
-            var cmdPasteContainer = new ContainerCommand(null);
+            var cmdPasteContainer = new ContainerCommand((string)null);
             for (var i = 0; i < objectsToPasteWithTheirDescendants.Length; i++)
             {
                 cmdPasteContainer.Add(new PasteCommand(objectsToPasteWithTheirDescendants[i], null, pastingObjectOffset));

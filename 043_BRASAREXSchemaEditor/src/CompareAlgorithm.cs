@@ -69,7 +69,7 @@ namespace BRASAREX.SchemaEditor
                 {
                     // The header is shown only for changed objects; added and deleted ones show
                     // their text without a header.
-                    var header = ribItem.AuraColor == HighlightModes.Different ? _tooltipHeader : string.Empty;
+                    var header = ribItem.AuraColor == HighlightModes.Changed ? _tooltipHeader : string.Empty;
                     _toolTipForm.DisplayToolTip(toolTipInfo, header, "");
                     hasDisplayedObject = true;
                 }
@@ -83,7 +83,7 @@ namespace BRASAREX.SchemaEditor
                 var toolTipInfo = rib.ToolTipInfo ?? string.Empty;
                 if (!string.IsNullOrEmpty(toolTipInfo))
                 {
-                    var header = rib.AuraColor == HighlightModes.Different ? _tooltipHeader : string.Empty;
+                    var header = rib.AuraColor == HighlightModes.Changed ? _tooltipHeader : string.Empty;
                     _toolTipForm.DisplayToolTip(toolTipInfo, header, "");
                     hasDisplayedObject = true;
                 }

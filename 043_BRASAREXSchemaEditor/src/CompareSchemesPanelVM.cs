@@ -13,13 +13,13 @@ namespace BRASAREX.SchemaEditor
     class CompareSchemesPanelVM : ViewModelBase
     {
         /// <summary>
-        /// Filters start on ribs with the Modified mode, so the first list shown holds every
+        /// Filters start on ribs with no highlight filter (None), so the first list shown holds every
         /// changed rib.
         /// </summary>
         public CompareSchemesPanelVM()
         {
-            SelectedObjectType = VisualObjectTypes.Rib;
-            CompareHighlightType = HighlightModes.Modified;
+            SelectedObjectType = VisualObjectTypes.Ribs;
+            CompareHighlightType = HighlightModes.None;
             // Objects are collected only when the comparison display mode is switched on; until
             // then both lists stay empty.
             IoC.Scene.DisplayModeChanged += (_, e) =>
@@ -34,11 +34,11 @@ namespace BRASAREX.SchemaEditor
         {
             get
             {
-                // Modified acts as "show all": the full cached list is returned instead of one
+                // None acts as "show all": the full cached list is returned instead of one
                 // filtered by highlight type.
-                var isModifiedMode = CompareHighlightType == HighlightModes.Modified;
+                var isModifiedMode = CompareHighlightType == HighlightModes.None;
 
-                if (SelectedObjectType == VisualObjectTypes.RibItem)
+                if (SelectedObjectType == VisualObjectTypes.RibItems)
                 {
                     var isModifiedItems = new SmartCollection<ChangedObjectVM>();
 

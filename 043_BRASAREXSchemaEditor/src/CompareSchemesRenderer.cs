@@ -46,13 +46,13 @@ namespace BRASAREX.SchemaEditor
             // white.
             switch (auraColor)
             {
-                case HighlightModes.Error:
+                case HighlightModes.Deleted:
                     color = Colors.Red;
                     break;
-                case HighlightModes.Difference:
+                case HighlightModes.Changed:
                     color = Colors.Gold;
                     break;
-                case HighlightModes.Appearance:
+                case HighlightModes.Added:
                     color = Colors.Green;
                     break;
             }
@@ -99,13 +99,13 @@ namespace BRASAREX.SchemaEditor
             var color = Colors.White;
             switch (auraColor)
             {
-                case HighlightModes.Error:
+                case HighlightModes.Deleted:
                     color = Colors.Red;
                     break;
-                case HighlightModes.Difference:
+                case HighlightModes.Changed:
                     color = Colors.Gold;
                     break;
-                case HighlightModes.Appearance:
+                case HighlightModes.Added:
                     color = Colors.Green;
                     break;
             }

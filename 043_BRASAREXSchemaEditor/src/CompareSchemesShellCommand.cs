@@ -113,7 +113,7 @@ namespace BRASAREX.SchemaEditor
                 // so the next Execute takes the Deactivate branch.
                 IoC.Scene.EnableDisplayMode(CompareSchemesMode.ModeId);
                 package.Close();
-            }, null))
+            }))
                 return;
 
             // This is reached only when TryExecuteFileAction reports success. After a failure

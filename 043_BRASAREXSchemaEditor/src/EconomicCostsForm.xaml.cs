@@ -14,6 +14,11 @@ namespace BRASAREX.SchemaEditor
         {
             InitializeComponent();
             DataContext = new EconomicCostsFormVM();
+            Title = IoC.Language.Text(EconomicCostsFormText.TitleId);
+            _dgCosts.Columns[1].Header = IoC.LanguageIsEnglish ? "Count" : "Количество";
+            _dgCosts.Columns[2].Header = IoC.Language.Text(EconomicCostsFormText.CapitalCostsId);
+            _dgCosts.Columns[3].Header = IoC.Language.Text(EconomicCostsFormText.OperatingCostsId);
+            _dgCosts.Columns[4].Header = IoC.Language.Text(EconomicCostsFormText.TotalCostsId);
 
             // Restores the saved size; errors while reading settings go through ErrorHandler
             // instead of stopping the window from opening.

@@ -52,7 +52,7 @@ namespace BRASAREX.SchemaEditor
             base.Start();
             // Capturing the mouse keeps move and up events coming while the drag leaves the
             // navigator.
-            Mouse.Capture(IoC.Navigator);
+            Mouse.Capture((IInputElement)IoC.Navigator);
             if (IoC.StatusBar != null)
             {
                 IoC.StatusBar.Message =
@@ -88,7 +88,7 @@ namespace BRASAREX.SchemaEditor
                     // The anchor corner is taken from the first pressed move, not from the
                     // button-down event.
                     _rectangle.Location = CorrectedMouseLocation;
-                    _rectangle.Render(lazy: false);
+                    _rectangle.Render(false);
                     _mouseDownLocation = _rectangle.Location;
                     _firstMovement = false;
                 }
@@ -111,7 +111,7 @@ namespace BRASAREX.SchemaEditor
             Modes mode = UpdateCurrentMode(currentLocation);
             _rectangle.InnerColor = mode == Modes.Contains ? ColorForContainsMode : ColorForIntersectsMode;
             // Rendering is deferred to idle so rapid moves do not redraw for every event.
-            UIHelpers.InvokeOnIdle(() => _rectangle.Render(lazy: false));
+            UIHelpers.InvokeOnIdle(() => _rectangle.Render(false));
         }
 
         private Modes UpdateCurrentMode(Point mousePosition)

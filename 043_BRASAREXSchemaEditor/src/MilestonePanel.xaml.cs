@@ -30,6 +30,7 @@ namespace BRASAREX.SchemaEditor
         public MilestonePanel()
         {
             InitializeComponent();
+            _tbEmpty.Text = IoC.Language.Text(MilestonePanelTextModule.MilestonesIsEmptyId);
             PanelIsVisible = true;
             _default = this;
         }

@@ -35,7 +35,7 @@ namespace BRASAREX.SchemaEditor
         {
             // The section is hidden whenever add-rib mode is NoPreviousRibs, before the object is
             // looked at.
-            if (RibOptions.Default.AddRibMode == AddRibModes.NoPreviousRibs)
+            if (RibOptions.Default.AddRibMode == AddRibModes.NoCoordinates)
             {
                 return false;
             }

@@ -159,6 +159,6 @@ namespace BRASAREX.SchemaEditor
             => CurrentMode != AddRibModes.XYZ ? Visibility.Collapsed : Visibility.Visible;
 
         public Visibility LengthAzimuthDipVisibility
-            => CurrentMode != AddRibModes.PointAndLength ? Visibility.Collapsed : Visibility.Visible;
+            => CurrentMode != AddRibModes.LengthAzimuthDip ? Visibility.Collapsed : Visibility.Visible;
     }
 }

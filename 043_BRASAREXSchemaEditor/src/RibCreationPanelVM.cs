@@ -84,7 +84,7 @@ namespace BRASAREX.SchemaEditor
         {
             get {
                 var node = AddedRib?.FromNode;
-                var screenPt = node == null ? IoC.Geolocation.NorthEast(IoC.Algorithm.Current.CorrectedMouseLocation) : IoC.Geolocation.NorthEast(node.Location, node.Elevation);
+                var screenPt = node == null ? IoC.Geolocation.NorthEast(IoC.Algorithm.Current.CorrectedMouseLocation, AddRibAlgorithm.Default.StartNodeElevation ?? 0) : IoC.Geolocation.NorthEast(node.Location, node.Elevation);
                 return IoC.UnitDisplayValue(ElevationQuantity.IdValue, screenPt.X).Value;
             }
             set {
@@ -136,7 +136,7 @@ namespace BRASAREX.SchemaEditor
         {
             get {
                 var node = AddedRib?.FromNode;
-                var screenPt = node == null ? IoC.Geolocation.NorthEast(IoC.Algorithm.Current.CorrectedMouseLocation) : IoC.Geolocation.NorthEast(node.Location, node.Elevation);
+                var screenPt = node == null ? IoC.Geolocation.NorthEast(IoC.Algorithm.Current.CorrectedMouseLocation, AddRibAlgorithm.Default.StartNodeElevation ?? 0) : IoC.Geolocation.NorthEast(node.Location, node.Elevation);
                 return IoC.UnitDisplayValue(ElevationQuantity.IdValue, screenPt.Y).Value;
             }
             set {
@@ -232,16 +232,16 @@ namespace BRASAREX.SchemaEditor
             // view.
             InvokeOnIdle(() => {
                 StartNodeXIsFocused = false;
-                if (CurrentMode == AddRibModes.CenterLengthAzimuthDip)
+                if (CurrentMode == AddRibModes.LengthAzimuthDip)
                     lastSegmentVM.LengthIsFocused = true;
-                else if (CurrentMode == AddRibModes.HeadingXYZ)
+                else if (CurrentMode == AddRibModes.XYZ)
                     lastSegmentVM.XIsFocused = true;
             });
         }
 
         internal AddRibModes CurrentMode => RibOptions.Default.AddRibMode;
-        public Visibility XYZVisibility => CurrentMode == AddRibModes.HeadingXYZ ? Visibility.Visible : Visibility.Collapsed;
-        public Visibility LengthAzimuthDipVisibility => CurrentMode == AddRibModes.CenterLengthAzimuthDip ? Visibility.Visible : Visibility.Collapsed;
+        public Visibility XYZVisibility => CurrentMode == AddRibModes.XYZ ? Visibility.Visible : Visibility.Collapsed;
+        public Visibility LengthAzimuthDipVisibility => CurrentMode == AddRibModes.LengthAzimuthDip ? Visibility.Visible : Visibility.Collapsed;
 
         /// <summary>
         /// ContextIdle lets layout and binding finish first. With no WPF application, for example

@@ -240,7 +240,6 @@ namespace BRASAREX.SchemaEditor
             Kernel.Bind<IShellCommand>().To<MeasureSchemaDistanceShellCommand>();
             Kernel.Bind<IShellCommand>().To<EditSchemaNorthShellCommand>();
             Kernel.Bind<IShellCommand>().To<IntegrateNodeOnRibsShellCommand>();
-            Kernel.Bind<IShellCommand>().To<ExportToExcelRibDataShellCommand>();
             Kernel.Bind<IShellCommand>().To<CompareSchemesShellCommand>();
             Kernel.Bind<IShellCommand>().To<CalculateEconomicCostsShellCommand>();
             Kernel.Bind<IShellCommand>().To<OpenEconomicCostsShellCommand>();
@@ -300,17 +299,9 @@ namespace BRASAREX.SchemaEditor
         public override void Load()
         {
             //Тексты
-            Kernel.Bind<IUITextModule>().To<SettingUnitsFormTextModule>();
             Kernel.Bind<IUITextModule>().To<SettingRibItemWindowTextModule>();
-            Kernel.Bind<IUITextModule>().To<EconomicCostsRibItemTemplatesFormText>();
-            Kernel.Bind<IUITextModule>().To<RibbonEditTabText>();
-            Kernel.Bind<IUITextModule>().To<SelectionFilteringFormTextModule>();
             Kernel.Bind<IUITextModule>().To<SimilarObjectsSelectorFormTextModule>();
-            Kernel.Bind<IUITextModule>().To<IntegrateNodeOnRibsTextModule>();
             Kernel.Bind<IUITextModule>().To<SetObjectNumbersFormText>();
-            Kernel.Bind<IUITextModule>().To<ScaleSchemaFormTextModule>();
-            Kernel.Bind<IUITextModule>().To<RotateSchemaFormTextModule>();
-            Kernel.Bind<IUITextModule>().To<MoveSchemaFormTextModule>();
             Kernel.Bind<IUITextModule>().To<SchemaOptimizationParamsFormText>();
             Kernel.Bind<IUITextModule>().To<ReplaceRibItemsFormTextModule>();
             Kernel.Bind<IUITextModule>().To<LayerPanelTextModule>();
@@ -321,22 +312,17 @@ namespace BRASAREX.SchemaEditor
             Kernel.Bind<IUITextModule>().To<NodeGeneralPropsSectionText>();
             Kernel.Bind<IUITextModule>().To<RibGeneralPropsSectionText>();
             Kernel.Bind<IUITextModule>().To<RibItemGeneralPropsSectionText>();
-            Kernel.Bind<IUITextModule>().To<GeolocationScaleFormText>();
             Kernel.Bind<IUITextModule>().To<RibbonSchemaTabText>();
             Kernel.Bind<IUITextModule>().To<RibbonEconomicCostsTabText>();
-            Kernel.Bind<IUITextModule>().To<UnitFormattingFormText>();
-            Kernel.Bind<IUITextModule>().To<RibbonNodeTabText>();
             Kernel.Bind<IUITextModule>().To<RibbonRibTabText>();
             Kernel.Bind<IUITextModule>().To<RibbonRibEndNodeTabText>();
             Kernel.Bind<IUITextModule>().To<RibbonRibItemTabText>();
             Kernel.Bind<IUITextModule>().To<ProjectionTypeFormText>();
-            Kernel.Bind<IUITextModule>().To<RibCreationPanelText>();
             Kernel.Bind<IUITextModule>().To<CompareSchemesPanelText>();
             Kernel.Bind<IUITextModule>().To<SchemaScaleWindowText>();
             Kernel.Bind<IUITextModule>().To<RibEndNodePropsText>();
             Kernel.Bind<IUITextModule>().To<RibInnerNodePropsText>();
             Kernel.Bind<IUITextModule>().To<PropertiesPanelText>();
-            Kernel.Bind<IUITextModule>().To<NorthPropsWindowText>();
             Kernel.Bind<IUITextModule>().To<RibEndNodeGeneralPropsText>();
             Kernel.Bind<IUITextModule>().To<ExportRibDataFormText>();
             Kernel.Bind<IUITextModule>().To<CompareSchemesFormText>();

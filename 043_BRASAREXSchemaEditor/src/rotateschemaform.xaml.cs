@@ -37,16 +37,20 @@ namespace BRASAREX.SchemaEditor
             }
         }
 
-        public IEnumerable<IVisualObject> TargetObjects
+        public IEnumerable<IVisualObject> TargetObjects => ObjectsInScope(_cbScope);
+
+        /// <summary>
+        /// Objects of the scope chosen in a scope box (whole schema, visible or selected objects);
+        /// the move and scale forms use the same box.
+        /// </summary>
+        internal static IEnumerable<IVisualObject> ObjectsInScope(ComboBox scopeBox)
         {
-            get
-            {
                 IScene scene = IoC.Scene;
                 List<IVisualObject> objectsToMove = new List<IVisualObject>();
 
                 // With no item selected, the scope falls back to the whole schema. The tags must
                 // match the Tag strings written in the XAML.
-                string movingScopeTag = _cbScope.SelectedItem != null ? (string)((ComboBoxItem)_cbScope.SelectedItem).Tag : "Schema";
+                string movingScopeTag = scopeBox.SelectedItem != null ? (string)((ComboBoxItem)scopeBox.SelectedItem).Tag : "Schema";
                 var nodesList = scene.Nodes();
                 // Visible and invisible nodes can overlap with Nodes(), so the same object may be
                 // added twice. Distinct at the end removes those duplicates.
@@ -74,7 +78,6 @@ namespace BRASAREX.SchemaEditor
                 // Removing duplicates stops an object from being transformed twice, which would
                 // happen if it appeared in more than one of the lists above.
                 return objectsToMove.Distinct();
-            }
         }
 
         void OkClick(object sender, RoutedEventArgs e)

@@ -109,5 +109,14 @@ namespace BRASAREX.SchemaEditor.Verification
             }
             return Task.FromResult((Verifications)null);
         }
+
+        /// <summary>
+        /// True when every rib of the section is among the parent's ribs (compared by reference).
+        /// </summary>
+        private static bool ContainsAll(IRib[] parentRibs, IRib[] sectionRibs)
+        {
+            var parent = new HashSet<IRib>(parentRibs);
+            return sectionRibs.All(parent.Contains);
+        }
     }
 }

@@ -55,12 +55,12 @@ namespace BRASAREX.SchemaEditor.Verification
 
             // Ribs already reported are excluded from later checks, so each rib appears once and
             // is listed under the first manual property found.
-            var provenRibs = errorItems.Select(s => s.ObjectGuid).ToArray();
+            var provenRibs = errorItems.Select(s => s.ObjectId).ToArray();
             curValues = items.Where(w => !provenRibs.Contains(w.Id)).Where(item => RibProperties.CrossSectionAreaIsUserDefined(item)).ToArray();
             errorItems.AddRange(PrepareVerificationItems(curValues));
 
-            provenRibs = errorItems.Select(s => s.ObjectGuid).ToArray();
-            curValues = items.Where(w => !provenRibs.Contains(w.Id)).Where(item => RibProperties.RType(item) == AirRCalculationTypes.IsUserDefinedResistance).ToArray();
+            provenRibs = errorItems.Select(s => s.ObjectId).ToArray();
+            curValues = items.Where(w => !provenRibs.Contains(w.Id)).Where(item => RibProperties.RType(item) == AirRCalculationTypes.UserDefined).ToArray();
 
             errorItems.AddRange(PrepareVerificationItems(curValues));
 
