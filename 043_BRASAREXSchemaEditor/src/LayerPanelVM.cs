@@ -32,9 +32,13 @@ namespace BRASAREX.SchemaEditor
 		public void SelectLayer(LayerVM layerVM)
 		{
 			IoC.Scene.CurrentLayer = layerVM.Layer;
+			Refresh();
 		}
 
-		void Refresh()
+		/// <summary>
+		/// Перестраивает список слоёв по схеме.
+		/// </summary>
+		internal void Refresh()
 		{
 			_layers.Clear();
 			foreach (var layer in IoC.Scene.Layers.ToList())
