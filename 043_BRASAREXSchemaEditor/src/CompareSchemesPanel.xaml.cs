@@ -27,6 +27,13 @@ namespace BRASAREX.SchemaEditor
         public CompareSchemesPanel()
         {
             InitializeComponent();
+            _cbiRibs.Content = IoC.LanguageIsEnglish ? "Airways" : "Выработки";
+            _cbiRibItems.Content = IoC.LanguageIsEnglish ? "Equipment" : "Объекты на выработках";
+            _cbiAll.Content = IoC.Language.Text(CompareSchemesPanelText.AllObjectsId);
+            _cbiAdded.Content = IoC.Language.Text(CompareSchemesPanelText.NewObjectsId);
+            _cbiChanged.Content = IoC.Language.Text(CompareSchemesPanelText.ChangedObjectsId);
+            _cbiDeleted.Content = IoC.Language.Text(CompareSchemesPanelText.DeletedObjectsId);
+            _tbNotFound.Text = IoC.Language.Text(CompareSchemesPanelText.ObjectsNotFoundId);
 
             // Visible by default; PanelIsVisible has a public setter, so the shell may change it
             // later.
