@@ -82,11 +82,7 @@ namespace BRASAREX.WelmeRen.Common
         /// </summary>
         protected virtual void FinishOrCancel(IAlgorithm newAlgo = null)
         {
-            if (_mouseLocationCorrectors != null)
-            {
-                foreach (var corrector in _mouseLocationCorrectors)
-                    corrector.Finish();
-            }
+            FinishAllMouseCorrectors();
 
             FinishedOrCancelled?.Invoke(this, EventArgs.Empty);
         }
@@ -159,6 +155,17 @@ namespace BRASAREX.WelmeRen.Common
         {
             get => _screenGeometry.LastClickPoint;
             set => _screenGeometry.LastClickPoint = value;
+        }
+
+        /// <summary>
+        /// Removes the guide lines of all view modes.
+        /// </summary>
+        protected void FinishAllMouseCorrectors()
+        {
+            if (_mouseLocationCorrectors == null)
+                return;
+            foreach (var corrector in _mouseLocationCorrectors)
+                corrector.Finish();
         }
     }
 }
