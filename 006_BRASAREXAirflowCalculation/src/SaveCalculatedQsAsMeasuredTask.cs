@@ -20,7 +20,7 @@ namespace BRASAREX.AirflowCalculation
         {
             // All per-airway commands go into one container, so the whole bulk change undoes as a
             // single step.
-            ContainerCommand = new ContainerCommand(null);
+            ContainerCommand = new ContainerCommand((string)null);
             var list = IoC.Scene.Ribs().ToList();
             var count = list.Count;
             for (var i = 0; i < count; i++)

@@ -62,7 +62,7 @@ namespace BRASAREX.AirflowCalculation
             // The measurement is stored as air velocity plus cross-section area (the Q-by-V-and-S
             // type), not as a flow value.
             measurement.SetAirVelocity(rib.TgdAirVelocity());
-            measurement.SetCrossSectionType(StationCrossSectionTypes.Unknown);
+            measurement.SetCrossSectionType(StationCrossSectionTypes.UserDefined);
             measurement.SetCrossSectionArea(rib.CrossSectionArea());
             IoC.Measurements.AddMeasurement(measurement);
 

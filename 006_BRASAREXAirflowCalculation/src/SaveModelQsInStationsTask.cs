@@ -17,7 +17,7 @@ namespace BRASAREX.AirflowCalculation
             // With no stations, nothing is executed or registered, and success stays false.
             if (stations.Count > 0)
             {
-                var container = new ContainerCommand(null);
+                var container = new ContainerCommand((string)null);
                 foreach (var station in stations)
                 {
                     container.Add(new SaveModelQInStationCommand(station));

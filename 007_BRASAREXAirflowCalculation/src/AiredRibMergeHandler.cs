@@ -23,8 +23,8 @@ namespace BRASAREX.AirflowCalculation {
       // Two atmospheric-pressure airways with matching area and perimeter within 0.01 and computed
       // lengths merge without overrides, because the resistance follows from the longer length;
       // WasApplied stays false, so Restore does nothing.
-      if (RibProperties.RType(containerRib) == AirRCalculationTypes.AtmosphericPressure
-          && RibProperties.RType(deletedRib) == AirRCalculationTypes.AtmosphericPressure
+      if (RibProperties.RType(containerRib) == AirRCalculationTypes.ByDesign
+          && RibProperties.RType(deletedRib) == AirRCalculationTypes.ByDesign
           && Math.Abs(RibProperties.CrossSectionArea(containerRib) - RibProperties.CrossSectionArea(deletedRib)) < 0.01
           && Math.Abs(RibProperties.CalculatePerimeter(containerRib) - RibProperties.CalculatePerimeter(deletedRib)) < 0.01
           && !containerRib.LengthIsUserDefined
@@ -35,7 +35,7 @@ namespace BRASAREX.AirflowCalculation {
       // The initial resistance is read before switching to user-defined, so the sum uses the value
       // computed by the original method. Example: 0.02 plus 0.03 gives 0.05.
       _containerRibInitialR = RibProperties.CalculateR(containerRib);
-      RibProperties.SetRType(containerRib, AirRCalculationTypes.UserDefinedR);
+      RibProperties.SetRType(containerRib, AirRCalculationTypes.UserDefined);
       RibProperties.SetUserDefinedR(containerRib, _containerRibInitialR + RibProperties.CalculateR(deletedRib));
       // Length is overridden only if either airway had a user length; otherwise the merged
       // geometry gives it.
@@ -65,7 +65,7 @@ namespace BRASAREX.AirflowCalculation {
       RibProperties.SetRType(ContainerRib, _containerRibInitialRType);
       // A user resistance is written back only if it was user-defined before; otherwise the
       // original type recomputes it.
-      if (_containerRibInitialRType == AirRCalculationTypes.UserDefinedR)
+      if (_containerRibInitialRType == AirRCalculationTypes.UserDefined)
         RibProperties.SetUserDefinedR(ContainerRib, _containerRibInitialR);
       ContainerRib.LengthIsUserDefined = _containerRibLengthIsUserDefined;
       // When length was not user-defined before, clearing the flag is enough and the stored length

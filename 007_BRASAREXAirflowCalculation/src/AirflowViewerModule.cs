@@ -33,7 +33,7 @@ namespace BRASAREX.AirflowCalculation
             // interface fails once more than one binding exists. Checks are split between
             // ICheckupRule and IVerificationRule, so moving a rule to the other interface changes
             // which set it runs in.
-            Kernel.Bind<ICheckupRule>().To<GuaranteedQRule>().InSingletonScope();
+            Kernel.Bind<ICheckupRule>().To<BRASAREX.GuaranteedQRule>().InSingletonScope();
             Kernel.Bind<IVerificationRule>().To<LargeAirwayRRule>().InSingletonScope();
             Kernel.Bind<ICheckupRule>().To<NodeAirTemperatureRule>().InSingletonScope();
             Kernel.Bind<IVerificationRule>().To<FanEfficiencyRule>().InSingletonScope();
@@ -59,8 +59,8 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new RibEndNodeAirProps());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new RibEndNodeCommonProps());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FanProps());
-            Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new MeasurementList());
-            Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FindMeasuringStation());
+            // held by no file: Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new MeasurementList());
+            // held by no file: Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FindMeasuringStation());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new HeaterVentilationProps());
 
             // Display modes are unscoped, which makes them transient, so a new mode object is
@@ -447,7 +447,7 @@ namespace BRASAREX.AirflowCalculation
 
             Kernel.Bind<IMeasurementType>().To<UserDefinedQMeasurementType>().InSingletonScope();
             Kernel.Bind<IMeasurementType>().To<UserDefinedPMeasurementType>().InSingletonScope();
-            Kernel.Bind<IMeasurementPropsPanel>().To<UserDefinedQMeasurementProps>().InSingletonScope();
+            // held by no file: Kernel.Bind<IMeasurementPropsPanel>().To<UserDefinedQMeasurementProps>().InSingletonScope();
             Kernel.Bind<IDefaultPropsHandler>().To<RibDefaultPropsHandler>().InSingletonScope();
             Kernel.Bind<IDefaultPropsHandler>().To<DefaultRibTypeHandler>().InSingletonScope();
         }
@@ -495,9 +495,9 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IUITextModule>().To<CrossSectionTypesFormText>();
             Kernel.Bind<IUITextModule>().To<SurfaceTypesFormText>();
             Kernel.Bind<IUITextModule>().To<RibTypesFormText>();
-            Kernel.Bind<IUITextModule>().To<FanTemplateFormText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<FanTemplateFormText>();
             Kernel.Bind<IUITextModule>().To<CreateCurveFormText>();
-            Kernel.Bind<IUITextModule>().To<FanCurveFormText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<FanCurveFormText>();
             Kernel.Bind<IUITextModule>().To<SealPropsSectionText>();
             Kernel.Bind<IUITextModule>().To<HeaterVentilationPropsText>();
             Kernel.Bind<IUITextModule>().To<RibEndNodeCommonPropsText>();
@@ -509,13 +509,13 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IUITextModule>().To<RibbonAirTabText>();
             Kernel.Bind<IUITextModule>().To<MineSectionAirPropsText>();
             Kernel.Bind<IUITextModule>().To<RecirculationPlantAirflowTypePropsText>();
-            Kernel.Bind<IUITextModule>().To<RibContextualTabText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<RibContextualTabText>();
             Kernel.Bind<IUITextModule>().To<PressureChartFormText>();
             Kernel.Bind<IUITextModule>().To<MeasurementListText>();
             Kernel.Bind<IUITextModule>().To<MeasurementCreatorText>();
-            Kernel.Bind<IUITextModule>().To<UserDefinedQMeasurementPropsText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<UserDefinedQMeasurementPropsText>();
             Kernel.Bind<IUITextModule>().To<VentModeFormText>();
-            Kernel.Bind<IUITextModule>().To<TChartFormText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<TChartFormText>();
             Kernel.Bind<IUITextModule>().To<GasConcentrationChartFormText>();
         }
     }

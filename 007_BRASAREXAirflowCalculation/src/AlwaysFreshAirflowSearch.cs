@@ -22,7 +22,7 @@ namespace BRASAREX.AirflowCalculation
 			for (int i = 0; i < list2.Count; i++)
 			{
 				IRib rib = list2[i];
-				if (RibProperties.AirflowConversion(rib) == AirflowConversions.ALWAYS_FRESH_AIRWAY)
+				if (RibProperties.AirflowConversion(rib) == AirflowConversions.ToFresh)
 				{
 					list.Add(rib);
 				}

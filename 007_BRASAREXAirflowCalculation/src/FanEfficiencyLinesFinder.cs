@@ -92,7 +92,7 @@ namespace BRASAREX.AirflowCalculation
             // Starts at 1 so any curve's efficiency lowers it; if there are no curves, or the
             // installation type is not None, it stays 1.
             MinDescendingEfficiency = 1;
-            if (FanProperties.FanInstallationType(Fan, _currentVentModeId) != FanInstallationTypes.None)
+            if (FanProperties.FanInstallationType(Fan, _currentVentModeId) != FanInstallationTypes.WithoutBulkhead)
                 return;
 
             foreach (var curve in FanProperties.FanTemplate(Fan, _currentVentModeId).Curves.Where(c => c.IsReversed == ReversedCurves).OrderBy(c => c.BladeAngle))
@@ -102,7 +102,7 @@ namespace BRASAREX.AirflowCalculation
 
                 // For reversed fans q is negative, so the curve is evaluated on the negative side.
                 double Q = Fan.IsReversed ? -100 : DefaultMaxQ;
-                if (FanProperties.FanInstallationType(Fan, _currentVentModeId) == FanInstallationTypes.None)
+                if (FanProperties.FanInstallationType(Fan, _currentVentModeId) == FanInstallationTypes.WithoutBulkhead)
                     Q = Fan.IsReversed ? -fanPressure.MaxQ : fanPressure.MaxQ;
 
                 double efficiency = FanEfficiency(fanPressure, fanPower, Q);
@@ -127,7 +127,7 @@ namespace BRASAREX.AirflowCalculation
                 // curve's own MinQ and MaxQ replace them, negated for reversed fans.
                 double minQ = Fan.IsReversed ? -1 : 1;
                 double maxQ = Fan.IsReversed ? -100 : DefaultMaxQ;
-                if (FanProperties.FanInstallationType(Fan, _currentVentModeId) == FanInstallationTypes.None)
+                if (FanProperties.FanInstallationType(Fan, _currentVentModeId) == FanInstallationTypes.WithoutBulkhead)
                 {
                     minQ = fanPressure.MinQ * (Fan.IsReversed ? -1 : 1);
                     maxQ = fanPressure.MaxQ * (Fan.IsReversed ? -1 : 1);

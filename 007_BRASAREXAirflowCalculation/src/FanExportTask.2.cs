@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Drawing.Charts;
+using Index = DocumentFormat.OpenXml.Drawing.Charts.Index;
+using ShapeProperties = DocumentFormat.OpenXml.Drawing.Charts.ShapeProperties;
+using Chart = DocumentFormat.OpenXml.Drawing.Charts.Chart;
 using DocumentFormat.OpenXml.Packaging;
 using BRASAREX.AirflowProperties;
 

@@ -1,10 +1,10 @@
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Drawing.Charts;
+using Index = DocumentFormat.OpenXml.Drawing.Charts.Index;
+using ShapeProperties = DocumentFormat.OpenXml.Drawing.Charts.ShapeProperties;
 using System;
 using A = DocumentFormat.OpenXml.Drawing;
-using FanEfficiencyLineInfo = BRASAREX.AirflowProperties.FanProperties.FanEfficiencyLineInfo;
-using FanPressureLineInfo = BRASAREX.AirflowProperties.FanProperties.FanPressureLineInfo;
 
 namespace BRASAREX.AirflowCalculation
 {

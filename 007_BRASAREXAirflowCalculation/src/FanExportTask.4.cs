@@ -1,6 +1,8 @@
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Drawing.Charts;
+using Index = DocumentFormat.OpenXml.Drawing.Charts.Index;
+using ShapeProperties = DocumentFormat.OpenXml.Drawing.Charts.ShapeProperties;
 using System;
 using System.Linq;
 

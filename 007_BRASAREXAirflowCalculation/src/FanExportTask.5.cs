@@ -3,7 +3,6 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using Orientation = DocumentFormat.OpenXml.Spreadsheet.Orientation;
 
 namespace BRASAREX.AirflowCalculation
 {

@@ -2,6 +2,8 @@ using ClosedXML.Excel;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Drawing.Charts;
+using Index = DocumentFormat.OpenXml.Drawing.Charts.Index;
+using ShapeProperties = DocumentFormat.OpenXml.Drawing.Charts.ShapeProperties;
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
 using System;

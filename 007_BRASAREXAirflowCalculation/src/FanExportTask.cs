@@ -84,7 +84,7 @@ namespace BRASAREX.AirflowCalculation
 			// Surface fans take the Q range from the curve's own limits. In reverse mode the
 			// limits are negated and swapped, so minQ stays below maxQ: MinQ 10 and MaxQ 60 give
 			// -60 to -10.
-			if (FanProperties.FanInstallationType(Fan, _currentVentModeId) == FanInstallationTypes.Surface) // в стволе изменяем таблицу
+			if (FanProperties.FanInstallationType(Fan, _currentVentModeId) == FanInstallationTypes.WithoutBulkhead) // в стволе изменяем таблицу
 			{
 				minQ = Fan.IsReversed ? -P.MaxQ : P.MinQ;
 				maxQ = Fan.IsReversed ? -P.MinQ : P.MaxQ;

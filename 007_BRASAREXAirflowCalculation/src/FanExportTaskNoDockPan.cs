@@ -45,25 +45,21 @@ namespace BRASAREX.AirflowCalculation
             // (12700 EMU) axis line set below.
             valueAxis4.Append(new MajorGridlines()
             {
-                ChartShapeProperties = new ChartShapeProperties()
-                {
-                    Outline = new Outline()
+                ChartShapeProperties = new ChartShapeProperties(
+                    new Outline(
+                        new SolidFill(
+                            new RgbColorModelHex()
+                            {
+                                Val = "B4B4B4"
+                            }),
+                        new Round())
                     {
                         Width = 9525,
                         CapType = LineCapValues.Flat,
                         CompoundLineType = CompoundLineValues.Single,
-                        Alignment = PenAlignmentValues.Center,
-                        SolidFill = new SolidFill()
-                        {
-                            RgbColorModelHex = new RgbColorModelHex()
-                            {
-                                Val = "B4B4B4"
-                            }
-                        },
-                        Round = new Round()
+                        Alignment = PenAlignmentValues.Center
                     },
-                    EffectList = new EffectList()
-                }
+                    new EffectList())
             });
             // The title text is fixed at export time from the interface language and the unit
             // chosen for air quantity, so the saved chart does not follow later language or unit
@@ -73,36 +69,27 @@ namespace BRASAREX.AirflowCalculation
             {
                 ChartText = new ChartText()
                 {
-                    RichText = new RichText()
-                    {
-                        BodyProperties = new DocumentFormat.OpenXml.Drawing.BodyProperties(),
-                        ListStyle = new DocumentFormat.OpenXml.Drawing.ListStyle(),
-                        Paragraph = new DocumentFormat.OpenXml.Drawing.Paragraph()
-                        {
-                            ParagraphProperties = new ParagraphProperties()
+                    RichText = new RichText(
+                        new DocumentFormat.OpenXml.Drawing.BodyProperties(),
+                        new DocumentFormat.OpenXml.Drawing.ListStyle(),
+                        new DocumentFormat.OpenXml.Drawing.Paragraph(
+                            new ParagraphProperties(new DefaultRunProperties()),
+                            new DocumentFormat.OpenXml.Drawing.Run()
                             {
-                                DefaultRunProperties = new DefaultRunProperties()
-                            },
-                            Run = new DocumentFormat.OpenXml.Drawing.Run()
-                            {
-                                RunProperties = new RunProperties()
-                                {
-                                    Bold = false,
-                                    SolidFill = new SolidFill()
-                                    {
-                                        RgbColorModelHex = new RgbColorModelHex()
+                                RunProperties = new RunProperties(
+                                    new SolidFill(
+                                        new RgbColorModelHex()
                                         {
                                             Val = "000000"
-                                        }
-                                    }
+                                        }))
+                                {
+                                    Bold = false
                                 },
                                 Text = new DocumentFormat.OpenXml.Drawing.Text()
                                 {
                                     Text = str
                                 }
-                            }
-                        }
-                    }
+                            }))
                 },
                 Layout = new DocumentFormat.OpenXml.Drawing.Charts.Layout()
                 {
@@ -150,31 +137,26 @@ namespace BRASAREX.AirflowCalculation
             {
                 Val = TickLabelPositionValues.NextTo
             });
-            valueAxis4.Append(new ChartShapeProperties()
-            {
-                NoFill = new NoFill(),
-                Outline = new Outline()
+            valueAxis4.Append(new ChartShapeProperties(
+                new NoFill(),
+                new Outline(
+                    new SolidFill(
+                        new RgbColorModelHex()
+                        {
+                            Val = "646464"
+                        }),
+                    new Round())
                 {
                     Width = 12700,
                     CapType = LineCapValues.Flat,
                     CompoundLineType = CompoundLineValues.Single,
-                    Alignment = PenAlignmentValues.Center,
-                    SolidFill = new SolidFill()
-                    {
-                        RgbColorModelHex = new RgbColorModelHex()
-                        {
-                            Val = "646464"
-                        }
-                    },
-                    Round = new Round()
+                    Alignment = PenAlignmentValues.Center
                 },
-                EffectList = new EffectList()
-            });
+                new EffectList()));
             // A rotation of -60000000 is -1000 degrees in the drawing unit of 1/60000 degree; it
             // is written as is, and the body properties here style the tick labels, not the title.
-            valueAxis4.Append(new TextProperties()
-            {
-                BodyProperties = new DocumentFormat.OpenXml.Drawing.BodyProperties()
+            valueAxis4.Append(new TextProperties(
+                new DocumentFormat.OpenXml.Drawing.BodyProperties()
                 {
                     Rotation = -60000000,
                     UseParagraphSpacing = true,
@@ -184,12 +166,27 @@ namespace BRASAREX.AirflowCalculation
                     Anchor = TextAnchoringTypeValues.Center,
                     AnchorCenter = true
                 },
-                ListStyle = new DocumentFormat.OpenXml.Drawing.ListStyle(),
-                Paragraph = new DocumentFormat.OpenXml.Drawing.Paragraph()
-                {
-                    ParagraphProperties = new ParagraphProperties()
-                    {
-                        DefaultRunProperties = new DefaultRunProperties()
+                new DocumentFormat.OpenXml.Drawing.ListStyle(),
+                new DocumentFormat.OpenXml.Drawing.Paragraph(
+                    new ParagraphProperties(
+                        new DefaultRunProperties(
+                            new SolidFill(
+                                new RgbColorModelHex()
+                                {
+                                    Val = "000000"
+                                }),
+                            new DocumentFormat.OpenXml.Drawing.LatinFont()
+                            {
+                                Typeface = "+mn-lt"
+                            },
+                            new DocumentFormat.OpenXml.Drawing.EastAsianFont()
+                            {
+                                Typeface = "+mn-ea"
+                            },
+                            new DocumentFormat.OpenXml.Drawing.ComplexScriptFont()
+                            {
+                                Typeface = "+mn-cs"
+                            })
                         {
                             FontSize = 1000,
                             Bold = false,
@@ -200,31 +197,9 @@ namespace BRASAREX.AirflowCalculation
                             Capital = TextCapsValues.All,
                             Spacing = 120,
                             NormalizeHeight = false,
-                            Baseline = 0,
-                            SolidFill = new SolidFill()
-                            {
-                                RgbColorModelHex = new RgbColorModelHex()
-                                {
-                                    Val = "000000"
-                                }
-                            },
-                            LatinFont = new DocumentFormat.OpenXml.Drawing.LatinFont()
-                            {
-                                Typeface = "+mn-lt"
-                            },
-                            EastAsianFont = new DocumentFormat.OpenXml.Drawing.EastAsianFont()
-                            {
-                                Typeface = "+mn-ea"
-                            },
-                            ComplexScriptFont = new DocumentFormat.OpenXml.Drawing.ComplexScriptFont()
-                            {
-                                Typeface = "+mn-cs"
-                            }
-                        }
-                    },
-                    EndParagraphRunProperties = new EndParagraphRunProperties()
-                }
-            });
+                            Baseline = 0
+                        }),
+                    new EndParagraphRunProperties())));
             // Must equal the AxisId of the vertical axis built elsewhere in this chart, and that
             // axis must point back to 308827664; if the pair does not match, the chart has no
             // valid axis pairing.
@@ -245,6 +220,41 @@ namespace BRASAREX.AirflowCalculation
                 Val = CrossBetweenValues.MidpointCategory
             });
             plotArea.Append(valueAxis4);
+        }
+
+        /// <summary>
+        /// Builds the left value axis (fan pressure) that crosses the bottom axis, in the same child
+        /// order as the bottom one.
+        /// </summary>
+        private static void InsertVerticalAxis(PlotArea plotArea)
+        {
+            string str = (IoC.LanguageIsEnglish ? "Pressure, " : "Давление, ") + IoC.UnitStr(FanPressureQuantity.IdValue);
+            plotArea.Append(new ValueAxis(
+                new AxisId() { Val = 308828056U },
+                new Scaling(new Orientation() { Val = OrientationValues.MinMax }),
+                new Delete() { Val = false },
+                new AxisPosition() { Val = AxisPositionValues.Left },
+                new MajorGridlines(new ChartShapeProperties(
+                    new Outline(new SolidFill(new RgbColorModelHex() { Val = "B4B4B4" }), new Round()) { Width = 9525 },
+                    new EffectList())),
+                new DocumentFormat.OpenXml.Drawing.Charts.Title(
+                    new ChartText(new RichText(
+                        new DocumentFormat.OpenXml.Drawing.BodyProperties() { Rotation = -5400000, Vertical = TextVerticalValues.Horizontal },
+                        new DocumentFormat.OpenXml.Drawing.ListStyle(),
+                        new DocumentFormat.OpenXml.Drawing.Paragraph(
+                            new ParagraphProperties(new DefaultRunProperties()),
+                            new DocumentFormat.OpenXml.Drawing.Run(new RunProperties() { Bold = false }, new DocumentFormat.OpenXml.Drawing.Text(str))))),
+                    new Overlay() { Val = false }),
+                new NumberingFormat() { FormatCode = "General", SourceLinked = true },
+                new MajorTickMark() { Val = TickMarkValues.Outside },
+                new MinorTickMark() { Val = TickMarkValues.None },
+                new TickLabelPosition() { Val = TickLabelPositionValues.NextTo },
+                new ChartShapeProperties(new NoFill(),
+                    new Outline(new SolidFill(new RgbColorModelHex() { Val = "646464" }), new Round()) { Width = 12700 },
+                    new EffectList()),
+                new CrossingAxis() { Val = 308827664U },
+                new Crosses() { Val = CrossesValues.AutoZero },
+                new CrossBetween() { Val = CrossBetweenValues.MidpointCategory }));
         }
     }
 }

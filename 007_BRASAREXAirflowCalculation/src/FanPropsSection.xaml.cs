@@ -1,7 +1,6 @@
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
 using Fluent;
-using PLS.Messages;
 
 using System;
 using System.Collections.Generic;

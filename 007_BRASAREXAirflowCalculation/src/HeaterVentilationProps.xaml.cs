@@ -243,7 +243,7 @@ namespace BRASAREX.AirflowCalculation
 			{
 				case null:
 					break;
-				case AirRCalculationTypes.UserDefinedR:
+				case AirRCalculationTypes.UserDefined:
 					_gUserDefinedParams.Visibility = Visibility.Visible;
 					break;
 				default:

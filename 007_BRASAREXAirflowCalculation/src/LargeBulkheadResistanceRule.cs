@@ -34,7 +34,7 @@ namespace BRASAREX.AirflowCalculation
                 ? "Incorrect jumper resistance may affect the correctness of calculations."
                 : "Неверное сопротивление перемычки может отразиться на корректности расчетов.";
             // Hangs under scheme availability, not under fan parameters like the airflow rules.
-            ParentRuleType = nameof(SchemeAvailabilityRule);
+            ParentRuleType = "SchemeAvailabilityRule";
         }
 
         public override void SetupPendingErrorName()

@@ -27,7 +27,7 @@ namespace BRASAREX.AirflowCalculation
    TooltipText = IoC.LanguageIsEnglish ? "To simulate air movement, the network must not contain at least two outputs into the atmosphere. You must specify the atmospheric nodes."
     : "Для моделирования движения воздуха требуется, чтобы сеть не содержала не менее двух выходов в атмосферу. Необходимо задать атмосферные узлы.";
 
-   ParentRuleType = nameof(SchemeAvailabilityRule);
+   ParentRuleType = "SchemeAvailabilityRule";
   }
 
   private int CountOfRibsWithLinkAtmosphere

@@ -67,8 +67,8 @@ namespace BRASAREX.AirflowCalculation
             // Starts at display-converted zero rather than a literal zero, in case the unit
             // conversion of zero is not zero.
             Point prev_p = new Point(
-                IoC.UnitDisplayValue(RibLengthQuantity.IdValue, 0, force: true).Value,
-                IoC.UnitDisplayValue(AirPressureQuantity.IdValue, 0, force: true).Value);
+                IoC.UnitDisplayValue(RibLengthQuantity.IdValue, 0).Value,
+                IoC.UnitDisplayValue(AirPressureQuantity.IdValue, 0).Value);
             points.Add(Tuple.Create(prev_p, Path.FirstEndNode.Number ?? string.Empty));
             var ribs = Path.Ribs;
             if (ribs.Count == 0)

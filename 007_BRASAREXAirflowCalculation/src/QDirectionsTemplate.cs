@@ -92,7 +92,7 @@ namespace BRASAREX.AirflowCalculation
         private void RenderRibArrows(IRib rib, DrawingContext ctx)
         {
             var arrowScale = AirOptions.Default.AirDirectionArrowSize;
-            var arrowColor = RibProperties.AirflowType(rib) == AirflowTypes.Downcast ? Colors.Blue : Colors.Red;
+            var arrowColor = RibProperties.AirflowType(rib) == AirflowTypes.Fresh ? Colors.Blue : Colors.Red;
 
             bool? ribAirFlowDirection = RibAirFlowDirection(rib);
             if (ribAirFlowDirection == null)

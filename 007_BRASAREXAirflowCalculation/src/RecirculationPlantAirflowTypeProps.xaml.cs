@@ -115,12 +115,12 @@ namespace BRASAREX.AirflowCalculation
 					case 0:
 						// A change counts only when the stored value was the opposite type, so
 						// re-saving the same choice skips recalculation.
-						changed |= FanProperties.AirflowConversion(ribItem) == AirflowConversions.AlwaysFresh;
-						FanProperties.SetAirflowConversion(ribItem, AirflowConversions.AutoDetected);
+						changed |= FanProperties.AirflowConversion(ribItem) == AirflowConversions.ToFresh;
+						FanProperties.SetAirflowConversion(ribItem, AirflowConversions.None);
 						break;
 					case 1:
-						changed |= FanProperties.AirflowConversion(ribItem) == AirflowConversions.AutoDetected;
-						FanProperties.SetAirflowConversion(ribItem, AirflowConversions.AlwaysFresh);
+						changed |= FanProperties.AirflowConversion(ribItem) == AirflowConversions.None;
+						FanProperties.SetAirflowConversion(ribItem, AirflowConversions.ToFresh);
 						break;
 				}
 			}

@@ -697,16 +697,16 @@ namespace BRASAREX.AirflowCalculation
 
 			switch (_cbResistanceType.SelectedIndex)
 			{
-				case (int)AirRCalculationTypes.BySpecifiedAlpha:
+				case (int)AirRCalculationTypes.ByDesign:
 					_tSurface.Visibility = _cbSurfaceType.Visibility = Visibility.Visible;
 					_tAlpha.Visibility = _tbAlpha.Visibility = Visibility.Visible;
 					break;
 
-				case (int)AirRCalculationTypes.BySpecifiedResistance:
+				case (int)AirRCalculationTypes.UserDefined:
 					_tResistance.Visibility = _tbResistance.Visibility = Visibility.Visible;
 					break;
 
-				case (int)AirRCalculationTypes.BySpecifiedAirQ:
+				case (int)AirRCalculationTypes.BySurvey:
 					_tQ.Visibility = _tbMeasuredQ.Visibility = Visibility.Visible;
 					_tDeltaP.Visibility = _cbDeltaPIsUserDefined.Visibility = Visibility.Visible;
 					_ttDeltaP.Visibility = _tbDeltaP.Visibility = Visibility.Visible;
@@ -954,7 +954,7 @@ namespace BRASAREX.AirflowCalculation
 					}
 					else
 					{
-						RibProperties.SetRibTypeId(rib);
+						RibProperties.SetRibTypeId(rib, null);
 					}
 				}
 
@@ -970,7 +970,7 @@ namespace BRASAREX.AirflowCalculation
 					}
 					else
 					{
-						RibProperties.SetCrossSectionTypeId(rib);
+						RibProperties.SetCrossSectionTypeId(rib, null);
 					}
 				}
 
@@ -1044,7 +1044,7 @@ namespace BRASAREX.AirflowCalculation
 					}
 					else
 					{
-						RibProperties.SetSurfaceTypeId(rib);
+						RibProperties.SetSurfaceTypeId(rib, null);
 					}
 				}
 

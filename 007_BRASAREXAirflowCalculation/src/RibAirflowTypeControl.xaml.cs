@@ -124,11 +124,11 @@ namespace BRASAREX.AirflowCalculation
                     // AlwaysFresh and index 1 for AlwaysRecirculating.
                     switch (RibProperties.AirflowConversion(firstRib))
                     {
-                        case AirflowConversions.AlwaysFresh:
+                        case AirflowConversions.ToFresh:
                             this._cbConversionType.SelectedIndex = 0;
                             break;
 
-                        case AirflowConversions.AlwaysRecirculating:
+                        case AirflowConversions.ToUsed:
                             this._cbConversionType.SelectedIndex = 1;
                             break;
                     }
@@ -163,13 +163,13 @@ namespace BRASAREX.AirflowCalculation
                         case 0:
                             // The flag is set only when an airway actually switches between the
                             // two types, so re-saving the same value skips the recalculation.
-                            flag |= RibProperties.AirflowConversion(r) == AirflowConversions.AlwaysRecirculating;
-                            RibProperties.SetAirflowConversion(r, AirflowConversions.AlwaysFresh);
+                            flag |= RibProperties.AirflowConversion(r) == AirflowConversions.ToUsed;
+                            RibProperties.SetAirflowConversion(r, AirflowConversions.ToFresh);
                             break;
 
                         case 1:
-                            flag |= RibProperties.AirflowConversion(r) == AirflowConversions.AlwaysFresh;
-                            RibProperties.SetAirflowConversion(r, AirflowConversions.AlwaysRecirculating);
+                            flag |= RibProperties.AirflowConversion(r) == AirflowConversions.ToFresh;
+                            RibProperties.SetAirflowConversion(r, AirflowConversions.ToUsed);
                             break;
                     }
                 }

@@ -407,144 +407,144 @@ namespace BRASAREX.AirflowCalculation
                         cell.Value = rib.Number;
                         break;
                     case RibExportParams.Length:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(RibLengthQuantity.IdValue, rib.RealLength());
                         break;
                     case RibExportParams.CrossSectionArea:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(RibCrossAreaQuantity.IdValue, RibProperties.CrossSectionArea(rib));
                         break;
                     case RibExportParams.ModelQ:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         // The flow is exported as a magnitude. Example: a model flow of -12.5 in
                         // one direction is written as 12.5 in display units.
                         cell.Value = IoC.UnitDisplayValue(AirQQuantity.IdValue, Math.Abs(rib.Q));
                         break;
                     case RibExportParams.ModelAirVelocity:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirVelocityQuantity.IdValue, RibProperties.TgdAirVelocity(rib));
                         break;
                     case RibExportParams.FullModelDeltaP:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirPressureQuantity.IdValue, RibProperties.TgdAirPDelta(rib));
                         break;
                     case RibExportParams.RibItemsDeltaP:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         // Sums the pressure drops of all items on the rib; a rib with no items
                         // gives 0.
                         cell.Value = IoC.UnitDisplayValue(AirPressureQuantity.IdValue, rib.Items.Sum(i => BulkheadProperties.TgdBulkheadAirPDelta(i)));
                         break;
                     case RibExportParams.OwnResistance:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirResistanceQuantity.IdValue, RibProperties.CalculateR(rib));
                         break;
                     case RibExportParams.RibItemsResistance:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirResistanceQuantity.IdValue, rib.Items.Sum(i => BulkheadProperties.CalculateBulkheadR(i)));
                         break;
                     case RibExportParams.FullResistance:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirResistanceQuantity.IdValue, RibProperties.CalculateFullR(rib));
                         break;
                     case RibExportParams.MeasuredPressureDrop:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirPressureQuantity.IdValue, RibProperties.CalculateVentSurveyAirPDelta(rib));
                         break;
                     case RibExportParams.MeasuredQ:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirQQuantity.IdValue, RibProperties.VentSurveyQ(rib));
                         break;
                     case RibExportParams.ModelQDeviation:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirQDeviationQuantity.IdValue, RibProperties.QDeviation(rib));
                         break;
                     case RibExportParams.GuaranteedQ:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirQQuantity.IdValue, RibProperties.GuaranteedQ(rib));
                         break;
                     case RibExportParams.MaxAirVelocity:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirVelocityQuantity.IdValue, RibProperties.MaxAirVelocity(rib));
                         break;
                     case RibExportParams.MinAirVelocity:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(AirVelocityQuantity.IdValue, RibMinAirVelocityIndicator.RibMinAirVelocity(rib));
                         break;
                     case RibExportParams.AlphaFactor:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValue(RibFrictionFactorQuantity.IdValue, RibProperties.CalculateAlpha(rib));
                         break;
                     case RibExportParams.VentWindowArea:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         // This case and the two temperature cases below use the string form of the
                         // display value, so the cell receives text even though its type was set to
                         // number first.
                         cell.Value = IoC.UnitDisplayValueStr(RibCrossAreaQuantity.IdValue, RibProperties.CalculateVentWindowArea(rib));
                         break;
                     case RibExportParams.FromAirTemperature:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValueStr(AirTemperatureQuantity.IdValue, RibEndNodeProperties.AirT(rib.FromNode));
                         break;
                     case RibExportParams.ToAirTemperature:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         cell.Value = IoC.UnitDisplayValueStr(AirTemperatureQuantity.IdValue, RibEndNodeProperties.AirT(rib.ToNode));
                         break;
                     case RibExportParams.FlowRateStation:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         // Written as a raw sum with no unit conversion, unlike the other numeric
                         // columns. A rib with no items gives 0.
                         cell.Value = rib.Items.Sum(i => StationProperties.CalculateStationQ(i));
                         break;
                     case RibExportParams.SpeedStation:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Air.AirVelocity", rib);
                         // A missing measurement produces an empty cell rather than a zero.
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField;
                         break;
                     case RibExportParams.SectionalAreaStation:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Air.CrossSectionArea", rib);
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField;
                         break;
                     case RibExportParams.AirHumidityStation:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Air.Humidity", rib);
                         // For humidity and gas concentrations, a percent sign is appended to the
                         // stored text, so these cells hold text such as "0.5%".
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField + "%";
                         break;
                     case RibExportParams.ConcentrationCh4Station:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Journal.CH4", rib);
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField + "%";
                         break;
                     case RibExportParams.ConcentrationCoStation:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Journal.CO", rib);
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField + "%";
                         break;
                     case RibExportParams.ConcentrationCo2Station:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Journal.CO2", rib);
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField + "%";
                         break;
                     case RibExportParams.ConcentrationH2sStation:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Journal.H2S", rib);
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField + "%";
                         break;
                     case RibExportParams.ConcentrationNoxStation:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Journal.NOx", rib);
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField + "%";
                         break;
                     case RibExportParams.ConcentrationO2Station:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Journal.O2", rib);
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField + "%";
                         break;
                     case RibExportParams.ConcentrationSo2Station:
-                        cell.DataType = XLCellValues.Number;
+                        cell.DataType = XLDataType.Number;
                         measurementCustomField = GetMeasurementCustomFieldValue("Journal.SO2", rib);
                         cell.Value = String.IsNullOrEmpty(measurementCustomField) ? "" : measurementCustomField + "%";
                         break;

@@ -62,6 +62,7 @@ namespace BRASAREX.AirflowCalculation
 	internal enum QProperties
 	{
 		Recirculation,
-		UsedAir
+		UsedAir,
+		Resource
 	}
 }

@@ -35,7 +35,7 @@ namespace BRASAREX.AirflowCalculation
 
             // Сначала устанавливаем всем ветвям состояние "непроветриваемые"
             for (int i = 0; i < ribs.Count; i++)
-                RibProperties.SetAirflowType(ribs[i], AirflowTypes.NonVentilated);
+                RibProperties.SetAirflowType(ribs[i], AirflowTypes.Used);
         }
 
         private void PopulateWorkAreaRibs()
@@ -126,8 +126,8 @@ namespace BRASAREX.AirflowCalculation
                     continue;
 
                 // Проверяем, что ветвь не является физической перемычкой и она раннее не проветривалась
-                if (RibProperties.AirflowConversion(currentRib) != AirflowConversions.FhisicalLock &&
-                    RibProperties.AirflowType(currentRib) != AirflowTypes.Ventilated)
+                if (RibProperties.AirflowConversion(currentRib) != AirflowConversions.ToUsed &&
+                    RibProperties.AirflowType(currentRib) != AirflowTypes.Fresh)
                 {
                     // Заносим ветвь в коллекцию проверенных
                     if (!_checkedRibs.Contains(currentRib.Id))
@@ -146,18 +146,18 @@ namespace BRASAREX.AirflowCalculation
                         previousRibs = FindPreviousRibs(currentRib.ToNode, currentRib).ToList();
 
                     // Получаем суммарный расход с непроветриваемых и проветриваемых ветвей
-                    double Qnon = previousRibs.Where(item => RibProperties.AirflowType(item) == AirflowTypes.NonVentilated && !_usedStartRibs.Contains(item.Id)).Sum(s => Math.Abs(RibProperties.TgdQ(s)));
+                    double Qnon = previousRibs.Where(item => RibProperties.AirflowType(item) == AirflowTypes.Used && !_usedStartRibs.Contains(item.Id)).Sum(s => Math.Abs(RibProperties.TgdQ(s)));
                     // Work area airways count as ventilated inflow even though the reset marked
                     // them NonVentilated, so flow coming straight from a polluted area drives the
                     // share.
-                    double Qven = previousRibs.Where(item => RibProperties.AirflowType(item) == AirflowTypes.Ventilated || _usedStartRibs.Contains(item.Id)).Sum(s => Math.Abs(RibProperties.TgdQ(s)));
+                    double Qven = previousRibs.Where(item => RibProperties.AirflowType(item) == AirflowTypes.Fresh || _usedStartRibs.Contains(item.Id)).Sum(s => Math.Abs(RibProperties.TgdQ(s)));
 
                     // Если присутствуют только непроветриваемые ветви, то устанавливаем непроветриваемый тип проветривания 
                     if (Qnon > 0 && Math.Abs(Qven) >= 0 && Math.Abs(Qven) < 0.001)
-                        RibProperties.SetAirflowType(currentRib, AirflowTypes.NonVentilated);
+                        RibProperties.SetAirflowType(currentRib, AirflowTypes.Used);
                     // Если присутствуют только проветриваемые ветви, то устанавливаем проветриваемый тип проветривания 
                     else if (Qven > 0 && Math.Abs(Qnon) >= 0 && Math.Abs(Qnon) < 0.001)
-                        RibProperties.SetAirflowType(currentRib, AirflowTypes.Ventilated);
+                        RibProperties.SetAirflowType(currentRib, AirflowTypes.Fresh);
                     else
                     {
                         // Получаем процент проветриваемости
@@ -165,12 +165,12 @@ namespace BRASAREX.AirflowCalculation
                         // With no inflow at all both sums are 0 and 0/0 gives NaN; the type is
                         // then left unchanged. Example: Qven 30, Qnon 60 gives 50 %, ventilated
                         // only if the setting is at most 50.
-                        if (!MathHelper.IsNaN(percent))
+                        if (!double.IsNaN(percent))
                         {
                             RibProperties.SetAirflowType(//  1) Если процент проветриваемости больше либо равен проценту проветривания, настроенному в настройках
                                                          //  то тип проветривания - проветриваемый 
                                                          //  2) В противном случае - непроветриваемый тип проветривания
-                                currentRib, percent >= percentValue ? AirflowTypes.Ventilated : AirflowTypes.NonVentilated);
+                                currentRib, percent >= percentValue ? AirflowTypes.Fresh : AirflowTypes.Used);
                         }
                     }
 
@@ -215,10 +215,10 @@ namespace BRASAREX.AirflowCalculation
 
                 // Physical locks stop the spread; an airway already Ventilated was handled before,
                 // which ends the walk on cycles without a visited list.
-                if (RibProperties.AirflowType(currentRib) != AirflowTypes.Ventilated && RibProperties.AirflowConversion(currentRib) != AirflowConversions.FhisicalLock)
+                if (RibProperties.AirflowType(currentRib) != AirflowTypes.Fresh && RibProperties.AirflowConversion(currentRib) != AirflowConversions.ToUsed)
                 {
                     //  Проветриваемой считается любая ветвь
-                    RibProperties.SetAirflowType(currentRib, AirflowTypes.Ventilated);
+                    RibProperties.SetAirflowType(currentRib, AirflowTypes.Fresh);
 
                     // Получаем преобразованный расход 
                     double convertedConsumption = RibProperties.TgdQ(currentRib);
@@ -240,7 +240,7 @@ namespace BRASAREX.AirflowCalculation
             foreach (var nextRib in endNode.AdjacentRibs.Where(item => item.Id != currentRib.Id).ToArray())
             {
                 // Если ветвь еще не проветривалась
-                if (RibProperties.AirflowType(nextRib) != AirflowTypes.Ventilated)
+                if (RibProperties.AirflowType(nextRib) != AirflowTypes.Fresh)
                 {
                     double ConvQ = RibProperties.TgdQ(nextRib);
 
@@ -271,7 +271,7 @@ namespace BRASAREX.AirflowCalculation
             {
                 var nextRib = adjacentRibs[i];
                 // Если ветвь еще не проветривалась
-                if (RibProperties.AirflowType(nextRib) != AirflowTypes.Ventilated)
+                if (RibProperties.AirflowType(nextRib) != AirflowTypes.Fresh)
                 {
                     double ConvQ = RibProperties.TgdQ(nextRib);
 

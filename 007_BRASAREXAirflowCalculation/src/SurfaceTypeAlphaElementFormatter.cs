@@ -22,7 +22,7 @@ namespace BRASAREX.AirflowCalculation
             if (!XmlHelper.TryToReadFromString(type, elementValue))
                 return "";
 
-            return $"{IoC.UnitDisplayValueStr(RibFrictionFactorQuantity.IdValue, Math.Round(type.Alpha, 4), showNan: true)} {IoC.UnitStr(RibFrictionFactorQuantity.IdValue)}";
+            return $"{IoC.UnitDisplayValueStr(RibFrictionFactorQuantity.IdValue, Math.Round(type.Alpha, 4))} {IoC.UnitStr(RibFrictionFactorQuantity.IdValue)}";
         }
     }
 }

@@ -38,9 +38,9 @@ namespace BRASAREX.AirflowCalculation
 			{
 			case FanTypes.FixedPressure:
 				return FanProperties.FanFixedPressure(fan).CompareTo(0.0) == 0;
-			case FanTypes.FixedResistance:
+			case FanTypes.FixedQ:
 				return FanProperties.FanFixedQ(fan).CompareTo(0.0) == 0;
-			case FanTypes.FixedFlow:
+			case FanTypes.PressureCurve:
 				return FanProperties.FanSpeed(fan).CompareTo(0.0) == 0;
 			default:
 				return false;

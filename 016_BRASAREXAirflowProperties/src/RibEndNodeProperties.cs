@@ -14,6 +14,7 @@ namespace BRASAREX.AirflowProperties
         public const string AirTField = "Airflow.AirTemperature";
         public const string AirPField = "Airflow.AirPressure";
         public const string CalculatedAirPField = "Airflow.CalculatedAirPressure";
+        public const string AirflowStabilityCalculatedTemperatureField = "Airflow.AirflowStabilityCalculatedTemperature";
 
         /// <summary>
         /// Температура воздуха в узле; если не задана - температура по умолчанию
@@ -80,6 +81,25 @@ namespace BRASAREX.AirflowProperties
             if (generalQ > 0)
                 return generalT / generalQ;
             return endNode.HasAtmosphere ? model.InputAirT : endNode.AirT();
+        }
+
+        /// <summary>
+        /// Расчетная температура воздуха в узле по устойчивости проветривания, 0 если не задана
+        /// </summary>
+        public static double GetAirflowStabilityCalculatedTemperature(this IRibEndNode endNode) =>
+            Value(endNode, AirflowStabilityCalculatedTemperatureField) ?? 0;
+
+        public static void SetAirflowStabilityCalculatedTemperature(this IRibEndNode endNode, double temperature) =>
+            SetValue(endNode, AirflowStabilityCalculatedTemperatureField, temperature);
+
+        /// <summary>
+        /// Баланс расходов депрессионной съёмки в узле: приходящие минус уходящие (расход ветви
+        /// положителен по её направлению)
+        /// </summary>
+        public static double CalculateQBalance(this IRibEndNode endNode)
+        {
+            if (endNode == null) throw new ArgumentNullException(nameof(endNode));
+            return endNode.AdjacentRibs.Sum(r => (r.ToNode == endNode ? r.VentSurveyQ() : 0) - (r.FromNode == endNode ? r.VentSurveyQ() : 0));
         }
 
         private static double? Value(IRibEndNode endNode, string field)

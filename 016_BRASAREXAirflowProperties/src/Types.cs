@@ -70,7 +70,11 @@ namespace BRASAREX.AirflowProperties
 		/// По постоянному расходу
 		/// </summary>
 		[Description("По постоянному расходу")]
-		FixedQ = 2
+		FixedQ = 2,
+		[Description("Временный")]
+		Temp = 3,
+		[Description("Аварийный")]
+		Emergency = 4
 	}
 
 	/// <summary>
@@ -102,7 +106,9 @@ namespace BRASAREX.AirflowProperties
 		/// <summary>
 		/// К свежему
 		/// </summary>
-		ToFresh = 1
+		ToFresh = 1,
+
+		ToUsed = 2
 	}
 
 	/// <summary>

@@ -7,6 +7,13 @@ namespace BRASAREX.WelmeRen.Common
     {
         Error,
         Warning,
-        Empty
+        Empty,
+        Default,
+        GoodToHave,
+        Performance,
+        Calculation,
+        Required,
+        Recommended,
+        Local
     }
 }

@@ -322,7 +322,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 				// first.
 				_exportToExcel.InsertChart(fileName);
 
-			}, null))
+			}))
 			{
 				// The file opens only when the action reports success.
 				Process.Start(fileName);

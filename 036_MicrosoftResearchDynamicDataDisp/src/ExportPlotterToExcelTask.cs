@@ -94,11 +94,11 @@ namespace Microsoft.Research.DynamicDataDisplay
 				worksheet.Range(1, leftX, 1, rightX + 1).Merge();
 
 				var horizontalNameCell = worksheet.Cell(2, rightX);
-				horizontalNameCell.Value = _exportToExcel.HorizontalAxisName(_exportToExcel.Plotter, false);
+				horizontalNameCell.Value = ExportToExcel.HorizontalAxisName(_exportToExcel.Plotter, false);
 				horizontalNameCell.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Left;
 
 				var verticalNameCell = worksheet.Cell(2, rightX + 1);
-				verticalNameCell.Value = _exportToExcel.VerticalAxisName(_exportToExcel.Plotter, false);
+				verticalNameCell.Value = ExportToExcel.VerticalAxisName(_exportToExcel.Plotter, false);
 				verticalNameCell.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Left;
 
 				CreateDataPointTableSection(worksheet, line, rightX);
@@ -145,7 +145,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 				ExportDataTable(fileName);
 				_exportToExcel.InsertChart(fileName);
 
-			}, null))
+			}))
 			{
 				// With no message box service available, nothing is asked and the file is not
 				// opened.

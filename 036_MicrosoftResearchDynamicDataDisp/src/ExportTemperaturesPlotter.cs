@@ -119,10 +119,10 @@ namespace Microsoft.Research.DynamicDataDisplay
 				capture.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Left;
 				worksheet.Range(1, leftX, 1, rightX + 2).Merge();
 
-				SetCell(2, rightX, _exportToExcel.HorizontalAxisName(_exportToExcel.Plotter, false), worksheet, 10);
-				SetCell(2, rightX + 1, _exportToExcel.VerticalAxisName(_exportToExcel.Plotter, false), worksheet, 15);
+				SetCell(2, rightX, ExportToExcel.HorizontalAxisName(_exportToExcel.Plotter, false), worksheet, 10);
+				SetCell(2, rightX + 1, ExportToExcel.VerticalAxisName(_exportToExcel.Plotter, false), worksheet, 15);
 				// The wall column heading uses the wall plotter's vertical axis name.
-				SetCell(2, rightX + 2, _exportToExcel.VerticalAxisName(_wallPlotter, false), worksheet, 15);
+				SetCell(2, rightX + 2, ExportToExcel.VerticalAxisName(_wallPlotter, false), worksheet, 15);
 
 				CreateDataPointTableSection(worksheet, line, wallLine, rightX);
 
@@ -185,7 +185,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 				ExportDataTable(fileName);
 				_exportToExcel.InsertChart(fileName, _exportToExcel.Plotter, _exportToExcel.LineInfos, AirTemperatureSheetName);
 				_exportToExcel.InsertChart(fileName, _wallPlotter, _wallLineInfos, WallTemperatureSheetName);
-			}, null))
+			}))
 			{
 				Process.Start(fileName);
 			}

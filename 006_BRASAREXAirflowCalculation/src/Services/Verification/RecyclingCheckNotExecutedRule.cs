@@ -22,7 +22,7 @@ public sealed class RecyclingCheckNotExecutedRule : ModelingRule
             : "Для оценки способности вентиляционной модели сохранять направления и расходы воздуха в выработках при изменении аэродинамических сопротивлений требуется произвести расчет устойчивости";
         // nameof ties the parent link to the class name, so renaming that rule is caught at
         // compile time.
-        ParentRuleType = nameof(MineSitesNoLinkWithRibsRule);
+        ParentRuleType = "MineSitesNoLinkWithRibsRule";
     }
     
     public override void SetupPendingErrorName()

@@ -1,6 +1,7 @@
 using BRASAREX.AirflowCalculation;
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.BaseRibItems;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
