@@ -44,6 +44,7 @@ namespace BRASAREX.AirflowCalculation
 			Kernel.Bind<IShellCommand>().To<SaveCalculatedQsAsMeasuredCommand>();
 			Kernel.Bind<IShellCommand>().To<SaveModelQsInStationsCommand>();
 			Kernel.Bind<IShellCommand>().To<FindRecirculationShellCommand>();
+			Kernel.Bind<IShellCommand>().To<SetRibDirectionsCommand>();
 		}
 
 		public override string DisplayName => IoC.LanguageIsEnglish ? "Airflow calculation" : "Расчет воздухораспределения";

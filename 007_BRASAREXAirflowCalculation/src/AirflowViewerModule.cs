@@ -107,6 +107,8 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<ISceneDisplayMode>().To<DisplayRibsNotCoordinatedQsMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayRibTGradientMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayRibQColorMode>();
+            Kernel.Bind<ISceneDisplayMode>().To<DisplayRibQDeviationMode>();
+            Kernel.Bind<ISceneDisplayMode>().To<DisplayRibQDeviationColorMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayPowerInputPerLMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayVentCostPerLMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayPowerInputPerLColorMode>();
@@ -140,6 +142,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IRibPreRenderTemplate>().To<RibAirTGradientTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibModalAirTGradientTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibQColorTemplate>().InSingletonScope();
+            Kernel.Bind<IRibPreRenderTemplate>().To<RibQDeviationColorTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibGuaranteedQColorTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibPowerInputColorPerLTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibVentCostPerLColorTemplate>().InSingletonScope();
@@ -155,6 +158,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IRibIndicator>().To<RibMaxAirVelocityIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibRoughnessCoefficientIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibVolumeIndicator>().InSingletonScope();
+            Kernel.Bind<IRibIndicator>().To<RibQDeviationIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibMinAirVelocityIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibVentCostPerLIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibPowerInputPerLIndicator>().InSingletonScope();
@@ -308,6 +312,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IPhysicalQuantity>().To<RibVolumeQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<BulkheadAirPermeabilityQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<BulkheadDestructionPressureQuantity>().InSingletonScope();
+            Kernel.Bind<IPhysicalQuantity>().To<BulkheadEnergyOfDestructionQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<FanQQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<FanImpellerSpeedQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<FanDiameterQuantity>().InSingletonScope();
@@ -389,6 +394,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IPhysicalQuantityUnit>().To<FanEfficiencyPercentUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<BulkheadAirPermeabilityM2PerN05SUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<BulkheadDestructionPressureMPaUnit>().InSingletonScope();
+            Kernel.Bind<IPhysicalQuantityUnit>().To<BRASAREX.PipeCalculation.BulkheadEnergyOfDestructionMPaUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<FanImpellerSpeedRpmUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<FanImpellerSpeedHertzUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<FanDiameterMeterUnit>().InSingletonScope();

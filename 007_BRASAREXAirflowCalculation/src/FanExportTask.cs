@@ -35,6 +35,25 @@ namespace BRASAREX.AirflowCalculation
 
 		public IRibItem Fan { get; private set; }
 
+		/// <summary>
+		/// Таблицы характеристик вентилятора и их графики в файл Excel; затем предлагает открыть файл.
+		/// </summary>
+		public void Export(string fileName)
+		{
+			if (fileName == null)
+				throw new ArgumentNullException(nameof(fileName));
+			if (ErrorHandler.TryExecuteFileAction(() =>
+			{
+				ExportDataTable(fileName);
+				InsertChart(fileName);
+			}) && IoC.MessageBox != null)
+			{
+				var message = IoC.LanguageIsEnglish ? "Open the generated file?" : "Открыть сгенерированный файл?";
+				if (IoC.MessageBox.ShowAskMessage(message, false) == MessageBoxResult.Yes)
+					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(fileName) { UseShellExecute = true });
+			}
+		}
+
 		private int CreatePressureLineTableHeader(IXLWorksheet worksheet, bool reversedCurves)
 		{
 			var title = worksheet.Cell(1, TableDataStartColumn - 1);
@@ -358,11 +377,7 @@ namespace BRASAREX.AirflowCalculation
 
 				var worksheetPart = (DocumentFormat.OpenXml.Packaging.WorksheetPart)document.WorkbookPart.GetPartById(sheet.Id);
 
-				// The drawing is placed only when the sheet already has a TableParts element.
-				// Without one the method returns and leaves the sheet unchanged.
 				var tableParts = worksheetPart.Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.TableParts>().FirstOrDefault();
-				if (tableParts == null)
-					return;
 
 				// "rId1" must match the relationship id given to AddNewPart in InsertDrawing.
 				// Otherwise the sheet points at no drawing part.
@@ -372,8 +387,11 @@ namespace BRASAREX.AirflowCalculation
 				};
 
 				// The spreadsheet schema requires the drawing element to come before tableParts in
-				// a worksheet. Appending it elsewhere makes the file invalid.
-				tableParts.InsertBeforeSelf(drawing);
+				// a worksheet; a sheet without tables takes it at its end.
+				if (tableParts != null)
+					tableParts.InsertBeforeSelf(drawing);
+				else
+					worksheetPart.Worksheet.Append(drawing);
 
 				worksheetPart.Worksheet.Save();
 

@@ -79,6 +79,19 @@ namespace BRASAREX.AirflowCalculation
             _ventModeSelector.PopulateVentModes();
         }
 
+        /// <summary>
+        /// Характеристики первого выбранного вентилятора в файл Excel.
+        /// </summary>
+        private void ExportToExcel(object sender, RoutedEventArgs e)
+        {
+            var fan = SelectedFans.FirstOrDefault();
+            if (fan == null)
+                return;
+            var dialog = new Microsoft.Win32.SaveFileDialog { Filter = IoC.LanguageIsEnglish ? "Excel files|*.xlsx|All files|*.*" : "Файлы Excel|*.xlsx|Все файлы|*.*" };
+            if (dialog.ShowDialog() == true)
+                new FanExportTask(fan, _ventModeSelector.CurrentVentModeId).Export(dialog.FileName);
+        }
+
         public ISceneCommand Save()
         {
             // Each box writes its parsed text into the bound selection itself; no scene command is

@@ -325,7 +325,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 			}))
 			{
 				// The file opens only when the action reports success.
-				Process.Start(fileName);
+				Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
 			}
 
 		}

@@ -155,7 +155,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 					: "Открыть сгенерированный файл?";
 				if (IoC.MessageBox.ShowAskMessage(confirmOpenFileMessage, false) == MessageBoxResult.Yes)
 				{
-					Process.Start(fileName);
+					Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
 				}
 			}
 

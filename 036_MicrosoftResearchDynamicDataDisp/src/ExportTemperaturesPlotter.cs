@@ -187,7 +187,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 				_exportToExcel.InsertChart(fileName, _wallPlotter, _wallLineInfos, WallTemperatureSheetName);
 			}))
 			{
-				Process.Start(fileName);
+				Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
 			}
 		}
 	}
