@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Linq;
+using BRASAREX.AirflowProperties;
+using Xunit;
+
+namespace BRASAREX.Tests.AirflowCalculation
+{
+    /// <summary>
+    /// The fan handbook as the save and load commands write and read it (*.vent).
+    /// </summary>
+    public class FanTemplateHandbookTests
+    {
+        [Fact]
+        public void SavedFanTemplatesLoadBackWithTheirCurves()
+        {
+            var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".vent");
+            try
+            {
+                var template = new FanTemplate { Name = "VOD-21" };
+                template.AddCurve(new FanCurve { BladeAngle = 25, Speed = 750, Q1 = 20, Pressure1 = 2000, Q2 = 40, Pressure2 = 1700, Q3 = 60, Pressure3 = 1000 });
+                template.AddCurve(new FanCurve { BladeAngle = 35, Speed = 750, IsReversed = true, Q1 = 15, Pressure1 = 1500, Q2 = 30, Pressure2 = 1200, Q3 = 45, Pressure3 = 700 });
+                var saved = new FanTemplateService();
+                saved.AddFanTemplate(template);
+                saved.SaveToFile(fileName);
+
+                var loaded = new FanTemplateService();
+                loaded.LoadFromFile(fileName);
+
+                var fan = loaded.FanTemplate(template.Id);
+                Assert.Equal("VOD-21", fan.Name);
+                Assert.Equal(new[] { 25.0, 35.0 }, fan.Curves.Select(c => c.BladeAngle).OrderBy(a => a));
+                var reversed = fan.Curves.Single(c => c.IsReversed);
+                Assert.Equal(1200, reversed.Pressure2);
+                Assert.Equal(45, reversed.Q3);
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
+    }
+}
