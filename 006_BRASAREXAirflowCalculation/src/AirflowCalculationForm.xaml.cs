@@ -185,9 +185,9 @@ namespace BRASAREX.AirflowCalculation
 		/// </summary>
 		private void UpdateStatus()
 		{
-			// Runs until aborted by StopUpdating; each pass posts a refresh to the UI thread once
-			// per second.
-			while (true)
+			// Runs until StopUpdating or a newer update thread replaces it; each pass posts a
+			// refresh to the UI thread once per second.
+			while (_updateThread == Thread.CurrentThread)
 			{
 				Application.Current.Dispatcher.BeginInvoke(new Action(() =>
 				                                                      {
@@ -209,11 +209,8 @@ namespace BRASAREX.AirflowCalculation
 		/// </summary>
 		private void StopUpdating()
 		{
-			// Abort is skipped when the thread was never started or has already ended.
-			if (_updateThread != null && _updateThread.IsAlive)
-			{
-				_updateThread.Abort();
-			}
+			// The update loop ends once it is no longer the current update thread.
+			_updateThread = null;
 		}
 
 		#endregion

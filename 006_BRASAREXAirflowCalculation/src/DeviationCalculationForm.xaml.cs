@@ -187,7 +187,7 @@ namespace BRASAREX.AirflowCalculation
 
 		private void UpdateDeviationStatus()
 		{
-			while (true)
+			while (_updateThread == Thread.CurrentThread)
 			{
 				Application.Current.Dispatcher
 					.BeginInvoke(new Action(() =>
@@ -207,7 +207,7 @@ namespace BRASAREX.AirflowCalculation
 
 		private void UpdateAirflowStatus()
 		{
-			while (true)
+			while (_updateThread == Thread.CurrentThread)
 			{
 				Application.Current.Dispatcher
 					.BeginInvoke(new Action(() =>
@@ -228,10 +228,8 @@ namespace BRASAREX.AirflowCalculation
 		/// </summary>
 		private void StopUpdating()
 		{
-			if (_updateThread != null && _updateThread.IsAlive)
-			{
-				_updateThread.Abort();
-			}
+			// The update loop ends once it is no longer the current update thread.
+			_updateThread = null;
 		}
 
 		#endregion
