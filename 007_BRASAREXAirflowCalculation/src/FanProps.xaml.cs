@@ -1,3 +1,4 @@
+using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
 using System;
 using System.Linq;
@@ -43,7 +44,10 @@ namespace BRASAREX.AirflowCalculation
                     // Vent mode changes are forwarded only while at least one fan is selected,
                     // since ViewModel can still be null before the first Initialize.
                     if (e.EventId == VentModeSelectorVM.VentModeChangeEventId && SelectedFans.Length > 0)
+                    {
                         ViewModel?.ChangeVentMode(_ventModeSelector.CurrentVentModeId);
+                        ConfigureFields();
+                    }
                 };
         }
 
@@ -77,6 +81,34 @@ namespace BRASAREX.AirflowCalculation
             // SelectedFans is evaluated again here, so the selection is filtered twice per call.
             ViewModel = new FanPropsVM(SelectedFans);
             _ventModeSelector.PopulateVentModes();
+            ConfigureFields();
+        }
+
+        /// <summary>
+        /// Поля панели: величина, чтение и запись значения вентилятора в режиме проветривания.
+        /// </summary>
+        private (SmartNumericTextBox Box, Guid QuantityId, Func<IRibItem, Guid?, double> Get, Action<IRibItem, double, Guid?> Set)[] Fields =>
+            new (SmartNumericTextBox, Guid, Func<IRibItem, Guid?, double>, Action<IRibItem, double, Guid?>)[]
+            {
+                (_tbSimpleFanPressure, FanPressureQuantity.IdValue, (f, m) => f.FanFixedPressure(m), (f, v, m) => f.SetFanFixedPressure(v, m)),
+                (_tbSimpleFanEfficiency, FanEfficiencyQuantity.IdValue, (f, m) => f.FixedPFanEfficiency(m), (f, v, m) => f.SetFixedPFanEfficiency(v, m)),
+                (_tbFanFixedQ, FanQQuantity.IdValue, (f, m) => f.FanFixedQ(m), (f, v, m) => f.SetFanFixedQ(v, m)),
+                (_tbFixedQFanEfficiency, FanEfficiencyQuantity.IdValue, (f, m) => f.FixedQFanEfficiency(m), (f, v, m) => f.SetFixedQFanEfficiency(v, m)),
+                (_tbFanSpeed, FanImpellerSpeedQuantity.IdValue, (f, m) => f.FanSpeed(m), (f, v, m) => f.SetFanSpeed(v, m)),
+                (_tbFansInParallel, Guid.Empty, (f, m) => f.FansInParallel(m), (f, v, m) => f.SetFansInParallel((int)Math.Round(v), m)),
+                (_tbFanUserDefinedQ, FanQQuantity.IdValue, (f, m) => f.FanUserDefinedQ(m), (f, v, m) => f.SetFanUserDefinedQ(v, m)),
+                (_tbMixingChamberDiameter, FanDiameterQuantity.IdValue, (f, m) => f.MixingChamberDiameter(m), (f, v, m) => f.SetMixingChamberDiameter(v, m)),
+                (_tbBulkheadR, AirResistanceQuantity.IdValue, (f, m) => f.FanBulkheadR(m), (f, v, m) => f.SetFanBulkheadR(v, m)),
+                (_tbConfusorDiameter, FanDiameterQuantity.IdValue, (f, m) => f.ConfusorDiameter(m), (f, v, m) => f.SetConfusorDiameter(v, m)),
+                (_tbConfusorLength, RibLengthQuantity.IdValue, (f, m) => f.ConfusorLength(m), (f, v, m) => f.SetConfusorLength(v, m)),
+            };
+
+        private void ConfigureFields()
+        {
+            var fans = SelectedFans;
+            var ventModeId = _ventModeSelector.CurrentVentModeId;
+            foreach (var field in Fields)
+                field.Box.Configure(field.QuantityId, fans, f => (double?)field.Get(f, ventModeId));
         }
 
         /// <summary>
@@ -94,8 +126,8 @@ namespace BRASAREX.AirflowCalculation
 
         public ISceneCommand Save()
         {
-            // Each box writes its parsed text into the bound selection itself; no scene command is
-            // returned, so these edits are not wrapped in an undoable command.
+            // Each box's value is written to every selected fan in the current ventilation mode; no
+            // scene command is returned, so these edits are not wrapped in an undoable command.
             _tbSimpleFanPressure.ReadSelectedValueFromText();
             _tbSimpleFanEfficiency.ReadSelectedValueFromText();
             _tbFanSpeed.ReadSelectedValueFromText();
@@ -107,6 +139,10 @@ namespace BRASAREX.AirflowCalculation
             _tbConfusorLength.ReadSelectedValueFromText();
             _tbFanFixedQ.ReadSelectedValueFromText();
             _tbFixedQFanEfficiency.ReadSelectedValueFromText();
+            var ventModeId = _ventModeSelector.CurrentVentModeId;
+            foreach (var fan in SelectedFans)
+                foreach (var field in Fields)
+                    field.Box.ReadValue(field.QuantityId, false, value => field.Set(fan, value.Value, ventModeId));
 
             return null;
         }
