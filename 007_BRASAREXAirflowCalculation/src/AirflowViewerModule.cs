@@ -33,7 +33,7 @@ namespace BRASAREX.AirflowCalculation
             // interface fails once more than one binding exists. Checks are split between
             // ICheckupRule and IVerificationRule, so moving a rule to the other interface changes
             // which set it runs in.
-            Kernel.Bind<ICheckupRule>().To<GuaranteedQRule>().InSingletonScope();
+            Kernel.Bind<ICheckupRule>().To<BRASAREX.GuaranteedQRule>().InSingletonScope();
             Kernel.Bind<IVerificationRule>().To<LargeAirwayRRule>().InSingletonScope();
             Kernel.Bind<ICheckupRule>().To<NodeAirTemperatureRule>().InSingletonScope();
             Kernel.Bind<IVerificationRule>().To<FanEfficiencyRule>().InSingletonScope();
@@ -59,8 +59,8 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new RibEndNodeAirProps());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new RibEndNodeCommonProps());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FanProps());
-            Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new MeasurementList());
-            Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FindMeasuringStation());
+            // held by no file: Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new MeasurementList());
+            // held by no file: Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FindMeasuringStation());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new HeaterVentilationProps());
 
             // Display modes are unscoped, which makes them transient, so a new mode object is
@@ -107,6 +107,8 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<ISceneDisplayMode>().To<DisplayRibsNotCoordinatedQsMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayRibTGradientMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayRibQColorMode>();
+            Kernel.Bind<ISceneDisplayMode>().To<DisplayRibQDeviationMode>();
+            Kernel.Bind<ISceneDisplayMode>().To<DisplayRibQDeviationColorMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayPowerInputPerLMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayVentCostPerLMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayPowerInputPerLColorMode>();
@@ -140,6 +142,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IRibPreRenderTemplate>().To<RibAirTGradientTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibModalAirTGradientTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibQColorTemplate>().InSingletonScope();
+            Kernel.Bind<IRibPreRenderTemplate>().To<RibQDeviationColorTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibGuaranteedQColorTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibPowerInputColorPerLTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<RibVentCostPerLColorTemplate>().InSingletonScope();
@@ -155,6 +158,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IRibIndicator>().To<RibMaxAirVelocityIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibRoughnessCoefficientIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibVolumeIndicator>().InSingletonScope();
+            Kernel.Bind<IRibIndicator>().To<RibQDeviationIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibMinAirVelocityIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibVentCostPerLIndicator>().InSingletonScope();
             Kernel.Bind<IRibIndicator>().To<RibPowerInputPerLIndicator>().InSingletonScope();
@@ -308,6 +312,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IPhysicalQuantity>().To<RibVolumeQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<BulkheadAirPermeabilityQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<BulkheadDestructionPressureQuantity>().InSingletonScope();
+            Kernel.Bind<IPhysicalQuantity>().To<BulkheadEnergyOfDestructionQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<FanQQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<FanImpellerSpeedQuantity>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantity>().To<FanDiameterQuantity>().InSingletonScope();
@@ -389,6 +394,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IPhysicalQuantityUnit>().To<FanEfficiencyPercentUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<BulkheadAirPermeabilityM2PerN05SUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<BulkheadDestructionPressureMPaUnit>().InSingletonScope();
+            Kernel.Bind<IPhysicalQuantityUnit>().To<BRASAREX.PipeCalculation.BulkheadEnergyOfDestructionMPaUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<FanImpellerSpeedRpmUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<FanImpellerSpeedHertzUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<FanDiameterMeterUnit>().InSingletonScope();
@@ -447,7 +453,7 @@ namespace BRASAREX.AirflowCalculation
 
             Kernel.Bind<IMeasurementType>().To<UserDefinedQMeasurementType>().InSingletonScope();
             Kernel.Bind<IMeasurementType>().To<UserDefinedPMeasurementType>().InSingletonScope();
-            Kernel.Bind<IMeasurementPropsPanel>().To<UserDefinedQMeasurementProps>().InSingletonScope();
+            // held by no file: Kernel.Bind<IMeasurementPropsPanel>().To<UserDefinedQMeasurementProps>().InSingletonScope();
             Kernel.Bind<IDefaultPropsHandler>().To<RibDefaultPropsHandler>().InSingletonScope();
             Kernel.Bind<IDefaultPropsHandler>().To<DefaultRibTypeHandler>().InSingletonScope();
         }
@@ -495,9 +501,9 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IUITextModule>().To<CrossSectionTypesFormText>();
             Kernel.Bind<IUITextModule>().To<SurfaceTypesFormText>();
             Kernel.Bind<IUITextModule>().To<RibTypesFormText>();
-            Kernel.Bind<IUITextModule>().To<FanTemplateFormText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<FanTemplateFormText>();
             Kernel.Bind<IUITextModule>().To<CreateCurveFormText>();
-            Kernel.Bind<IUITextModule>().To<FanCurveFormText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<FanCurveFormText>();
             Kernel.Bind<IUITextModule>().To<SealPropsSectionText>();
             Kernel.Bind<IUITextModule>().To<HeaterVentilationPropsText>();
             Kernel.Bind<IUITextModule>().To<RibEndNodeCommonPropsText>();
@@ -509,13 +515,13 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IUITextModule>().To<RibbonAirTabText>();
             Kernel.Bind<IUITextModule>().To<MineSectionAirPropsText>();
             Kernel.Bind<IUITextModule>().To<RecirculationPlantAirflowTypePropsText>();
-            Kernel.Bind<IUITextModule>().To<RibContextualTabText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<RibContextualTabText>();
             Kernel.Bind<IUITextModule>().To<PressureChartFormText>();
             Kernel.Bind<IUITextModule>().To<MeasurementListText>();
             Kernel.Bind<IUITextModule>().To<MeasurementCreatorText>();
-            Kernel.Bind<IUITextModule>().To<UserDefinedQMeasurementPropsText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<UserDefinedQMeasurementPropsText>();
             Kernel.Bind<IUITextModule>().To<VentModeFormText>();
-            Kernel.Bind<IUITextModule>().To<TChartFormText>();
+            // held by no file: Kernel.Bind<IUITextModule>().To<TChartFormText>();
             Kernel.Bind<IUITextModule>().To<GasConcentrationChartFormText>();
         }
     }

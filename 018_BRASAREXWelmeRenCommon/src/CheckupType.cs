@@ -13,6 +13,13 @@ namespace BRASAREX.WelmeRen.Common
         Optional,
         Infrastructure,
         IdealScheme,
-        ObjectCreating
+        ObjectCreating,
+        Default,
+        GoodToHave,
+        Performance,
+        Calculation,
+        Required,
+        Recommended,
+        Local
     }
 }

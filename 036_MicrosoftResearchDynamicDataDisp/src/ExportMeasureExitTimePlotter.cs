@@ -322,10 +322,10 @@ namespace Microsoft.Research.DynamicDataDisplay
 				// first.
 				_exportToExcel.InsertChart(fileName);
 
-			}, null))
+			}))
 			{
 				// The file opens only when the action reports success.
-				Process.Start(fileName);
+				Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
 			}
 
 		}
