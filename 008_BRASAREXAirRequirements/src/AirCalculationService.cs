@@ -21,7 +21,8 @@ namespace BRASAREX.AirRequirements
 	{
 		Summation,
 		Maximum,
-		MaximumOnSection
+		MaximumOnSection,
+		ByConfiguration
 	}
 
 	internal interface IAirCalculationMethod

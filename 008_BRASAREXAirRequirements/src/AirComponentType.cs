@@ -35,7 +35,7 @@ namespace BRASAREX.AirRequirements
     /// <summary>
     /// Тип компонента "неизвестный", возвращается для неизвестных типов компонентов
     /// </summary>
-    internal class UnknownComponentType : IAirConsumerType
+    internal class UnknownComponentType : IAirComponentType
     {
         /// <summary>
         /// Returned for components whose type Guid is not recognised, so this Guid must not collide

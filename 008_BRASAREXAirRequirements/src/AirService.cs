@@ -12,7 +12,6 @@ using BRASAREX;
 
 using Ninject;
 
-using Point = BRASAREX.Utilities.Point;
 
 namespace BRASAREX.AirRequirements
 {

@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Автоматическая вентиляционная дверь
 	/// </summary>
-	class AutomaticVentDoor : IAutomaticVentDoor
+	class AutomaticVentDoor : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для автоматических вентиляционных дверей

@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Взрывные работы
 	/// </summary>
-	class Blasting : IAirConsumerType
+	class Blasting : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для взрывных работ

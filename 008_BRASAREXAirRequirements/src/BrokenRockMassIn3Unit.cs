@@ -2,6 +2,7 @@ using System;
 using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
 using System.Collections.Generic;
+using BRASAREX.AirRequirements.Units.Dalnora.Volume;
 
 namespace BRASAREX.AirRequirements
 {

@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Выделение метана
 	/// </summary>
-	class CH4Emission : IAirConsumerType
+	class CH4Emission : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для выделения метана

@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Выделение CO2
 	/// </summary>
-	class CO2Emission : IAirConsumerType
+	class CO2Emission : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для выделения CO2

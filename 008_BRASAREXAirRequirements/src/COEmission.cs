@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Выделение CO
 	/// </summary>
-	class COEmission : IAirConsumerType
+	class COEmission : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для выделения CO

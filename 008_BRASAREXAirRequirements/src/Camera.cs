@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Технологическая камера
 	/// </summary>
-	class Camera : IAirConsumerType
+	class Camera : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для технологических камер

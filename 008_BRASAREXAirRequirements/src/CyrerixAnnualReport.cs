@@ -122,7 +122,7 @@ namespace BRASAREX.AirRequirements
                 // Stays 1 when the fan's method is neither forcing nor exhaust, so the cell then
                 // shows 1 rather than a computed factor.
                 double leakage = 1;
-                if (method == StopeVentMethods.Forcing)
+                if (method == StopeVentMethods.Force)
                     leakage = cyrerixDuctMethod.LeakageFactor(fan, true);
                 else if (method == StopeVentMethods.Exhaust)
                     leakage = cyrerixDuctMethod.LeakageFactor(fan, false);
@@ -136,7 +136,7 @@ namespace BRASAREX.AirRequirements
                 // Stays 0 for a method other than forcing or exhaust. The same applies to the duty
                 // flow below.
                 double fanQRequired = 0;
-                if (method == StopeVentMethods.Forcing)
+                if (method == StopeVentMethods.Force)
                     fanQRequired = fan.ForceFanRequiredQ();
                 else if (method == StopeVentMethods.Exhaust)
                     fanQRequired = fan.ExhaustFanRequiredQ();
@@ -145,7 +145,7 @@ namespace BRASAREX.AirRequirements
                 nr.Append(cellFanQRequired);
 
                 double fanQForming = 0;
-                if (method == StopeVentMethods.Forcing)
+                if (method == StopeVentMethods.Force)
                     fanQForming = fan.ForceFanDutyQ();
                 else if (method == StopeVentMethods.Exhaust)
                     fanQForming = fan.ExhaustFanDutyQ();

@@ -132,7 +132,7 @@ namespace BRASAREX.AirRequirements
         /// Returns the factor by which the required flow grows to cover duct leakage, or 1 when
         /// there is no duct. requiredQ is not used here.
         /// </summary>
-        public double LeakageFactor(IAirComponent component, bool isForceFan, double requiredQ)
+        public double LeakageFactor(IAirComponent component, bool isForceFan, double requiredQ = 0)
         {
             if (component == null) throw new ArgumentNullException(nameof(component));
 

@@ -156,7 +156,7 @@ namespace BRASAREX.AirRequirements
                 // Anything that is not Ventilation is written as the suction method. The other
                 // helpers instead check for Exhaust, so this line and the helpers split the
                 // methods differently.
-                worksheet.Cells[27, 4].Value = (fan.StopeVentMethod() == StopeVentMethods.Ventilation ? "- нагнетательный;" : "- всасывающий;");
+                worksheet.Cells[27, 4].Value = (fan.StopeVentMethod() == StopeVentMethods.Force ? "- нагнетательный;" : "- всасывающий;");
 
                 worksheet.Cells[29, Page1ParametersColumn].Value = "Производительность ВМП: " + IoC.UnitDisplayValueStr(FanQQuantity.IdValue, FanDutyQ(fan), true, false) + " " + IoC.UnitStr(FanQQuantity.IdValue);
                 // Air reaching the face is the fan duty divided by the leakage factor. For

@@ -95,7 +95,7 @@ namespace BRASAREX.AirRequirements
                 worksheet.Cells[Page1Parameter1Row + 5, Page1ParametersColumn].Value =  "Тип механизированной крепи: " + (AirComponentProps.SupportType(miner)?.DisplayName ?? "-");
                 // Extracted thickness and face width only apply to longwall miners, so other miner
                 // types leave those rows untouched.
-                if (AirComponentProps.MinerType(miner) == MinerType.Longwall)
+                if (AirComponentProps.MinerType(miner) == MinerTypes.Longwall)
                 {
                     worksheet.Cells[Page1Parameter1Row + 7, Page1ParametersColumn].Value = "Вынимаемая мощность пласта: " + AirComponentProps.MinerHeight(miner) + " " + IoC.UnitStr(RibPerimeterQuantity.IdValue);
                     worksheet.Cells[Page1Parameter1Row + 8, Page1ParametersColumn].Value = "Ширина призабойной части лавы: " + AirComponentProps.RibWidth(miner) + " " + IoC.UnitStr(RibPerimeterQuantity.IdValue);
@@ -114,15 +114,15 @@ namespace BRASAREX.AirRequirements
             // The header takes the unit of the air quantity, and every value below is written as a
             // bare number so the header alone carries the unit.
             worksheet.Cells[Page1TableRow - 1, Page1TableValueColumn].Value = "Значение по выбранному фактору, " + IoC.UnitStr(AirQQuantity.IdValue);
-            worksheet.Cells[Page1TableRow, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(CH4Factor.IdValue), numberOnly: true);
-            worksheet.Cells[Page1TableRow + 1, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(HeatFactor.IdValue), numberOnly: true);
-            worksheet.Cells[Page1TableRow + 2, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(DustFactor.IdValue), numberOnly: true);
-            worksheet.Cells[Page1TableRow + 3, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(VMinFactor.IdValue), numberOnly: true);
-            worksheet.Cells[Page1TableRow + 4, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(O2Factor.IdValue), numberOnly: true);
+            worksheet.Cells[Page1TableRow, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(CH4Factor.IdValue));
+            worksheet.Cells[Page1TableRow + 1, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(HeatFactor.IdValue));
+            worksheet.Cells[Page1TableRow + 2, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(DustFactor.IdValue));
+            worksheet.Cells[Page1TableRow + 3, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(VMinFactor.IdValue));
+            worksheet.Cells[Page1TableRow + 4, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.FactorQ(O2Factor.IdValue));
             // Row five holds the largest requirement across the factors above; it is also repeated
             // in the summary line nine rows below the table start.
-            worksheet.Cells[Page1TableRow + 5, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.MaxQ, numberOnly: true);
-            worksheet.Cells[Page1TableRow + 9, 1].Value = "Qз = " + IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.MaxQ, numberOnly: true) + " " + IoC.UnitStr(AirQQuantity.IdValue);
+            worksheet.Cells[Page1TableRow + 5, Page1TableValueColumn].Value = IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.MaxQ);
+            worksheet.Cells[Page1TableRow + 9, 1].Value = "Qз = " + IoC.UnitDisplayValueStr(AirQQuantity.IdValue, Consumption.MaxQ) + " " + IoC.UnitStr(AirQQuantity.IdValue);
         }
 
         private void ThirdPage(ExcelWorksheet worksheet)
@@ -147,7 +147,7 @@ namespace BRASAREX.AirRequirements
             {
                 // Methane content and its variation coefficient are written only when some layer
                 // was found; otherwise those two rows stay as in the template.
-                worksheet.Cells[Page3Parameter1Row, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(GasContentQuantity.IdValue, layer.CH4Content, numberOnly: true);
+                worksheet.Cells[Page3Parameter1Row, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(GasContentQuantity.IdValue, layer.CH4Content);
                 worksheet.Cells[Page3Parameter1Row, Page3UnitColumn].Value = IoC.UnitStr(GasContentQuantity.IdValue);
 
                 worksheet.Cells[Page3Parameter1Row + 1, Page3ValueColumn].Value = layer.CH4ContentVariationK;
@@ -174,27 +174,27 @@ namespace BRASAREX.AirRequirements
                 // Multiplied by 60 before display, so a miner performance of 2 per minute is shown
                 // as 120 per hour in the loading-performance unit.
                 var performance = CyrerixMinerCalculation.MinerPerformance(miner) * 60.0;
-                worksheet.Cells[Page3Parameter1Row + 4, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(LoadingPerformanceQuantity.IdValue, performance, numberOnly: true);
+                worksheet.Cells[Page3Parameter1Row + 4, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(LoadingPerformanceQuantity.IdValue, performance);
                 worksheet.Cells[Page3Parameter1Row + 4, Page3UnitColumn].Value = IoC.UnitStr(LoadingPerformanceQuantity.IdValue);
             }
 
             // Always 1 in gas-concentration units, whatever components the section has.
-            worksheet.Cells[Page3Parameter1Row + 5, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(GasConcentrationQuantity.IdValue, 1, numberOnly: true);
+            worksheet.Cells[Page3Parameter1Row + 5, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(GasConcentrationQuantity.IdValue, 1);
             worksheet.Cells[Page3Parameter1Row + 5, Page3UnitColumn].Value = IoC.UnitStr(GasConcentrationQuantity.IdValue);
 
             if (miner != null)
             {
-                worksheet.Cells[Page3Parameter1Row + 6, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(GasConcentrationQuantity.IdValue, AirComponentProps.InitialGasC(miner), numberOnly: true);
+                worksheet.Cells[Page3Parameter1Row + 6, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(GasConcentrationQuantity.IdValue, AirComponentProps.InitialGasC(miner));
                 worksheet.Cells[Page3Parameter1Row + 6, Page3UnitColumn].Value = IoC.UnitStr(GasConcentrationQuantity.IdValue);
 
                 // Engine power is requested with 95.0 as its second argument.
-                worksheet.Cells[Page3Parameter1Row + 7, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(EnginePowerQuantity.IdValue, AirComponentProps.EnginePower(miner, 95.0), numberOnly: true);
+                worksheet.Cells[Page3Parameter1Row + 7, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(EnginePowerQuantity.IdValue, AirComponentProps.EnginePower(miner, 95.0));
                 worksheet.Cells[Page3Parameter1Row + 7, Page3UnitColumn].Value = IoC.UnitStr(EnginePowerQuantity.IdValue);
 
-                worksheet.Cells[Page3Parameter1Row + 8, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(EngineEfficiencyQuantity.IdValue, AirComponentProps.EngineEfficiency(miner), numberOnly: true);
+                worksheet.Cells[Page3Parameter1Row + 8, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(EngineEfficiencyQuantity.IdValue, AirComponentProps.EngineEfficiency(miner));
                 worksheet.Cells[Page3Parameter1Row + 8, Page3UnitColumn].Value = IoC.UnitStr(EngineEfficiencyQuantity.IdValue);
 
-                worksheet.Cells[Page3Parameter1Row + 9, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(AirTemperatureQuantity.IdValue, CyrerixMinerCalculation.InputAirT(miner), numberOnly: true);
+                worksheet.Cells[Page3Parameter1Row + 9, Page3ValueColumn].Value = IoC.UnitDisplayValueStr(AirTemperatureQuantity.IdValue, CyrerixMinerCalculation.InputAirT(miner));
                 worksheet.Cells[Page3Parameter1Row + 9, Page3UnitColumn].Value = IoC.UnitStr(AirTemperatureQuantity.IdValue);
             }
 

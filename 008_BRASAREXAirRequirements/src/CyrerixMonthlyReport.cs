@@ -4,12 +4,14 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using BRASAREX.WelmeRen.Common;
-using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
 using TableRow = DocumentFormat.OpenXml.Wordprocessing.TableRow;
 using TableCell = DocumentFormat.OpenXml.Wordprocessing.TableCell;
 
 namespace BRASAREX.AirRequirements
 {
+    using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+    using Document = DocumentFormat.OpenXml.Wordprocessing.Document;
+
     /// <summary>
     /// Ежемесячный расчёт расхода воздуха
     /// (Белорусский алгоритм) 

@@ -8,6 +8,8 @@ using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements
 {
+    using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+
     internal abstract class CyrerixReportBase: ReportGenerator
     {
         public bool UseWaitingForm => true;

@@ -100,7 +100,7 @@ namespace BRASAREX.AirRequirements
         {
             get
             {
-                yield return UI.Properties.RibItems.Engine.PrineRia.EngineMaxTime.PrineRiaEngineMaxTimeProps.IdValue;
+                yield return TmaxProps.IdValue;
             }
         }
 

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
 using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.AirRequirements.Units.Dalnora.Gas_reservoirs;
 
 namespace BRASAREX.AirRequirements
 {

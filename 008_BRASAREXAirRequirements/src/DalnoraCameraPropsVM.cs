@@ -1,5 +1,6 @@
 using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.AirRequirements.Units.Dalnora.Gas_reservoirs;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Буровые работы
 	/// </summary>
-	class Drilling : IAirConsumerType
+	class Drilling : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для буровых работ

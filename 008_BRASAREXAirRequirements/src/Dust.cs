@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Вынос пыли
 	/// </summary>
-	class Dust : IAirConsumerType
+	class Dust : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для выноса пыли

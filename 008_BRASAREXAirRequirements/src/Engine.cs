@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Двигатель внутреннего сгорания
 	/// </summary>
-	class Engine : IAirConsumerType
+	class Engine : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для двигателя внутреннего сгорания

@@ -53,12 +53,12 @@ namespace BRASAREX.AirRequirements
 	}
 	public enum CrossSectionTypes
 	{
-		Arch, Square, Rectangle, Circle
+		Arch, Square, Rectangle, Circle, ArchedRound
 	}
 	/// <summary>
 	/// Engine calculations throw ArgumentOutOfRangeException for any value other than these two.
 	/// </summary>
-	internal enum DefinitionTypes { Design, Measurement }
+	internal enum DefinitionTypes { Design, Measurement, FuelConsumption }
 	internal enum DrillingDirections
 	{
 		Horizontal, Up, Down
@@ -88,15 +88,15 @@ namespace BRASAREX.AirRequirements
 		RoundDuct04, RoundDuct0506,	RoundDuct08, RoundRib5, RoundRib79, RoundRib12, FlatRib2, FlatRib25, FlatRib3035, ByPassingFlow
 	}
 	internal enum GasWeldingTypes { Acetylene, Kerosene }
-	internal enum MinerTypes { Flank, Frontal }
+	internal enum MinerTypes { Flank, Frontal, Longwall }
 	internal enum OreBreakings
 	{
 		FanShaped, SmallBlastholes
 	}
-	internal enum OreGranularity { CoarseGrained, FineGrained }
+	internal enum OreGranularity { CoarseGrained, FineGrained, Gravel }
 	internal enum RaiseConstructionMethods
 	{
-		UsualMethod, OldDrillingRig, ModernDrillingRig
+		UsualMethod, OldDrillingRig, ModernDrillingRig, Manual, Ross, Rigid, Krigh, KvarnerRigidSupport, WithWindingEngine
 	}
 	internal enum RaiseVentMethods
 	{
@@ -104,7 +104,7 @@ namespace BRASAREX.AirRequirements
 	}
 	internal enum RibTypes
 	{
-		Stope, Heading, PermanentAirway
+		Stope, Heading, PermanentAirway, FlatRib, Pipe
 	}
 	internal enum SealTypes { Airlock, Crossing }
 	internal enum SealWallTypes
@@ -124,8 +124,8 @@ namespace BRASAREX.AirRequirements
 		Force, Exhaust, Combined
 	}
 	internal enum Stretchings { Strong, Weak }
-	internal enum WaterContents { None, Irrigation, Strong }
-	public enum RecirculationTypes { Factor, Quantity }
+	internal enum WaterContents { None, Irrigation, Strong, Wet, MediumWet, Dry, Dusting, Cast }
+	public enum RecirculationTypes { Factor, Quantity, Percentage }
 	public enum SafetyFactorTypes { Laying, Open, ExitSurface }
 	internal enum AirTypes { Fresh, UsedAsFresh }
 	public enum MineSectionTypes

@@ -22,7 +22,7 @@ namespace BRASAREX.AirRequirements
             // int.Parse throws if any root section lacks a numeric "Air.MineSectionType" value.
             var grantParentGvu = sections.Where(w =>
                     w.ParentId == null
-                    && int.Parse(w.CustomFields["Air.MineSectionType"]) == (int)MineSectionType.GVU).ToList();
+                    && int.Parse(w.CustomFields["Air.MineSectionType"]) == (int)MineSectionTypes.MainFanUnit).ToList();
 
             var nonGrantParentSections = sections.Where(w =>
                     w.ParentId == null
@@ -63,7 +63,7 @@ namespace BRASAREX.AirRequirements
                     // e.g. 12.345 becomes "12.3 м3/с".
                     sectionListParent.Qmin = Math.Round(CommonUtils.GetDouble(section.CustomFields["Air.CachedMinQ"]), 1) + (" м3/с");
                     if (sectionListParent.Section.CustomFields["Air.MineSectionType"] is string type)
-                        if (int.Parse(type) == ((int)MineSectionType.HER))
+                        if (int.Parse(type) == ((int)MineSectionTypes.Site))
                         {
                             sectionListParent.Type = "УЧ";
                             sectionListParent.CalculationData.K285 = CommonUtils.GetDouble(section.CustomFields["AirQ.LeakageValue"]);
@@ -86,20 +86,20 @@ namespace BRASAREX.AirRequirements
                     {
                         switch (int.Parse(type))
                         {
-                            case ((int)MineSectionType.PEH):
+                            case ((int)MineSectionTypes.WorkArea):
                                 sectionInExcel.Type = "РЗ";
 								sectionInExcel.CalculationData.K275 = CommonUtils.GetDouble(section.CustomFields["Air.SafetyFactorValue"]);
 								// A safety factor of zero, or one within 0.00001 of it, is treated
 								// as unset and replaced by 1.2.
 								sectionInExcel.CalculationData.K275 = Math.Abs(sectionInExcel.CalculationData.K275) < 0.00001 ? 1.2 : sectionInExcel.CalculationData.K275;
                                 break;
-                            case ((int)MineSectionType.SOS):
+                            case ((int)MineSectionTypes.Camera):
                                 sectionInExcel.Type = "КСН";
                                 break;
-                            case ((int)MineSectionType.PRP):
+                            case ((int)MineSectionTypes.Panel):
                                 sectionInExcel.Type = "П";
                                 break;
-                            case ((int)MineSectionType.HER):
+                            case ((int)MineSectionTypes.Site):
                                 sectionInExcel.Type = "УЧ";
                                 sectionInExcel.CalculationData.K285 = CommonUtils.GetDouble(section.CustomFields["AirQ.LeakageValue"]);
                                 sectionInExcel.CalculationData.K286 = CommonUtils.GetDouble(section.CustomFields["AirQ.CoefficientUnevennessValue"]);
@@ -207,11 +207,11 @@ namespace BRASAREX.AirRequirements
                     var definitionType = Convert.ToInt32(component.CustomFields["DefinitionType"]);
                     switch (definitionType)
                     {
-                        case (int)IceDefinitionMode.SpecificEmission:
+                        case (int)DefinitionTypes.Design:
                             localSection.CalculationData.K111 = CommonUtils.GetDouble(component.CustomFields["COSpecificEmission"]);
                             localSection.CalculationData.K112 = CommonUtils.GetDouble(component.CustomFields["NOxSpecificEmission"]);
                             break;
-                        case (int)IceDefinitionMode.DirectInput:
+                        case (int)DefinitionTypes.Measurement:
                             localSection.CalculationData.K95 = CommonUtils.GetDouble(component.CustomFields["COSpecificEmission"]);
                             localSection.CalculationData.K96 = CommonUtils.GetDouble(component.CustomFields["NOxSpecificEmission"]);
                             break;

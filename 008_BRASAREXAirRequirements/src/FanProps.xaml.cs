@@ -347,7 +347,7 @@ namespace BRASAREX.AirRequirements
             var maxSpeedFormat = IoC.LanguageIsEnglish ? "Maximum: {0} {1}" : "Максимум: {0} {1}";
             _tForceFanMaxSpeed.Text = string.Format(
                 maxSpeedFormat,
-                IoC.UnitDisplayValueStr(FanImpellerSpeedQuantity.IdValue, template.MaxSpeed, plural: true),
+                IoC.UnitDisplayValueStr(FanImpellerSpeedQuantity.IdValue, template.MaxSpeed),
                 IoC.UnitStr(FanImpellerSpeedQuantity.IdValue));
 
             // Only on a user template change: the speed of every edited item is reset to the new
@@ -374,7 +374,7 @@ namespace BRASAREX.AirRequirements
             var maxSpeedFormat = IoC.LanguageIsEnglish ? "Maximum: {0} {1}" : "Максимум: {0} {1}";
             _tExhaustFanMaxSpeed.Text = string.Format(
                 maxSpeedFormat,
-                IoC.UnitDisplayValueStr(FanImpellerSpeedQuantity.IdValue, template.MaxSpeed, plural: true),
+                IoC.UnitDisplayValueStr(FanImpellerSpeedQuantity.IdValue, template.MaxSpeed),
                 IoC.UnitStr(FanImpellerSpeedQuantity.IdValue));
 
             if (setMaxFanSpeed)

@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Выделение H2S
 	/// </summary>
-	class H2SEmission : IAirConsumerType
+	class H2SEmission : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для выделения H2S

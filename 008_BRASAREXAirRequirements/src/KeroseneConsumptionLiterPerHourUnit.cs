@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using BRASAREX.AirRequirements;
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.AirRequirements.Units.Dalnora.Gas_reservoirs;
 
 namespace BRASAREX.AirRequirements
 {

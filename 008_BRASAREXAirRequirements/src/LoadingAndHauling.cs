@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Осуществление погрузочно-доставочных работ
 	/// </summary>
-	class LoadingAndHauling : IAirConsumerType
+	class LoadingAndHauling : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для погрузочно-доставочных работ

@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Массовые взрывные работы
 	/// </summary>
-	class MassBlasting : IAirConsumerType
+	class MassBlasting : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для массовых взрывных работ

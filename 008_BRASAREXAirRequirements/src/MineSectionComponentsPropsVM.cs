@@ -67,7 +67,7 @@ namespace BRASAREX.AirRequirements
             
             _components.AddRange(
                 MineSectionProps.Components(Section).Where(c => c.TypeId != Seal.IdValue)
-                    .OrderBy(c => BRASAREX.WelmeRen.Common.AirService.Default.ComponentType(c.TypeId).Name)
+                    .OrderBy(c => AirService.Default.ComponentType(c.TypeId).Name)
                     .Select(c => new ComponentVM(c, this)));
         }
 

@@ -1305,10 +1305,10 @@ namespace BRASAREX.AirRequirements
             {
                 switch (ventMode.RecirculationType)
                 {
-                    case Check.RecirculationTypes.Factor:
+                    case RecirculationTypes.Factor:
                         result = section.Recirculation() > 0;
                         break;
-                    case Check.RecirculationTypes.Quantity:
+                    case RecirculationTypes.Quantity:
                         result = section.RecirculationQ() > 0;
                         break;
                 }

@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Горный комбайн
 	/// </summary>
-	class Miner : IAirConsumerType
+	class Miner : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для горного комбайна

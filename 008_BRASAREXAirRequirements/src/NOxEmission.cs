@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Выделение NOx
 	/// </summary>
-	class NOxEmission : IAirConsumerType
+	class NOxEmission : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для выделения NOx

@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Люди
 	/// </summary>
-	class People : IAirConsumerType
+	class People : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для людей

@@ -26,10 +26,10 @@ namespace BRASAREX.AirRequirements
             if (section == null) throw new ArgumentNullException(nameof(section));
             AirConsumption result = new AirConsumption();
             double cpx = 0;
-            switch (BlastingType(component))
+            switch (AirComponentProps.BlastingType(component))
             {
                 case BlastingTypes.HorizontalStope:
-                    switch (StopeVentMethod(component))
+                    switch (AirComponentProps.StopeVentMethod(component))
                     {
                         case StopeVentMethods.Force:
                             cpx = ForceFanHorizontalStope(component);
@@ -61,18 +61,18 @@ namespace BRASAREX.AirRequirements
         public static double ForceFanHorizontalStope(IAirComponent component)
         {
             if (component == null) throw new ArgumentNullException(nameof(component));
-            var mass = ExplosiveMass(component); // масса ВВ, кг
-            var factor = ExplosiveFumes(component); // газовый фактор ВВ
-            var s = RibCrossSectionArea(component); // площадь кэмеры
-            var l = RibLength(component); // длина кэмеры
+            var mass = AirComponentProps.ExplosiveMass(component); // масса ВВ, кг
+            var factor = AirComponentProps.ExplosiveFumes(component); // газовый фактор ВВ
+            var s = AirComponentProps.RibCrossSectionArea(component); // площадь кэмеры
+            var l = AirComponentProps.RibLength(component); // длина кэмеры
             // VentPeriod is multiplied by 60 here and in every formula below, so vp is in seconds
             // if VentPeriod is in minutes; a zero period divides by zero and yields infinity, not
             // an exception.
-            var vp = VentPeriod(component) * 60; // время проветривания
-            var ki = Leakage(component); // коэффициент подсоса воздуха
-            var l1 = ForceFanStopeFaceToDuctL(component); // l - расстояние от забоя камеры до осевого вентилятора
-            var d = ForceFanDuctDiameter(component); // d - диаметр вентилятора (трубопровода)
-            switch (DuctLocation(component))
+            var vp = AirComponentProps.VentPeriod(component) * 60; // время проветривания
+            var ki = AirComponentProps.Leakage(component); // коэффициент подсоса воздуха
+            var l1 = AirComponentProps.ForceFanStopeFaceToDuctL(component); // l - расстояние от забоя камеры до осевого вентилятора
+            var d = AirComponentProps.ForceFanDuctDiameter(component); // d - диаметр вентилятора (трубопровода)
+            switch (AirComponentProps.DuctLocation(component))
             {
                 case DuctLocations.Center:
                     d *= 1.5;
@@ -95,12 +95,12 @@ namespace BRASAREX.AirRequirements
         public static double ExhaustFanHorizontalStope(IAirComponent component)
         {
             if (component == null) throw new ArgumentNullException(nameof(component));
-            var mass = ExplosiveMass(component); // масса ВВ, кг
-            var factor = ExplosiveFumes(component); // газовый фактор ВВ
-            var s = RibCrossSectionArea(component); // площадь камеры
-            var vp = VentPeriod(component) * 60; // время проветривания
-            var v = StopeFaceMovement(component); // скорость перемещения забоя
-            var grd = RockDensity(component); // плотность полезного ископаемого
+            var mass = AirComponentProps.ExplosiveMass(component); // масса ВВ, кг
+            var factor = AirComponentProps.ExplosiveFumes(component); // газовый фактор ВВ
+            var s = AirComponentProps.RibCrossSectionArea(component); // площадь камеры
+            var vp = AirComponentProps.VentPeriod(component) * 60; // время проветривания
+            var v = AirComponentProps.StopeFaceMovement(component); // скорость перемещения забоя
+            var grd = AirComponentProps.RockDensity(component); // плотность полезного ископаемого
             // Air needed to hold the fume front in the chamber; zero face movement or density
             // divides by zero.
             var g = 20000 * mass / grd / v / Math.Sqrt(s); // расход воздуха для удержания фронта в камере
@@ -110,20 +110,20 @@ namespace BRASAREX.AirRequirements
         public static double CombinedFanHorizontalStope(IAirComponent component)
         {
             if (component == null) throw new ArgumentNullException(nameof(component));
-            var mass = ExplosiveMass(component); // масса ВВ, кг
-            var factor = ExplosiveFumes(component); // газовый фактор ВВ
-            var s = RibCrossSectionArea(component); // площадь камеры
-            var l = ExhaustFanStopeFaceToDuctL(component); // l - расстояние от забоя камеры до осевого вентилятора
-            var vp = VentPeriod(component) * 60; // время проветривания
+            var mass = AirComponentProps.ExplosiveMass(component); // масса ВВ, кг
+            var factor = AirComponentProps.ExplosiveFumes(component); // газовый фактор ВВ
+            var s = AirComponentProps.RibCrossSectionArea(component); // площадь камеры
+            var l = AirComponentProps.ExhaustFanStopeFaceToDuctL(component); // l - расстояние от забоя камеры до осевого вентилятора
+            var vp = AirComponentProps.VentPeriod(component) * 60; // время проветривания
             return  2.8 / vp * Math.Sqrt(mass * factor * s * l); // объём требуемого воздуха
         }
 
         public static double FrontOreDischarge(IAirComponent component)
         {
             if (component == null) throw new ArgumentNullException(nameof(component));
-            var mass = ExplosiveMass(component);
-            var vp = VentPeriod(component) * 60; // время проветривания
-            var v = TotalVolume(component);
+            var mass = AirComponentProps.ExplosiveMass(component);
+            var vp = AirComponentProps.VentPeriod(component) * 60; // время проветривания
+            var v = AirComponentProps.TotalVolume(component);
 
             // Clamped at 0 because the log term turns negative once 4·mass/v falls below about
             // 0.0068 (log10 < -2.17), which happens for very small charges in a large volume.
@@ -133,23 +133,23 @@ namespace BRASAREX.AirRequirements
         public static double SecondaryBreakage(IAirComponent component)
         {
             if (component == null) throw new ArgumentNullException(nameof(component));
-            var mass = ExplosiveMass(component);
-            var vp = VentPeriod(component) * 60; // время проветривания
+            var mass = AirComponentProps.ExplosiveMass(component);
+            var vp = AirComponentProps.VentPeriod(component) * 60; // время проветривания
             double result = 0;
-            if (!BlindHeading(component))
+            if (!AirComponentProps.BlindHeading(component))
             {
                 // Divided by 1000 here only; the blind-heading branch below does not use the fume
                 // factor at all.
-                var factor = ExplosiveFumes(component) / 1000;
-                var vm = RibVolume(component); // объем загазирования
+                var factor = AirComponentProps.ExplosiveFumes(component) / 1000;
+                var vm = AirComponentProps.RibVolume(component); // объем загазирования
                 // A log argument of 0.62 or less (possible only when mass or factor is negative)
                 // gives a negative or NaN result; the Max below does not turn NaN into 0.
                 result = 2.16 * vm / vp * Math.Log10(4800 * mass * factor / vm + 0.62); // объём требуемого воздуха
             }
             else
             {
-                var l = RibLength(component);
-                var s = RibCrossSectionArea(component);
+                var l = AirComponentProps.RibLength(component);
+                var s = AirComponentProps.RibCrossSectionArea(component);
                 result = 7.8 / vp * Math.Pow(mass * Math.Pow(l * s, 2), 1.0 / 3); // объём требуемого воздуха
             }
 
@@ -159,11 +159,11 @@ namespace BRASAREX.AirRequirements
         public static double RaiseStope(IAirComponent component)
         {
             if (component == null) throw new ArgumentNullException(nameof(component));
-            var mass = ExplosiveMass(component); // масса ВВ, кг
-            var s = RibCrossSectionArea(component); // площадь кэмеры
-            var h = Height(component); // высоты подэтажа (высота камеры)
-            var vp = VentPeriod(component) * 60; // время проветривания
-            var construction = RaiseConstruction(component); // выбранный способ проходки восстающего
+            var mass = AirComponentProps.ExplosiveMass(component); // масса ВВ, кг
+            var s = AirComponentProps.RibCrossSectionArea(component); // площадь кэмеры
+            var h = AirComponentProps.Height(component); // высоты подэтажа (высота камеры)
+            var vp = AirComponentProps.VentPeriod(component) * 60; // время проветривания
+            var construction = AirComponentProps.RaiseConstruction(component); // выбранный способ проходки восстающего
             double result = 0.0; // объём требуемого воздуха
             if (construction == RaiseConstructionMethods.ModernDrillingRig)
             {
@@ -183,7 +183,7 @@ namespace BRASAREX.AirRequirements
                     k1 = _raiseK1Rig.Value(h);
                 double k2 = 1;
                 // k2 stays 1 if the vent method matches none of the cases.
-                switch (RaiseVentMethod(component))
+                switch (AirComponentProps.RaiseVentMethod(component))
                 {
                     case RaiseVentMethods.ForcingAirThroughDuct:
                         k2 = 1;

@@ -25,7 +25,7 @@ namespace BRASAREX.AirRequirements
             if (component == null) throw new ArgumentNullException(nameof(component));
             if (section == null) throw new ArgumentNullException(nameof(section));
             var result = new AirConsumption();
-            var vk = RibVolume(component);
+            var vk = AirComponentProps.RibVolume(component);
             var q1 = 4 * vk / 3600;
             result.SetFactorQ(O2Factor.IdValue, q1);
             return result; // объём требуемого воздуха

@@ -26,7 +26,7 @@ namespace BRASAREX.AirRequirements
             double on = 1.8; // допустимая концентрация пыли, поступающей из окружающей среды, мг/м^3
             double K3 = 1;
 
-            switch (WaterContent(component))
+            switch (AirComponentProps.WaterContent(component))
             {
                 case WaterContents.Irrigation:
                     K3 = 0.5;
@@ -36,7 +36,7 @@ namespace BRASAREX.AirRequirements
                     break;
             }
             const double a = 7; // коэффициент, учитывающий вид пыли и ее происхождение (количество пыли, попадающей в воздух при бурении одним перфоратором)
-            int n = RigCount(component); // количество перфораторов - для выработок круглого сечения
+            int n = AirComponentProps.RigCount(component); // количество перфораторов - для выработок круглого сечения
             double K1 = 1; // коэффициент, учитывающий количество одновременно работающих в забое перфораторов
             // Steps are cumulative thresholds: one rig or fewer keeps 1, and four or more all get
             // 2.7. Example: 3 rigs, watered, drilling up gives 7·0.5·2.3·1.3/4.2 ≈ 2.49.
@@ -47,7 +47,7 @@ namespace BRASAREX.AirRequirements
             else if (n >= 2)
                 K1 = 1.7;
             double K2 = 1; 
-            switch (DrillingDirection(component))
+            switch (AirComponentProps.DrillingDirection(component))
             {
                 case DrillingDirections.Up:
                     K2 = 1.3;

@@ -23,11 +23,11 @@ namespace BRASAREX.AirRequirements
             if (component == null) throw new ArgumentNullException(nameof(component));
             if (section == null) throw new ArgumentNullException(nameof(section));
             var result = new AirConsumption();
-            var s = RibCrossSectionArea(component); //- площадь сечения ходка, м2
+            var s = AirComponentProps.RibCrossSectionArea(component); //- площадь сечения ходка, м2
             double u = 0;
-            if (BlindHeading(component))
+            if (AirComponentProps.BlindHeading(component))
             {
-                if (RibWidth(component) < 5)
+                if (AirComponentProps.RibWidth(component) < 5)
                     u = 0.25 * s;
                 else
                     u = 0.15 * s;

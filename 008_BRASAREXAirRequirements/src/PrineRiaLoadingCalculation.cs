@@ -22,7 +22,7 @@ namespace BRASAREX.AirRequirements
             double onMax = 6; // допустимая концентрация пыли на исходящей струе, мг/м^3
             double on = 1.8; // допустимая концентрация пыли, поступающей из окружающей среды, мг/м^3
             double K3 = 1;
-            switch (WaterContent(component))
+            switch (AirComponentProps.WaterContent(component))
             {
                 case WaterContents.Irrigation:
                     K3 = 0.5;
@@ -31,9 +31,9 @@ namespace BRASAREX.AirRequirements
                     K3 = 0.2;
                     break;
             }
-            double QT = LoadingPerformance(component); // сменная производительность погрузочной машины
+            double QT = AirComponentProps.LoadingPerformance(component); // сменная производительность погрузочной машины
             double Dk = 1; // коэффициент, зависящий от крепости горной породы
-            switch (OreGrain(component))
+            switch (AirComponentProps.OreGrain(component))
             {
                 case OreGranularity.Gravel:
                     Dk = 3.7;

@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Выделение SO2
 	/// </summary>
-	class SO2Emission : IAirConsumerType
+	class SO2Emission : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для выделения SO2

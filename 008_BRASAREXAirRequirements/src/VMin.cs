@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Минимально допустимая скорость воздуха
 	/// </summary>
-	class VMin : IAirConsumerType
+	class VMin : IAirComponentType
 	{
 		/// <summary>
 		/// Гуид для минимально допустимой скорости воздуха

@@ -74,7 +74,7 @@ namespace BRASAREX.AirRequirements
 						VentModeCombinationInfo info = new VentModeCombinationInfo();
 						AirControlTask task = new AirControlTask()
 						{
-							MinQSource = MinQSources.Manual,
+							MinQSource = MinQSources.MineSections,
 							SeparateCalculationThread = false,
 							SilentModeIsOn = true
 						};

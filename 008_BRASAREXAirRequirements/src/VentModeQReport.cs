@@ -151,7 +151,7 @@ namespace BRASAREX.AirRequirements
                 {
                     fanCell.Value = fan.Description;
                 }
-                else if (FanProperties.FanType(fan) == FanTypes.PUV)
+                else if (FanProperties.FanType(fan) == FanTypes.PressureCurve)
                 {
                     fanCell.Value = FanProperties.FanTemplate(fan).Name;
                 }

@@ -29,8 +29,8 @@ namespace BRASAREX.WelmeRen.Common
         /// Этот метод должен вызываться при каждом изменении значения свойства, чтобы обеспечить
         /// правильное обновление UI и привязок данных.
         /// </remarks>
-        protected virtual void RaisePropertyChanged(string
-            propertyName)
+        protected virtual void RaisePropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string
+            propertyName = null)
         {
             // A null name is rejected, but an empty string passes through; by WPF convention an
             // empty name tells bindings that all properties changed. Handlers run synchronously on

@@ -148,12 +148,12 @@ namespace BRASAREX.WelmeRen.Common
             return table;
         }
 
-        public static TableCell CreateTableCell(string innerText, JustificationValues justification = JustificationValues.Left)
+        public static TableCell CreateTableCell(this string innerText, JustificationValues justification = JustificationValues.Left)
         {
             return CreateTableCell(innerText, new TableCellProperties(), justification);
         }
 
-        public static TableCell CreateTableCell(string innerText, TableCellProperties cellProperties, JustificationValues justification = JustificationValues.Left)
+        public static TableCell CreateTableCell(this string innerText, TableCellProperties cellProperties, JustificationValues justification = JustificationValues.Left)
         {
             // The properties are cloned, so one instance can be passed for many cells.
             return new TableCell(
@@ -172,7 +172,7 @@ namespace BRASAREX.WelmeRen.Common
                         })));
         }
 
-        public static TableCell CreateTableCell(string innerText, TableCellBorders cellBorders, JustificationValues justification = JustificationValues.Left)
+        public static TableCell CreateTableCell(this string innerText, TableCellBorders cellBorders, JustificationValues justification = JustificationValues.Left)
         {
             var innerText1 = innerText;
 

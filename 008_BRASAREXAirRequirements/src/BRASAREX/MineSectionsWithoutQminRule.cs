@@ -1,3 +1,6 @@
+
+using MessageService = BRASAREX.WelmeRen.Common.MessageService;
+
 namespace BRASAREX
 {
     using System;

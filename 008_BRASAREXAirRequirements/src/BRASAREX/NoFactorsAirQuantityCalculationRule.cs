@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using BRASAREX.WelmeRen.Common;
+using MessageService = BRASAREX.WelmeRen.Common.MessageService;
 using BRASAREX.SchemeCheckup;
 
 namespace BRASAREX

@@ -1,3 +1,5 @@
+using BRASAREX.AirRequirements.Units.Dalnora.OutputPower;
+
 namespace BRASAREX.WelmeRen.Common
 {
     using System;

@@ -21,7 +21,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora
 
             // A section of type None always gets an empty consumption. The cached minimum is not
             // updated for it.
-            if (MineSectionProps.MineSectionType(mineSection) == MineSectionTypes.None)
+            if (MineSectionProps.MineSectionType(mineSection) == MineSectionTypes.Unknown)
             {
                 return result;
             }
@@ -79,7 +79,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora
                     RecirculationQ = resultConsumption.MaxQ - consumption.MaxQ;
                     break;
 
-                case MineSectionTypes.None:
+                case MineSectionTypes.Unknown:
                 case MineSectionTypes.Mine:
                 case MineSectionTypes.MainFanUnit:
                 case MineSectionTypes.Wing:
@@ -210,7 +210,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora
                     // factor passed to Fraction is 1.32.
                     resultConsumption = consumption.Fraction(kl * kk);
                     break;
-                case MineSectionTypes.None:
+                case MineSectionTypes.Unknown:
                 case MineSectionTypes.WorkArea:
                 case MineSectionTypes.Camera:
                 case MineSectionTypes.Workplace:
@@ -241,7 +241,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora
                 return false;
             }
 
-            return MineSectionProps.GetLeakageType(parent) == LeakageType.OnProjectData ||
+            return MineSectionProps.GetLeakageType(parent) == (int)CoefficientLakeTypes.OnProjectData ||
                    AnyParentHasOnProjectDataLeakageType(parent);
         }
 
@@ -302,8 +302,8 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora
                     // the same type sit next to each other. A type whose method is
                     // MaximumOnSection never adds to the result, even when its calculation returns
                     // a value.
-                    if (((previousComponent?.TypeId == component.TypeId) && calculationMethod == AirCalculations.Sum) ||
-                        component.TypeId == AirflowProperties.AuxiliaryFan.IdValue)
+                    if (((previousComponent?.TypeId == component.TypeId) && calculationMethod == AirCalculations.Summation) ||
+                        component.TypeId == AuxiliaryFan.IdValue)
                     {
                         result = componentConsumption.ParallelVentilation(result);
                     }

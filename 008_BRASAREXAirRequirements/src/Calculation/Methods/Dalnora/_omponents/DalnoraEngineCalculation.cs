@@ -44,8 +44,8 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
 
 					// Design case: the CO and NOx limits and gas densities are shared with
 					// PrineRiaEngineCalculation, so changing them there changes these results too.
-					double tempCO = 1.7 * specificCO * enginePower / ( PrineRiaEngineCalculation.COThreshold * PrineRiaEngineCalculation.CODensity );
-					double tempNOX = 1.7 * specificNOX * enginePower / ( PrineRiaEngineCalculation.NOxThreshold * PrineRiaEngineCalculation.NOxDensity );
+					double tempCO = 1.7 * specificCO * enginePower / ( EVDATOEngineCalculation.COThreshold * EVDATOEngineCalculation.CODensity );
+					double tempNOX = 1.7 * specificNOX * enginePower / ( EVDATOEngineCalculation.NOxThreshold * EVDATOEngineCalculation.NOxDensity );
 
 					consumption.SetFactorQ( COFactor.IdValue, tempCO/60 );
 					consumption.SetFactorQ( NOxFactor.IdValue, tempNOX/60 );
@@ -68,8 +68,8 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
 						result *= Math.Sqrt( mixingChamberArea / exhaustPipeArea );
 					}
 
-					tempCO = concCO / PrineRiaEngineCalculation.COThreshold * result;
-					tempNOX = concNOx / PrineRiaEngineCalculation.NOxThreshold * result;
+					tempCO = concCO / EVDATOEngineCalculation.COThreshold * result;
+					tempNOX = concNOx / EVDATOEngineCalculation.NOxThreshold * result;
 
 					consumption.SetFactorQ( COFactor.IdValue, tempCO/60 );
 					consumption.SetFactorQ( NOxFactor.IdValue, tempNOX/60 );
@@ -86,7 +86,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
 			// would be zero.
 			if ( initialO2C > 20 )
 			{
-				double tempO2 = 302.82 * enginePower * fuelConsumption / ( 60 * PrineRiaEngineCalculation.AirDensity * ( initialO2C - 20 ));
+				double tempO2 = 302.82 * enginePower * fuelConsumption / ( 60 * EVDATOEngineCalculation.AirDensity * ( initialO2C - 20 ));
 				consumption.SetFactorQ( O2Factor.IdValue, tempO2/60 );
 			}
 
