@@ -21,8 +21,7 @@ namespace BRASAREX.AirRequirements
 	{
 		Summation,
 		Maximum,
-		MaximumOnSection,
-		ByConfiguration
+		MaximumOnSection
 	}
 
 	internal interface IAirCalculationMethod

@@ -357,11 +357,11 @@ namespace BRASAREX.AirRequirements
 
                     // Получим способ вычислений
                     AirCalculations calcMethod = AirComponentProps.ComponentType(component).CalculationMethod;
-                    // Repeated components of the same ByConfiguration type, and every auxiliary
+                    // Repeated components of the same Summation type, and every auxiliary
                     // fan, run in parallel. All others run in sequence, except MaximumOnSection
                     // components, which are left to CheckupConsumption.
                     if ((prev != null && prev.TypeId == component.TypeId
-                        && calcMethod == AirCalculations.ByConfiguration)
+                        && calcMethod == AirCalculations.Summation)
                         || component.TypeId == AuxiliaryFan.IdValue
                         )
                     {

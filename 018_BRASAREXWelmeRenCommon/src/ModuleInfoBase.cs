@@ -38,4 +38,12 @@ namespace BRASAREX.WelmeRen.Common
                 Initialize();
         }
     }
+
+    /// <summary>
+    /// Ключ лицензии модуля по его идентификатору, в форме расширения
+    /// </summary>
+    public static class ModuleLicenseKeyExtensions
+    {
+        public static string ModuleLicenseKey(this Guid moduleId) => ModuleInfoBase.ModuleLicenseKey(moduleId);
+    }
 }
