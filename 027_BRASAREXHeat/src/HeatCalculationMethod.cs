@@ -738,14 +738,14 @@ namespace BRASAREX.Heat
         {
             // Without a variation, or with VariationType None, the fixed input values are used.
             // Otherwise they are read for the current Time.
-            return _atmosphereVariation == null || _atmosphereVariation.VariationType == VariationTypes.None
+            return _atmosphereVariation == null || _atmosphereVariation.VariationType == VariationTypes.NoVariation
                 ? _inputAirTemperature
                 : (float) _atmosphereVariation.AirTemperature(Time);
         }
 
         private float CurrentInputAirAbsoluteHumidity()
         {
-            return _atmosphereVariation == null || _atmosphereVariation.VariationType == VariationTypes.None
+            return _atmosphereVariation == null || _atmosphereVariation.VariationType == VariationTypes.NoVariation
                 ? _inputAirAbsoluteHumidity
                 : (float) HeatPhysicsHelper.AbsoluteHumidity(_atmosphereVariation.AirRelativeHumidity(Time),
                     CurrentInputAirTemperature());

@@ -274,16 +274,16 @@ namespace BRASAREX.Heat
         {
             switch (RibHeatProperties.HeatCalculationType(sceneRib))
             {
-                case RibHeatCalculationTypes.WallT:
+                case RibHeatCalculationTypes.ByDesign:
                     switch (RibHeatProperties.WallTCalculationType(sceneRib))
                     {
-                        case RibWallTCalculationTypes.DirectValue:
+                        case RibWallTCalculationTypes.FromRibNodes:
                             var wallT1 = RibEndNodeHeatProperties.WallT(sceneRib.FromNode);
                             var wallT2 = RibEndNodeHeatProperties.WallT(sceneRib.ToNode);
                             var wallHeatSource = new WallHeatSource(wallT1, wallT2);
                             ribHeatSources.Add(wallHeatSource);
                             break;
-                        case RibWallTCalculationTypes.RoutineHeatModel:
+                        case RibWallTCalculationTypes.FromRockHeatModel:
                             //теплоотдача по модели пород
                             var wallHeatModel = RibHeatProperties.WallHeatModel(sceneRib);
                             var wallHeatDistribution = RibHeatProperties.WallHeatDistribution(sceneRib);
@@ -297,7 +297,7 @@ namespace BRASAREX.Heat
                             break;
                     }
                     break;
-                case RibHeatCalculationTypes.NonStationaryHeatExchange:
+                case RibHeatCalculationTypes.ByHeatSurvey:
                     //теплоотдача при нестационарном теплообмене
                     var nonStationaryHeatSource = new NonStationaryHeatSource(RibHeatProperties.CalculateNonStationaryFactor(sceneRib), RibHeatProperties.VirginRockT(sceneRib));
                     ribHeatSources.Add(nonStationaryHeatSource);

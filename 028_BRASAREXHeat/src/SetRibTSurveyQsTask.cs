@@ -19,7 +19,7 @@ namespace BRASAREX.Heat
 
         public void Run()
         {
-            ContainerCommand = new ContainerCommand(null);
+            ContainerCommand = new ContainerCommand();
 
             IList<IRib> targetRibs = TargetRibs();
             for (int i = 0, count = targetRibs.Count; i < count; i++)

@@ -39,10 +39,10 @@ namespace BRASAREX.Heat
             HeatModel heatModel;
             switch (modelType)
             {
-                case HeatModelTypes.FireModel:
+                case HeatModelTypes.Fire:
                     heatModel = new FireHeatModel();
                     break;
-                case HeatModelTypes.GasEmissionModel:
+                case HeatModelTypes.GasEmission:
                     heatModel = new GasEmissionHeatModel();
                     break;
                 default:
@@ -56,7 +56,7 @@ namespace BRASAREX.Heat
 
             // Only standard models open the parameter form; cancelling it removes the model just
             // added, so an unconfigured standard model never stays in the service.
-            if (modelType == HeatModelTypes.Standard)
+            if (modelType == HeatModelTypes.Default)
             {
                 HeatModelParamsForm.EditHeatModel(heatModel, 
                     result =>

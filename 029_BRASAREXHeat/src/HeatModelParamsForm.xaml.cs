@@ -121,11 +121,11 @@ namespace BRASAREX.Heat
 
             switch (HeatModel.AtmosphereVariation.VariationType)
             {
-                case VariationTypes.None:
+                case VariationTypes.NoVariation:
                     _cbAtmosphereVariationType.SelectedIndex = 0; break;
-                case VariationTypes.MonthPeriod:
+                case VariationTypes.OneYearCycle:
                     _cbAtmosphereVariationType.SelectedIndex = 1; break;
-                case VariationTypes.DayPeriod:
+                case VariationTypes.TwentyFourHourCycle:
                     _cbAtmosphereVariationType.SelectedIndex = 2; break;
             }
 
@@ -361,9 +361,9 @@ namespace BRASAREX.Heat
 
             switch (_cbAtmosphereVariationType.SelectedIndex)
             {
-                case 0: HeatModel.AtmosphereVariation.VariationType = VariationTypes.None; break;
-                case 1: HeatModel.AtmosphereVariation.VariationType = VariationTypes.MonthPeriod; break;
-                case 2: HeatModel.AtmosphereVariation.VariationType = VariationTypes.DayPeriod; break;
+                case 0: HeatModel.AtmosphereVariation.VariationType = VariationTypes.NoVariation; break;
+                case 1: HeatModel.AtmosphereVariation.VariationType = VariationTypes.OneYearCycle; break;
+                case 2: HeatModel.AtmosphereVariation.VariationType = VariationTypes.TwentyFourHourCycle; break;
             }
 
             SaveVariationPeriodsParams();

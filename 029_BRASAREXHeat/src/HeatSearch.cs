@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.Heat

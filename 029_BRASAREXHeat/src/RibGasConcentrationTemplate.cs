@@ -4,7 +4,7 @@ using System;
 
 namespace BRASAREX.Heat
 {
-    class RibGasConcentrationTemplate : RibGradientTemplate
+    class RibGasConcentrationTemplate : WelmeRen.Common.RibGradientTemplate
     {
         protected override Guid DisplayModeId
         {

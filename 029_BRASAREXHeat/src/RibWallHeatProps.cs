@@ -110,10 +110,10 @@ namespace BRASAREX.Heat
             {
                 switch (RibHeatProperties.HeatCalculationType(firstRib))
                 {
-                    case RibHeatCalculationTypes.ProjectTRock:
+                    case RibHeatCalculationTypes.ByDesign:
                         _cbCalcType.SelectedIndex = 0;
                         break;
-                    case RibHeatCalculationTypes.SurveyParams:
+                    case RibHeatCalculationTypes.ByHeatSurvey:
                         _cbCalcType.SelectedIndex = 1;
                         break;
                 }
@@ -152,10 +152,10 @@ namespace BRASAREX.Heat
             {
                 switch (RibHeatProperties.WallTCalculationType(firstRib))
                 {
-                    case RibWallTCalculationTypes.Duality:
+                    case RibWallTCalculationTypes.FromRibNodes:
                         _cbWallTCalcType.SelectedIndex = 0;
                         break;
-                    case RibWallTCalculationTypes.HeatModel:
+                    case RibWallTCalculationTypes.FromRockHeatModel:
                         _cbWallTCalcType.SelectedIndex = 1;
                         break;
                 }
@@ -267,8 +267,8 @@ namespace BRASAREX.Heat
                 var rib = _editedRibs[i];
 
                 // Any other index, including -1, writes nothing.
-                if (_cbCalcType.SelectedIndex == 0) RibHeatProperties.SetHeatCalculationType(rib, RibHeatCalculationTypes.ProjectTRock);
-                else if (_cbCalcType.SelectedIndex == 1) RibHeatProperties.SetHeatCalculationType(rib, RibHeatCalculationTypes.SurveyParams);
+                if (_cbCalcType.SelectedIndex == 0) RibHeatProperties.SetHeatCalculationType(rib, RibHeatCalculationTypes.ByDesign);
+                else if (_cbCalcType.SelectedIndex == 1) RibHeatProperties.SetHeatCalculationType(rib, RibHeatCalculationTypes.ByHeatSurvey);
 
                 _tbUntouchedRockT.ReadValue(AirTemperatureQuantity.IdValue, false, delegate(double? temperature)
                 {
@@ -303,10 +303,10 @@ namespace BRASAREX.Heat
                 switch (_cbWallTCalcType.SelectedIndex)
                 {
                     case 0:
-                        RibHeatProperties.SetWallTCalculationType(rib, RibWallTCalculationTypes.Duality);
+                        RibHeatProperties.SetWallTCalculationType(rib, RibWallTCalculationTypes.FromRibNodes);
                         break;
                     case 1:
-                        RibHeatProperties.SetWallTCalculationType(rib, RibWallTCalculationTypes.HeatModel);
+                        RibHeatProperties.SetWallTCalculationType(rib, RibWallTCalculationTypes.FromRockHeatModel);
                         break;
                 }
 

@@ -1,6 +1,7 @@
 using BRASAREX.AirflowProperties;
 using BRASAREX.Heat;
 using BRASAREX.WelmeRen.Common;
+using Settings = BRASAREX.Heat.Properties.Settings;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
 using System;
