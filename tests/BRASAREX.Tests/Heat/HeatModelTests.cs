@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BRASAREX.AirflowProperties;
+using BRASAREX.Heat;
+using BRASAREX.WelmeRen.Common;
+using Xunit;
+
+namespace BRASAREX.Tests.Heat
+{
+    /// <summary>
+    /// Heat model simulation on a small network of heated ribs as HeatModelCalculationTask builds it
+    /// (surveyed flows, no air recalculation): air moves one part per step, intake air enters from
+    /// the surface node, sources change the part temperatures.
+    /// </summary>
+    [Collection("IoC")]
+    public class HeatModelTests
+    {
+        private static readonly Guid Surface = Guid.NewGuid(), End = Guid.NewGuid(), Drift = Guid.NewGuid();
+
+        /// <summary>
+        /// One drift from the surface: 10 m long, 10 m2, perimeter 12 m, 10 m3/s (1 m/s), so a 5 s
+        /// step gives two 5 m parts; nodes at 10 °C, surface air at 30 °C; heat transfer factor 5 at
+        /// the drift's own velocity. Temperature only: the humidity correction's helper holds WPF
+        /// media types, which don't load here.
+        /// </summary>
+        private static List<HeatModelResult> Simulate(params IHeatSource[] sources)
+        {
+            IoC.SkipAssemblyLoading = true;
+            var net = new Net<HeatedRib, AiredNode>();
+            var rib = (HeatedRib)net.AddRib(Drift, Surface, End);
+            rib.Length = 10;
+            rib.CrossArea = 10;
+            rib.Perimeter = 12;
+            rib.Q = 10;
+            rib.StandardHeatFactor = 5;
+            rib.StandardHeatFactorQ = 10;
+            rib.HeatSources = sources;
+            net.Node(Surface).HasAtmosphere = true;
+            net.Node(Surface).AirT = 10;
+            net.Node(End).AirT = 10;
+
+            var method = new HeatCalculationMethod
+            {
+                RecalculateAir = false,
+                RecalculateAirQsBeforeModeling = false,
+                CalculateGasConcentration = false,
+                CalculateHumidity = false,
+                CalculateTemperature = true,
+                InputAirTemperature = 30,
+                MaxModelTimeIncrement = 5,
+                ResultsSaveTimeDelta = 5,
+                ModelingDuration = 10
+            };
+            Assert.True(method.Calculate(net, new MkrMethod(), new List<FanSchedule>()));
+            return method.Results.ToList();
+        }
+
+        private static void AssertParts(HeatModelResult result, double time, params double[] airT)
+        {
+            Assert.Equal(time, result.Time, 6);
+            var parts = result.RibResults[Drift].AirTemperatures;
+            Assert.Equal(airT.Length, parts.Length);
+            for (var i = 0; i < airT.Length; i++)
+                Assert.Equal(airT[i], parts[i], 4);
+        }
+
+        [Fact]
+        public void HeaterWorksFromItsScheduleStart()
+        {
+            // 24.6225 kW over 2 m in the middle of the drift: 0.2 of each 5 m part is covered, so a
+            // 5 s step heats each part by 0.2 * (24.6225 * 5 / 2) * 5 * 1000 / (1005 * 1.225 * 10 * 5)
+            // = 1 °C. The schedule starts at 6 s: the step at 5 s runs without it.
+            var heater = new GenericHeatSource(24.6225, 2, 0.5, new[] { new HeatSourceSchedule { StartTime = 6 } });
+
+            var results = Simulate(heater);
+
+            Assert.Equal(3, results.Count);
+            AssertParts(results[0], 0, 30, 10);
+            AssertParts(results[1], 5, 31, 31);
+            AssertParts(results[2], 10, 31, 32);
+        }
+
+        [Fact]
+        public void WallAt20DegreesCoolsWarmAirAndWarmsColdAir()
+        {
+            // Each part: T' = (rho V c T + h A dt Tw) / (rho V c + h A dt) with rho V c = 1.225 * 50 *
+            // 1005 = 61556.25 and h A dt = 5 * 60 * 5 = 1500: 30 -> 29.76212, 10 -> 10.23788, and the
+            // second part, fed 29.76212 from the first, -> 29.52989.
+            var results = Simulate(new WallHeatSource(20, 20));
+
+            AssertParts(results[0], 0, 29.76212, 10.23788);
+            AssertParts(results[1], 5, 29.76212, 29.52989);
+            AssertParts(results[2], 10, 29.76212, 29.52989);
+        }
+
+        [Fact]
+        public void HeatTransferFactorFollowsVelocityWithinItsLimits()
+        {
+            // 5 * (2 / 1)^0.8 = 8.7055; velocities are held within 0.05..15 m/s; a negative standard
+            // factor turns the exchange off.
+            Assert.Equal(8.7055, WallHeatSource.CalculateHeatEmissionFactor(2, null, null, 5, 1), 4);
+            Assert.Equal(WallHeatSource.CalculateHeatEmissionFactor(15, null, null, 5, 1),
+                WallHeatSource.CalculateHeatEmissionFactor(40, null, null, 5, 1));
+            Assert.Equal(0, WallHeatSource.CalculateHeatEmissionFactor(2, null, null, -1, 1));
+        }
+
+        [Fact]
+        public void ScheduleWindowIsClosedAtBothEnds()
+        {
+            IoC.SkipAssemblyLoading = true;
+            var heater = new GenericHeatSource(24.6225, 2, 0.5, new[] { new HeatSourceSchedule { StartTime = 5, EndTime = 10 } });
+            var rib = new HeatedRib { Length = 10, CrossArea = 10, AirTemperatures = new float[] { 0, 0 } };
+
+            foreach (var time in new[] { 4.9, 5, 10, 10.1 })
+                heater.ModifyRibData(rib, time, 5, false);
+
+            Assert.Equal(2, rib.AirTemperatures[0], 4);
+        }
+    }
+}
