@@ -106,7 +106,7 @@ namespace BRASAREX.Heat
         }
         public int GradientColorSchema
         {
-            get { return (int)eHeatSchemasColorPalettes.FrostbiteRisk; }
+            get { return (int)WelmeRen.Common.GradientColorSchema.Custom; }
         }
         /// <summary>
         /// Null means there is no unit: the fill shows risk classes, not a measured quantity.

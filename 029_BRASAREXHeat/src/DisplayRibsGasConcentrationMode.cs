@@ -98,13 +98,13 @@ namespace BRASAREX.Heat
         {
             // Reads the stored maximum on each access and converts it to the current display unit,
             // so a unit change or an option edit shows up without reactivating the mode.
-            get { return IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, RibHeatGradientOptions.Default.MaxGasConcentration, processArgument: true); }
+            get { return IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, RibHeatGradientOptions.Default.MaxGasConcentration, roundValue: true); }
         }
         public double? GradiantMinValue
         {
             // Converted the same way as the maximum, so both bounds are always in the same unit as
             // UnitOfMeasure.
-            get { return IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, RibHeatGradientOptions.Default.MinGasConcentration, processArgument: true); }
+            get { return IoC.UnitDisplayValue(GasConcentrationQuantity.IdValue, RibHeatGradientOptions.Default.MinGasConcentration, roundValue: true); }
         }
         public int GradientColorSchema
         {

@@ -289,7 +289,6 @@ namespace BRASAREX.Heat
             Kernel.Bind<IUITextModule>().To<RibEndNodeHeatPropsText>();
             Kernel.Bind<IUITextModule>().To<HeatModelTimeLineText>();
             Kernel.Bind<IUITextModule>().To<GasEmissionPropsText>();
-            Kernel.Bind<IUITextModule>().To<RibWallHeatPropsText>();
             Kernel.Bind<IUITextModule>().To<RibHumidityPropsText>();
             Kernel.Bind<IUITextModule>().To<RibFrostbitePropsText>();
             Kernel.Bind<IUITextModule>().To<RibHeatModelResultsFormText>();
@@ -299,8 +298,6 @@ namespace BRASAREX.Heat
             Kernel.Bind<IUITextModule>().To<CombustionEnginePropsText>();
             Kernel.Bind<IUITextModule>().To<FirePropsText>();
             Kernel.Bind<IUITextModule>().To<HeaterPropsText>();
-            Kernel.Bind<IUITextModule>().To<RockHeatEditorText>();
-            Kernel.Bind<IUITextModule>().To<RockHeatDistributionFormText>();
             Kernel.Bind<IUITextModule>().To<RibbonHeatTabText>();
             Kernel.Bind<IUITextModule>().To<ConveyorBeltPropsText>();
             Kernel.Bind<IUITextModule>().To<HumidityMeasurementPropsText>();

@@ -34,7 +34,7 @@ namespace BRASAREX.Heat
             get
             {
                 var heatModel = HeatModelResults.CurrentHeatModel;
-                return heatModel != null ? heatModel.AirQColorSchema : (int)ColorGradient.Green_Yellow_Red;
+                return heatModel != null ? heatModel.AirQColorSchema : (int)ColorSchemaEnum.RedBlue;
             }
         }
 

@@ -35,7 +35,7 @@ namespace BRASAREX.Heat
             get
             {
                 var heatModel = HeatModelResults.CurrentHeatModel;
-                return heatModel != null ? heatModel.AirTColorSchema : (int)ColorGradient.BlueRedWhite;
+                return heatModel != null ? heatModel.AirTColorSchema : (int)ColorSchemaEnum.RedWhiteBlue;
             }
         }
 

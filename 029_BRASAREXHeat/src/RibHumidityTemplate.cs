@@ -36,7 +36,7 @@ namespace BRASAREX.Heat
             get
             {
                 var heatModel = HeatModelResults.CurrentHeatModel;
-                return heatModel != null ? heatModel.HumidityColorSchema : (int)ColorGradient.BlueRedWhite;
+                return heatModel != null ? heatModel.HumidityColorSchema : (int)ColorSchemaEnum.RedWhiteBlue;
             }
         }
 

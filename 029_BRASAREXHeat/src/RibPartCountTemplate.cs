@@ -35,7 +35,7 @@ namespace BRASAREX.Heat
 
             // The scale is reversed: a count of 1 gives 3.7, the maximum, and 5000 gives 0. Counts
             // above 5000 fall below 0, and a count of 0 gives positive infinity.
-            var color = RibColorTemplate.ValueColor(GradientMaxValue - Math.Log10(number.Value), GradientMaxValue, 0.0, (int)ColorGradient.BlueRedWhite);
+            var color = RibColorTemplate.ValueColor(GradientMaxValue - Math.Log10(number.Value), GradientMaxValue, 0.0, (int)ColorSchemaEnum.RedWhiteBlue);
 
             rib.InnerPen = IoC.RenderCache.Pen(rib.InnerPen, IoC.RenderCache.SolidColorBrush(color));
         }
