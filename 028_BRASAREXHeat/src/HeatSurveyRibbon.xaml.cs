@@ -11,7 +11,12 @@ namespace BRASAREX.Heat
 
             // A fresh view model per ribbon instance, so its commands are created lazily per
             // instance.
-            DataContext = new HeatSurveyRibbonVM();
+            var viewModel = new HeatSurveyRibbonVM();
+            DataContext = viewModel;
+
+            // Кнопки команд подписаны их именами.
+            foreach (var command in new[] { viewModel.SetRockTemperaturesCommand, viewModel.EditRockTemperatureParamsCommand, viewModel.SetRibQsCommand, viewModel.DistributeAirTCommand, viewModel.EditTemperatureDistributionParamsCommand })
+                Items.Add(new Button { Header = ((IShellCommand)command).DisplayName, Command = command });
         }
 
         /// <summary>

@@ -19,6 +19,8 @@ namespace BRASAREX.Heat
         public void Load(IDataProvider dataProvider, bool mergeOption)
         {
             HeatModelService.Default.Load(dataProvider, mergeOption);
+            RibbonHeatTabVM.Default.PopulateHeatModels();
+            RibbonHeatTabVM.Default.CheckViewModeCanBeTurnedOn();
         }
     }
 }
