@@ -161,6 +161,7 @@ namespace BRASAREX.Heat
             Kernel.Bind<IShellCommand>().To<LoadRockHeatModelsCommand>();
             Kernel.Bind<IShellCommand>().To<SaveRockHeatModelsCommand>();
             Kernel.Bind<IShellCommand>().To<SaveResultsToSchemeShellCommand>();
+            Kernel.Bind<IShellCommand>().To<SaveEndNodeAirTemperatureShellCommand>();
             Kernel.Bind<IShellCommand>().To<CalculateCurrentHeatModelCommand>();
             // Each constant carries its own index, from 1 to 9, so exactly nine "view N-th model"
             // commands exist. A tenth needs another binding. These instances are shared, not

@@ -29,7 +29,7 @@ namespace BRASAREX.Heat
             RockHeatModels.Header = IoC.Language.Text(RibbonHeatTabText.RockHeatModelsId);
 
             // Кнопки команд подписаны их именами.
-            AddButtons(HeatModels, new CreateNewHeatModelCommand(), new ViewHeatCommand(), new CalculateCurrentHeatModelCommand(), new SaveResultsToSchemeShellCommand());
+            AddButtons(HeatModels, new CreateNewHeatModelCommand(), new ViewHeatCommand(), new CalculateCurrentHeatModelCommand(), new SaveResultsToSchemeShellCommand(), new SaveEndNodeAirTemperatureShellCommand());
             AddButtons(RockHeatModels, new EditRockHeatModelsCommand(), new LoadRockHeatModelsCommand(), new SaveRockHeatModelsCommand());
 
             // Группы других модулей для вкладки "Heat" (например, обработка температурной съемки).
