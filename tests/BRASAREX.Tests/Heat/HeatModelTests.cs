@@ -117,5 +117,18 @@ namespace BRASAREX.Tests.Heat
 
             Assert.Equal(2, rib.AirTemperatures[0], 4);
         }
+
+        [Fact]
+        public void PartsAreResampledWhenTheirCountChanges()
+        {
+            // Three parts seen as points 0, 0.5, 1 and two new ones at 0.25 and 0.75: each the
+            // inverse-distance mean of its neighbours. Without interpolation the part at the same
+            // share of the length is taken (10 parts into 5: part 3 reads part 6).
+            var old = new float[] { 10, 20, 30 };
+            Assert.Equal(15, HeatCalculationMethod.InterpolateValue(old, 0, 2, true), 4);
+            Assert.Equal(25, HeatCalculationMethod.InterpolateValue(old, 1, 2, true), 4);
+            var ten = Enumerable.Range(1, 10).Select(i => (float)(10 * i)).ToArray();
+            Assert.Equal(70, HeatCalculationMethod.InterpolateValue(ten, 3, 5, false));
+        }
     }
 }
