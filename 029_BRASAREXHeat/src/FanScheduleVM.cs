@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using BRASAREX.AirflowProperties;
@@ -13,7 +14,7 @@ namespace BRASAREX.Heat
     internal class FanScheduleVM : ViewModelBase
     {
         private readonly HeatModelParamsForm _parentVM;
-        private RelayCommand _deleteCommand;
+        private RelayCommand _deleteCommand, _addWorkmodeCommand, _removeWorkmodeCommand;
 
         public FanScheduleVM(FanSchedule schedule, HeatModelParamsForm parentVM)
         {
@@ -48,6 +49,28 @@ namespace BRASAREX.Heat
         /// Давление вентилятора по модельному времени (со знаком: реверс отрицателен).
         /// </summary>
         public IList<Point> PressureChart { get; private set; }
+
+        /// <summary>
+        /// Режимы работы вентилятора (давление, реверс, время включения).
+        /// </summary>
+        public IEnumerable<FanWorkmode> Workmodes => Schedule.Workmodes.ToList();
+
+        /// <summary>
+        /// Добавляет режим: первый включается в начале, следующие в конце модельного времени формы.
+        /// </summary>
+        public ICommand AddWorkmodeCommand => _addWorkmodeCommand ?? (_addWorkmodeCommand = new RelayCommand(args =>
+        {
+            Schedule.AddWorkmode(new FanWorkmode { StartTime = Schedule.Workmodes.Any() ? _parentVM.UserInputModelEndTimeInSeconds : 0 });
+            RaisePropertyChanged(nameof(Workmodes));
+            DisplayPressureChart();
+        }));
+
+        public ICommand RemoveWorkmodeCommand => _removeWorkmodeCommand ?? (_removeWorkmodeCommand = new RelayCommand(args =>
+        {
+            Schedule.RemoveWorkmode((FanWorkmode)args);
+            RaisePropertyChanged(nameof(Workmodes));
+            DisplayPressureChart();
+        }));
 
         public ICommand DeleteCommand => _deleteCommand ?? (_deleteCommand = new RelayCommand(args => _parentVM.RemoveFanSchedule(this)));
 
