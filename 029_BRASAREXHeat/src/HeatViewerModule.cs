@@ -161,6 +161,7 @@ namespace BRASAREX.Heat
             Kernel.Bind<IShellCommand>().To<LoadRockHeatModelsCommand>();
             Kernel.Bind<IShellCommand>().To<SaveRockHeatModelsCommand>();
             Kernel.Bind<IShellCommand>().To<SaveResultsToSchemeShellCommand>();
+            Kernel.Bind<IShellCommand>().To<SaveEndNodeAirTemperatureShellCommand>();
             Kernel.Bind<IShellCommand>().To<CalculateCurrentHeatModelCommand>();
             // Each constant carries its own index, from 1 to 9, so exactly nine "view N-th model"
             // commands exist. A tenth needs another binding. These instances are shared, not
@@ -289,7 +290,6 @@ namespace BRASAREX.Heat
             Kernel.Bind<IUITextModule>().To<RibEndNodeHeatPropsText>();
             Kernel.Bind<IUITextModule>().To<HeatModelTimeLineText>();
             Kernel.Bind<IUITextModule>().To<GasEmissionPropsText>();
-            Kernel.Bind<IUITextModule>().To<RibWallHeatPropsText>();
             Kernel.Bind<IUITextModule>().To<RibHumidityPropsText>();
             Kernel.Bind<IUITextModule>().To<RibFrostbitePropsText>();
             Kernel.Bind<IUITextModule>().To<RibHeatModelResultsFormText>();
@@ -299,8 +299,6 @@ namespace BRASAREX.Heat
             Kernel.Bind<IUITextModule>().To<CombustionEnginePropsText>();
             Kernel.Bind<IUITextModule>().To<FirePropsText>();
             Kernel.Bind<IUITextModule>().To<HeaterPropsText>();
-            Kernel.Bind<IUITextModule>().To<RockHeatEditorText>();
-            Kernel.Bind<IUITextModule>().To<RockHeatDistributionFormText>();
             Kernel.Bind<IUITextModule>().To<RibbonHeatTabText>();
             Kernel.Bind<IUITextModule>().To<ConveyorBeltPropsText>();
             Kernel.Bind<IUITextModule>().To<HumidityMeasurementPropsText>();
