@@ -50,8 +50,8 @@ namespace BRASAREX
             // Names are numbered from the current count, e.g. with 3 frames the new one is "Area
             // 4"; after a deletion a name can repeat.
             var name = IoC.LanguageIsEnglish ? "Area " : "Участок ";
-            // Any projection other than orthographic is stored as isometric.
-            var projectionType = IoC.Geolocation.ProjectionType == ProjectionTypes.Orthographic ? (int)ProjectionTypes.Orthographic : (int)ProjectionTypes.Isometric;
+            // Any projection other than parallel is stored as oblique.
+            var projectionType = IoC.Geolocation.ProjectionType == ProjectionTypes.Parallel ? (int)ProjectionTypes.Parallel : (int)ProjectionTypes.Oblique;
             double groundRotationAngle = IoC.Geolocation.GroundRotationAngle;
             double oyAngle = IoC.Geolocation.OYAngle;
             double oyDistortion = IoC.Geolocation.OYDistortion;

@@ -609,8 +609,8 @@ namespace BRASAREX
       {
         IoC.Scene.UnsetVisibleArea();
 
-        ProjectionTypes projectionType = newFrame.ProjectionType == (int)Airflow2DProjectionType.I ? ProjectionTypes.Axonometric
-                                                                                                   : ProjectionTypes.Perspective;
+        ProjectionTypes projectionType = newFrame.ProjectionType == (int)ProjectionTypes.Parallel ? ProjectionTypes.Parallel
+                                                                                                   : ProjectionTypes.Oblique;
 
         IoC.MessageMediator.Send(new ApplyProjectionSettingsMessage(projectionType,
                                                                     newFrame.GroundRotationAngle,

@@ -19,6 +19,7 @@ using DragDropEffects = System.Windows.DragDropEffects;
 using MessageBox = System.Windows.MessageBox;
 using UIHelpers = BRASAREX.WelmeRen.Common.UIHelpers;
 using UserControl = System.Windows.Controls.UserControl;
+using BRASAREX.Properties;
 
 namespace BRASAREX
 {

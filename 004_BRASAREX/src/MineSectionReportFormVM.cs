@@ -170,13 +170,13 @@ namespace BRASAREX
                 releaser.ExecuteOnUIThread(() =>
                 {
                     success = ErrorHandler.TryExecuteFileAction(() =>
-                        reportWasCreated = SelectedReport.Report.Generate(dlg.FileName, Section), null);
+                        reportWasCreated = SelectedReport.Report.Generate(dlg.FileName, Section));
                 });
             }
             else
             {
                 success = ErrorHandler.TryExecuteFileAction(() =>
-                    reportWasCreated = SelectedReport.Report.Generate(dlg.FileName, Section), null);
+                    reportWasCreated = SelectedReport.Report.Generate(dlg.FileName, Section));
             }
 
             // Continues only if the action succeeded and Generate returned true.

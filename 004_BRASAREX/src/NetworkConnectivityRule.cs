@@ -88,9 +88,9 @@ namespace BRASAREX
 			if (bMode != null)
 			{
 				bMode.IsEnabled = false;
-				IoC.Scene.Ribs().ForEach(f => f.Render(false));
+				IoC.Scene.Ribs().ToList().ForEach(f => f.Render(false));
 				bMode.IsEnabled = true;
-				IoC.Scene.Ribs().ForEach(f => f.Render(false));
+				IoC.Scene.Ribs().ToList().ForEach(f => f.Render(false));
 			}
 
 			if (args != null)

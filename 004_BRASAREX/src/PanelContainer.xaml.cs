@@ -29,5 +29,11 @@ namespace BRASAREX
         }
 
         #endregion  // Properties
+
+        private void PanelSelected(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.AddedItems.Count == 1 && e.AddedItems[0] is BRASAREX.WelmeRen.Common.IShellPanel panel)
+                ViewModel.SetCurrentPanel(panel.Id);
+        }
     }
 }

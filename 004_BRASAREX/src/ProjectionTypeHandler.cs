@@ -15,11 +15,11 @@ namespace BRASAREX
 		public string SettingValue()
 		{
 			switch (GeolocationService.Default.ProjectionType) {
-				case ProjectionTypes.Local:
+				case ProjectionTypes.Parallel:
 					return "0";
-				case ProjectionTypes.Shaft:
+				case ProjectionTypes.Oblique:
 					return "1";
-				// Projection types other than Local and Shaft are stored as an empty string.
+				// Projection types other than Parallel and Oblique are stored as an empty string.
 				default:
 					return "";
 			}
@@ -30,15 +30,15 @@ namespace BRASAREX
 			if (settingValue == null) {
 				return;
 			}
-			// An empty or unknown stored value falls back to Local. Only null keeps the current
+			// An empty or unknown stored value falls back to Parallel. Only null keeps the current
 			// projection.
-			ProjectionTypes projectionType = ProjectionTypes.Local;
+			ProjectionTypes projectionType = ProjectionTypes.Parallel;
 			switch (settingValue) {
 				case "0":
-					projectionType = ProjectionTypes.Local;
+					projectionType = ProjectionTypes.Parallel;
 					break;
 				case "1":
-					projectionType = ProjectionTypes.Shaft;
+					projectionType = ProjectionTypes.Oblique;
 					break;
 			}
 			GeolocationService.Default.ProjectionType = projectionType;

@@ -29,6 +29,10 @@ namespace BRASAREX
             // Every instance of this tab binds to the same shared view model, so view settings
             // stay consistent wherever it is shown.
             DataContext = RibbonViewTabVM.Default;
+            Header = IoC.Language.Text(RibbonViewTabTextModule.HeaderId);
+            ViewFrames.Header = IoC.Language.Text(RibbonViewTabTextModule.ViewFramesId);
+            View.Header = IoC.Language.Text(RibbonViewTabTextModule.LayersId);
+            RibbonViewTabVM.Default.PopulateViewFrames();
         }
 
         /// <summary>

@@ -28,6 +28,10 @@ namespace BRASAREX
         private void RegisterActivationService()
         {
             IoC.Default.Bind<IActivationService>().ToConstant(ActivationService.Default);
+            // The modules loaded before the service was bound: Initialize those it holds a key for.
+            foreach (var module in IoC.Default.GetModules().OfType<IModuleInfo>()
+                .Where(m => !string.IsNullOrEmpty(ActivationService.Default.ModuleLicenseKey(m.Id))))
+                module.Initialize();
         }
 
         private void RegisterDisplayModelShellCommands()

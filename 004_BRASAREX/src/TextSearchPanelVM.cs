@@ -569,19 +569,19 @@ namespace BRASAREX
       if (_selectedObjectTypeName == "Ribs")
       {
         var indicator = (IRibIndicator)SelectedIndicator;
-        foreach (var rib in scene.Ribs().Where(r => IndicatorValueIsFilterVisible(indicator, indicator.Value(r))).OrderBy(r => r.DisplayName))
+        foreach (var rib in scene.Ribs().Where(r => IndicatorValueIsFilterVisible(indicator, indicator.Value(r) as double?)).OrderBy(r => r.DisplayName))
           _items.Add(new FoundObjectVM(rib));
       }
       else if (_selectedObjectTypeName == "RibItems")
       {
         var indicator = (IRibItemIndicator)SelectedIndicator;
-        foreach (var ribItem in scene.VisibleRibItems().Where(indicator.IsApplicable).Where(i =>  RibItemTypeIsFilterVisible(i)).Where(i => IndicatorValueIsFilterVisible(indicator, indicator.Value(i))).OrderBy(i => i.DisplayName))
+        foreach (var ribItem in scene.VisibleRibItems().Where(indicator.IsApplicable).Where(i =>  RibItemTypeIsFilterVisible(i)).Where(i => IndicatorValueIsFilterVisible(indicator, indicator.Value(i) as double?)).OrderBy(i => i.DisplayName))
           _items.Add(new FoundObjectVM(ribItem));
       }
       else if (_selectedObjectTypeName == "RibEndNodes")
       {
         var indicator = (IRibEndNodeIndicator)SelectedIndicator;  
-        foreach (var ribEndNode in scene.RibEndNodes().Where(n => IndicatorValueIsFilterVisible(indicator, indicator.Value(n))).OrderBy(i => i.DisplayName))
+        foreach (var ribEndNode in scene.RibEndNodes().Where(n => IndicatorValueIsFilterVisible(indicator, indicator.Value(n) as double?)).OrderBy(i => i.DisplayName))
           _items.Add(new FoundObjectVM(ribEndNode));
       }
 

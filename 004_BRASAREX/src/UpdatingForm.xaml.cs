@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using BRASAREX.WelmeRen.Common;
+using InstallerUpdateRallatec.Enums;
 
 namespace BRASAREX
 {
@@ -145,13 +146,13 @@ namespace BRASAREX
                         _tPackageDate.Text = _packageVersion;
                         switch (_packageTypeCode)
                         {
-                            case (int)PackageTypeCode.Stable:
+                            case (int)PackageTypeCodes.Stable:
                                 _tPackageType.Text = IoC.Language.Text(AboutWindowTextModule.StableVersionId);
                                 break;
-                            case (int)PackageTypeCode.Beta:
+                            case (int)PackageTypeCodes.Beta:
                                 _tPackageType.Text = IoC.Language.Text(AboutWindowTextModule.BetaVersionId);
                                 break;
-                            case (int)PackageTypeCode.Alpha:
+                            case (int)PackageTypeCodes.Alpha:
                                 _tPackageType.Text = IoC.Language.Text(AboutWindowTextModule.AlphaVersionId);
                                 break;
                         }

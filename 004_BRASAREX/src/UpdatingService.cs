@@ -7,11 +7,13 @@ using System.Net;
 using System.ServiceModel;
 using BRASAREX.Models;
 using BRASAREX.MI.ProductLicensingServer;
+using InstallerUpdateRallatec.Models;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Common.Annotations;
 using BRASAREX;
 using Newtonsoft.Json;
 using NLog;
+using BRASAREX.Properties;
 
 namespace BRASAREX
 {

@@ -42,7 +42,7 @@ namespace BRASAREX
         /// <summary>
         /// Gets the error message to display
         /// </summary>
-        public string ErrorMessage => Result.Text;
+        public string ErrorMessage => Result.Description;
 
         public ImageSource Icon => null;
         private void Show()

@@ -7,5 +7,9 @@ namespace BRASAREX.WelmeRen.Common
     {
         Parallel,
         Oblique,
+        /// <summary>
+        /// A view frame saved without a projection.
+        /// </summary>
+        None,
     }
 }

@@ -61,7 +61,9 @@ namespace BRASAREX.WelmeRen.Common
         /// <summary> Класс предупреждений </summary>
         Warning,
         /// <summary> Класс пустых ошибок </summary>
-        Empty
+        Empty,
+        /// <summary> Сообщение </summary>
+        Message
     }
 
     /// <summary>
@@ -78,6 +80,10 @@ namespace BRASAREX.WelmeRen.Common
         TypesWorkings,
         /// <summary> Групповое правило проверки на аэромоделирование </summary>
         AirModeling,
+        /// <summary> Правила второй очереди </summary>
+        SecondPriority,
+        /// <summary> Общие настройки схемы </summary>
+        CommonSettings,
     }
 
     /// <summary> Типы правил проверки </summary>
@@ -114,6 +120,23 @@ namespace BRASAREX.WelmeRen.Common
         /// Проверяет сеть на связность
         /// </summary>
         NetworkConnectivity,
+
+        /// <summary> Ошибка </summary>
+        Error,
+        /// <summary> Общее сообщение </summary>
+        General,
+        /// <summary> Предупреждение </summary>
+        Warning,
+        /// <summary> Комментарий </summary>
+        Comment,
+        /// <summary> Зависимость от другого правила </summary>
+        Dependence,
+        /// <summary> Проблема базы данных </summary>
+        DatabaseProblem,
+        /// <summary> Индивидуальный тип не задан </summary>
+        IndividualTypeNotDefined,
+        /// <summary> Неверное положение подсети подачи воздуха </summary>
+        NotCorrectPositionOfVentSupplySubnet,
 
     }
 }

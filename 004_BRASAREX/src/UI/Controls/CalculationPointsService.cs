@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
 using BRASAREX.WelmeRen.Common.Annotations;
 using System.Windows;
 

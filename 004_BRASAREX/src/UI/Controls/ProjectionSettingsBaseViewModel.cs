@@ -1,3 +1,4 @@
+using Root = BRASAREX.WelmeRen.Common;
 using System;
 using System.Windows;
 using System.Windows.Input;

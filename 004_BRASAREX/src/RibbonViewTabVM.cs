@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using BRASAREX.WelmeRen.Common;
+
+namespace BRASAREX
+{
+	/// <summary>
+	/// Вкладка "Вид": сохранённые участки схемы и видимость слоёв
+	/// </summary>
+	internal class RibbonViewTabVM : ViewModelBase
+	{
+		private static RibbonViewTabVM _default;
+		public static RibbonViewTabVM Default
+		{
+			get { return _default ?? (_default = new RibbonViewTabVM()); }
+		}
+
+		/// <summary>
+		/// Участок схемы на ленте и команда его просмотра
+		/// </summary>
+		internal class ViewFrameItem
+		{
+			public IViewFrame ViewFrame { get; set; }
+			public string Name => ViewFrame.Name;
+			public ICommand Command { get; set; }
+		}
+
+		public List<ViewFrameItem> ViewFrames { get; private set; } = new List<ViewFrameItem>();
+
+		public IEnumerable<ILayer> Layers => IoC.Scene?.Layers ?? Enumerable.Empty<ILayer>();
+
+		public void PopulateViewFrames()
+		{
+			ViewFrames = (IoC.Scene?.ViewFrames ?? Enumerable.Empty<IViewFrame>())
+				.Select((f, i) => new ViewFrameItem { ViewFrame = f, Command = new OpenViewFrameCommand(i) }).ToList();
+			RaisePropertyChanged(nameof(ViewFrames));
+		}
+
+		public void UpdateLayersVisibility()
+		{
+			RaisePropertyChanged(nameof(Layers));
+		}
+	}
+}
