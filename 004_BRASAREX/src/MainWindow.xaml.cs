@@ -191,6 +191,7 @@ namespace BRASAREX
 				// after the scene settles.
 				UIHelpers.InvokeOnIdle(() => UpdateContextualTabs(ribbon));
 			};
+			ribbon.SelectedTabChanged += RibbonSelectedTabChanged;
 			_ribbonContainer.Content = ribbon;
 			return ribbon;
 		}

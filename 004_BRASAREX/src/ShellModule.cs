@@ -70,6 +70,9 @@ namespace BRASAREX
             Kernel.Bind<IFileChangeTrackingService>().To<FileChangeTrackingService>().InTransientScope();
             Kernel.Bind<IMeasurementService>().ToConstant(MeasurementService.Default);
 
+            // Поставщик данных из базы данных (013): открытие и сохранение схем в базе
+            Kernel.Bind<IDataProvider>().To<DbDataProvider.DatabaseDataProvider>();
+
             // Режимы отображения схемы
             Kernel.Bind<ISceneDisplayMode>().To<ScenePanningDisplayMode>();
             // ISceneDisplayMode is bound again in the larger group further down. All of these
