@@ -12,6 +12,8 @@ namespace BRASAREX
 		{
 			InitializeComponent();
 			ViewModel = new ModuleActivationFormVM();
+			Title = IoC.Language.Text(ModuleActivationFormTextModule.TitleId);
+			_btnCheckKey.Content = IoC.Language.Text(ModuleActivationFormTextModule.CheckKeyId);
 			// Saved size is applied after InitializeComponent so it overrides any size set in
 			// markup; a failed settings read leaves that size.
 			ErrorHandler.TryReadSettings(delegate
