@@ -19,6 +19,7 @@ using DragDropEffects = System.Windows.DragDropEffects;
 using MessageBox = System.Windows.MessageBox;
 using UIHelpers = BRASAREX.WelmeRen.Common.UIHelpers;
 using UserControl = System.Windows.Controls.UserControl;
+using BRASAREX.Properties;
 
 namespace BRASAREX
 {
@@ -190,6 +191,7 @@ namespace BRASAREX
 				// after the scene settles.
 				UIHelpers.InvokeOnIdle(() => UpdateContextualTabs(ribbon));
 			};
+			ribbon.SelectedTabChanged += RibbonSelectedTabChanged;
 			_ribbonContainer.Content = ribbon;
 			return ribbon;
 		}

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -14,24 +16,19 @@ namespace BRASAREX.WelmeRen.Common
         /// </summary>
         Task<Verifications> VerifyAsync(CancellationToken token = default) => Task.FromResult<Verifications>(null);
 
-        /// <summary> Правило проверки схемы (панель контроля схемы) </summary>
+        /// <summary>
+        /// Rules of the schema-control panel (004): run by Verify when IsNewVerification and chosen in its options.
+        /// </summary>
         bool IsNewVerification => false;
 
-        /// <summary> Идентификатор правила </summary>
-        System.Guid RuleId => System.Guid.Empty;
+        Guid RuleId => Guid.Empty;
 
-        /// <summary> Тип правила </summary>
         VerificationRuleTypes? RuleType => null;
 
-        /// <summary> Группа правила </summary>
         VerificationRuleGroups? RuleGroup => null;
 
-        /// <summary> Проверка по правилам панели проверки схемы </summary>
-        IEnumerable<VerificationResult> Verify() => new VerificationResult[0];
+        IEnumerable<VerificationResult> Verify() => Enumerable.Empty<VerificationResult>();
 
-        /// <summary> Исправляет найденное нарушение </summary>
-        void ExecuteCommand(object args = null)
-        {
-        }
+        void ExecuteCommand(object args = null) { }
     }
 }
