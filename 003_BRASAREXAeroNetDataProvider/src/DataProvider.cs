@@ -212,10 +212,10 @@ namespace BRASAREX.AeroNetDataProvider
                         break;
                     case 1:
                     case 3:
-                        BRASAREX.AirflowProperties.RibProperties.SetRType(rib, AirRCalculationTypes.Assigned);
+                        BRASAREX.AirflowProperties.RibProperties.SetRType(rib, AirRCalculationTypes.BySurvey);
                         break;
                     case 2:
-                        BRASAREX.AirflowProperties.RibProperties.SetRType(rib, AirRCalculationTypes.Closed);
+                        BRASAREX.AirflowProperties.RibProperties.SetRType(rib, AirRCalculationTypes.UserDefined);
                         break;
                 }
                 // NaN marks a resistance absent from the file; the default is then kept.

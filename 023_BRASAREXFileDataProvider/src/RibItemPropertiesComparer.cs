@@ -52,7 +52,7 @@ namespace BRASAREX.FileDataProvider
             var createdRibItem = new RibItem
             {
                 RibSegmentOffset = ribItem.RibSegmentOffset,
-                AuraColor = isDeleted ? HighlightModes.Remove : HighlightModes.Added,
+                AuraColor = isDeleted ? HighlightModes.Deleted : HighlightModes.Added,
                 ToolTipInfo = isDeleted ? ToolTipDeleted : ToolTipAdded,
                 ItemCode = ribItem.ItemCode
             };
@@ -77,20 +77,19 @@ namespace BRASAREX.FileDataProvider
             var fanType = FanProperties.FanType(ribItem);
             var fieldsToCompare = new List<ComparedFields>()
             {
-                ComparedFields.Fans,
-                ComparedFields.FanPower
+                ComparedFields.FanType,
+                ComparedFields.FanTemplate
             };
             // Type-specific fields are compared only when both sides have the same fan type. A
             // change in type is therefore reported only through the common fields.
-            if (oldFanType == FanTypes.Velocity && fanType == FanTypes.Velocity)
+            if (oldFanType == FanTypes.PressureCurve && fanType == FanTypes.PressureCurve)
             {
-                fieldsToCompare.Add(ComparedFields.FanDepression);
-                fieldsToCompare.Add(ComparedFields.FanDiameter);
-                fieldsToCompare.Add(ComparedFields.FanFlowRate);
+                fieldsToCompare.Add(ComparedFields.FanCurves);
+                fieldsToCompare.Add(ComparedFields.FanSpeed);
             }
-            if (oldFanType == FanTypes.Simple && fanType == FanTypes.Simple)
+            if (oldFanType == FanTypes.FixedPressure && fanType == FanTypes.FixedPressure)
             {
-                fieldsToCompare.Add(ComparedFields.SimpleFansRotation);
+                fieldsToCompare.Add(ComparedFields.FanPressure);
             }
             return CompareService.Compare(oldRibItem, ribItem, fieldsToCompare.ToArray()).Message;
         }
@@ -101,13 +100,13 @@ namespace BRASAREX.FileDataProvider
             var sealType = BulkheadProperties.RCalculationType(ribItem);
             var fieldsToCompare = new List<ComparedFields>
             {
-                ComparedFields.Template,
-                ComparedFields.ExternalTemperature
+                ComparedFields.RType,
+                ComparedFields.BulkheadR
             };
-            // Leakage is compared only when both seals use the leakage-based calculation.
-            if (oldSealType == AirRCalculationTypes.ByvalueOfAirLeakageS && sealType == AirRCalculationTypes.ByvalueOfAirLeakageS)
+            // Permeability is compared only when both seals use the design calculation.
+            if (oldSealType == AirRCalculationTypes.ByDesign && sealType == AirRCalculationTypes.ByDesign)
             {
-                fieldsToCompare.Add(ComparedFields.Leakage);
+                fieldsToCompare.Add(ComparedFields.AirPermeability);
             }
             return CompareService.Compare(oldRibItem, ribItem, fieldsToCompare.ToArray()).Message;
         }
@@ -118,14 +117,14 @@ namespace BRASAREX.FileDataProvider
             var sealType = BulkheadProperties.RCalculationType(ribItem);
             var fieldsToCompare = new List<ComparedFields>()
             {
-                ComparedFields.Template,
-                ComparedFields.ExternalTemperature
+                ComparedFields.RType,
+                ComparedFields.BulkheadR
             };
-            // The window area is compared only when both sides use the leakage-based resistance
+            // The window area is compared only when both sides use the design resistance
             // calculation.
-            if (oldSealType == AirRCalculationTypes.ByvalueOfAirLeakageS && sealType == AirRCalculationTypes.ByvalueOfAirLeakageS)
+            if (oldSealType == AirRCalculationTypes.ByDesign && sealType == AirRCalculationTypes.ByDesign)
             {
-                fieldsToCompare.Add(ComparedFields.WindowArea);
+                fieldsToCompare.Add(ComparedFields.VentWindowArea);
             }
             return CompareService.Compare(oldRibItem, ribItem, fieldsToCompare.ToArray()).Message;
         }

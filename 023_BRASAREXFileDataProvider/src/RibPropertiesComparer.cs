@@ -22,6 +22,27 @@ namespace BRASAREX.FileDataProvider
             }
         }
 
+        public string CompareProperties(IVisualObject oldObject, IVisualObject newObject)
+        {
+            if (oldObject is not IRib oldRib)
+            {
+                throw new ArgumentNullException(nameof(oldRib));
+            }
+
+            if (newObject is not IRib rib)
+            {
+                throw new ArgumentNullException(nameof(rib));
+            }
+
+            return CompareService.Compare(oldRib, rib, new[]
+            {
+                ComparedFields.Name, ComparedFields.Number, ComparedFields.Layer, ComparedFields.Type,
+                ComparedFields.RType, ComparedFields.Resistance, ComparedFields.Length, ComparedFields.Perimeter,
+                ComparedFields.CrossSectionArea, ComparedFields.FrictionFactor, ComparedFields.HasPlumbing,
+                ComparedFields.HasDuctwork
+            }).Message;
+        }
+
         public Guid AddNew(IVisualObject newObject, bool isDeleted = false)
         {
             // Any object that is not an IRib is rejected with ArgumentNullException naming rib,
@@ -50,7 +71,7 @@ namespace BRASAREX.FileDataProvider
             var createdRib = new Rib
             {
                 Id = rib.Id,
-                AuraColor = isDeleted ? HighlightModes.Remove : HighlightModes.Added,
+                AuraColor = isDeleted ? HighlightModes.Deleted : HighlightModes.Added,
                 ToolTipInfo = isDeleted ? ToolTipDeleted : ToolTipAdded,
                 FromNode = fromNode,
                 ToNode = toNode

@@ -48,7 +48,7 @@ namespace BRASAREX.FileDataProvider
         private static ProjectionTypes GetProjectionType(List<SchemaOptionDto> options, string name)
         {
             // A missing option or any value other than "1" falls back to VerticalToNorthAngle.
-            return options.Find(o => o.Name == name)?.Value == "1" ? ProjectionTypes.GeodesicInHorizontalPlain : ProjectionTypes.VerticalToNorthAngle;
+            return options.Find(o => o.Name == name)?.Value == "1" ? ProjectionTypes.Oblique : ProjectionTypes.Parallel;
         }
 
         private static double GetDoubleOption(List<SchemaOptionDto> options, string name)
@@ -126,7 +126,7 @@ namespace BRASAREX.FileDataProvider
                     // later removal.
                     if (!isOriginal)
                     {
-                        originalRib.AuraColor = HighlightModes.Remove;
+                        originalRib.AuraColor = HighlightModes.Deleted;
                         originalRib.ToolTipInfo = comparer.ToolTipDeleted;
                     }
                     else
@@ -194,7 +194,7 @@ namespace BRASAREX.FileDataProvider
                 {
                     if (!isOriginal)
                     {
-                        originalRibItem.AuraColor = HighlightModes.Remove;
+                        originalRibItem.AuraColor = HighlightModes.Deleted;
                         originalRibItem.ToolTipInfo = comparer.ToolTipDeleted;
                     }
                     else

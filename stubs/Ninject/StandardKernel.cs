@@ -64,6 +64,11 @@ namespace Ninject
             return BindingsOf(typeof(T)).Select(b => (T)b.Activate(this, new ConstructorArgument[0])).ToList();
         }
 
+        public IEnumerable<object> GetAll(Type service)
+        {
+            return BindingsOf(service).Select(b => b.Activate(this, new ConstructorArgument[0])).ToList();
+        }
+
         /// <summary>Loads every module of the assemblies that can be created without arguments.</summary>
         public void Load(IEnumerable<Assembly> assemblies)
         {

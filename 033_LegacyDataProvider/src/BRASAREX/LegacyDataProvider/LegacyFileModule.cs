@@ -33,6 +33,8 @@ namespace BRASAREX.LegacyDataProvider
       Kernel.Bind<IDataProvider>().To<LegacyDataProvider>();
       Kernel.Bind<IFileDataProvider>().To<LegacyDataProvider>();
       Kernel.Bind<IFileDropHandler>().To<FileDropHandler>().InSingletonScope();
+      Kernel.Bind<IMenuItem>().To<OpenSchemaFromPlaFileMenuItem>();
+      Kernel.Bind<IShellCommand>().To<OpenSchemaFromPlaFileCommand>();
     }
   }
 }
