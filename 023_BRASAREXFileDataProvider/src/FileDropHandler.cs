@@ -18,9 +18,9 @@ namespace BRASAREX.FileDataProvider
             if (fileName == null)
                 throw new ArgumentNullException("fileName");
 
-            // The false flag opens the file in place of the current schema; the add path passes
-            // true.
-            IoC.Shell.OpenExternalSchemeFile(fileName, false);
+            // The shell picks the provider by the extension, so a dropped file opens in place of the
+            // current schema whichever provider (database, .pla) holds it.
+            IoC.Shell.OpenSchemaFromFile(fileName);
         }
     }
 }
