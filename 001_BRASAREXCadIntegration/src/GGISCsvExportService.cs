@@ -215,7 +215,7 @@ namespace BRASAREX.CadIntegration
             // segment.
             var offset = ribItem.RibSegmentOffset;
             var middlePoint =
-                GeometryExtensions.CalculateMiddlePoint(fromLoc, toLoc, offset);
+                fromLoc.ExtendSegment(toLoc, offset);
             var fromElev = segment.FromNode.Elevation;
             var toElev = segment.ToNode.Elevation;
             // The relative offset is a fraction of the segment. For example, 0.25 on a segment

@@ -101,7 +101,7 @@ namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 						_rows.Add(items);
 					}
 				}
-			}, null);
+			});
 		}
 
 		private List<string[]> _rows = new List<string[]>();
