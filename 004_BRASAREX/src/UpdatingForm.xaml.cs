@@ -19,7 +19,7 @@ namespace BRASAREX
 
         /// <summary>
         /// Background poller that pushes progress, elapsed time and size to the window once a
-        /// second until aborted.
+        /// second until StopUpdating.
         /// </summary>
         private Thread _updateThread;
 
@@ -114,11 +114,11 @@ namespace BRASAREX
 
         /// <summary>
         /// Runs on its own thread and touches controls only through the dispatcher; it returns once
-        /// the application is gone, otherwise it ends only when aborted.
+        /// the application is gone, otherwise it ends when StopUpdating drops it.
         /// </summary>
         private void UpdateStatus()
         {
-            while (true)
+            while (_updateThread == Thread.CurrentThread)
             {
                 if (Application.Current == null)
                 {
@@ -165,11 +165,8 @@ namespace BRASAREX
 
         private void StopUpdating()
         {
-            // Safe to call more than once: a finished or never-started thread is left alone.
-            if ((_updateThread != null) && (_updateThread.IsAlive))
-            {
-                _updateThread.Abort();
-            }
+            // The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+            _updateThread = null;
         }
 
         private void BtCancelClick(object sender, RoutedEventArgs e)

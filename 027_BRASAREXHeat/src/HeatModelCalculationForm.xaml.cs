@@ -115,7 +115,7 @@ namespace BRASAREX.Heat
         /// </summary>
         private void UpdateStatus()
         {
-            while (true)
+            while (_updateThread == Thread.CurrentThread)
             {
                 Application.Current.Dispatcher.BeginInvoke(
                     new Action(() =>
@@ -155,10 +155,8 @@ namespace BRASAREX.Heat
         /// </summary>
         private void StopUpdating()
         {
-            if (_updateThread != null && _updateThread.IsAlive)
-            { 
-                _updateThread.Abort();
-            }
+            // The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+            _updateThread = null;
         }
         
         private void BtCancelClick(object sender, RoutedEventArgs e)

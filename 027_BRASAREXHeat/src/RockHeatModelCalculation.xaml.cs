@@ -91,7 +91,7 @@ namespace BRASAREX.Heat
         /// </summary>
         private void UpdateStatus()
         {
-            while (true)
+            while (_updateThread == Thread.CurrentThread)
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -115,10 +115,8 @@ namespace BRASAREX.Heat
         /// </summary>
         private void StopUpdating()
         {
-            if (_updateThread != null && _updateThread.IsAlive)
-            { 
-                _updateThread.Abort();
-            }
+            // The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+            _updateThread = null;
         }
 
         /// <summary>

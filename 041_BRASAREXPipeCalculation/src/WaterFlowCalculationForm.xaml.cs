@@ -116,7 +116,7 @@ namespace BRASAREX.PipeCalculation
 		/// </summary>
 		private void UpdateStatus()
 		{
-			while (true)
+			while (this._updateThread == Thread.CurrentThread)
 			{
 				// Controls are touched only through the dispatcher, because this loop runs off the
 				// UI thread.
@@ -140,10 +140,8 @@ namespace BRASAREX.PipeCalculation
 		/// </summary>
 		private void StopUpdating()
 		{
-			if (this._updateThread != null && this._updateThread.IsAlive)
-			{
-				this._updateThread.Abort();
-			}
+			// The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+			this._updateThread = null;
 		}
 
 		/// <summary>
