@@ -81,5 +81,38 @@ namespace BRASAREX.Tests.Dxf
             Read(Source.Substring(0, Source.Length - "0\nEOF".Length), out var okWithoutEof);
             Assert.False(okWithoutEof);
         }
+
+        [Fact]
+        public void HeaderTablesAndTextAreWrittenSoTheDocumentReadsBack()
+        {
+            // The sections the schema export writes: header, layer table, then entities with a text.
+            var header = new DxfHeader();
+            var version = new DxfHeaderVariable { Name = "$ACADVER" };
+            version.AddValue(new DxfValue { Code = 1, Value = "AC1009" });
+            header.AddVariable(version);
+            var tables = new DxfTables();
+            tables.AddTable(new DxfTable
+            {
+                LayerBlockHeaderContent = new LayerBlock { Id = "1", IsHeaderBlock = true, BlockCountElements = 1 },
+                LayerBlockContents = { new LayerBlock { Id = "2", ColorIndex = 8, LineTypeName = "Continuous", LayerName = "Ribs" } }
+            });
+            var entities = new DxfEntities();
+            entities.AddEntity(new DxfText { Id = "3", Layer = "Ribs", X = 1.5, Height = 2, RotationAngle = -90, Value = "0" });
+            entities.AddEntity(new DxfLine { Id = "4", Layer = "Ribs", ToX = 10 });
+            var document = new DxfDocument();
+            document.AddSection(new DxfSection { Content = header });
+            document.AddSection(new DxfSection { Content = tables });
+            document.AddSection(new DxfSection { Content = entities });
+
+            var written = Write(document).Replace("\r\n", "\n");
+            Assert.StartsWith("0\nSECTION\n2\nHEADER\n9\n$ACADVER\n1\nAC1009\n0\nENDSEC\n0\nSECTION\n2\nTABLES\n0\nTABLE\n2\nLAYER\n", written);
+            Assert.Contains("0\nTEXT\n5\n3\n8\nRibs\n10\n1.5\n20\n0\n30\n0\n40\n2\n1\n0\n50\n-90\n", written);
+
+            var again = Read(written, out var ok);
+            Assert.True(ok);
+            Assert.Equal(3, again.Sections.Count);
+            var line = again.Sections.Select(s => s.Content).OfType<DxfEntities>().Single().Entities.OfType<DxfLine>().Single();
+            Assert.Equal(("4", 10.0), (line.Id, line.ToX));
+        }
     }
 }
