@@ -5,7 +5,7 @@ using BRASAREX.WelmeRen.Common;
 namespace BRASAREX.CadIntegration
 {
 // ReSharper disable InconsistentNaming
-    internal class ImportFromCsvFormText : IUITextModule
+    internal class ConversionCsvFormText : IUITextModule
     {
         /// <summary>
         /// These Guids identify each text across languages. Changing one breaks every lookup that
