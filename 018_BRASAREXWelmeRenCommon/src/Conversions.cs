@@ -137,5 +137,10 @@ namespace BRASAREX.WelmeRen.Common
 		public static double FromRadiansToDegrees(this double radians) => radians * 180 / Math.PI;
 
 		public static double FromDegreesToRadians(this double degrees) => degrees * Math.PI / 180;
+
+		/// <summary>
+		/// Reads back the int that GuidFromInt wrote into the first four bytes.
+		/// </summary>
+		public static int ToInt(this Guid value) => BitConverter.ToInt32(value.ToByteArray(), 0);
 	}
 }

@@ -43,7 +43,7 @@ namespace BRASAREX.IndustrialControlSystem
                 {
                     // The calculation type is switched to user-defined first, so the resistance
                     // set next is the one the door uses.
-                    BulkheadProperties.SetRCalculationType(door, AirRCalculationTypes.UserDefinedR);
+                    BulkheadProperties.SetRCalculationType(door, AirRCalculationTypes.UserDefined);
                     BulkheadProperties.SetBulkheadUserDefinedR(door, resistance);
                 });
                 RaisePropertyChanged("DoorAngle");

@@ -126,7 +126,7 @@ namespace BRASAREX.IndustrialControlSystem
             return IoC.Scene.RibItems()
                 .Where(i => i.Template.HasPropertyEnabled(RibItemTemplateBase.IsFanProperty))
                 .Where(v => !v.Template.HasPropertyEnabled(RibItemTemplateBase.IsBoosterFanProperty))
-                .Where(v => FanProperties.FanType(v) == FanTypes.AirRecirculationFan)
+                .Where(v => FanProperties.FanType(v) == FanTypes.PressureCurve)
                 .ToList();
         }
 
@@ -139,7 +139,7 @@ namespace BRASAREX.IndustrialControlSystem
             return IoC.Scene.RibItems()
                 .Where(i => i.Template.HasPropertyEnabled(RibItemTemplateBase.IsFanProperty))
                 .Where(v => v.Template.HasPropertyEnabled(RibItemTemplateBase.IsBoosterFanProperty))
-                .Where(v => FanProperties.FanType(v) == FanTypes.AirRecirculationFan)
+                .Where(v => FanProperties.FanType(v) == FanTypes.PressureCurve)
                 .ToList();
         }
 

@@ -24,6 +24,7 @@ namespace BRASAREX.IndustrialControlSystem
             // The property page is bound as one shared instance created here at initialization.
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new DoorProps());
             Kernel.Bind<IShellCommand>().To<OpenIcsModelingFormCommand>();
+            Kernel.Bind<IExtraUIElement>().To<IcsRibbonGroup>().InSingletonScope();
             // A single delete handler instance serves the whole kernel.
             Kernel.Bind<IVisualObjectDeleteHandler>().To<VentDoorDeleteHandler>().InSingletonScope();
         }
