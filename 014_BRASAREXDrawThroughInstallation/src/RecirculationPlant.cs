@@ -138,7 +138,7 @@ namespace BRASAREX.DrawThroughInstallation
             get
             {
                 var imageSource =
-                    UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/a41.png");
+                    UIHelpers.CreateImageSource(@"pack://application:,,,/BRASAREX;component/Images/a41.png");
                 return imageSource;
             }
         }
