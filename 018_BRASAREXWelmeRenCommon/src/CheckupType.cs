@@ -20,6 +20,7 @@ namespace BRASAREX.WelmeRen.Common
         Calculation,
         Required,
         Recommended,
-        Local
+        Local,
+        MaintenanceChecks
     }
 }

@@ -50,7 +50,7 @@ namespace BRASAREX.VentSurvey
 			SaveBulkheadParams();
 
 			// Switching to value-based calculation makes the bulkhead use the parameter set below.
-			BulkheadProperties.SetRCalculationType(Bulkhead, AirflowProperties.AirRCalculationTypes.Value);
+			BulkheadProperties.SetRCalculationType(Bulkhead, AirflowProperties.AirRCalculationTypes.UserDefined);
 			// Seals get a user-defined permeability; other bulkheads get a vent window area. Only
 			// one of the two is written.
 			if (Bulkhead.Template.HasPropertyEnabled(BRASAREX.WelmeRen.Common.RibItemTemplateBase.IsSealProperty))

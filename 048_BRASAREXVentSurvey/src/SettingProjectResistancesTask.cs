@@ -14,7 +14,7 @@ namespace BRASAREX.VentSurvey
             
             // All per-airway commands go into one container so that executing and registering it
             // makes one history entry rather than one per airway.
-            var containerCommand = new ContainerCommand(null);
+            var containerCommand = new ContainerCommand((string)null);
             
             var ribs = scene.Ribs().ToList();
             

@@ -30,7 +30,7 @@ namespace BRASAREX.VentSurvey
         /// Hidden rather than Collapsed keeps the unused input's layout space, so the form does not
         /// shift when the type changes.
         /// </summary>
-        public Visibility VisibilityPercentValue => SelectedType == InaccuracyTypes.Percent
+        public Visibility VisibilityPercentValue => SelectedType == InaccuracyTypes.Relative
                                                     ? Visibility.Visible
                                                     : Visibility.Hidden;
         
@@ -50,7 +50,7 @@ namespace BRASAREX.VentSurvey
             // must change together.
             WrongQPercent        = VentSurveyOptions.Default.WrongQPercent * 100;
             WrongQAbsolute       = VentSurveyOptions.Default.WrongQAbsolute;
-            SelectedType         = VentSurveyOptions.Default.WrongQIsAbsolute ? InaccuracyTypes.Absolute : InaccuracyTypes.Percent;
+            SelectedType         = VentSurveyOptions.Default.WrongQIsAbsolute ? InaccuracyTypes.Absolute : InaccuracyTypes.Relative;
             IgnoreRibsDirections = VentSurveyOptions.Default.IgnoreRibsDirections;
 
             // The plain auto-properties above raise no notifications, so bound controls see the
