@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Fluent;
-using Xceed.Wpf.Toolkit.PropertyGrid.Editors;
 
 using BRASAREX.WelmeRen.Common;
 

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using BRASAREX.AirflowProperties;
 using BRASAREX.WelmeRen.Common.Annotations;
+using NotNullAttribute = BRASAREX.WelmeRen.Common.Annotations.NotNullAttribute;
 
 namespace BRASAREX.EmergencyPlan
 {

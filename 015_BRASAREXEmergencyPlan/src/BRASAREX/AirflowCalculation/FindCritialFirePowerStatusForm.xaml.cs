@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Common.Annotations;
+using NotNullAttribute = BRASAREX.WelmeRen.Common.Annotations.NotNullAttribute;
 
 namespace BRASAREX.AirflowCalculation
 {
