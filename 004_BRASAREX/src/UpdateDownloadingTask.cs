@@ -64,19 +64,21 @@ namespace BRASAREX
 					ErrorMessage = e.Message;
 				}
 
-				if (afterAction != null)
+				// A cancelled download (no longer the current download thread) reports nothing.
+				if (afterAction != null && _downloadThread == Thread.CurrentThread)
 					Application.Current.Dispatcher.BeginInvoke(new Action(() => afterAction(DownloadWasFinished)));
 
 				IsDownloading = false;
 			});
 
+			_downloadThread.IsBackground = true;
 			_downloadThread.Start();
 		}
 
 		public void CancelDownloading()
 		{
-			if (_downloadThread != null && _downloadThread.IsAlive)
-				_downloadThread.Abort();
+			// The thread runs out in the background and reports nothing (Thread.Abort throws on this runtime).
+			_downloadThread = null;
 		}
 
 		#endregion

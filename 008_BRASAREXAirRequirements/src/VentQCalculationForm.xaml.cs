@@ -72,12 +72,12 @@ namespace BRASAREX.AirRequirements
 		}
 
 		/// <summary>
-		/// Runs until aborted, posting a UI refresh each second; Task is read inside the posted
+		/// Runs until StopUpdating drops the thread, posting a UI refresh each second; Task is read inside the posted
 		/// action, on the UI thread.
 		/// </summary>
 		private void UpdateStatus()
 		{
-			while (true)
+			while (_updateThread == Thread.CurrentThread)
 			{
 				Application.Current.Dispatcher.BeginInvoke(new Action(() =>
 				{
@@ -95,8 +95,8 @@ namespace BRASAREX.AirRequirements
 
 		private void StopUpdating()
 		{
-			if (_updateThread != null && _updateThread.IsAlive)
-				_updateThread.Abort();
+			// The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+			_updateThread = null;
 		}
 
 		private void BtCancelClick(object sender, RoutedEventArgs e)

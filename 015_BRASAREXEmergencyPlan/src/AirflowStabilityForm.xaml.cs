@@ -66,8 +66,8 @@ namespace BRASAREX.EmergencyPlan
 		
 		private void UpdateStatus()
 		{
-			// Only the elapsed time is shown; the loop ends only on Abort.
-			while (true)
+			// Only the elapsed time is shown; the loop ends when StopUpdating drops the thread.
+			while (this._updateThread == System.Threading.Thread.CurrentThread)
 			{
 				Application.Current.Dispatcher.BeginInvoke(new Action(delegate()
 				{
@@ -79,11 +79,8 @@ namespace BRASAREX.EmergencyPlan
 		
 		private void StopUpdating()
 		{
-			System.Threading.Thread updateThread = this._updateThread;
-			if (updateThread != null && updateThread.IsAlive)
-			{
-				this._updateThread.Abort();
-			}
+			// The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+			this._updateThread = null;
 		}
 		
 		private void FinishCalculationWithError(string errorMessage)

@@ -64,9 +64,9 @@ namespace BRASAREX.EmergencyPlan
 		
 		private void UpdateStatus()
 		{
-			// Runs until aborted; each pass queues one refresh of elapsed time and of the
+			// Runs until StopUpdating drops the thread; each pass queues one refresh of elapsed time and of the
 			// explosion and path counters.
-			while (true)
+			while (this._updateThread == System.Threading.Thread.CurrentThread)
 			{
 				Application.Current.Dispatcher.BeginInvoke(new Action(delegate()
 				{
@@ -81,11 +81,8 @@ namespace BRASAREX.EmergencyPlan
 		
 		private void StopUpdating()
 		{
-			System.Threading.Thread updateThread = this._updateThread;
-			if (updateThread != null && updateThread.IsAlive)
-			{
-				this._updateThread.Abort();
-			}
+			// The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+			this._updateThread = null;
 		}
 		
 		private void FinishCalculationWithError(string errorMessage)

@@ -56,8 +56,8 @@ namespace BRASAREX.EmergencyPlan
 		
 		private void UpdateStatus()
 		{
-			// The loop never ends by itself; only the Abort in StopUpdating stops it.
-			while (true)
+			// The loop runs until StopUpdating drops the thread.
+			while (this._updateThread == System.Threading.Thread.CurrentThread)
 			{
 				Application.Current.Dispatcher.BeginInvoke(new Action(delegate()
 				{
@@ -73,11 +73,8 @@ namespace BRASAREX.EmergencyPlan
 		
 		private void StopUpdating()
 		{
-			System.Threading.Thread updateThread = this._updateThread;
-			if (updateThread != null && updateThread.IsAlive)
-			{
-				this._updateThread.Abort();
-			}
+			// The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+			this._updateThread = null;
 		}
 		
 		private void FinishCalculationWithError(string errorMessage)

@@ -66,9 +66,9 @@ namespace BRASAREX.EmergencyPlan
 		
 		private void UpdateStatus()
 		{
-			// Aborted only by StopUpdating; until then the elapsed time and emission count refresh
+			// Runs until StopUpdating drops the thread; until then the elapsed time and emission count refresh
 			// every second.
-			while (true)
+			while (this._updateThread == System.Threading.Thread.CurrentThread)
 			{
 				Application.Current.Dispatcher.BeginInvoke(new Action(delegate()
 				{
@@ -81,11 +81,8 @@ namespace BRASAREX.EmergencyPlan
 		
 		private void StopUpdating()
 		{
-			System.Threading.Thread updateThread = this._updateThread;
-			if (updateThread != null && updateThread.IsAlive)
-			{
-				this._updateThread.Abort();
-			}
+			// The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+			this._updateThread = null;
 		}
 		
 		private void FinishCalculationWithError(string errorMessage)

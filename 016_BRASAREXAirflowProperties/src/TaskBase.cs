@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Windows;
 
@@ -23,6 +24,8 @@ namespace BRASAREX.AirflowProperties
 
         protected Thread CalculationThread;
 
+        private static readonly HashSet<Thread> CancelledThreads = new HashSet<Thread>();
+
         public bool SeparateCalculationThread { get; set; }
 
         public bool SaveResultsAfterCalculation { get; set; }
@@ -36,8 +39,19 @@ namespace BRASAREX.AirflowProperties
             if (SeparateCalculationThread)
             {
                 CalculationThread = new Thread(() => { 
-                    action();
-                });
+                    try
+                    {
+                        action();
+                    }
+                    catch (OperationCanceledException)
+                    {
+                        // Cancelled: the thread stopped at its next hand-over to the UI thread.
+                    }
+                    finally
+                    {
+                        lock (CancelledThreads) { CancelledThreads.Remove(Thread.CurrentThread); }
+                    }
+                }) { IsBackground = true };
                 CalculationThread.Start();                
             }
             else
@@ -48,6 +62,10 @@ namespace BRASAREX.AirflowProperties
         
         public static void DoActionOnUiThread(Action action)
         {
+            lock (CancelledThreads)
+            {
+                if (CancelledThreads.Contains(Thread.CurrentThread)) { throw new OperationCanceledException(); }
+            }
             if (Application.Current?.Dispatcher != null)
             {
                 // Waits on the dispatcher operation, so calling from a worker blocks until the UI
@@ -71,7 +89,8 @@ namespace BRASAREX.AirflowProperties
             // read it and stop.
             CalculationIsCancelled = true;
             if (CalculationThread == null || !CalculationThread.IsAlive) { return; }
-            CalculationThread.Abort();
+            // Thread.Abort throws on this runtime: the thread stops at its next hand-over to the UI thread.
+            lock (CancelledThreads) { CancelledThreads.Add(CalculationThread); }
         }
     }
 }

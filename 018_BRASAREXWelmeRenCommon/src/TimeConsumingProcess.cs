@@ -88,7 +88,9 @@ namespace BRASAREX.WelmeRen.Common
 			_controlThread = new Thread(() => CheckOperationStatus(allowOperationCancel, owner));
 			_controlThread.Start();
 
-			_operationThread = new Thread(() => DoOperation(mainOperation));
+			// A cancelled operation runs out in the background and its result is dropped (Thread.Abort
+			// throws on this runtime).
+			_operationThread = new Thread(() => DoOperation(mainOperation)) { IsBackground = true };
 			_operationThread.Start();
 
 			// Keeps the UI responsive while it waits; completion is noticed up to 500 ms late.
@@ -167,10 +169,6 @@ namespace BRASAREX.WelmeRen.Common
 					_operationIsCancelled = OperationWaitingForm.Default.OperationWasCancelled;
 				}
 
-				if (_operationIsCancelled && _operationThread != null && _operationThread.IsAlive)
-				{
-					_operationThread.Abort();					
-				}
 			}
 
 			DoActionOnUIThread(() => waitingForm.Hide());

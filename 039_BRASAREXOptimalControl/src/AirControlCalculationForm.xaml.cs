@@ -86,15 +86,15 @@ namespace BRASAREX.OptimalControl
         {
             _calculationStartTime = DateTime.Now;
 
-            // A separate thread polls the task, because the loop below never ends on its own and
-            // only Abort stops it.
+            // A separate thread polls the task, because the loop below runs until
+            // StopUpdating drops it.
             _updateThread = new Thread(UpdateStatus);
             _updateThread.Start();
         }
 
         private void UpdateStatus()
         {
-            while (true)
+            while (_updateThread == Thread.CurrentThread)
             {
                 // Control properties must be set on the UI thread, so each refresh is queued to
                 // the dispatcher.
@@ -120,10 +120,8 @@ namespace BRASAREX.OptimalControl
 
         private void StopUpdating()
         {
-            // Safe to call repeatedly: a thread that was never started or has already ended is
-            // skipped.
-            if ((_updateThread != null) && (_updateThread.IsAlive))
-                _updateThread.Abort();
+            // The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+            _updateThread = null;
         }
 
         private void BtCancelClick(object sender, RoutedEventArgs e)

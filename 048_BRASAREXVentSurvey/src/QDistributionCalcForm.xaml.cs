@@ -93,8 +93,8 @@ internal partial class QDistributionCalcForm
     /// </summary>
     private void UpdateStatus()
     {
-        // The loop never exits on its own, so it ends only when StopUpdating aborts the thread.
-        while (true)
+        // The loop ends when StopUpdating drops the thread.
+        while (_updateThread == Thread.CurrentThread)
         {
             // The text blocks belong to the UI thread, so every update is marshalled through the
             // dispatcher.
@@ -119,14 +119,8 @@ internal partial class QDistributionCalcForm
     /// </summary>
     private void StopUpdating()
     {
-        // The null check covers a call made before StartUpdating ever ran.
-        if (_updateThread != null)
-        {
-            if (_updateThread.IsAlive)
-            {
-                _updateThread.Abort();
-            }
-        }
+        // The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+        _updateThread = null;
     }
 
     private void BtCancelClick(object sender, RoutedEventArgs e)

@@ -77,9 +77,9 @@ namespace BRASAREX.VentSurvey
 
         void UpdateStatus()
         {
-            // Loops until aborted by StopUpdating; every pass queues a UI update through the
+            // Loops until StopUpdating drops the thread; every pass queues a UI update through the
             // dispatcher because the form's controls belong to the UI thread.
-            while (true)
+            while (_updateThread == Thread.CurrentThread)
             {
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -101,10 +101,8 @@ namespace BRASAREX.VentSurvey
 
         void StopUpdating()
         {
-            // Called from both the result callback and the cancel button, so it checks that the
-            // thread still exists and is alive.
-            if (_updateThread != null && _updateThread.IsAlive)
-                _updateThread.Abort();
+            // The status loop ends once it is no longer the current update thread (Thread.Abort throws on this runtime).
+            _updateThread = null;
         }
 
         #region Events
