@@ -145,7 +145,8 @@ namespace BRASAREX
 
             // For this report a sub-window is shown first, and a null result cancels before the
             // file dialog opens.
-            if (SelectedReport.Report.DisplayName.Equals("Паспорт проветривания", StringComparison.InvariantCultureIgnoreCase) &&
+            if ((SelectedReport.Report.DisplayName.Equals("Паспорт проветривания", StringComparison.InvariantCultureIgnoreCase) ||
+                 SelectedReport.Report.DisplayName.Equals("Airing passports", StringComparison.InvariantCultureIgnoreCase)) &&
                 SelectedReport.Report.ShowSubWindow() == null)
             {
                 return;
@@ -192,7 +193,7 @@ namespace BRASAREX
                 var message = IoC.LanguageIsEnglish ? "Open the generated file?" : "Открыть сгенерированный файл?";
                 if (IoC.MessageBox.ShowAskMessage(message) == MessageBoxResult.Yes) {
                     // Opens the file with the program the shell associates with it.
-                    Process.Start (dlg.FileName);
+                    Process.Start (new ProcessStartInfo (dlg.FileName) { UseShellExecute = true });
                 }
             }
         }
