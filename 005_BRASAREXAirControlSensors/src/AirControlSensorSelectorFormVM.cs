@@ -195,7 +195,7 @@ namespace BRASAREX.AirControlSensors
                             .OrderBy(s => s.Id)
                             .Select(s => new AirControlSensorVM(s)));
                 }
-            }, null);
+            });
 
             if (selectedSensorId != null)
                 SelectedSensor = _sensors

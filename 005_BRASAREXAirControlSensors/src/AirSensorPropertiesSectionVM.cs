@@ -144,7 +144,7 @@ namespace BRASAREX.AirControlSensors
                     .AirControlMeasurements(sensor.Id, MaxMeasurementCount)
                     .OrderByDescending(m => m.Date)
                     .Select(m => new AirSensorMeasurementVM(m)));
-            }, null);
+            });
         }
         #endregion
     }
