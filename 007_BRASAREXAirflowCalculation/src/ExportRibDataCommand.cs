@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.SchemaEditor;
 using System.Windows.Input;
 
 namespace BRASAREX.AirflowCalculation

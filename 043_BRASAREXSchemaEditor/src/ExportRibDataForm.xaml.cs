@@ -20,6 +20,7 @@ namespace BRASAREX.SchemaEditor
         {
             InitializeComponent();
             DataContext = this;
+            _cbAllParameters.Content = new ExportAllDataTemplate().DisplayName;
 
             ErrorHandler.TryReadSettings(() =>
             {

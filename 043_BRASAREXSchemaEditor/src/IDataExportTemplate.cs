@@ -84,8 +84,8 @@ namespace BRASAREX.SchemaEditor
         HydrogenConcentration       = 1ul << 51,
 
         /// <summary>
-        /// All deliberately omits ConcentrationNoStation, ConcentrationNo2Station, RibVolume,
-        /// FromNode and ToNode, so those are exported only when chosen explicitly.
+        /// Every parameter the export form offers; FromNode and ToNode are the two columns of
+        /// NodesNumbers.
         /// </summary>
         All                         = Name | 
             Length | 
@@ -120,6 +120,8 @@ namespace BRASAREX.SchemaEditor
             ConcentrationNoxStation | 
             ConcentrationO2Station | 
             ConcentrationSo2Station | 
+            ConcentrationNoStation | 
+            ConcentrationNo2Station | 
             AngleOfInclination | 
             RibPerimeter | 
             PipePressureNatural | 
@@ -127,6 +129,7 @@ namespace BRASAREX.SchemaEditor
             PipeWaterFlow | 
             PipeWaterVelocity | 
             PipeDiameters | 
+            RibVolume | 
             NodesNumbers | 
             StationNumber | 
             FrostbiteIndex | 

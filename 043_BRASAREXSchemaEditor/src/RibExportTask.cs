@@ -475,8 +475,9 @@ namespace BRASAREX.SchemaEditor
             }
 
             // This conversion comes before the quantity check, so an unparsable string throws even
-            // when the value would only be stored as is.
-            var doubleValue = Convert.ToDouble(value);
+            // when the value would only be stored as is. Journal values are stored with a decimal
+            // point whatever the culture.
+            var doubleValue = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
             cell.DataType = XLDataType.Number;
             // Callers that pass no quantity land here. These are station journal text, the summed
@@ -863,7 +864,7 @@ namespace BRASAREX.SchemaEditor
             {
                 // Opens the saved workbook with the program the shell associates with the file
                 // type.
-                Process.Start(fileName);
+                Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
             }
         }
     }

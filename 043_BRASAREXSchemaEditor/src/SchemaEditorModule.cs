@@ -240,6 +240,7 @@ namespace BRASAREX.SchemaEditor
             Kernel.Bind<IShellCommand>().To<MeasureSchemaDistanceShellCommand>();
             Kernel.Bind<IShellCommand>().To<EditSchemaNorthShellCommand>();
             Kernel.Bind<IShellCommand>().To<IntegrateNodeOnRibsShellCommand>();
+            Kernel.Bind<IShellCommand>().To<ExportToExcelRibDataShellCommand>();
             Kernel.Bind<IShellCommand>().To<CompareSchemesShellCommand>();
             Kernel.Bind<IShellCommand>().To<CalculateEconomicCostsShellCommand>();
             Kernel.Bind<IShellCommand>().To<OpenEconomicCostsShellCommand>();
