@@ -43,7 +43,7 @@ namespace BRASAREX.VentSurvey
             Kernel.Bind<IMeasurementType> ().To<CorrectedPMeasurementType> ().InSingletonScope ();
             Kernel.Bind<IExtraUIElement> ().To<AirSurveyRibbon> ().InSingletonScope ();
             Kernel.Bind<IExtraUIElement> ().To<RibItemContextualTab> ().InSingletonScope ();
-            Kernel.Bind<IExtraUIElement> ().To<RibContextualTab> ().InSingletonScope ();
+            // bound by 007's AirflowViewerModule (one group on the airway's tab): Kernel.Bind<IExtraUIElement> ().To<RibContextualTab> ().InSingletonScope ();
             // ToConstant registers this one instance, created once when the module initialises.
             // Every consumer receives that same object.
             Kernel.Bind<IVisualObjectPropertiesSection> ().ToConstant (new StationAirProps ());
@@ -186,13 +186,13 @@ namespace BRASAREX.VentSurvey
             Kernel.Bind<IUITextModule> ().To<PressureDistributionParamsFormText> ();
             Kernel.Bind<IUITextModule> ().To<StationAirPropsText> ();
             Kernel.Bind<IUITextModule> ().To<AirSurveyRibbonText> ();
-            Kernel.Bind<IUITextModule> ().To<RibContextualTabText> ();
+            // held by no file, no text read from it: Kernel.Bind<IUITextModule> ().To<RibContextualTabText> ();
             Kernel.Bind<IUITextModule> ().To<RibItemContextualTabText> ();
             Kernel.Bind<IUITextModule> ().To<QByVAndSMeasurementPropsText> ();
             Kernel.Bind<IUITextModule> ().To<UserDefinedPMeasurementPropsText> ();
             Kernel.Bind<IUITextModule> ().To<CorrectedPressurePropsText> ();
             Kernel.Bind<IUITextModule> ().To<AtmosphereMeasurementsText> ();
-            Kernel.Bind<IUITextModule> ().To<ImportAtmospherePFormText> ();
+            // held by no file, no text read from it: Kernel.Bind<IUITextModule> ().To<ImportAtmospherePFormText> ();
             Kernel.Bind<IUITextModule> ().To<VentSurveyOptionsFormText> ();
 
             // Ventilation journal (047): station measurements, station and section properties, report, transfer and export.
