@@ -78,14 +78,12 @@ namespace BRASAREX.VentSurvey
 
 		private void CbIsUsedInCalculationClick(object sender, RoutedEventArgs e)
 		{
-			_cbIsUsedInCalculation.IsThreeState = false;
 			_editedStations.ForEach(s => s.SetStationIsUsedInCalculation(_cbIsUsedInCalculation.IsChecked == true));
 			IoC.Scene.Refresh();
 		}
 
 		private void CbQIsPreciseClick(object sender, RoutedEventArgs e)
 		{
-			_cbQIsPrecise.IsThreeState = false;
 			_editedStations.ForEach(s => s.SetStationQIsPrecise(_cbQIsPrecise.IsChecked == true));
 		}
 	}
