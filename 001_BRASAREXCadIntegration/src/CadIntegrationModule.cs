@@ -42,22 +42,21 @@ namespace BRASAREX.CadIntegration
         {
             // Bind DI
             Kernel.Bind<IMenuItem>().To<AddFromXmlMenuItem>();
-            // The menu items for Rallatec3D export and for the XML, DXF, CSV and TXT shell commands
-            // are bound here, while the Rallatec3D menu item class is not.
             Kernel.Bind<IMenuItem>().To<AddFromDxfMenuItem>();
             Kernel.Bind<IMenuItem>().To<ExportToXmlMenuItem>();
             Kernel.Bind<IMenuItem>().To<AddFromCsvMenuItem>();
             Kernel.Bind<IMenuItem>().To<AddFromVentsimItem>();
-            Kernel.Bind<IMenuItem>().To<ExportToDxfMenuItem>();
+            // Not yet compiled (README): Kernel.Bind<IMenuItem>().To<ExportToDxfMenuItem>();
             Kernel.Bind<IMenuItem>().To<ExportToCsvMenuItem>();
-            Kernel.Bind<IMenuItem>().To<ExportToTxtMenuItem>();
+            // Not yet compiled (README): Kernel.Bind<IMenuItem>().To<ExportToTxtMenuItem>();
+            Kernel.Bind<IMenuItem>().To<ExportToRallatec3DMenuItem>();
 
             Kernel.Bind<IShellCommand>().To<AddFromXmlShellCommand>();
             Kernel.Bind<IShellCommand>().To<AddFromDxfShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToXmlShellCommand>();
-            Kernel.Bind<IShellCommand>().To<ExportToDxfShellCommand>();
+            // Not yet compiled (README): Kernel.Bind<IShellCommand>().To<ExportToDxfShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToCsvShellCommand>();
-            Kernel.Bind<IShellCommand>().To<ExportToTxtShellCommand>();
+            // Not yet compiled (README): Kernel.Bind<IShellCommand>().To<ExportToTxtShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToRallatec3DShellCommand>();
 
             // Singleton scope keeps one shared instance of each settings handler for the whole
@@ -95,7 +94,6 @@ namespace BRASAREX.CadIntegration
             Kernel.Bind<IUITextModule>().To<DxfSchemaProviderText>();
             Kernel.Bind<IUITextModule>().To<ConversionCsvFormText>();
             Kernel.Bind<IUITextModule>().To<ExportCsvFormText>();
-            Kernel.Bind<IUITextModule>().To<StringUnitsText>();
         }
 
 

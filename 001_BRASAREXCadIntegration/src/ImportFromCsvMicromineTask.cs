@@ -164,7 +164,7 @@ namespace BRASAREX.CadIntegration
         /// </summary>
         protected override IRibEndNode CombineNodes(
             NodeDto newNodeDto,
-            (NodeDto nodeData, IRibEndNode) [] addedNodes)
+            (NodeDto nodeDto, IRibEndNode endNode)[] addedNodes)
         {
             var tolerance = Data.NodeDiff;
             var coordinatesTolerance = Data.CoordinatesUnit.InternalValue(tolerance);
