@@ -48,7 +48,7 @@ namespace BRASAREX.CadIntegration
             Kernel.Bind<IMenuItem>().To<AddFromVentsimItem>();
             // Not yet compiled (README): Kernel.Bind<IMenuItem>().To<ExportToDxfMenuItem>();
             Kernel.Bind<IMenuItem>().To<ExportToCsvMenuItem>();
-            // Not yet compiled (README): Kernel.Bind<IMenuItem>().To<ExportToTxtMenuItem>();
+            Kernel.Bind<IMenuItem>().To<ExportToTxtMenuItem>();
             Kernel.Bind<IMenuItem>().To<ExportToRallatec3DMenuItem>();
 
             Kernel.Bind<IShellCommand>().To<AddFromXmlShellCommand>();
@@ -56,7 +56,7 @@ namespace BRASAREX.CadIntegration
             Kernel.Bind<IShellCommand>().To<ExportToXmlShellCommand>();
             // Not yet compiled (README): Kernel.Bind<IShellCommand>().To<ExportToDxfShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToCsvShellCommand>();
-            // Not yet compiled (README): Kernel.Bind<IShellCommand>().To<ExportToTxtShellCommand>();
+            Kernel.Bind<IShellCommand>().To<ExportToTxtShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToRallatec3DShellCommand>();
 
             // Singleton scope keeps one shared instance of each settings handler for the whole
