@@ -46,7 +46,7 @@ namespace BRASAREX.CadIntegration
             Kernel.Bind<IMenuItem>().To<ExportToXmlMenuItem>();
             Kernel.Bind<IMenuItem>().To<AddFromCsvMenuItem>();
             Kernel.Bind<IMenuItem>().To<AddFromVentsimItem>();
-            // Not yet compiled (README): Kernel.Bind<IMenuItem>().To<ExportToDxfMenuItem>();
+            Kernel.Bind<IMenuItem>().To<ExportToDxfMenuItem>();
             Kernel.Bind<IMenuItem>().To<ExportToCsvMenuItem>();
             Kernel.Bind<IMenuItem>().To<ExportToTxtMenuItem>();
             Kernel.Bind<IMenuItem>().To<ExportToRallatec3DMenuItem>();
@@ -54,7 +54,7 @@ namespace BRASAREX.CadIntegration
             Kernel.Bind<IShellCommand>().To<AddFromXmlShellCommand>();
             Kernel.Bind<IShellCommand>().To<AddFromDxfShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToXmlShellCommand>();
-            // Not yet compiled (README): Kernel.Bind<IShellCommand>().To<ExportToDxfShellCommand>();
+            Kernel.Bind<IShellCommand>().To<ExportToDxfShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToCsvShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToTxtShellCommand>();
             Kernel.Bind<IShellCommand>().To<ExportToRallatec3DShellCommand>();

@@ -336,9 +336,9 @@ namespace BRASAREX.CadIntegration
                 var elevation = rib.Thickness / 4.0;
 
                 var qq = RibAirFlowDirection(rib);
-                // Actual airflow and every other airflow type go to different layers, and so get
+                // Fresh and used airflow go to different layers, and so get
                 // different colours.
-                var layer = BRASAREX.AirflowProperties.RibProperties.AirflowType(rib) == AirflowTypes.Actual ? _airflowDirectionLayerName : _airflowDirectionUsedLayerName;
+                var layer = BRASAREX.AirflowProperties.RibProperties.AirflowType(rib) == AirflowTypes.Fresh ? _airflowDirectionLayerName : _airflowDirectionUsedLayerName;
                 // Ribs whose flow is below the threshold in RibAirFlowDirection get no arrow at
                 // all.
                 if (qq.HasValue)

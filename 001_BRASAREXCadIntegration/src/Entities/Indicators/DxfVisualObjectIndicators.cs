@@ -53,7 +53,7 @@ namespace BRASAREX.CadIntegration.Entities.Indicators
             // Estimates the width at 4.5 units per character of the longest line. For example, a
             // 10-character line is 45 units wide. This assumes the text has at least one line.
             var width = text.Split('\n').Select(s => s.Length).Max() * 4.5;
-            if (visualObject.IndicatorsLocationMode == IndicatorLocationModes.LineToPoint)
+            if (visualObject.IndicatorsLocationMode == IndicatorLocationModes.Relative)
             {
                 dxfEntities.AddRangeEntity(DrawIndicatorLines(visualObject, width, layerName, out textStartPoint));
             }
