@@ -35,4 +35,20 @@ namespace BRASAREX.AirRequirements
 				AirService.Default.FanCalcMethod = method;
 		}
 	}
+
+	/// <summary>
+	/// Сохраняет с моделью, учитываются ли правила выбора типа участка (флажок окна настроек)
+	/// </summary>
+	internal class HierarchySiteRuleActivityHandler : ISettingsHandler
+	{
+		public string SettingName => "Air.EnableHierarchySitesRule";
+
+		public string SettingValue() => IoC.EnableHierarchySitesRule.ToString();
+
+		public void LoadSetting(string settingValue)
+		{
+			if (bool.TryParse(settingValue, out var enabled))
+				IoC.EnableHierarchySitesRule = enabled;
+		}
+	}
 }

@@ -55,14 +55,14 @@ namespace BRASAREX.AirRequirements
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new VMinProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new EngineProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new DustProps());
-            this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new GasEmissionProps());
-            this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new SealProps());
+            //this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new GasEmissionProps()); // held by no file (README)
+            //this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new SealProps()); // held by no file (README)
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FanProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new MassBlastingProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new QMinProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new TmaxProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new BlastingProps());
-            this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new CameraProps());
+            //this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new CameraProps()); // held by no file (README)
 
             // Each quantity is bound as a singleton, so all its units and editors share one
             // instance per kernel. Without singleton scope, each request would build a new object.
@@ -218,10 +218,10 @@ namespace BRASAREX.AirRequirements
 
             // Property sections of a mine section form a set under one interface. A new section
             // appears only if it is bound here.
-            this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionGeneralProps>().InSingletonScope();
-            this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionStockProps>().InSingletonScope();
+            //this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionGeneralProps>().InSingletonScope(); // 008's own not yet compiled; the name would bind 004's section twice (README)
+            //this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionStockProps>().InSingletonScope(); // not yet compiled (README)
             this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionAirProps>().InSingletonScope();
-            this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionComponentsProps>().InSingletonScope();
+            //this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionComponentsProps>().InSingletonScope(); // held by no file (README)
             this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionLeakageProps>().InSingletonScope();
 
 
@@ -282,7 +282,7 @@ namespace BRASAREX.AirRequirements
             // gets every handler bound here.
             this.Kernel.Bind<ISettingsHandler>().To<FanCalcMethodSaveHandler>().InSingletonScope();
             this.Kernel.Bind<ISettingsHandler>().To<HierarchySiteRuleActivityHandler>().InSingletonScope();
-            this.Kernel.Bind<ISettingsHandler>().To<CommonSettingsEditingLayers>().InSingletonScope();
+            //this.Kernel.Bind<ISettingsHandler>().To<CommonSettingsEditingLayers>().InSingletonScope(); // held by no file (README)
             // Saving and loading are bound as separate handlers. A change to what
             // AirServiceSaveHandler writes needs a matching change to what AirServiceLoadHandler
             // reads, or saved models will not load back the same way.
@@ -332,34 +332,34 @@ namespace BRASAREX.AirRequirements
         {
             // UI
 
-            this.Kernel.Bind<IUITextModule>().To<MineSectionGeneralPropsText>();
+            //this.Kernel.Bind<IUITextModule>().To<MineSectionGeneralPropsText>(); // 008's copy held by no file; 004's is bound by ShellModule (README)
             this.Kernel.Bind<IUITextModule>().To<MineSectionAirPropsText>();
             this.Kernel.Bind<IUITextModule>().To<MineSectionComponentsPropsText>();
-            this.Kernel.Bind<IUITextModule>().To<NewComponentFormText>();
+            //this.Kernel.Bind<IUITextModule>().To<NewComponentFormText>(); // held by no file; no file reads its texts (README)
             this.Kernel.Bind<IUITextModule>().To<MineSectionLeakagePropsText>();
             this.Kernel.Bind<IUITextModule>().To<NewAirConnectionFormText>();
             this.Kernel.Bind<IUITextModule>().To<PeoplePropsText>();
             this.Kernel.Bind<IUITextModule>().To<VMinPropsText>();
             this.Kernel.Bind<IUITextModule>().To<EnginePropsText>();
             this.Kernel.Bind<IUITextModule>().To<DustPropsText>();
-            this.Kernel.Bind<IUITextModule>().To<GasEmissionPropsText>();
+            //this.Kernel.Bind<IUITextModule>().To<GasEmissionPropsText>(); // held by no file; no file reads its texts (README)
             this.Kernel.Bind<IUITextModule>().To<SealPropsText>();
-            this.Kernel.Bind<IUITextModule>().To<SealWallFormText>();
+            //this.Kernel.Bind<IUITextModule>().To<SealWallFormText>(); // held by no file; no file reads its texts (README)
             this.Kernel.Bind<IUITextModule>().To<FanPropsText>();
             this.Kernel.Bind<IUITextModule>().To<DuctPropsText>();
             this.Kernel.Bind<IUITextModule>().To<AirOptionsText>();
             this.Kernel.Bind<IUITextModule>().To<MassBlastingPropsText>();
             this.Kernel.Bind<IUITextModule>().To<VentModeEditorText>();
             this.Kernel.Bind<IUITextModule>().To<BlastingPropsText>();
-            this.Kernel.Bind<IUITextModule>().To<CameraPropsText>();
+            //this.Kernel.Bind<IUITextModule>().To<CameraPropsText>(); // held by no file; no file reads its texts (README)
             this.Kernel.Bind<IUITextModule>().To<EngineExhaustPanelText>();
-            this.Kernel.Bind<IUITextModule>().To<MineSectionFanFormText>();
+            //this.Kernel.Bind<IUITextModule>().To<MineSectionFanFormText>(); // held by no file; no file reads its texts (README)
             this.Kernel.Bind<IUITextModule>().To<VentQCalculationFormText>();
             this.Kernel.Bind<IUITextModule>().To<EngineSelectionFormText>();
             // This text module is written with a namespace-qualified name, which suggests its
             // short name is not in scope here. Keep the full path unless a using directive is
             // added.
-            this.Kernel.Bind<IUITextModule>().To<UI.Properties.MineSection.Ventilation_Mode.VentilationModeText>();
+            //this.Kernel.Bind<IUITextModule>().To<UI.Properties.MineSection.Ventilation_Mode.VentilationModeText>(); // held by no file; no file reads its texts (README)
             this.Kernel.Bind<IUITextModule>().To<SurfacePassportFormText>();
 
         }
