@@ -221,7 +221,7 @@ namespace BRASAREX.AirRequirements
             //this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionGeneralProps>().InSingletonScope(); // 008's own not yet compiled; the name would bind 004's section twice (README)
             //this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionStockProps>().InSingletonScope(); // not yet compiled (README)
             this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionAirProps>().InSingletonScope();
-            //this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionComponentsProps>().InSingletonScope(); // held by no file (README)
+            this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionComponentsProps>().InSingletonScope();
             this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionLeakageProps>().InSingletonScope();
 
 
