@@ -62,7 +62,7 @@ namespace BRASAREX.AirRequirements
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new QMinProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new TmaxProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new BlastingProps());
-            //this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new CameraProps()); // held by no file (README)
+            this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new CameraProps());
 
             // Each quantity is bound as a singleton, so all its units and editors share one
             // instance per kernel. Without singleton scope, each request would build a new object.
