@@ -55,7 +55,7 @@ namespace BRASAREX.AirRequirements
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new VMinProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new EngineProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new DustProps());
-            //this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new GasEmissionProps()); // held by no file (README)
+            this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new GasEmissionProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new SealProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FanProps());
             this.Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new MassBlastingProps());
