@@ -142,8 +142,8 @@ namespace BRASAREX.AirRequirements
         /// </summary>
         public bool Generate(string fileName, MineSection section = null)
         {
-            // ExcelInputData is one instance for the report's lifetime, so values set by an
-            // earlier run stay when the new section lacks that component.
+            // Each run starts from empty values, so nothing of an earlier section's passport stays.
+            ExcelInputData = new PassportVentilationModel();
             PrepareExcelData(_section);
 
             var exporter = new PassportVentilationExporter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates\\Excel\\passport of ventilation.xlsx"), fileName, ExcelInputData);
