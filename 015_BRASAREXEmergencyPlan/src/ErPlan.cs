@@ -33,6 +33,8 @@ namespace BRASAREX.EmergencyPlan
 
         public static bool DisplayFindingCriticalHeatPower { get; set; }
 
+        public static bool DisplayExplosionWave { get; set; }
+
         public static double SmokeSpreadingDuration { get; set; }
 
         public static IRibSegment SmokeSourceRibSegment { get; set; }

@@ -8,8 +8,6 @@ using System.Globalization;
 namespace BRASAREX.EmergencyPlan
 {
     using static BRASAREX.WelmeRen.Common.XmlHelper;
-    using static BRASAREX.WelmeRen.Common.ResourceHelper;
-    using static BRASAREX.WelmeRen.Common.StringHelper;
 
     /// <summary>
     /// Holds one rescue-team speed and oxygen-flow entry, saved as attributes of a single XML
@@ -107,9 +105,9 @@ namespace BRASAREX.EmergencyPlan
             get { return _workType; }
             set
             {
-                // Values outside the enum range up to EnoughShoveling are ignored, so an unknown
+                // Values outside the enum range up to EliminationOfAnAccidentMoveDown are ignored, so an unknown
                 // stored integer leaves the previous work type.
-                if (value < 0 || value > RescuersWorkType.EnoughShoveling) return;
+                if (value < 0 || value > RescuersWorkType.EliminationOfAnAccidentMoveDown) return;
                 _workType = value;
             }
         }
@@ -122,17 +120,17 @@ namespace BRASAREX.EmergencyPlan
         {
             if (reader == null) throw new ArgumentNullException(nameof(reader));
 
-            ReadXmlTag(reader, () =>
+            XmlHelper.ReadXmlTag(reader, () =>
             {
                 // A missing attribute falls back to 0; for Speed, HeightRib and OxygenFlow the
                 // setters reject 0, so the defaults survive.
-                Angle = ReadDoubleAttribute(reader, AngleField, true) ?? 0;
-                Speed = ReadDoubleAttribute(reader, SpeedField, true) ?? 0;
-                HeightRib = ReadDoubleAttribute(reader, HeightRibField, true) ?? 0;
+                Angle = XmlHelper.ReadDoubleAttribute(reader, AngleField, true) ?? 0;
+                Speed = XmlHelper.ReadDoubleAttribute(reader, SpeedField, true) ?? 0;
+                HeightRib = XmlHelper.ReadDoubleAttribute(reader, HeightRibField, true) ?? 0;
                 // The work type is read as a double and rounded by Convert.ToInt32, so 2.0 becomes
                 // 2.
-                WorkType = (RescuersWorkType)Convert.ToInt32(ReadDoubleAttribute(reader, WorkTypeField, true) ?? 0);
-                OxygenFlow = ReadDoubleAttribute(reader, OxygenFlowField, true) ?? 0;
+                WorkType = (RescuersWorkType)Convert.ToInt32(XmlHelper.ReadDoubleAttribute(reader, WorkTypeField, true) ?? 0);
+                OxygenFlow = XmlHelper.ReadDoubleAttribute(reader, OxygenFlowField, true) ?? 0;
             });
 
         }
@@ -141,7 +139,7 @@ namespace BRASAREX.EmergencyPlan
         {
             if (writer == null) throw new ArgumentNullException(nameof(writer));
 
-            WriteXmlTag(writer, XmlNode, () =>
+            XmlHelper.WriteXmlTag(writer, XmlNode, () =>
             {
                 // Invariant culture keeps the decimal point stable across locales so ReadXml can
                 // parse the file back.

@@ -8,8 +8,6 @@ using System.Xml.Serialization;
 
 namespace BRASAREX.EmergencyPlan
 {
-	using static ResourceHelper;
-	using static StringHelper;
 	using static XmlHelper;
 
 	/// <summary>
@@ -95,13 +93,13 @@ namespace BRASAREX.EmergencyPlan
 		{
 			if (reader == null) throw new ArgumentNullException(nameof(reader));
 
-			ReadXmlTag(reader, () =>
+			XmlHelper.ReadXmlTag(reader, () =>
 			{
-				Id = ReadStringAttribute(reader, IdAttribute, true)?? string.Empty;
-				DisplayName = ReadStringAttribute(reader, DisplayNameAttribute, false)?? string.Empty;
+				Id = XmlHelper.ReadStringAttribute(reader, IdAttribute, true)?? string.Empty;
+				DisplayName = XmlHelper.ReadStringAttribute(reader, DisplayNameAttribute, false)?? string.Empty;
 				// A missing colour attribute gives black; the colour is stored as its ARGB
 				// integer.
-				Color = ColorExtensions.FromArgb(ReadIntAttribute(reader, ColorAttribute, false)?? Colors.Black.ToArgb());
+				Color = ColorExtensions.FromArgb(XmlHelper.ReadIntAttribute(reader, ColorAttribute, false)?? Colors.Black.ToArgb());
 			});
 
 		}
@@ -110,7 +108,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			if (writer == null) throw new ArgumentNullException(nameof(writer));
 
-			WriteXmlTag(writer, XmlNode, () =>
+			XmlHelper.WriteXmlTag(writer, XmlNode, () =>
 			{
 				writer.WriteAttributeString(IdAttribute, Id);
 				writer.WriteAttributeString(DisplayNameAttribute, DisplayName);

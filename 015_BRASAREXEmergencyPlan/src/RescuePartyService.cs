@@ -2,7 +2,6 @@ using BRASAREX.WelmeRen.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -10,7 +9,6 @@ using System.Xml.Serialization;
 namespace BRASAREX.EmergencyPlan
 {
     using static XmlHelper;
-    using static SerializationExtensions;
 
     /// <summary>
     /// Holds the project's rescue teams keyed by id and saves them as an uncompressed data document
@@ -110,7 +108,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			if (reader == null) throw new ArgumentNullException(nameof(reader));
 
-			ReadXmlTag(reader, null, () =>
+			XmlHelper.ReadXmlTag(reader, null, () =>
 			{
 				// Reads consecutive rescueParty elements; each ReadXml call must advance the
 				// reader or this loop would not end.
@@ -129,7 +127,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			if (writer == null) throw new ArgumentNullException(nameof(writer));
 
-			WriteXmlTag(writer, XmlTag, () =>
+			XmlHelper.WriteXmlTag(writer, XmlTag, () =>
 			{
 				if (_rescueParties.Any())
 				{

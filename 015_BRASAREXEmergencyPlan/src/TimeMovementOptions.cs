@@ -5,7 +5,6 @@ using Ninject.Activation;
 
 namespace BRASAREX.EmergencyPlan
 {
-    using static StringHelper;
     using System.Globalization;
     using static IoC;
 

@@ -63,12 +63,12 @@ namespace BRASAREX.EmergencyPlan
 		{
 			if (reader == null) throw new ArgumentNullException(nameof(reader));
 
-			ReadXmlTag(reader, () =>
+			XmlHelper.ReadXmlTag(reader, () =>
 			{
 				// A missing attribute becomes 0; for Speed that value is rejected and the previous
 				// speed stays.
-				Angle = ReadDoubleAttribute(reader, AngleField, true) ?? 0;
-				Speed = ReadDoubleAttribute(reader, SpeedField, true) ?? 0;
+				Angle = XmlHelper.ReadDoubleAttribute(reader, AngleField, true) ?? 0;
+				Speed = XmlHelper.ReadDoubleAttribute(reader, SpeedField, true) ?? 0;
 			});
 
 		}
@@ -77,7 +77,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			if (writer == null) throw new ArgumentNullException(nameof(writer));
 
-			WriteXmlTag(writer, XmlNode, () =>
+			XmlHelper.WriteXmlTag(writer, XmlNode, () =>
 			{
 				writer.WriteAttributeString(AngleField, Angle.ToString(CultureInfo.InvariantCulture));
 				writer.WriteAttributeString(SpeedField, Speed.ToString(CultureInfo.InvariantCulture));

@@ -2,6 +2,7 @@ using BRASAREX.EmergencyPlan;
 using BRASAREX.WelmeRen.Common;
 using System.Windows;
 using System.Windows.Input;
+using Settings = BRASAREX.EmergencyPlan.Properties.Settings;
 
 namespace BRASAREX.EmergencyPlan.UI.Forms.Phone_Book
 {

@@ -155,7 +155,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.Phone_Book
         /// </summary>
         private static void UpdatePositionsContacts()
         {
-            var mapPositions = IoC.Scene.Nodes(NodeType.Map);
+            var mapPositions = IoC.Scene.Nodes(NodeType.Point);
 
             var contactsDict = ResponsibleContactsService.Default.Contacts.ToDictionary(c => c.Id, c => c);
 

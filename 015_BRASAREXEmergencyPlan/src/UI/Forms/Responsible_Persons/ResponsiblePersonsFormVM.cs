@@ -136,8 +136,8 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.Responsible_Persons
                 throw new ArgumentNullException(nameof(executor));
             }
 
-            // Persons in the Free group are never removed by this method.
-            if (executor.Person.PersonGroup == ResponsiblePersonGroups.Free)
+            // Built-in persons (Default group) are never removed by this method.
+            if (executor.Person.PersonGroup == ResponsiblePersonGroups.Default)
             {
                 return;
             }

@@ -5,6 +5,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.SensorsData
 
     using BRASAREX.WelmeRen.Common;
     using BRASAREX.EmergencyPlan;
+    using Settings = BRASAREX.EmergencyPlan.Properties.Settings;
 
     internal partial class SensorsForm
     {

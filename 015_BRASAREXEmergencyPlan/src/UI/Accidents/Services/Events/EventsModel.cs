@@ -7,6 +7,8 @@ using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Events
 {
+    using Sensors = BRASAREX.WelmeRen.Common.Sensors;
+
     public class EventsModel
     {
 		private readonly PrecautionsData _data = new PrecautionsData();

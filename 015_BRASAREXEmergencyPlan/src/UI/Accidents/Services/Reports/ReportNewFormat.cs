@@ -9,6 +9,8 @@ using JustificationValues = DocumentFormat.OpenXml.Wordprocessing.JustificationV
 
 namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
 {
+    using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+
     public class ReportNewFormat : Report
     {
         private const string RescuePathsTitle = "ПУТИ И ВРЕМЯ ВЫХОДА ЛЮДЕЙ ИЗ АВАРИЙНОГО И УГРОЖАЕМЫХ УЧАСТКОВ";

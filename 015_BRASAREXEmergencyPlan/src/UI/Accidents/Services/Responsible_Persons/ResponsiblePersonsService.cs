@@ -39,7 +39,7 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons
 
         public IEnumerable<ResponsiblePersonModel> Executors => _persons.Values.Where(p => PersonHasRole(p, ResponsiblePersonRoles.Executor)).OrderBy(p => p.PersonGroup).ThenBy(p => p.PersonPosition);
 
-        public IEnumerable<ResponsiblePersonModel> ResponsiblePersons => _persons.Values.Where(p => PersonHasRole(p, ResponsiblePersonRoles.ResponsiblePerson)).OrderBy(p => p.PersonGroup).ThenBy(p => p.PersonPosition);
+        public IEnumerable<ResponsiblePersonModel> ResponsiblePersons => _persons.Values.Where(p => PersonHasRole(p, ResponsiblePersonRoles.Responsible)).OrderBy(p => p.PersonGroup).ThenBy(p => p.PersonPosition);
 
 
         /// <summary>
@@ -187,9 +187,9 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons
             switch (type)
             {
                 case ResponsiblePersonDefaults.AccidentResponseDirector:
-                    return ResponsiblePersonRoles.ResponsiblePerson;
+                    return ResponsiblePersonRoles.Responsible;
                 case ResponsiblePersonDefaults.MineRescueOperationsDirector:
-                    return ResponsiblePersonRoles.ResponsiblePerson;
+                    return ResponsiblePersonRoles.Responsible;
                 case ResponsiblePersonDefaults.Operator:
                     return ResponsiblePersonRoles.Executor;
                 default:
