@@ -31,7 +31,7 @@ namespace BRASAREX.EmergencyPlan
             if (node == null) return null;
             // A copy maps to its main position, so printing a copy prints the original's area.
             node = PositionProperties.MainPosition(node);
-            return node.ItemCode != NodeCode.Position ? null : node;
+            return node.ItemCode != Position.CodeValue ? null : node;
         }
 
         public override void Execute(object args)

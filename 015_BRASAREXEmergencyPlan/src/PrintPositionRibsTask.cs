@@ -74,7 +74,7 @@ namespace BRASAREX.EmergencyPlan
       }
       // Escape routes are added only in the default view and a party's routes only in the
       // rescue-route view; other modes print just the linked workings.
-      if (ViewMode == ErPlan.ViewModes.Default)
+      if (ViewMode == ErPlan.ViewModes.Escapeways)
       {
         foreach (var link in PositionProperties.Escapeways(Position)) // Выработки путей выхода
         {

@@ -43,7 +43,7 @@ namespace BRASAREX.EmergencyPlan
         {
             // An empty name is refused and the result is trimmed before it reaches the rename
             // command.
-            var form = new RenameForm(RescueParty.DisplayName) { AllowEmptyName = false, TrimResultName = true, Owner = IoC.Shell.OwnerForDialogs };
+            var form = new RenameForm(RescueParty.DisplayName) { Owner = IoC.Shell.OwnerForDialogs };
             if (form.ShowDialog() == true)
             {
                 var command = new RenameRescuePartyCommand(RescueParty, form.ResultName);

@@ -99,7 +99,7 @@ namespace BRASAREX.EmergencyPlan
                 // event is ignored.
                 if (e.EventId == DisplaySmokeEventId && IoC.Scene.HasDisplayModeEnabled(DisplayDynamicSmokeMode.ModeId))
                 {
-                    DisplaySmokeAlgorithm.Default.ShowSmokeDistribution(refresh: true);
+                    DisplaySmokeAlgorithm.Default.ShowSmokeDistribution(true);
                 }
 
                 if (e.EventId == OpenPhoneBookEventId)

@@ -1071,12 +1071,6 @@ namespace BRASAREX.EmergencyPlan
                 .To<PositionOptionsFormTextModule>();
             Kernel
                 .Bind<IUITextModule>()
-                .To<RibbonBrasarexTabText>();
-            Kernel
-                .Bind<IUITextModule>()
-                .To<RibbonRibTabText>();
-            Kernel
-                .Bind<IUITextModule>()
                 .To<RibbonPositionTabText>();
 
             Kernel
@@ -1112,9 +1106,6 @@ namespace BRASAREX.EmergencyPlan
 
 
 
-            Kernel
-                .Bind<IUITextModule>()
-                .To<RescuePartyFormText>();
             Kernel
                 .Bind<IUITextModule>()
                 .To<AutomaticEscapewaysFormText>();
@@ -1203,13 +1194,7 @@ namespace BRASAREX.EmergencyPlan
                 .Bind<IUITextModule>()
                 .To<FireResistanceAnalysisParamsFormText>();
 
-            Kernel
-                .Bind<IUITextModule>()
-                .To<StationPropsText>();
 
-            Kernel
-                .Bind<IUITextModule>()
-                .To<RegulationsFormText>();
 
             Kernel
                 .Bind<IUITextModule>()

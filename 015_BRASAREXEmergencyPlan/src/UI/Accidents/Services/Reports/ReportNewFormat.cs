@@ -10,6 +10,7 @@ using JustificationValues = DocumentFormat.OpenXml.Wordprocessing.JustificationV
 namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
 {
     using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
+    using Document = DocumentFormat.OpenXml.Wordprocessing.Document;
 
     public class ReportNewFormat : Report
     {
@@ -110,7 +111,7 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
                 // name the position whichever step failed.
                 string text = $"Позиция № {PositionProperties.Name(_position)}\n";
                 text += exception.Message;
-                MessageBox.ShowError(text);
+                IoC.MessageBox.ShowError(text);
             }
         }
 
