@@ -144,5 +144,29 @@ namespace BRASAREX.EmergencyPlan.Properties {
                 this["SensorsTemplateFormHeight"] = value;
             }
         }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("900")]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public double PositionRedactorFormWidth {
+            get {
+                return ((double)(this["PositionRedactorFormWidth"]));
+            }
+            set {
+                this["PositionRedactorFormWidth"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("600")]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public double PositionRedactorFormHeight {
+            get {
+                return ((double)(this["PositionRedactorFormHeight"]));
+            }
+            set {
+                this["PositionRedactorFormHeight"] = value;
+            }
+        }
     }
 }
