@@ -99,7 +99,7 @@ namespace BRASAREX.Tests.EmergencyPlan
             service.ClearAll();
             try
             {
-                var sensor = new SensorsModel { DisplayName = "Метан на исходящей", SensorsOperator = 1 };
+                var sensor = new SensorsModel { DisplayName = "Метан на исходящей", SensorsOperator = 1, SensorTag = "M-12", SensorHandValue = true };
                 service.AddSensor(sensor);
                 service.AddSensorValue(sensor.Id, new SensorValues { TagName = "CH4-1", SensorValue = "2" });
                 service.AddSensor(new SensorsModel { DisplayName = "-" });
@@ -108,7 +108,7 @@ namespace BRASAREX.Tests.EmergencyPlan
                 SaveAndLoad(service);
 
                 var loaded = service.SensorsTemplates.Single();
-                Assert.Equal(("Метан на исходящей", 1), (loaded.DisplayName, loaded.SensorsOperator));
+                Assert.Equal(("Метан на исходящей", 1, "M-12", (bool?)true), (loaded.DisplayName, loaded.SensorsOperator, loaded.SensorTag, loaded.SensorHandValue));
                 Assert.Equal(("CH4-1", "2"), (loaded.SensorsValueTemplates.Single().TagName, loaded.SensorsValueTemplates.Single().SensorValue));
             }
             finally

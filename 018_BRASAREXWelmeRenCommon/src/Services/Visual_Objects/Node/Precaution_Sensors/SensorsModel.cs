@@ -241,6 +241,9 @@ namespace BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Precaution_Senso
                 if (!string.IsNullOrEmpty(reader.GetAttribute(DisplayNameAttribute)))
                     DisplayName = XmlHelper.ReadStringAttribute(reader, DisplayNameAttribute) ?? string.Empty;
 
+                SensorTag = XmlHelper.ReadStringAttribute(reader, SensorTagAttribute, false);
+                SensorHandValue = XmlHelper.ReadBoolAttribute(reader, SensorHandValueAttribute, false);
+
                 // The operator is reset to 0 first, so it never keeps an old value when the
                 // attribute is absent.
                 SensorsOperator = 0;
@@ -271,6 +274,10 @@ namespace BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Precaution_Senso
 
                 writer.WriteAttributeString(DisplayNameAttribute, DisplayName);
                 writer.WriteAttributeString(SensorOperatorAttribute, SensorsOperator.ToString());
+                if (SensorTag != null)
+                    writer.WriteAttributeString(SensorTagAttribute, SensorTag);
+                if (SensorHandValue != null)
+                    writer.WriteAttributeString(SensorHandValueAttribute, SensorHandValue.ToString());
                 XmlHelper.WriteXmlTag(writer, SensorValuesTag, () =>
                 {
                     foreach (var sensorValue in _data.SensorValues)
