@@ -157,7 +157,7 @@ namespace BRASAREX.EmergencyPlan
 						                                       return;
 
 					                                       var deltaP = BulkheadProperties.TgdBulkheadAirPDelta(bulkhead);
-					                                       RibProperties.SetAirOverturningDeltaP(rib, deltaP);
+					                                       BRASAREX.AirflowProperties.RibProperties.SetAirOverturningDeltaP(rib, deltaP);
 					                                       RemoveSealBulkhead(bulkhead);
 				                                       });
 			                    });
@@ -224,10 +224,10 @@ namespace BRASAREX.EmergencyPlan
 			_previousRibDeltaP.Clear();
 			foreach (var rib in IoC.Scene.Ribs())
 			{
-				var deltaP = RibProperties.AirOverturningDeltaP(rib);
+				var deltaP = BRASAREX.AirflowProperties.RibProperties.AirOverturningDeltaP(rib);
 				// Add throws if two airways share an Id.
 				_previousRibDeltaP.Add(rib.Id, deltaP);
-				RibProperties.SetAirOverturningDeltaP(rib, 0.0);
+				BRASAREX.AirflowProperties.RibProperties.SetAirOverturningDeltaP(rib, 0.0);
 			}
 		}
 
@@ -241,7 +241,7 @@ namespace BRASAREX.EmergencyPlan
 				double value = _previousRibDeltaP.ContainsKey(rib.Id)
 					? _previousRibDeltaP[rib.Id]
 					: 0.0;
-				RibProperties.SetAirOverturningDeltaP(rib, value);
+				BRASAREX.AirflowProperties.RibProperties.SetAirOverturningDeltaP(rib, value);
 			}
 		}
 	}
@@ -403,11 +403,11 @@ namespace BRASAREX.EmergencyPlan
 		{
 			foreach (var rib in IoC.Scene.Ribs())
 			{
-				var q = RibProperties.GuaranteedQ(rib);
+				var q = BRASAREX.AirflowProperties.RibProperties.GuaranteedQ(rib);
 				GuaranteeRibQs.Add((rib, q));
 
-				var fromNodeT = RibEndNodeProperties.AirT(rib.FromNode);
-				var toNodeT = RibEndNodeProperties.AirT(rib.ToNode);
+				var fromNodeT = BRASAREX.AirflowProperties.RibEndNodeProperties.AirT(rib.FromNode);
+				var toNodeT = BRASAREX.AirflowProperties.RibEndNodeProperties.AirT(rib.ToNode);
 				RibNodesTemperatures.Add((rib, fromNodeT, toNodeT));
 			}
 		}
@@ -416,7 +416,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			foreach (var (rib, q) in GuaranteeRibQs)
 			{
-				RibProperties.SetGuaranteedQ(rib, q);
+				BRASAREX.AirflowProperties.RibProperties.SetGuaranteedQ(rib, q);
 			}
 
 			foreach (var (rib, fromNodeT, toNodeT) in RibNodesTemperatures)
@@ -424,16 +424,16 @@ namespace BRASAREX.EmergencyPlan
 				var fromNode = rib.FromNode;
 				var toNode = rib.ToNode;
 
-				var oldFromNodeT = RibEndNodeProperties.AirT(fromNode);
-				var oldToNodeT = RibEndNodeProperties.AirT(toNode);
+				var oldFromNodeT = BRASAREX.AirflowProperties.RibEndNodeProperties.AirT(fromNode);
+				var oldToNodeT = BRASAREX.AirflowProperties.RibEndNodeProperties.AirT(toNode);
 
 				// A temperature is written only when it differs, which avoids extra change
 				// notifications.
 				if (oldFromNodeT.CompareTo(fromNodeT) != 0)
-					RibEndNodeProperties.SetAirT(fromNode, fromNodeT);
+					BRASAREX.AirflowProperties.RibEndNodeProperties.SetAirT(fromNode, fromNodeT);
 
 				if (oldToNodeT.CompareTo(toNodeT) != 0)
-					RibEndNodeProperties.SetAirT(toNode, toNodeT);
+					BRASAREX.AirflowProperties.RibEndNodeProperties.SetAirT(toNode, toNodeT);
 			}
 		}
 

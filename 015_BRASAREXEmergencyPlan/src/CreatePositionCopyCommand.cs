@@ -54,7 +54,7 @@ namespace BRASAREX.EmergencyPlan
             if (position == null) return;
             // The copy display mode is switched on so the new copy is visible.
             IoC.Scene.EnableDisplayMode(DisplayPositionCopyMode.ModeId);
-            var copy = IoC.Default.Get<INode>(new ConstructorArgument("itemCode", NodeCode.PositionCopy));
+            var copy = IoC.Default.Get<INode>(new ConstructorArgument("itemCode", PositionCopy.CodeValue));
             copy.RefreshTemplate();
             // The copy keeps a link to its source through the main position Id.
             PositionProperties.SetMainPositionId(copy, position.Id);

@@ -13,7 +13,7 @@ namespace BRASAREX.EmergencyPlan
         public override double OrderIndex => 10;
         public override bool IsApplicable(INode node)
         {
-            if (node.ItemCode == StandardObjectsModule.DangerousPositionCode)
+            if (node.ItemCode == Position.CodeValue)
                 return true;
 
             if (node.ItemCode == PositionCopy.CodeValue)

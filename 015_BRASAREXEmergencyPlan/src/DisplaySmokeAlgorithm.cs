@@ -244,7 +244,7 @@ namespace BRASAREX.EmergencyPlan
 
         private void SetFireLocation(IRib rib, Point mousePosition)
         {
-            var segment = rib.ClosestSegment(mousePosition, out var location);
+            var segment = rib.ClosestSegment(mousePosition, out Point location);
 
             ErPlan.SmokeSourceRibSegment = segment;
             // Offset is measured from the segment's start node to the closest point.
@@ -262,7 +262,7 @@ namespace BRASAREX.EmergencyPlan
                 return;
             }
             // The marker is placed at the stored offset along the segment between its two nodes.
-            var screenCoordinate = GeometryExtensions.CalculateMiddlePoint(smokeSegment.FromNode.Location, smokeSegment.ToNode.Location, smokeEventOffset);
+            var screenCoordinate = GeometryExtensions.ExtendSegment(smokeSegment.FromNode.Location, smokeSegment.ToNode.Location, smokeEventOffset);
             _fireSymbol.Location = screenCoordinate;
             
             // Called on every mouse move during preview, so the same marker is added again each

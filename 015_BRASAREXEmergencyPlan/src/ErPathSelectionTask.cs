@@ -429,6 +429,38 @@ namespace BRASAREX.EmergencyPlan
 		}
 
 		/// <summary>
+		/// As GetNextPathRib, but each rib is walked away from the end it was entered by, whatever
+		/// its direction; the first rib is entered by its end at the position's ribs, and the walk
+		/// does not go back into them.
+		/// </summary>
+		private List<List<IRib>> GetNextPathRibWithoutDirection(IRib prevRib, IRib[] list, IRib[] positionRibs, List<IRib> currentPath)
+		{
+			var result = new List<List<IRib>>();
+			var lastRib = currentPath.LastOrDefault();
+
+			currentPath.Add(prevRib);
+
+			var enteredByToNode = lastRib != null
+				? prevRib.ToNode.AdjacentRibs.Contains(lastRib)
+				: prevRib.ToNode.AdjacentRibs.Any(item => positionRibs.Contains(item));
+			var exitNode = enteredByToNode ? prevRib.FromNode : prevRib.ToNode;
+			var nextRibs = exitNode.AdjacentRibs.Where(item => list.Contains(item) && prevRib != item && !currentPath.Contains(item) && !positionRibs.Contains(item)).ToArray();
+
+			if (nextRibs.Length == 0)
+			{
+				result.Add(currentPath);
+				return result;
+			}
+
+			foreach (var rib in nextRibs)
+			{
+				result.AddRange(GetNextPathRibWithoutDirection(rib, list, positionRibs, currentPath.ToList()));
+			}
+
+			return result;
+		}
+
+		/// <summary>
 		/// Конечные точки выработок-очагов ЧС чей параметр "Потенциальная опасность" характерен для данного пути
 		/// </summary>
 		private IList<IRibEndNode> PositionEndPoints()

@@ -130,8 +130,8 @@ namespace BRASAREX.EmergencyPlan
 
             bool show = false;
             var node = IoC.Navigator.HitTestVisibleNode(e);
-            if (node?.ItemCode == (int)ItemCodes.LimitConditionPatch ||
-                node?.ItemCode == (int)ItemCodes.FirePosition)
+            if (node?.ItemCode == Position.CodeValue ||
+                node?.ItemCode == PositionCopy.CodeValue)
             {
                 // Same object as last time: return early so the tooltip is not rebuilt on every
                 // move.
@@ -185,7 +185,7 @@ namespace BRASAREX.EmergencyPlan
                 _selectedPosition = node as INode;
                 // Only the two hazard item codes count as a selected position; any other node
                 // becomes null.
-                if (_selectedPosition?.ItemCode != (int)ItemCodes.LimitConditionPatch && _selectedPosition?.ItemCode != (int)ItemCodes.FirePosition)
+                if (_selectedPosition?.ItemCode != Position.CodeValue && _selectedPosition?.ItemCode != PositionCopy.CodeValue)
                 {
                     _selectedPosition = null;
                 }
@@ -251,8 +251,8 @@ namespace BRASAREX.EmergencyPlan
                 var q = BRASAREX.AirflowProperties.RibProperties.GuaranteedQ(rib);
                 GuaranteeRibQs.Add((rib, q));
 
-                var fromNodeT = RibEndNodeProperties.AirT(rib.FromNode);
-                var toNodeT = RibEndNodeProperties.AirT(rib.ToNode);
+                var fromNodeT = BRASAREX.AirflowProperties.RibEndNodeProperties.AirT(rib.FromNode);
+                var toNodeT = BRASAREX.AirflowProperties.RibEndNodeProperties.AirT(rib.ToNode);
                 RibNodesTemperatures.Add((rib, fromNodeT, toNodeT));
             }
         }
@@ -280,17 +280,17 @@ namespace BRASAREX.EmergencyPlan
                 var fromNode = rib.FromNode;
                 var toNode = rib.ToNode;
 
-                var newFromNodeT = RibEndNodeProperties.AirT(fromNode);
-                var newToNodeT = RibEndNodeProperties.AirT(toNode);
+                var newFromNodeT = BRASAREX.AirflowProperties.RibEndNodeProperties.AirT(fromNode);
+                var newToNodeT = BRASAREX.AirflowProperties.RibEndNodeProperties.AirT(toNode);
 
                 if (newFromNodeT != initialFromNodeT)
                 {
-                    RibEndNodeProperties.SetAirT(fromNode, initialFromNodeT);
+                    BRASAREX.AirflowProperties.RibEndNodeProperties.SetAirT(fromNode, initialFromNodeT);
                 }
 
                 if (newToNodeT != initialToNodeT)
                 {
-                    RibEndNodeProperties.SetAirT(toNode, initialToNodeT);
+                    BRASAREX.AirflowProperties.RibEndNodeProperties.SetAirT(toNode, initialToNodeT);
                 }
             }
         }

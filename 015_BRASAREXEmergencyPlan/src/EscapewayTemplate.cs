@@ -46,7 +46,8 @@ namespace BRASAREX.EmergencyPlan
                 // the rib thickness, so it runs along one border instead of the centre.
                 if (!drawWay)
                 {
-                    shift = GeometryExtensions.CreateNormale(segment.ToNode.Location, segment.FromNode.Location);
+                    shift = (segment.ToNode.Location - segment.FromNode.Location).Turn90();
+                    shift.Normalize();
                     shift *= rib.Thickness / 2.0;
                 }
 

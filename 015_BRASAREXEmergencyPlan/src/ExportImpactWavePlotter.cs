@@ -348,7 +348,7 @@ namespace BRASAREX.EmergencyPlan
 
 				// With no continuing outgoing rib, FirstOrDefault gives null, and the
 				// null-conditional chain then falls back to 0.
-				double xStartAbscissa = explodedNetRib.EndOutRibs?.FirstOrDefault(r => r.EndContinueRib).Distance.Distance2 ?? 0;
+				double xStartAbscissa = explodedNetRib.EndOutRibs?.FirstOrDefault(r => r.Item3).Item2.Item2 ?? 0;
 				// The offset is subtracted only when the rib has no bulkheads, because
 				// segmentLength is still zero then. With bulkheads, the closing length runs from
 				// the last bulkhead to the rib's end. For example, a length of 200 with the last

@@ -131,7 +131,7 @@ namespace BRASAREX.EmergencyPlan
 
             var v = (FireTCalculationTypes) _cbTCalculationType.SelectedValue;
 
-            if (v == FireTCalculationTypes.FireHandlyTemperature)
+            if (v == FireTCalculationTypes.UserDefined)
             {
                 _tFirePower.Visibility = _tbFirePower.Visibility = Visibility.Collapsed;
                 _tbFireTemperature.Visibility = _tFireTemperature.Visibility = Visibility.Visible;

@@ -74,8 +74,8 @@ namespace BRASAREX.EmergencyPlan
                 Point end = segment.ToNode.Location;
                 // The fractions are turned back into a distance along the segment from its start
                 // point.
-                Point startPoint = GeometryExtensions.CalculateMiddlePoint(start, end, startFireOnSegment * segmentLengthOnScreen);
-                Point endPoint = GeometryExtensions.CalculateMiddlePoint(start, end, endFireOnSegment * segmentLengthOnScreen);
+                Point startPoint = GeometryExtensions.ExtendSegment(start, end, startFireOnSegment * segmentLengthOnScreen);
+                Point endPoint = GeometryExtensions.ExtendSegment(start, end, endFireOnSegment * segmentLengthOnScreen);
                 ctx.DrawLine(pen, startPoint, endPoint);
             }
         }

@@ -338,13 +338,13 @@ namespace BRASAREX.EmergencyPlan
             _previousGasConcentrations.Clear();
             foreach (var rib in IoC.Scene.Ribs())
             {
-                var methaneC = RibProperties.MethaneConcentration(rib);
-                var cMonoxideC = RibProperties.CarbonMonoxideConcentration(rib);
-                var hydrogenC = RibProperties.HydrogenConcentration(rib);
+                var methaneC = BRASAREX.AirflowProperties.RibProperties.MethaneConcentration(rib);
+                var cMonoxideC = BRASAREX.AirflowProperties.RibProperties.CarbonMonoxideConcentration(rib);
+                var hydrogenC = BRASAREX.AirflowProperties.RibProperties.HydrogenConcentration(rib);
                 _previousGasConcentrations.Add(rib.Id, (methaneC, cMonoxideC, hydrogenC));
-                RibProperties.SetMethaneConcentration(rib, 0.0);
-                RibProperties.SetCarbonMonoxideConcentration(rib, 0.0);
-                RibProperties.SetHydrogenConcentration(rib, 0.0);
+                BRASAREX.AirflowProperties.RibProperties.SetMethaneConcentration(rib, 0.0);
+                BRASAREX.AirflowProperties.RibProperties.SetCarbonMonoxideConcentration(rib, 0.0);
+                BRASAREX.AirflowProperties.RibProperties.SetHydrogenConcentration(rib, 0.0);
             }
         }
 
@@ -362,9 +362,9 @@ namespace BRASAREX.EmergencyPlan
                     tempCO = _previousGasConcentrations[rib.Id].Item2;
                     tempH = _previousGasConcentrations[rib.Id].Item3;
                 }
-                RibProperties.SetMethaneConcentration(rib, tempM);
-                RibProperties.SetCarbonMonoxideConcentration(rib, tempCO);
-                RibProperties.SetHydrogenConcentration(rib, tempH);
+                BRASAREX.AirflowProperties.RibProperties.SetMethaneConcentration(rib, tempM);
+                BRASAREX.AirflowProperties.RibProperties.SetCarbonMonoxideConcentration(rib, tempCO);
+                BRASAREX.AirflowProperties.RibProperties.SetHydrogenConcentration(rib, tempH);
             }
         }
 
@@ -427,17 +427,17 @@ namespace BRASAREX.EmergencyPlan
             {
                 if (!_ribAllConcentrations.ContainsKey(rib.Id))
                 {
-                    RibProperties.SetMethaneConcentration(rib, 0.0);
-                    RibProperties.SetCarbonMonoxideConcentration(rib, 0.0);
-                    RibProperties.SetHydrogenConcentration(rib, 0.0);
+                    BRASAREX.AirflowProperties.RibProperties.SetMethaneConcentration(rib, 0.0);
+                    BRASAREX.AirflowProperties.RibProperties.SetCarbonMonoxideConcentration(rib, 0.0);
+                    BRASAREX.AirflowProperties.RibProperties.SetHydrogenConcentration(rib, 0.0);
                     continue;
                 }
                 var methaneConcentration = FormattedGasConcentration(_ribAllConcentrations[rib.Id].Item1);
                 var carbonMonoxideConcentration = FormattedGasConcentration(_ribAllConcentrations[rib.Id].Item2);
                 var hydrogenConcentration = FormattedGasConcentration(_ribAllConcentrations[rib.Id].Item3);
-                RibProperties.SetMethaneConcentration(rib, methaneConcentration);
-                RibProperties.SetCarbonMonoxideConcentration(rib, carbonMonoxideConcentration);
-                RibProperties.SetHydrogenConcentration(rib, hydrogenConcentration);
+                BRASAREX.AirflowProperties.RibProperties.SetMethaneConcentration(rib, methaneConcentration);
+                BRASAREX.AirflowProperties.RibProperties.SetCarbonMonoxideConcentration(rib, carbonMonoxideConcentration);
+                BRASAREX.AirflowProperties.RibProperties.SetHydrogenConcentration(rib, hydrogenConcentration);
             }
         }
 

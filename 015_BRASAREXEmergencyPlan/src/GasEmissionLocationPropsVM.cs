@@ -97,7 +97,7 @@ namespace BRASAREX.EmergencyPlan
             }
         }
 
-        public Visibility ByIntensityVisibility => GasReleaseType == GasReleaseTypes.ByEmissionIntensity
+        public Visibility ByIntensityVisibility => GasReleaseType == GasReleaseTypes.ByIntensity
             ? Visibility.Visible
             : Visibility.Collapsed;
 
@@ -144,7 +144,7 @@ namespace BRASAREX.EmergencyPlan
                 if (_emissionIntensity.HasValue) return _emissionIntensity;
                 _emissionIntensity = ForAllItems<double?>(
                     item => RibItemProperties.GasEmissionLocationIntensity(item, CurrentGasType), (t1, t2) => Math.Abs(t1.Value - t2.Value) < 0.01);
-                _emissionIntensity = IoC.UnitDisplayValue(GasEmissionQuantity.IdValue, _emissionIntensity, round: true);
+                _emissionIntensity = IoC.UnitDisplayValue(GasEmissionQuantity.IdValue, _emissionIntensity, roundValue: true);
                 return _emissionIntensity;
             }
             set
@@ -167,7 +167,7 @@ namespace BRASAREX.EmergencyPlan
                 if (_consumptionRib.HasValue) return _consumptionRib;
                 _consumptionRib = ForAllItems<double?>(
                     item => RibItemProperties.GasEmissionConsumptionRib(item, CurrentGasType), (t1, t2) => Math.Abs(t1.Value - t2.Value) < 0.01);
-                _consumptionRib = IoC.UnitDisplayValue(AirQQuantity.IdValue, _consumptionRib, round: true);
+                _consumptionRib = IoC.UnitDisplayValue(AirQQuantity.IdValue, _consumptionRib, roundValue: true);
                 return _consumptionRib;
             }
             set
@@ -192,7 +192,7 @@ namespace BRASAREX.EmergencyPlan
                 // its unit.
                 _measuredConcentration = ForAllItems<double?>(
                     item => RibItemProperties.GasEmissionMeasuredConcentration(item, CurrentGasType), (t1, t2) => Math.Abs(t1.Value - t2.Value) < 0.01);
-                _measuredConcentration = IoC.UnitDisplayValue(MeasuredConcentrationUnitId, _measuredConcentration, round: true);
+                _measuredConcentration = IoC.UnitDisplayValue(MeasuredConcentrationUnitId, _measuredConcentration, roundValue: true);
                 return _measuredConcentration;
             }
             set
@@ -243,13 +243,13 @@ namespace BRASAREX.EmergencyPlan
             // storing.
             if (_consumptionRib.HasValue)
                 RibItemProperties.SetMethaneConsumptionRib(ribItem,
-                    IoC.UnitInternalValue(AirQQuantity.IdValue, _consumptionRib, round: true).Value);
+                    IoC.UnitInternalValue(AirQQuantity.IdValue, _consumptionRib, roundValue: true).Value);
             if (_measuredConcentration.HasValue)
                 RibItemProperties.SetMethaneMeasuredConcentration(ribItem,
-                    IoC.UnitInternalValue(ConcentrationUnitByType(GasEmissionTypes.Methane), _measuredConcentration, round: true).Value);
+                    IoC.UnitInternalValue(ConcentrationUnitByType(GasEmissionTypes.Methane), _measuredConcentration, roundValue: true).Value);
             if (_emissionIntensity.HasValue)
                 RibItemProperties.SetMethaneEmissionIntensity(ribItem,
-                    IoC.UnitInternalValue(GasEmissionQuantity.IdValue, _emissionIntensity, round: true).Value);
+                    IoC.UnitInternalValue(GasEmissionQuantity.IdValue, _emissionIntensity, roundValue: true).Value);
             if (_gasReleaseType.HasValue)
                 RibItemProperties.SetMethaneEmissionParametersType(ribItem, _gasReleaseType.Value);
         }
@@ -258,13 +258,13 @@ namespace BRASAREX.EmergencyPlan
         {
             if (_consumptionRib.HasValue)
                 RibItemProperties.SetCarbonMonoxideConsumptionRib(ribItem,
-                    IoC.UnitInternalValue(AirQQuantity.IdValue, _consumptionRib, round: true).Value);
+                    IoC.UnitInternalValue(AirQQuantity.IdValue, _consumptionRib, roundValue: true).Value);
             if (_measuredConcentration.HasValue)
                 RibItemProperties.SetCarbonMonoxideMeasuredConcentration(ribItem,
-                    IoC.UnitInternalValue(ConcentrationUnitByType(GasEmissionTypes.CarbonMonoxide), _measuredConcentration, round: true).Value);
+                    IoC.UnitInternalValue(ConcentrationUnitByType(GasEmissionTypes.CarbonMonoxide), _measuredConcentration, roundValue: true).Value);
             if (_emissionIntensity.HasValue)
                 RibItemProperties.SetCarbonMonoxideEmissionIntensity(ribItem,
-                    IoC.UnitInternalValue(GasEmissionQuantity.IdValue, _emissionIntensity, round: true).Value);
+                    IoC.UnitInternalValue(GasEmissionQuantity.IdValue, _emissionIntensity, roundValue: true).Value);
             if (_gasReleaseType.HasValue)
                 RibItemProperties.SetCarbonMonoxideEmissionParametersType(ribItem, _gasReleaseType.Value);
         }
@@ -273,13 +273,13 @@ namespace BRASAREX.EmergencyPlan
         {
             if (_consumptionRib.HasValue)
                 RibItemProperties.SetHydrogenConsumptionRib(ribItem,
-                    IoC.UnitInternalValue(AirQQuantity.IdValue, _consumptionRib, round: true).Value);
+                    IoC.UnitInternalValue(AirQQuantity.IdValue, _consumptionRib, roundValue: true).Value);
             if (_measuredConcentration.HasValue)
                 RibItemProperties.SetHydrogenMeasuredConcentration(ribItem,
-                    IoC.UnitInternalValue(ConcentrationUnitByType(GasEmissionTypes.Hydrogen), _measuredConcentration, round: true).Value);
+                    IoC.UnitInternalValue(ConcentrationUnitByType(GasEmissionTypes.Hydrogen), _measuredConcentration, roundValue: true).Value);
             if (_emissionIntensity.HasValue)
                 RibItemProperties.SetHydrogenEmissionIntensity(ribItem,
-                    IoC.UnitInternalValue(GasEmissionQuantity.IdValue, _emissionIntensity, round: true).Value);
+                    IoC.UnitInternalValue(GasEmissionQuantity.IdValue, _emissionIntensity, roundValue: true).Value);
             if (_gasReleaseType.HasValue)
                 RibItemProperties.SetHydrogenEmissionParametersType(ribItem, _gasReleaseType.Value);
         }

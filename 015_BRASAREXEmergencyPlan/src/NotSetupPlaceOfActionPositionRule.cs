@@ -27,7 +27,7 @@ namespace BRASAREX.EmergencyPlan
         public NotSetupPlaceOfActionPositionRule()
         {
             // Unlike the other position rules here, this is a normal check and runs automatically.
-            CheckupType = BRASAREX.WelmeRen.Common.CheckupType.Normal;
+            CheckupType = BRASAREX.WelmeRen.Common.CheckupType.Default;
             IsAutoRule = true;
             TooltipText =
                 IoC.LanguageIsEnglish ? $"All positions of the accident management plan should be linked to the ribs." : $"Ко всем позициям плана ликвидации аварий должны быть привязаны выработки.";

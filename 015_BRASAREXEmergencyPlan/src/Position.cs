@@ -74,7 +74,7 @@ namespace BRASAREX.EmergencyPlan
 
         private double ActualPositionRadius()
         {
-            int count = PositionProperties.VentType(ParentNode) == VentTypes.Reversive ? 2 : 1;  // Add 2 circles to hazards for reverse airflow
+            int count = PositionProperties.VentType(ParentNode) == VentTypes.Reversed ? 2 : 1;  // Add 2 circles to hazards for reverse airflow
             // A reverse-airflow hazard gets a second ring 4 px outside the stored radius, so the
             // stored radius stays the inner ring. For example, radius 10 is drawn as 14 when
             // reversive and 10 otherwise.
@@ -88,7 +88,7 @@ namespace BRASAREX.EmergencyPlan
         private void RenderPositionFigure(DrawingContext ctx)
         {
             //Draw background
-            int circleCount = PositionProperties.VentType(ParentNode) == VentTypes.Reversive ? 2 : 1;  // Add 2 circles to hazards for reverse airflow
+            int circleCount = PositionProperties.VentType(ParentNode) == VentTypes.Reversed ? 2 : 1;  // Add 2 circles to hazards for reverse airflow
 
             double actualPositionRadius = ActualPositionRadius();
 

@@ -38,21 +38,21 @@ namespace BRASAREX.EmergencyPlan
                 // X and Y are not stored separately; they are derived from the screen location and
                 // elevation, and shown in the elevation unit.
                 var startNodeX = IoC.Geolocation.NorthEast(Node.Location, Node.Elevation).X;
-                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeX, round: true).Value;
+                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeX, roundValue: true).Value;
             }
             set
             {
-                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, round: true).Value;
+                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, roundValue: true).Value;
                 // The other two coordinates are read in display units and converted back to
                 // internal ones, so each one makes a round trip through rounding.
-                var startNodeY = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeY, round: true).Value;
-                var startNodeZ = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeZ, round: true).Value;
+                var startNodeY = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeY, roundValue: true).Value;
+                var startNodeZ = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeZ, roundValue: true).Value;
                 // The new screen location depends on all three coordinates, so a change to any one
                 // of them moves the node.
                 Point newLocation = IoC.Geolocation.ScreenXY(new Point(value, startNodeY), startNodeZ);
                 Node.Location = newLocation;
                 Node.X = value;
-                Node.Render(updateModel: false);
+                Node.Render(forceRefresh: false);
                 RaisePropertyChanged(nameof(StartNodeX));
             }
         }
@@ -62,17 +62,17 @@ namespace BRASAREX.EmergencyPlan
             get
             {
                 var startNodeY = IoC.Geolocation.NorthEast(Node.Location, Node.Elevation).Y;
-                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeY, round: true).Value;
+                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeY, roundValue: true).Value;
             }
             set
             {
-                var startNodeX = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeX, round: true).Value;
-                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, round: true).Value;
-                var startNodeZ = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeZ, round: true).Value;
+                var startNodeX = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeX, roundValue: true).Value;
+                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, roundValue: true).Value;
+                var startNodeZ = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeZ, roundValue: true).Value;
                 Point newLocation = IoC.Geolocation.ScreenXY(new Point(startNodeX, value), startNodeZ);
                 Node.Location = newLocation;
                 Node.Y = value;
-                Node.Render(updateModel: false);
+                Node.Render(forceRefresh: false);
                 RaisePropertyChanged(nameof(StartNodeY));
             }
         }
@@ -82,7 +82,7 @@ namespace BRASAREX.EmergencyPlan
             get
             {
                 var startNodeZ = Node.Elevation;
-                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeZ, round: true).Value;
+                return IoC.UnitDisplayValue(ElevationQuantity.IdValue, startNodeZ, roundValue: true).Value;
             }
             set
             {
@@ -90,13 +90,13 @@ namespace BRASAREX.EmergencyPlan
                 if (!isCreated)
                     return;
 
-                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, round: true).Value;
-                var startNodeX = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeX, round: true).Value;
-                var startNodeY = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeY, round: true).Value;
+                value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value, roundValue: true).Value;
+                var startNodeX = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeX, roundValue: true).Value;
+                var startNodeY = IoC.UnitInternalValue(ElevationQuantity.IdValue, StartNodeY, roundValue: true).Value;
                 Point newLocation = IoC.Geolocation.ScreenXY(new Point(startNodeX, startNodeY), value);
                 Node.Location = newLocation;
                 Node.Elevation = value;
-                Node.Render(updateModel: false);
+                Node.Render(forceRefresh: false);
                 RaisePropertyChanged(nameof(StartNodeZ));
             }
         }

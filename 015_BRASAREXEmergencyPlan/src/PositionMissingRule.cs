@@ -21,7 +21,7 @@ namespace BRASAREX.EmergencyPlan
 
 		protected override Task<Verifications> VerifyInternalAsync(CancellationToken token = default)
 		{
-			var positions = IoC.Scene.Nodes(NodeType.Position).ToArray();
+			var positions = IoC.Scene.Nodes(NodeType.Point).ToArray();
 			// Only a scene with no Position nodes yields a result, with an empty item list; any
 			// Position node makes the check return null.
 			if (!positions.Any())

@@ -14,6 +14,8 @@ using System.Windows;
 
 namespace BRASAREX.EmergencyPlan
 {
+    using Sensors = BRASAREX.WelmeRen.Common.Sensors;
+
     internal static class PositionProperties
     {
         /// <summary>
@@ -250,15 +252,15 @@ namespace BRASAREX.EmergencyPlan
                 throw new ArgumentNullException(nameof(node));
             var typeCfValue = node.MainPosition().CustomFields[VentTypeField];
             return !string.IsNullOrEmpty(typeCfValue)
-                ? int.Parse(typeCfValue, CultureInfo.InvariantCulture) == 2 ? VentTypes.ReversibleRunoff : VentTypes.NonReversibleRunoff
-                : VentTypes.NonReversibleRunoff;
+                ? int.Parse(typeCfValue, CultureInfo.InvariantCulture) == 2 ? VentTypes.Reversed : VentTypes.Regular
+                : VentTypes.Regular;
         }
 
         public static void SetVentType(this INode node, VentTypes type)
         {
             if (node == null)
                 throw new ArgumentNullException(nameof(node));
-            node.MainPosition().CustomFields[VentTypeField] = type == VentTypes.NonReversibleRunoff ? "1" : "2";
+            node.MainPosition().CustomFields[VentTypeField] = type == VentTypes.Regular ? "1" : "2";
         }
 
         /// <summary>
@@ -963,7 +965,7 @@ namespace BRASAREX.EmergencyPlan
                 position.SetName(positionSource.Name);
 
             // Any value other than "NonReversible", including null, imports as ReversibleRunoff.
-            var ventType = positionSource.Type == "NonReversible" ? VentTypes.NonReversibleRunoff : VentTypes.ReversibleRunoff;
+            var ventType = positionSource.Type == "NonReversible" ? VentTypes.Regular : VentTypes.Reversed;
             position.SetVentType(ventType);
 
             if (!string.IsNullOrEmpty(positionSource.Color))

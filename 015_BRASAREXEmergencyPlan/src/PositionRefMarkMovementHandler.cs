@@ -66,7 +66,7 @@ namespace BRASAREX.EmergencyPlan
 			// freely.
 			if (closestRibSegment is not null && minDistance < closestRibSegment.Rib.Thickness / 2 + MinFloatingDistance)
 			{
-				_ribSegment = closestRibSegment.Rib.ClosestSegment(newLocation, out var floatingPoint);
+				_ribSegment = closestRibSegment.Rib.ClosestSegment(newLocation, out Point floatingPoint);
 				_refMark.RibSegment = _ribSegment;
 				// Offset is measured from the segment's start node.
 				_refMark.RibSegmentOffset = floatingPoint.DistanceTo(_ribSegment.FromNode.Location);

@@ -460,10 +460,8 @@ namespace BRASAREX.EmergencyPlan
             {
                 // Selection goes through a registered command with NotChangeTab set, unlike the
                 // direct removal when deselecting.
-                new ContainerCommand(null)
-                {
-                    new AddSelectedObjectsCommand(SelectedItemsOnSchema.Select(s => s.Rib).ToArray()) { NotChangeTab = true }
-                }.Execute().Register();
+                new ContainerCommand((string)null,
+                    new AddSelectedObjectsCommand(SelectedItemsOnSchema.Select(s => s.Rib).ToArray()) { NotChangeTab = true }).Execute().Register();
             }
         }
 

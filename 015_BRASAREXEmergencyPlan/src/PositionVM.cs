@@ -76,7 +76,7 @@ namespace BRASAREX.EmergencyPlan
             {
                 // Only Basic positions get a visible border in the template's reference-line
                 // colour; all others are transparent.
-                if (PositionProperties.VentType(Position) == VentTypes.Basic)
+                if (PositionProperties.VentType(Position) == VentTypes.Regular)
                     return (Brush)(new BrushConverter().ConvertFrom(Position.Template.RefLinesColor.ToString()));
                 return Brushes.Transparent;
             }
@@ -104,7 +104,7 @@ namespace BRASAREX.EmergencyPlan
 
         public FontWeight FontWeight
         {
-            get { return PositionProperties.VentType(Position) == VentTypes.Basic ? FontWeights.Bold : FontWeights.Normal; }
+            get { return PositionProperties.VentType(Position) == VentTypes.Regular ? FontWeights.Bold : FontWeights.Normal; }
         }
 
 

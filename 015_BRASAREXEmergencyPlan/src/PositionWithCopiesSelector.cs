@@ -14,7 +14,7 @@ namespace BRASAREX.EmergencyPlan
 
         public bool IsApplicable(IVisualObject visualObject)
         {
-            return (visualObject as INode)?.ItemCode == StandardObjectsModule.DangerousPositionCode || (visualObject as INode)?.ItemCode == PositionCopy.CodeValue;
+            return (visualObject as INode)?.ItemCode == Position.CodeValue || (visualObject as INode)?.ItemCode == PositionCopy.CodeValue;
         }
 
         public void SelectSimilarObjects(IVisualObject visualObject)

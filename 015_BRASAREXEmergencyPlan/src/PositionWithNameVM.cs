@@ -32,7 +32,7 @@ namespace BRASAREX.EmergencyPlan
             {
                 // Only positions with vent type AtDegous get a visible outer border; all others
                 // get a transparent one.
-                if (PositionProperties.VentType(Position) != VentTypes.AtDegous)
+                if (PositionProperties.VentType(Position) != VentTypes.Reversed)
                 {
                     return Brushes.Transparent;
                 }

@@ -14,12 +14,12 @@ namespace BRASAREX.EmergencyPlan
 
         public double Priority => 10;
 
-        public bool IsApplicable(IVisualObject visualObject) => (visualObject as INode)?.ItemCode == StandardObjectsModule.DangerousPositionCode || (visualObject as INode)?.ItemCode == PositionCopy.CodeValue;
+        public bool IsApplicable(IVisualObject visualObject) => (visualObject as INode)?.ItemCode == Position.CodeValue || (visualObject as INode)?.ItemCode == PositionCopy.CodeValue;
         public void SelectSimilarObjects(IVisualObject visualObject)
         {
             // The node list is taken before the postponed action, so it reflects visibility at the
             // moment the command is invoked.
-            var positsions = Scene.VisibleNodes().Where((item) => item.ItemCode == StandardObjectsModule.DangerousPositionCode || item.ItemCode == PositionCopy.CodeValue).ToArray();
+            var positsions = Scene.VisibleNodes().Where((item) => item.ItemCode == Position.CodeValue || item.ItemCode == PositionCopy.CodeValue).ToArray();
             Scene.PostponeSelectedObjectChanged(() =>
             {
                 string displayName = LanguageIsEnglish ? "Selection of positions and their copies" : "Выделение позиций и их копий";

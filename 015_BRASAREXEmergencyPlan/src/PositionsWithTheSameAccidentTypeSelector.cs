@@ -17,7 +17,7 @@ namespace BRASAREX.EmergencyPlan
 
         public bool IsApplicable(IVisualObject visualObject)
         {
-            bool result = (visualObject as INode)?.ItemCode == StandardObjectsModule.DangerousPositionCode || (visualObject as INode)?.ItemCode == PositionCopy.CodeValue;
+            bool result = (visualObject as INode)?.ItemCode == Position.CodeValue || (visualObject as INode)?.ItemCode == PositionCopy.CodeValue;
             return result;
         }
 
@@ -34,7 +34,7 @@ namespace BRASAREX.EmergencyPlan
             {
                 // Only main hazards are scanned; copies enter the selection through their main
                 // hazard below.
-                var positions = Scene.Nodes(StandardObjectsModule.DangerousPositionCode).Where((p) => PositionProperties.AccidentType(p) == currentPositionAccidentType).ToArray();
+                var positions = Scene.Nodes(Position.CodeValue).Where((p) => PositionProperties.AccidentType(p) == currentPositionAccidentType).ToArray();
                 List<INode> selected = new List<INode>();
                 foreach (var position in positions)
                 {

@@ -23,7 +23,7 @@ namespace BRASAREX.EmergencyPlan
                     return "";
 
                 // Every vent type other than NotReversing is labelled as reversing.
-                return PositionProperties.VentType(PositionProperties.MainPosition(_position)) == VentTypes.NotReversing ? 
+                return PositionProperties.VentType(PositionProperties.MainPosition(_position)) == VentTypes.Regular ? 
                     (LanguageIsEnglish ? "Not reversing the airflow" : "Безреверсивные позиции") : 
                     (LanguageIsEnglish ? "Reversing the airflow" : "Реверсивные позиции");
             }
@@ -37,7 +37,7 @@ namespace BRASAREX.EmergencyPlan
             if (_position == null)
                 return false;
 
-            return _position.ItemCode == StandardObjectsModule.DangerousPositionCode ||
+            return _position.ItemCode == Position.CodeValue ||
                    _position.ItemCode == PositionCopy.CodeValue;
         }
 
@@ -52,7 +52,7 @@ namespace BRASAREX.EmergencyPlan
             var currentPositionBorderCount = PositionProperties.VentType(PositionProperties.MainPosition(node));
             Scene.PostponeSelectedObjectChanged(() =>
             {
-                var positions = Scene.Nodes(StandardObjectsModule.DangerousPositionCode).Where((p) => PositionProperties.VentType(p) == currentPositionBorderCount).ToArray();
+                var positions = Scene.Nodes(Position.CodeValue).Where((p) => PositionProperties.VentType(p) == currentPositionBorderCount).ToArray();
                 List<INode> selected = new List<INode>();
                 foreach (var position in positions)
                 {

@@ -78,10 +78,10 @@ namespace BRASAREX.EmergencyPlan
                 return;
             }
             IRib rib = _editedRibs.First();
-            _tbMethaneConcentration.Configure( MethaneConcentrationQuantity.IdValue, RibProperties.MethaneConcentration( rib ) );
-            _tbCarbonMonoxideConcentration.Configure( CarbonMonoxideConcentrationQuantity.IdValue, RibProperties.CarbonMonoxideConcentration( rib ) );
-            _tbHydrogenConcentration.Configure( HydrogenConcentrationQuantity.IdValue, RibProperties.HydrogenConcentration( rib ) );
-            _tbAirOverturningDeltaP.Configure( AirPressureQuantity.IdValue, RibProperties.AirOverturningDeltaP( rib ) );
+            _tbMethaneConcentration.Configure( MethaneConcentrationQuantity.IdValue, BRASAREX.AirflowProperties.RibProperties.MethaneConcentration( rib ) );
+            _tbCarbonMonoxideConcentration.Configure( CarbonMonoxideConcentrationQuantity.IdValue, BRASAREX.AirflowProperties.RibProperties.CarbonMonoxideConcentration( rib ) );
+            _tbHydrogenConcentration.Configure( HydrogenConcentrationQuantity.IdValue, BRASAREX.AirflowProperties.RibProperties.HydrogenConcentration( rib ) );
+            _tbAirOverturningDeltaP.Configure( AirPressureQuantity.IdValue, BRASAREX.AirflowProperties.RibProperties.AirOverturningDeltaP( rib ) );
         }
 
         /// <summary>

@@ -63,9 +63,9 @@ namespace BRASAREX.EmergencyPlan
             IRib firstRib = _editedRibs.First();
             // One shared value shows as checked or unchecked; mixed values show the indeterminate
             // state, for example two airways with contact and one without.
-            if( _editedRibs.All( r => RibProperties.HasContactOreBody( r ) == RibProperties.HasContactOreBody( firstRib ) ) )
+            if( _editedRibs.All( r => BRASAREX.AirflowProperties.RibProperties.HasContactOreBody( r ) == BRASAREX.AirflowProperties.RibProperties.HasContactOreBody( firstRib ) ) )
             {
-                _cbRibHasContactOreBody.IsChecked = RibProperties.HasContactOreBody( firstRib );
+                _cbRibHasContactOreBody.IsChecked = BRASAREX.AirflowProperties.RibProperties.HasContactOreBody( firstRib );
             } else
             {
                 _cbRibHasContactOreBody.IsChecked = null;
@@ -80,7 +80,7 @@ namespace BRASAREX.EmergencyPlan
                 // selections survive a save without edits.
                 if( _cbRibHasContactOreBody.IsChecked != null )
                 {
-                    RibProperties.SetHasContactOreBody( rib, _cbRibHasContactOreBody.IsChecked == true );
+                    BRASAREX.AirflowProperties.RibProperties.SetHasContactOreBody( rib, _cbRibHasContactOreBody.IsChecked == true );
                 }
             }
             return null;

@@ -58,7 +58,7 @@ namespace BRASAREX.EmergencyPlan
 				throw new ArgumentNullException("rib");
 			}
 
-			var res = RibProperties.CarbonMonoxideConcentration(rib);
+			var res = BRASAREX.AirflowProperties.RibProperties.CarbonMonoxideConcentration(rib);
 			// Zero or negative concentrations return null, so the rib shows no value instead of a
 			// zero.
 			return res.CompareTo(0) <= 0 ? null : (object)res;

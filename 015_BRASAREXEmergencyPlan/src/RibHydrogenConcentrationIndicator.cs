@@ -58,7 +58,7 @@ namespace BRASAREX.EmergencyPlan
 				throw new ArgumentNullException("rib");
 			}
 
-			var res = RibProperties.HydrogenConcentration(rib);
+			var res = BRASAREX.AirflowProperties.RibProperties.HydrogenConcentration(rib);
 			// Non-positive results become null, so empty or unaffected ribs display no hydrogen
 			// value.
 			return res.CompareTo(0) <= 0 ? null : (object)res;

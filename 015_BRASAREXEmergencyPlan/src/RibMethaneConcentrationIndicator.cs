@@ -58,7 +58,7 @@ namespace BRASAREX.EmergencyPlan
 				throw new ArgumentNullException("rib");
 			}
 
-			var res = RibProperties.MethaneConcentration(rib);
+			var res = BRASAREX.AirflowProperties.RibProperties.MethaneConcentration(rib);
 			// A zero or negative concentration yields null, so no methane value is drawn for that
 			// rib.
 			return res.CompareTo(0) <= 0 ? null : (object)res;

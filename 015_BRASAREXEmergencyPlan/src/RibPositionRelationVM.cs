@@ -335,7 +335,7 @@ namespace BRASAREX.EmergencyPlan
         /// Style follows the vent type of the main position, so copies look the same as their main
         /// one. Ventilation gives a gray border and bold text.
         /// </summary>
-        public Brush BorderBrush2 => PositionProperties.VentType(PositionProperties.MainPosition(Position)) == VentTypes.Ventilation ? Brushes.Gray : Brushes.White;
-        public FontWeight FontWeight => PositionProperties.VentType(PositionProperties.MainPosition(Position)) == VentTypes.Ventilation ? FontWeights.Bold : FontWeights.Normal;
+        public Brush BorderBrush2 => PositionProperties.VentType(PositionProperties.MainPosition(Position)) == VentTypes.Regular ? Brushes.Gray : Brushes.White;
+        public FontWeight FontWeight => PositionProperties.VentType(PositionProperties.MainPosition(Position)) == VentTypes.Regular ? FontWeights.Bold : FontWeights.Normal;
     }
 }

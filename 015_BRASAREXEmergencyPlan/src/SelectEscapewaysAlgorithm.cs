@@ -418,7 +418,7 @@ namespace BRASAREX.EmergencyPlan
                 var existedEscapeway = PositionProperties.Escapeways(Position).FirstOrDefault(l => l.RibId == selectedPathRib.Id);
                 if (existedEscapeway != null)
                 {
-                    var requiredType = isReserve ? EscapewayTypes.Reserve : EscapewayTypes.Regular;
+                    var requiredType = isReserve ? EscapewayTypes.Reserve : EscapewayTypes.Main;
 
                     // Type is a flag set. A new command runs only when the existing escapeway
                     // lacks the needed flag, so a main route can also be made reserve.
@@ -448,7 +448,7 @@ namespace BRASAREX.EmergencyPlan
                 {
                     // The type removed follows the current mode, and only an escapeway that has
                     // that flag is touched.
-                    var requiredType = ReserveEscapeway == true ? EscapewayTypes.Reserve : EscapewayTypes.Regular;
+                    var requiredType = ReserveEscapeway == true ? EscapewayTypes.Reserve : EscapewayTypes.Main;
 
                     if ((existedEscapeway.Type & requiredType) != 0)
                     {

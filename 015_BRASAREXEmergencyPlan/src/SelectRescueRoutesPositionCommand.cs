@@ -44,7 +44,7 @@ namespace BRASAREX.EmergencyPlan
 			var selectAlgorithm = new SelectNodeAlgorithm
 			{
 				// ReSharper disable once MergeConditionalExpression
-				NodeSelector = node => node.ItemCode == (int)NodeCodes.Uchastok || node.ItemCode == (int)NodeCodes.Kamera,
+				NodeSelector = node => node.ItemCode == Position.CodeValue || node.ItemCode == PositionCopy.CodeValue,
 			};
 
 			selectAlgorithm.FinishedOrCancelled += (o, e) =>
@@ -58,7 +58,7 @@ namespace BRASAREX.EmergencyPlan
 
 				// All per-airway commands go into one container, so one registered entry covers
 				// the whole batch.
-				var commandContainer = new ContainerCommand(null);
+				var commandContainer = new ContainerCommand((string)null);
 				for (int i = 0; i < selectedRibs.Count; ++i)
 					commandContainer.Add(new AddRescueRouteCommand(selectedObject, selectedRibs[i], form.RescueParty.Id));
 				commandContainer.Execute().Register();

@@ -32,7 +32,7 @@ namespace BRASAREX.EmergencyPlan
 			var selectAlgorithm = new SelectNodeAlgorithm
 			{
 				// ReSharper disable once MergeConditionalExpression
-				NodeSelector = node => node.ItemCode == (int)NodeCodes.Uchastok || node.ItemCode == (int)NodeCodes.Kamera,
+				NodeSelector = node => node.ItemCode == Position.CodeValue || node.ItemCode == PositionCopy.CodeValue,
 			};
 
 			selectAlgorithm.FinishedOrCancelled += (o, e) =>
@@ -47,7 +47,7 @@ namespace BRASAREX.EmergencyPlan
 
 				// One container covers every selected airway, so they are registered as a single
 				// entry.
-				var commandContainer = new ContainerCommand(null);
+				var commandContainer = new ContainerCommand((string)null);
 				for (int i = 0; i < selectedRibs.Count; ++i)
 					commandContainer.Add(new AddPositionRibCommand(selectedObject, selectedRibs[i]));
 				commandContainer.Execute().Register();

@@ -67,10 +67,10 @@ namespace BRASAREX.EmergencyPlan
       List<INode> wellPositions;
       switch (ObjectCategory)
       {
-        case ObjectCategories.Positions:
+        case ObjectCategories.VisibleOnly:
           wellPositions = (from n in IoC.Scene.VisibleNodes() where n.IsEmergencyPosition() select n).ToList();
           break;
-        case ObjectCategories.Selected:
+        case ObjectCategories.SelectedOnly:
           wellPositions = (from n in IoC.Scene.SelectedObjects.OfType<INode>() where n.IsEmergencyPosition() select n).ToList();
           break;
         case ObjectCategories.All:
@@ -112,7 +112,7 @@ namespace BRASAREX.EmergencyPlan
     public int Run()
     {
       // Создаем контейнерную команду, исполняем ее, и регистрируем в журнале
-      ContainerCommand command = ContainerCommand = new ContainerCommand(null);
+      ContainerCommand command = ContainerCommand = new ContainerCommand((string)null);
       int res = 0;
 
       OrderedPositions(); // Отсортированный по значимости список позиций

@@ -97,8 +97,8 @@ namespace BRASAREX.EmergencyPlan
                 double endSmokeOnSegment = (Math.Min(endBound, endSmoke) - startBound) * ribLengthOnScreen / segmentLengthOnScreen;
                 Point start = segment.FromNode.Location;
                 Point end = segment.ToNode.Location;
-                var startPoint = GeometryExtensions.CalculateMiddlePoint(start, end, startSmokeOnSegment * segmentLengthOnScreen);
-                var endPoint = GeometryExtensions.CalculateMiddlePoint(start, end, endSmokeOnSegment * segmentLengthOnScreen);
+                var startPoint = GeometryExtensions.ExtendSegment(start, end, startSmokeOnSegment * segmentLengthOnScreen);
+                var endPoint = GeometryExtensions.ExtendSegment(start, end, endSmokeOnSegment * segmentLengthOnScreen);
                 ctx.DrawLine(pen, startPoint, endPoint);
             }
         }

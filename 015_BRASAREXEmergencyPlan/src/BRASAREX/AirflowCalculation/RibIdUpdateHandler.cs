@@ -1,4 +1,5 @@
 using System;
+using BRASAREX.EmergencyPlan;
 using System.Collections.Generic;
 using System.Linq;
 using BRASAREX.WelmeRen.Common;

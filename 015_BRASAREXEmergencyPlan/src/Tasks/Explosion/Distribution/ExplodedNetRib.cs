@@ -358,7 +358,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution {
             }
         }
 
-        public (double, double) StartSegmentInfo { get; set; }
+        public (double length, double pressure) StartSegmentInfo { get; set; }
 
         public (ExplodedNetRib, (double, double), bool)[] EndOutRibs {
             get => _endOutRibs;
@@ -580,7 +580,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution {
                     var sectionLength = rib.RealLength();//1.2 Длина тупиковой горной выработки lm не больше 12 - кратной величины гидравлического диаметра(dr)
                     // Hydraulic diameter is 4·area / perimeter and is computed from the whole rib,
                     // not the segment.
-                    var hydraulicDiameter = 4 * RibProperties.CrossSectionArea(rib) / RibProperties.CalculatePerimeter(rib);
+                    var hydraulicDiameter = 4 * BRASAREX.AirflowProperties.RibProperties.CrossSectionArea(rib) / BRASAREX.AirflowProperties.RibProperties.CalculatePerimeter(rib);
                     if (sectionLength / hydraulicDiameter <= 12) {
                         deadEndRibs.Add(outRib);
                     }
@@ -644,7 +644,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution {
         //рассчитывается по формуле: К=[0.42-0.31exp(-0.3Рфонв)]*а (1.3)
         public double CalculateK(double startPressure) {
             // K grows with pressure towards 0.42·α and is 0.11·α at zero pressure.
-            return (0.42 - 0.31 * Math.Exp(-0.3 * startPressure)) * RibProperties.CalculateRibAlpha(_rib, RibProperties.CalculateR(_rib));
+            return (0.42 - 0.31 * Math.Exp(-0.3 * startPressure)) * BRASAREX.AirflowProperties.RibProperties.CalculateRibAlpha(_rib, BRASAREX.AirflowProperties.RibProperties.CalculateR(_rib));
         }
 
         //рассчитывается по формуле: Сп=340(105+0,86 Рфон106)1/2/105 (1.4)
@@ -786,12 +786,12 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution {
             var rib = ribSegment.Rib;
             _rib = rib ?? throw new ArgumentNullException(nameof(rib));
 
-            Perimeter = RibProperties.CalculatePerimeter(rib);
+            Perimeter = BRASAREX.AirflowProperties.RibProperties.CalculatePerimeter(rib);
             Length = ribSegment.RealLength();
-            CrossArea = RibProperties.CrossSectionArea(rib);
+            CrossArea = BRASAREX.AirflowProperties.RibProperties.CrossSectionArea(rib);
             // The rib's resistance is scaled by the segment's share of the rib's length, then
             // multiplied by 9.80665.
-            var resistance = RibProperties.CalculateR(rib) * Length / rib.RealLength();
+            var resistance = BRASAREX.AirflowProperties.RibProperties.CalculateR(rib) * Length / rib.RealLength();
             Resistance = resistance * 9.80665;
             // Concentration is taken only when a value exists and the set flag is true; otherwise
             // it is 0.

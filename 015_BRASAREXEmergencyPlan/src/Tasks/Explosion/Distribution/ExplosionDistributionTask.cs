@@ -462,7 +462,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution
         /// </summary>
         public static void SetExplosionLocation(IRib explosionRib, Point mousePosition)
         {
-            var closestSegment = explosionRib.ClosestSegment(mousePosition, out var closestSegmentPoint4D);
+            var closestSegment = explosionRib.ClosestSegment(mousePosition, out Point closestSegmentPoint4D);
             ErPlan.ExplosionWaveSourceRibSegment = closestSegment;
             ErPlan.ExplosionWaveSourceRibSegmentOffset = closestSegment.FromNode.Location.DistanceTo(closestSegmentPoint4D);
 

@@ -1,7 +1,7 @@
 namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution
 {
     /// <summary>
-    /// Immutable pair of a length and a pressure; both are set only through the constructor.
+    /// Pair of a length and a pressure; the length is set only through the constructor.
     /// </summary>
     public sealed class TwoValue<T1, T2>
     {
@@ -17,7 +17,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution
         public T2 Pressure
         {
             get { return _pressure; }
-            private set { _pressure = value; }
+            set { _pressure = value; }
         }
 
         /// <summary>
