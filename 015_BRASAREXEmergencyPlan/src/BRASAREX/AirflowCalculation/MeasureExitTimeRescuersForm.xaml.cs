@@ -475,9 +475,8 @@ namespace BRASAREX.AirflowCalculation
             // Export leaves without writing anything if the dialog is cancelled or closed.
             var saveFileDialog = new SaveFileDialog { Filter = excelFilter, FilterIndex = 0 };
             if (saveFileDialog.ShowDialog() != true) return;
-            // This value is true when the oxygen tab is collapsed, and it is passed to the plotter
-            // as is.
-            var isOxygenTabVisible = OxygenTab.Visibility == Visibility.Collapsed;
+            // The oxygen chart is exported only while its tab is shown.
+            var isOxygenTabVisible = OxygenTab.Visibility != Visibility.Collapsed;
             // The plotter receives the same route data and assistance tuple as the form, so the
             // exported numbers come from the same inputs as the drawn curves.
             new MeasureExitTimeRescuersPlotter(CpMeasureExitTimeRescuersChart,
