@@ -37,10 +37,10 @@ namespace BRASAREX.EmergencyPlan
 
         public bool UseSelfRescuerAppTime
         {
-            get { return _options?.UseSelfRescuerAppTime ?? false; }
+            get { return _options?.ConsiderSelfRescuerDuration ?? false; }
             set
             {
-                _options.UseSelfRescuerAppTime = value;
+                _options.ConsiderSelfRescuerDuration = value;
                 RaisePropertyChanged ( nameof ( UseSelfRescuerAppTime ) );
                 ChangeSettings ();
             }
@@ -48,12 +48,12 @@ namespace BRASAREX.EmergencyPlan
 
         public double SelfRescuerAppTime
         {
-            get { return _options?.SelfRescuerAppTime ?? 0; }
+            get { return _options?.SelfRescuerDurationTime ?? 0; }
             set
             {
                 // Negative durations are ignored with no change notification.
                 if ( value < 0 ) return;
-                _options.SelfRescuerAppTime = value;
+                _options.SelfRescuerDurationTime = value;
                 RaisePropertyChanged ( nameof ( SelfRescuerAppTime ) );
                 ChangeSettings ();
             }
@@ -76,10 +76,10 @@ namespace BRASAREX.EmergencyPlan
         {
             // This getter dereferences _options without a null check and relies on the
             // constructor.
-            get { return _options.UseInterpolationForWorker; }
+            get { return _options.UseInterpolationForWorkers; }
             set
             {
-                _options.UseInterpolationForWorker = value;
+                _options.UseInterpolationForWorkers = value;
                 RaisePropertyChanged ( nameof ( UseInterpolation ) );
                 ChangeSettings ();
             }
@@ -116,9 +116,9 @@ namespace BRASAREX.EmergencyPlan
             }
         }
 
-        private static void ChangeSettings () => IoC.Shell.RaiseShellEvent ( ViewWorkerExitTimeAlgorithm.ChangeMeasureWorkerSettingsEventId ) ;
-        private static void ShowGraph () => IoC.Shell.RaiseShellEvent ( ViewWorkerExitTimeAlgorithm.ShowTimeGraphEventId ) ;
-        private static void ExportToExcel () => IoC.Shell.RaiseShellEvent ( ViewWorkerExitTimeAlgorithm.ExportToExcelEventId );
+        private static void ChangeSettings () => IoC.Shell.RaiseShellEvent ( ViewExitTimeAlgorithm.ChangeMeasureWorkerSettingsEventId ) ;
+        private static void ShowGraph () => IoC.Shell.RaiseShellEvent ( ViewExitTimeAlgorithm.ShowTimeGraphEventId ) ;
+        private static void ExportToExcel () => IoC.Shell.RaiseShellEvent ( ViewExitTimeAlgorithm.ExportToExcelEventId );
 
         #endregion ////////
     }

@@ -90,7 +90,7 @@ namespace BRASAREX.EmergencyPlan
             SmartCollection<RibPositionRelationVM> items2 = new SmartCollection<RibPositionRelationVM>();
             foreach (var item in mainEscaperoutes)
                 items1.Add(new EscapewayPositionRelationVM(RibPositionRelationVM.Modes.Ribs, item.Rib,
-                               firstNode, item.Link)
+                               firstNode, item.Link, false)
                            {
                                PositionRibs = mainEscaperoutesRibs
                            }

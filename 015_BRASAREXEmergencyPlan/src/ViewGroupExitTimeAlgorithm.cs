@@ -180,8 +180,8 @@ namespace BRASAREX.EmergencyPlan
                 segments = reversedRibSegments.ToList();
             }
 
-            var perimeter = RibProperties.UserDefinedPerimeter(rib);
-            var crossSectionArea = RibProperties.CrossSectionArea(rib);
+            var perimeter = BRASAREX.AirflowProperties.RibProperties.UserDefinedPerimeter(rib);
+            var crossSectionArea = BRASAREX.AirflowProperties.RibProperties.CrossSectionArea(rib);
 
             var smokeCoefs = OrderedSmokeCoefficients();
 
@@ -585,7 +585,7 @@ namespace BRASAREX.EmergencyPlan
                 RescuersOperationType.FromExploringToTransportation => moveUp
                     ? (isSmokedRib ? RescuersWorkType.MoveUp : hasSmoke ? RescuersWorkType.MoveUpBreathableAtmosphere : RescuersWorkType.MoveUp)
                     : (isSmokedRib ? RescuersWorkType.MoveDown : hasSmoke ? RescuersWorkType.MoveDownBreathableAtmosphere : RescuersWorkType.MoveDown),
-                RescuersOperationType.EliminationOfAnAccident => moveUp ? RescuersWorkType.MoveUpAccidentElimination : RescuersWorkType.MoveDownAccidentElimination,
+                RescuersOperationType.EliminationOfAnAccident => moveUp ? RescuersWorkType.EliminationOfAnAccidentMoveUp : RescuersWorkType.EliminationOfAnAccidentMoveDown,
                 _ => throw new ArgumentOutOfRangeException()
             };
         }

@@ -12,6 +12,8 @@ using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Persons;
 
 namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
 {
+    using Sensors = BRASAREX.WelmeRen.Common.Sensors;
+
     /// <summary>
     /// View-Model for <see cref="EventsPositionRedactorSection"/>.
     /// </summary>
