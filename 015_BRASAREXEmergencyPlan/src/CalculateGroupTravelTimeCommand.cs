@@ -5,7 +5,7 @@ using System.Windows;
 namespace BRASAREX.EmergencyPlan
 {
     /// <summary>
-    /// Opens the rescue-team exit-time options dialog for the regulations service passed in.
+    /// Opens the rescue-team exit-time options dialog (the regulations form).
     /// </summary>
     internal class CalculateGroupTravelTimeCommand : ShellCommandBase
     {
@@ -32,9 +32,6 @@ namespace BRASAREX.EmergencyPlan
             get { return IoC.Language.Text(CommonUITextModule.EmergencyPlanId); }
         }
 
-        /// <summary>
-        /// With this constructor the service stays null, so Execute would throw.
-        /// </summary>
         public CalculateGroupTravelTimeCommand()
         {
         }
@@ -45,9 +42,8 @@ namespace BRASAREX.EmergencyPlan
 
         public override void Execute(object args)
         {
-            // Set before the form is built so the form opens with rescuers switched on.
-            _rescuerService.Rescuers = true;
-            var form = new MineRescueDepartmentOptionsForm(_rescuerService);
+            // The rescue department's options stand in the regulations form.
+            var form = new RegulationsForm();
             form.Owner = IoC.Shell.OwnerForDialogs;
             // Modal; the base command runs only after the dialog closes.
             form.ShowDialog();

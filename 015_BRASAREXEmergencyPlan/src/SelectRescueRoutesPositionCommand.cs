@@ -30,7 +30,7 @@ namespace BRASAREX.EmergencyPlan
 			// the callback runs.
 			var selectedRibs = SelectedRibs.ToList();
 
-			var form = new RescuePartyForm(canSelectTime: true, useFirstLine: true, useSecondLine: true)
+			var form = new RescuePartyForm()
 			{
 				Owner = IoC.Shell.OwnerForDialogs
 			};

@@ -1078,14 +1078,6 @@ namespace BRASAREX.EmergencyPlan
                 .To<RibbonAccidentTabText>();
 
 
-            Kernel
-                .Bind<IUITextModule>()
-                .To<PositionRelationsPropsText>();
-
-            Kernel
-                .Bind<IUITextModule>()
-                .To<RibPositionRelationsPropsText>();
-
 
             Kernel
                 .Bind<IUITextModule>()
@@ -1181,10 +1173,6 @@ namespace BRASAREX.EmergencyPlan
             Kernel
                 .Bind<IUITextModule>()
                 .To<RibAccidentCalculationsPropsText>();
-
-            Kernel
-                .Bind<IUITextModule>()
-                .To<SmokeParamsFormText>();
 
             Kernel
                 .Bind<IUITextModule>()

@@ -25,6 +25,8 @@ namespace BRASAREX.EmergencyPlan
 
         private const double DefaultSelfRescuerDurationTime = 60d;
 
+        private const double DefaultMovementSpeed = 1d;
+
         public const double DefaultSmokeCoefficient = 1.43;
 
         private const string TimeMovementOperationTypeField = "TimeMovement.OperationType";
@@ -54,6 +56,8 @@ namespace BRASAREX.EmergencyPlan
         private const string TimeMovementSelfRescuerDurationTimeField = "TimeMovement.SelfRescuerDurationTime";
 
         private const string TimeMovementUseInterpolationForWorkersField = "TimeMovement.UseInterpolationForWorkers";
+
+        private const string TimeMovementMovementSpeedField = "TimeMovement.MovementSpeed";
         #endregion
         #region Fields
         private RescuersOperationType? _operationType;
@@ -445,6 +449,27 @@ namespace BRASAREX.EmergencyPlan
         }
 
         #endregion 
+
+        #region MovementSpeed
+
+        /// <summary>
+        /// Скорость движения людей, м/с (по умолчанию 1 м/с, как по горизонтальной выработке в нормативах).
+        /// </summary>
+        public double MovementSpeed
+        {
+            get
+            {
+                var value = LoadOption(TimeMovementMovementSpeedField);
+                return string.IsNullOrEmpty(value) ? DefaultMovementSpeed : double.Parse(value, CultureInfo.InvariantCulture);
+            }
+            set
+            {
+                if (value < 0) return;
+                SetOption(TimeMovementMovementSpeedField, value.ToString(CultureInfo.InvariantCulture));
+            }
+        }
+
+        #endregion
 
         #region UseInterpolationForWorkers
 

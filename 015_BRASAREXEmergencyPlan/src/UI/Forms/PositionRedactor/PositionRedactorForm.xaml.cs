@@ -11,6 +11,8 @@ using System.Windows.Input;
 
 namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
 {
+  using Settings = BRASAREX.EmergencyPlan.Properties.Settings;
+
   internal partial class PositionRedactorForm : Window
   {
     public static readonly Guid ResizePositionRedactorId = new Guid("e584cce4-2d59-4c84-9bba-424ddc4fac50");
