@@ -416,7 +416,8 @@ namespace BRASAREX.AirflowProperties
 
         /// <summary>
         /// Order matters: previous flows are recorded before the build, and flows are cleared only
-        /// when not running the fire algorithm, since that algorithm may depend on current flows.
+        /// when not running the fire algorithm or a fire run with its own calculate service (on
+        /// working ribs), since those may depend on current flows.
         /// </summary>
         public void Run(
             Action<bool> afterAction = null,
@@ -436,7 +437,7 @@ namespace BRASAREX.AirflowProperties
                 var lcalculateService = calculateService;
                 net = BuildNetInternal<AiredRib, AiredNode>(null, lcalculateService);
 
-                if (!AirflowCalculationProperties.Default.FireCalculationByAirflowAlgorithm)
+                if (!AirflowCalculationProperties.Default.FireCalculationByAirflowAlgorithm && calculateService == null)
                 {
                     ClearQs();
                 }

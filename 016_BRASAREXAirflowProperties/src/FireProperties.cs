@@ -88,10 +88,15 @@ namespace BRASAREX.AirflowProperties
             {
                 return fire.FireTemperature();
             }
-            // Converts the stored MW to W: 1000 × 1000 = 10⁶. For example, 5 MW gives 5·10⁶ W.
-            var power = fire.FirePowerRelease() * DefaultFireTemperature * DefaultFireTemperature;
+            return fire.Rib.CalculateFireTemperature(fire.FirePowerRelease());
+        }
 
-            var rib = fire.Rib;
+        /// <summary> Считает температуру очага пожара заданной мощности (МВт) в выработке. </summary>
+        public static double CalculateFireTemperature(this IRib rib, double firePowerRelease)
+        {
+            // Converts the stored MW to W: 1000 × 1000 = 10⁶. For example, 5 MW gives 5·10⁶ W.
+            var power = firePowerRelease * DefaultFireTemperature * DefaultFireTemperature;
+
             // The inlet air temperature is taken as the mean of the two end nodes of the rib.
             var tAir = (rib.FromNode.AirT() + rib.ToNode.AirT()) / 2;
 
