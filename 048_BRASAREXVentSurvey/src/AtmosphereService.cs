@@ -45,8 +45,7 @@ namespace BRASAREX.VentSurvey
 			if (after == null || before == null || after.Date == before.Date)
 				return (after ?? before).Pressure();
 
-			var part = (date - before.Date).TotalSeconds / (after.Date - before.Date).TotalSeconds;
-			return before.Pressure() + (after.Pressure() - before.Pressure()) * part;
+			return CommonUtils.InterpolateLinearly(before.Pressure(), after.Pressure(), before.Date.Ticks, after.Date.Ticks, date.Ticks);
 		}
 
 		/// <summary>

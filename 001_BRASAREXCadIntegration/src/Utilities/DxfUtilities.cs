@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.CadIntegration.Utilities
 {
@@ -14,9 +15,7 @@ namespace BRASAREX.CadIntegration.Utilities
         /// </summary>
         public static Point FindPointCoordinateOnLine(double distance, Point from, Point to)
         {
-            var direction = to - from;
-            direction.Normalize();
-            return from + direction * distance;
+            return from.ExtendSegment(to, distance);
         }
 
         /// <summary>
