@@ -359,7 +359,7 @@ namespace BRASAREX.AirRequirements
             // This text module is written with a namespace-qualified name, which suggests its
             // short name is not in scope here. Keep the full path unless a using directive is
             // added.
-            //this.Kernel.Bind<IUITextModule>().To<UI.Properties.MineSection.Ventilation_Mode.VentilationModeText>(); // held by no file; no file reads its texts (README)
+            this.Kernel.Bind<IUITextModule>().To<UI.Properties.MineSection.Ventilation_Mode.VentilationModeText>();
             this.Kernel.Bind<IUITextModule>().To<SurfacePassportFormText>();
 
         }

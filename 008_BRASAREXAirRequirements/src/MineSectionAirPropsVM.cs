@@ -170,7 +170,7 @@ namespace BRASAREX.AirRequirements
                     return Visibility.Visible;
                 if (!ventMode.AllowRecirculation)
                     return Visibility.Collapsed;
-                if (ventMode.RecirculationType != RecirculationTypes.Percentage)
+                if (ventMode.RecirculationType != RecirculationTypes.Factor)
                     return Visibility.Collapsed;
                 return Visibility.Visible;
             }

@@ -6,6 +6,8 @@ using System.Windows.Controls;
 
 namespace BRASAREX.AirRequirements
 {
+  using Grid = System.Windows.Controls.Grid;
+
   /// <summary>
   /// Interaction logic for VentilationMode.xaml
   /// </summary>
