@@ -204,11 +204,6 @@ namespace BRASAREX
 		/// Runs when the editor process exits. It imports back every recorded file that is no
 		/// longer locked, then stamps the linked scene points with the update time.
 		/// </summary>
-		/// <summary>
-		/// 015's ApplyingErPlanMode.ModeId (015 is not yet in the build).
-		/// </summary>
-		private static readonly Guid ApplyingErPlanModeId = new Guid("DA14E201-8A6D-4707-BB34-8B8E79DEBA22");
-
 		private void FileClosed(Process process, List<BRASAREX.WelmeRen.Common.INode> positions)
 		{
 			string processFileName = process?.StartInfo.FileName;
@@ -216,7 +211,7 @@ namespace BRASAREX
 			{ return; }
 
 			if (BRASAREX.WelmeRen.Common.IoC.Shell.DataProvider.CanImportDocuments
-				&& !BRASAREX.WelmeRen.Common.IoC.Scene.HasDisplayModeEnabled(ApplyingErPlanModeId))
+				&& !BRASAREX.WelmeRen.Common.IoC.Scene.HasDisplayModeEnabled(ApplyingErPlanMode.ModeId))
 			{
 				try
 				{

@@ -19,7 +19,7 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
         private const string Line = "_____________________________________________________________________________________";
 
         /// <summary>
-        /// Shared by every helper below, which read it instead of taking a parameter.
+        /// Shared by the helpers below that read it instead of taking a parameter.
         /// PopulateReport must set it before they run, and two reports must not be built at the
         /// same time, or one would read the other's position.
         /// </summary>
@@ -70,7 +70,7 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
                             "Ответственный исполнитель за выполнение мероприятий"
                         }
                     };
-                    tableData.AddRange(PrepareTableData());
+                    tableData.AddRange(PrepareTableData(_position));
                     docBody.Append(GenerateTable(tableData));
 
                     // Список с путями выхода людей
@@ -115,10 +115,10 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
             }
         }
 
-        private static List<List<string>> PrepareTableData()
+        internal static List<List<string>> PrepareTableData(INode node)
         {
             var data = new List<List<string>>();
-            var measures = _position.GetPrecautions();
+            var measures = node.GetPrecautions();
             // With no precautions the table keeps only the header row added by the caller.
             if (measures.Count <= 0) return data;
 
@@ -194,7 +194,7 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
             return table;
         }
 
-        private static TableRow GenerateRow(List<string> cellsData, JustificationValues justification, string width, TableWidthUnitValues widthType)
+        internal static TableRow GenerateRow(List<string> cellsData, JustificationValues justification, string width, TableWidthUnitValues widthType)
         {
             var row = new TableRow();
             foreach (var cellData in cellsData)
