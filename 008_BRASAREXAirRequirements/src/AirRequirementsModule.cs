@@ -218,8 +218,8 @@ namespace BRASAREX.AirRequirements
 
             // Property sections of a mine section form a set under one interface. A new section
             // appears only if it is bound here.
-            //this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionGeneralProps>().InSingletonScope(); // 008's own not yet compiled; the name would bind 004's section twice (README)
-            //this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionStockProps>().InSingletonScope(); // not yet compiled (README)
+            this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionGeneralProps>().InSingletonScope();
+            this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionStockProps>().InSingletonScope();
             this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionAirProps>().InSingletonScope();
             this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionComponentsProps>().InSingletonScope();
             this.Kernel.Bind<IMineSectionPropertiesSection>().To<MineSectionLeakageProps>().InSingletonScope();

@@ -130,7 +130,7 @@ namespace BRASAREX.AirRequirements
 	internal enum AirTypes { Fresh, UsedAsFresh }
 	public enum MineSectionTypes
 	{
-		Unknown, WorkArea, Camera, Block, Panel, Wing, Level, Mine, Longwall, Supported, Site, MainFanUnit, Direction, Workplace, ActiveRib
+		Unknown, WorkArea, Camera, Block, Panel, Wing, Level, Mine, Longwall, Supported, Site, MainFanUnit, Direction, Workplace, ActiveRib, VirtualMainAirway, VirtualWing
 	}
 	internal enum MineTypes { Ore, RockSalt, Other }
 	internal enum MiningMethods

@@ -4,12 +4,15 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using BRASAREX.AirRequirements;
 using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
+using BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels;
+using BRASAREX.AirRequirements.ViewModels;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements
 {
+	using Grid = System.Windows.Controls.Grid;
+
 	/// <summary>
 	/// Логика взаимодействия для MineSectionStockProps.xaml
 	/// </summary>

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using BRASAREX.AirflowProperties;
-using BRASAREX.AirRequirements;
+using BRASAREX.AirRequirements.ViewModels;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Common.MessageService;
 using Microsoft.Research.DynamicDataDisplay;

@@ -5,8 +5,8 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 	using System.Windows;
 	using System.Windows.Controls;
 	using BRASAREX.AirRequirements.Calculation.Methods.Dalnora;
-	using BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels;
-	using BRASAREX.AirRequirements;
+	using BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels.Messages;
+	using BRASAREX.AirRequirements.ViewModels;
 	using BRASAREX.WelmeRen.Common;
 	using BRASAREX.WelmeRen.Common.MessageService;
 
