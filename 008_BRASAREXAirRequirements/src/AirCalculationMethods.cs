@@ -90,9 +90,9 @@ namespace BRASAREX.AirRequirements
         public override double OrderIndex => 5;
     }
 
-    internal sealed class Galravex1Method : AirCalculationMethodBase
+    internal sealed class Galravex1Method : ZalrerenMethod
     {
-        public static readonly Guid IdValue = new Guid("9d6fdd0f-3799-4ae1-912c-d327259f9bd3");
+        public static readonly Guid IdValue = new Guid("9c502b34-f5e3-409c-b035-4d188b5b00e6");
 
         public override Guid Id => IdValue;
 
