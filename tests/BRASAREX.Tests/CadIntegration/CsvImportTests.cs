@@ -12,6 +12,8 @@ using Xunit;
 
 namespace BRASAREX.Tests.CadIntegration
 {
+    // The import's default values follow IoC's language, which other tests of the collection switch.
+    [Collection("IoC")]
     public class CsvImportTests : IDisposable
     {
         private readonly List<string> _files = new List<string>();
