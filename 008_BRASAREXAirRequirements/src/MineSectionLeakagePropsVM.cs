@@ -69,11 +69,8 @@ namespace BRASAREX.AirRequirements
         {
             get
             {
-                if (LeakageIsUserDefined)
-                    _ = _leakageCoefficient;
-                else
-                    _ = Calculation.LeakageCoefficient;
-                return Math.Round(-((1 / _leakageCoefficient) - 1) * 100);
+                var k = LeakageIsUserDefined ? _leakageCoefficient : Calculation.LeakageCoefficient;
+                return Math.Round(-((1 / k) - 1) * 100);
             }
             set
             {
