@@ -38,7 +38,7 @@ namespace BRASAREX
             TooltipText = IoC.LanguageIsEnglish
                 ? "The required amount of air should not be lower than that entering the mine section"
                 : "Требуемое количество воздуха не должно быть ниже входящего на участок";
-            ParentRuleType = "minesectionswithoutqminrule";
+            ParentRuleType = "MineSectionsWithoutQminRule";
         }
         public override void SetupPendingErrorName()
         {

@@ -40,7 +40,7 @@ namespace BRASAREX
                 : "На участке не может быть нулевое значение требуемого количества воздуха. Его необходимо задать вручную, либо произвести расчет количества воздуха";
             // The parent is NoMineSectionsRule, while the intake rule hangs under this rule, so
             // the intake check is grouped beneath the missing-requirement check.
-            ParentRuleType = "nominesectionsrule";
+            ParentRuleType = "NoMineSectionsRule";
         }
         public override void SetupPendingErrorName()
         {

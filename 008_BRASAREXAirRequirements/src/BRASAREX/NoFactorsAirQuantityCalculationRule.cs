@@ -35,7 +35,7 @@ namespace BRASAREX
             // This ErrorText is overwritten by SetupPendingErrorName or by the count setter before
             // it is shown.
             ErrorText = IoC.LanguageIsEnglish ? "Layers are not used" : "Слои не используются";
-            ParentRuleType = "nominesectionsrule";
+            ParentRuleType = "NoMineSectionsRule";
         }
         public override void SetupPendingErrorName()
         {

@@ -135,11 +135,11 @@ namespace BRASAREX
             string parentTypeRuleName = verificationRule.ParentRuleType;
             if (parentTypeRuleName != null)
             {
-                // Parent lookup compares the lower-cased type name with ParentRuleType as is, so
-                // that value must already be lower case; First throws when no rule matches.
+                // Parent lookup compares the type name with ParentRuleType in any case, as
+                // Rule.FollowingRules does; First throws when no rule matches.
                 var parentRule = IoC.Default.GetAll<ICheckupRule>()
                    .ToArray()
-                   .First(r => string.Equals(r.GetType().Name.ToLowerInvariant(), parentTypeRuleName));
+                   .First(r => string.Equals(r.GetType().Name.ToLowerInvariant(), parentTypeRuleName, StringComparison.InvariantCultureIgnoreCase));
 
                 if (parentRule.IsPending == false)
                 {
