@@ -90,6 +90,25 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
 
         public List<ResponsiblePerson> SelectedExecutors => _event?.Executors ?? new List<ResponsiblePerson>();
 
+        /// <summary>
+        /// Исполнитель, выбранный в списке: добавляется к исполнителям мероприятия, уже добавленный снимается.
+        /// </summary>
+        public ResponsiblePersonModel ToggledExecutor
+        {
+            get => null;
+            set
+            {
+                if (value == null) return;
+                if (_event == null) CreateNewItem();
+                var executors = _event.Executors.Where(e => e.Id != value.Id).ToList();
+                if (executors.Count == _event.Executors.Count) executors.Add(CustomPrecautionsXmlConvertor.GetResponsiblePersonFromModel(value));
+                _event.Executors = executors;
+                RaisePropertyChanged();
+                RaisePropertyChanged(nameof(SelectedExecutors));
+                _parentVm.Refresh();
+            }
+        }
+
         public ResponsiblePersonModel SelectedResponsiblePerson
         {
             get => _event?.ResponsiblePerson == null

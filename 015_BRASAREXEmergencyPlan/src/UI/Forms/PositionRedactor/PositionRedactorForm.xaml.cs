@@ -50,6 +50,8 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
     /// </summary>
     private void WindowClosing(object sender, System.ComponentModel.CancelEventArgs e) => SaveFormSize();
 
+    private void OnPositionsDropDownClosed(object sender, EventArgs e) => ViewModel.PositionsDropDownClosedCommand.Execute(null);
+
     private void WindowKeyDown(object sender, KeyEventArgs e)
     {
       if (e.Key != Key.Escape)

@@ -226,8 +226,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
         private readonly SmartCollection<PositionRedactorSectionVM> _sectionsList =
             new SmartCollection<PositionRedactorSectionVM>();
 
-        public ObservableCollection<PositionRedactorSectionVM> Sections =>
-            new ObservableCollection<PositionRedactorSectionVM>(_sectionsList);
+        public ObservableCollection<PositionRedactorSectionVM> Sections => _sectionsList;
 
         private PositionRedactorSectionVM _selectedSection;
 
