@@ -60,7 +60,7 @@ namespace BRASAREX.EmergencyPlan
                 // base.Execute.
                 if (string.IsNullOrEmpty(path) || !File.Exists(path)) return;
                 // Opens the document in the program the system links to .docx files.
-                new Process { StartInfo = new ProcessStartInfo(path) }.Start();
+                new Process { StartInfo = new ProcessStartInfo(path) { UseShellExecute = true } }.Start();
             }
             catch (Exception ex)
             {

@@ -24,8 +24,14 @@ namespace BRASAREX.EmergencyPlan
             IoC.Scene.DisplayModeChanged += (o, e) =>
             {
                 if (e.ModeId == ApplyingErPlanMode.ModeId) RaisePropertyChanged(nameof(BrasarexIsOn));
+                PrintPositionAreaCommand.RefreshCanExecute();
             };
+            IoC.Scene.SelectionChanged += (o, e) => PrintPositionAreaCommand.RefreshCanExecute();
         }
+
+        public OpenPositionPanelCommand OpenPositionPanelCommand { get; } = new OpenPositionPanelCommand();
+
+        public PrintPositionAreaCommand PrintPositionAreaCommand { get; } = new PrintPositionAreaCommand();
 
         public ObservableCollection<BrasarexModeVM> Modes { get; } = new ObservableCollection<BrasarexModeVM>();
 

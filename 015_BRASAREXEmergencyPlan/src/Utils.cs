@@ -171,7 +171,7 @@ namespace BRASAREX.EmergencyPlan
                 return;
             new Process
             {
-                StartInfo = new ProcessStartInfo(path)
+                StartInfo = new ProcessStartInfo(path) { UseShellExecute = true }
             }.Start();
         }
     }
