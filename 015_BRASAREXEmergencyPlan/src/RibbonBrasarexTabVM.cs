@@ -27,7 +27,12 @@ namespace BRASAREX.EmergencyPlan
                 PrintPositionAreaCommand.RefreshCanExecute();
             };
             IoC.Scene.SelectionChanged += (o, e) => PrintPositionAreaCommand.RefreshCanExecute();
+            IoC.Scene.SceneReloaded += (o, e) => RenumberPositionsCommand.RefreshCanExecute();
+            IoC.Scene.VisualObjectAdded += (o, e) => RenumberPositionsCommand.RefreshCanExecute();
+            IoC.Scene.VisualObjectRemoved += (o, e) => RenumberPositionsCommand.RefreshCanExecute();
         }
+
+        public RenumberPositionsCommand RenumberPositionsCommand { get; } = new RenumberPositionsCommand();
 
         public OpenPositionPanelCommand OpenPositionPanelCommand { get; } = new OpenPositionPanelCommand();
 

@@ -17,10 +17,15 @@ namespace Fluent
             Content = panel;
         }
 
+        /// <summary>A dependency property, so that ribbons may bind it.</summary>
+        public static readonly System.Windows.DependencyProperty HeaderProperty = System.Windows.DependencyProperty.Register(
+            nameof(Header), typeof(object), typeof(Button),
+            new System.Windows.PropertyMetadata(null, (d, e) => ((Button)d)._header.Content = e.NewValue));
+
         public object Header
         {
-            get => _header.Content;
-            set => _header.Content = value;
+            get => GetValue(HeaderProperty);
+            set => SetValue(HeaderProperty, value);
         }
 
         /// <summary>An image element, or an image source shown at 16 by 16.</summary>

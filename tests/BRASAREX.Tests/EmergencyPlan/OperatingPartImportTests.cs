@@ -34,7 +34,7 @@ namespace BRASAREX.Tests.EmergencyPlan
                     """ + second + @""": { ""id"": """ + second + @""", ""label"": ""Вывести людей"", ""waitForResponsibleNotified"": true,
                         ""responsible"": { ""id"": """ + engineer + @""", ""position"": ""Горный диспетчер"" } }
                 },
-                ""guideOrderBy"": [""" + "\"" + second + "\", \"" + first + "\"" + @"],
+                ""guideOrderBy"": [""" + second + @""", """ + first + @"""],
                 ""missionsMineRescuers"": {
                     """ + mission + @""": { ""id"": """ + mission + @""", ""department"": { ""name"": ""1-е отделение"" }, ""description"": ""Разведка"" }
                 }
