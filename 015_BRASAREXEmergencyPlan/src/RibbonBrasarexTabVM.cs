@@ -24,8 +24,19 @@ namespace BRASAREX.EmergencyPlan
             IoC.Scene.DisplayModeChanged += (o, e) =>
             {
                 if (e.ModeId == ApplyingErPlanMode.ModeId) RaisePropertyChanged(nameof(BrasarexIsOn));
+                PrintPositionAreaCommand.RefreshCanExecute();
             };
+            IoC.Scene.SelectionChanged += (o, e) => PrintPositionAreaCommand.RefreshCanExecute();
+            IoC.Scene.SceneReloaded += (o, e) => RenumberPositionsCommand.RefreshCanExecute();
+            IoC.Scene.VisualObjectAdded += (o, e) => RenumberPositionsCommand.RefreshCanExecute();
+            IoC.Scene.VisualObjectRemoved += (o, e) => RenumberPositionsCommand.RefreshCanExecute();
         }
+
+        public RenumberPositionsCommand RenumberPositionsCommand { get; } = new RenumberPositionsCommand();
+
+        public OpenPositionPanelCommand OpenPositionPanelCommand { get; } = new OpenPositionPanelCommand();
+
+        public PrintPositionAreaCommand PrintPositionAreaCommand { get; } = new PrintPositionAreaCommand();
 
         public ObservableCollection<BrasarexModeVM> Modes { get; } = new ObservableCollection<BrasarexModeVM>();
 
