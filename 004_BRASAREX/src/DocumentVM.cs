@@ -187,7 +187,7 @@ namespace BRASAREX
 				// edited file is never imported.
 				Process process = new Process
 				{
-					StartInfo = new ProcessStartInfo(externalFileName),
+					StartInfo = new ProcessStartInfo(externalFileName) { UseShellExecute = true },
 					EnableRaisingEvents = true
 				};
 				process.Exited += (o, e) => BRASAREX.WelmeRen.Common.ErrorHandler.TryExecuteFileAction(() => FileClosed(o as Process, visualElements));

@@ -41,7 +41,7 @@ namespace BRASAREX
 			
 			try
 			{
-				Process.Start(fontFilePath);
+				Process.Start(new ProcessStartInfo(fontFilePath) { UseShellExecute = true });
 			}
 			catch (Win32Exception exception)
 			{

@@ -157,7 +157,7 @@ namespace BRASAREX
 					{
 						//Запускаем установщик в отдельном процессе
 						LogManager.GetCurrentClassLogger().Info($"Запуск процесса установщика: {installerPath}");
-						Process.Start(installerPath);
+						Process.Start(new ProcessStartInfo(installerPath) { UseShellExecute = true });
 					}
 					else
 						LogManager.GetCurrentClassLogger().Error($"Отсутствует файл установщик {installerPath}. Возможно произошла ошибка при переносе файла.");

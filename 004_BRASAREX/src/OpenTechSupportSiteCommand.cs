@@ -46,7 +46,7 @@ namespace BRASAREX
             {
                 // Win32Exception is thrown when no program is associated with the mailto scheme,
                 // and it is swallowed so the command does nothing visible instead of failing.
-                Process.Start(url);
+                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
             }
             catch (Win32Exception)
             {

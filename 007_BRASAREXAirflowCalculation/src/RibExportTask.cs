@@ -642,7 +642,7 @@ namespace BRASAREX.AirflowCalculation
                     {
                         // The file is opened through the shell, so it launches whatever
                         // application Windows associates with the extension.
-                        Process.Start(fileName);
+                        Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
                     }
                 }
             }

@@ -41,7 +41,7 @@ namespace BRASAREX.AirflowCalculation
 					{
 						// Process.Start on a file path opens it with the program associated with
 						// its extension.
-						Process.Start(fileName);
+						Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
 					}
 				}
 			}

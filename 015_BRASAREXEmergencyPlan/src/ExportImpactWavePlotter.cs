@@ -143,7 +143,7 @@ namespace BRASAREX.EmergencyPlan
 				// The file is not opened when IoC.MessageBox is null.
 				if (IoC.MessageBox == null)
 					return;
-				Process.Start(fileName);
+				Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
 			}
 		}
 		#endregion Methods

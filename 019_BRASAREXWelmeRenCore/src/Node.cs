@@ -425,7 +425,7 @@ namespace BRASAREX.WelmeRen.Core
 			string fileName = IoC.Shell.DataProvider.ExportDocument(DocumentId, true);
 			if (fileName != null)
 			{
-				Process myProcess = Process.Start(fileName);
+				Process myProcess = Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
 				if (myProcess != null)
 				{
 					myProcess.Exited += (o, args) => ErrorHandler.TryExecuteFileAction(() =>
@@ -449,7 +449,7 @@ namespace BRASAREX.WelmeRen.Core
 			{
 				_openFiles.Add((fileName, DocumentId));
 				var process = new Process {
-						StartInfo = new ProcessStartInfo(fileName), EnableRaisingEvents = true
+						StartInfo = new ProcessStartInfo(fileName) { UseShellExecute = true }, EnableRaisingEvents = true
 				};
 				// The handler receives the Process from the event sender, so FileClosed reads the
 				// path that was started rather than a captured one; the positions list is captured
