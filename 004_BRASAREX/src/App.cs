@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
+using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX
 {
@@ -17,6 +18,8 @@ namespace BRASAREX
 		public static void Main(string[] args)
 		{
 			Default = new App { InitialFileName = args.FirstOrDefault() };
+			// Текущий язык интерфейса (тексты модулей и разметки берутся из него)
+			IoC.Language.Initialize(ShellOptions.Default.CurrentUILanguageId);
 			Default.Run(new MainWindow());
 		}
 	}

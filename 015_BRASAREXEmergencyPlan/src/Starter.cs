@@ -1176,6 +1176,10 @@ namespace BRASAREX.EmergencyPlan
 
             Kernel
                 .Bind<IUITextModule>()
+                .To<SmokeParamsFormText>();
+
+            Kernel
+                .Bind<IUITextModule>()
                 .To<AirFlowStabilityParamsText>();
 
             Kernel

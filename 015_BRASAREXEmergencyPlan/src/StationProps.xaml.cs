@@ -18,6 +18,7 @@ namespace BRASAREX.EmergencyPlan
         public StationProps()
         {
             InitializeComponent();
+            _cbIsUsed.Content = IoC.LanguageIsEnglish ? "Station is used" : "Станция используется";
         }
 
         public Guid Id => new Guid("6d3c27fb-b0c5-4897-9780-c914e6302974");
