@@ -11,7 +11,7 @@ namespace BRASAREX.AirflowCalculation
     {
         /// <summary>
         /// The view model becomes the DataContext, so the XAML bindings to VentModes and
-        /// SelectedVentMode resolve against it.
+        /// CurrentVentModeId resolve against it.
         /// </summary>
         public VentModeSelector()
         {
