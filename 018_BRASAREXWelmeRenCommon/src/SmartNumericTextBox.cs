@@ -23,7 +23,12 @@ namespace BRASAREX.WelmeRen.Common
             _extraButton.Click += (o, e) => _extraButtonClick?.Invoke(this, EventArgs.Empty);
             NumericTextBox.SelectedValueChanged += (o, e) => SelectedValueChanged?.Invoke(this, e);
             _validationRules.Add(CheckRange);
+            // The inner box follows SelectedValue both ways, so a view may bind SelectedValue.
+            NumericTextBox.SetBinding(NumericTextBox.SelectedValueProperty, new System.Windows.Data.Binding(nameof(SelectedValue)) { Source = this, Mode = System.Windows.Data.BindingMode.TwoWay });
         }
+
+        public static readonly DependencyProperty SelectedValueProperty =
+            DependencyProperty.Register(nameof(SelectedValue), typeof(double?), typeof(SmartNumericTextBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public NumericTextBox NumericTextBox { get; } = new NumericTextBox();
 
@@ -46,8 +51,8 @@ namespace BRASAREX.WelmeRen.Common
 
         public double? SelectedValue
         {
-            get => NumericTextBox.SelectedValue;
-            set => NumericTextBox.SelectedValue = value;
+            get => (double?)GetValue(SelectedValueProperty);
+            set => SetValue(SelectedValueProperty, value);
         }
 
         public string Unit
