@@ -97,6 +97,7 @@ namespace BRASAREX
 			IoC.PropertySections();
 			CheckActivationEndDate();
 			IoC.MessageMediator.Subscribe(Action, this);
+			OpenDefaultFile();
 		}
 
 		public void OnWindowClosing(object sender, CancelEventArgs e)

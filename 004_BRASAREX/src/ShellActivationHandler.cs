@@ -16,6 +16,8 @@ namespace BRASAREX
         {
             RegisterActivationService();
 
+            RegisterSceneDisplayModes();
+
             RegisterDisplayModelShellCommands();
 
             RegisterOptionsFormShellCommands();
@@ -28,10 +30,24 @@ namespace BRASAREX
         private void RegisterActivationService()
         {
             IoC.Default.Bind<IActivationService>().ToConstant(ActivationService.Default);
+            var handlerTypes = IoC.Default.GetAll<IShellActivationHandler>().Select(h => h.GetType()).ToList();
             // The modules loaded before the service was bound: Initialize those it holds a key for.
             foreach (var module in IoC.Default.GetModules().OfType<IModuleInfo>()
                 .Where(m => !string.IsNullOrEmpty(ActivationService.Default.ModuleLicenseKey(m.Id))))
                 module.Initialize();
+            // The start handlers those modules bound were not among the ones the main window runs.
+            foreach (var handler in IoC.Default.GetAll<IShellActivationHandler>()
+                .Where(h => !handlerTypes.Contains(h.GetType())).OrderBy(h => h.OrderIndex))
+                handler.Handle();
+        }
+
+        /// <summary>
+        /// Every display mode the modules bound, licensed ones included, is shown through the scene.
+        /// </summary>
+        private void RegisterSceneDisplayModes()
+        {
+            foreach (var mode in IoC.Default.GetAll<ISceneDisplayMode>())
+                IoC.Scene.RegisterDisplayMode(mode);
         }
 
         private void RegisterDisplayModelShellCommands()
