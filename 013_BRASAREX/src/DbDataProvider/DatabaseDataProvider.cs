@@ -597,9 +597,9 @@ namespace BRASAREX.DbDataProvider
         /// </summary>
         private void PopulateBackgroundImages()
         {
-            // Each image document attached to the schema becomes a background image object in the
-            // scene.
-            foreach (var document in Documents().Where(d => d.DocumentType == Document.DocumentTypes.Image))
+            // Each background document attached to the schema becomes a background image object in
+            // the scene.
+            foreach (var document in Documents().Where(d => d.DocumentType == Document.DocumentTypes.Background))
             {
                 var backgroundImage = IoC.Default.Get<IBackgroundImage>();
                 backgroundImage.Initialize(document);
