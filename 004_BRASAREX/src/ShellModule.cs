@@ -72,6 +72,10 @@ namespace BRASAREX
 
             // Поставщик данных из базы данных (013): открытие и сохранение схем в базе
             Kernel.Bind<IDataProvider>().To<DbDataProvider.DatabaseDataProvider>();
+            Kernel.Bind<IMenuItem>().To<DbDataProvider.OpenSchemaFromDatabaseMenuItem>();
+            Kernel.Bind<IMenuItem>().To<DbDataProvider.SaveSchemaToDatabaseMenuItem>();
+            Kernel.Bind<IShellCommand>().To<DbDataProvider.OpenSchemaFromDatabaseCommand>();
+            Kernel.Bind<IShellCommand>().To<DbDataProvider.SaveSchemaToDatabaseCommand>();
 
             // Режимы отображения схемы
             Kernel.Bind<ISceneDisplayMode>().To<ScenePanningDisplayMode>();
