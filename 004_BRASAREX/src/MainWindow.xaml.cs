@@ -98,13 +98,27 @@ namespace BRASAREX
 			CheckActivationEndDate();
 			IoC.MessageMediator.Subscribe(Action, this);
 			OpenDefaultFile();
+			_updateIsDownloaded = UpdatingService.Default.TryToDownloadUpdate();
 		}
 
+		/// <summary>
+		/// True when the update check at start downloaded an update; it is installed on closing.
+		/// </summary>
+		private bool _updateIsDownloaded;
+
+		/// <summary>
+		/// Runs after WindowClosing, so a cancelled close installs nothing. A changed update
+		/// channel goes to the installer, which downloads the new version itself.
+		/// </summary>
 		public void OnWindowClosing(object sender, CancelEventArgs e)
 		{
 			if (IoC.NeedDownloadUpdate)
 			{
 				InstallerService.StartInstallerProcess(false);
+			}
+			else if (_updateIsDownloaded && !e.Cancel)
+			{
+				UpdatingService.Default.InstallUpdate();
 			}
 		}
 
