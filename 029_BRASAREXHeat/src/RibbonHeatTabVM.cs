@@ -56,6 +56,7 @@ namespace BRASAREX.Heat
                 {
                     if (HeatModelResults.CurrentHeatModel == null)
                         HeatModelResults.CurrentHeatModel = HeatModelService.Default.HeatModels.FirstOrDefault(m => m.Data.Count > 0);
+                    HeatModelTimeLine.Default.Refresh();
                     IoC.Scene.EnableDisplayMode(HeatModelViewMode.ModeId);
                 }
                 else
