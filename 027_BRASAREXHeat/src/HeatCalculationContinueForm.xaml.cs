@@ -53,8 +53,7 @@ namespace BRASAREX.Heat
                 HeatModelResults.CurrentHeatModel == _heatModel)
             {
                 if (HeatModelResults.CurrentTime.HasValue)
-                    return Conversions.FromSecondsToMinutes(
-                        HeatModelResults.CurrentTime.Value);
+                    return HeatModelResults.CurrentTime.Value;
             }
 
             return _heatModel.ModelDataEndTime();
