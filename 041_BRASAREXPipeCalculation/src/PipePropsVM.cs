@@ -34,6 +34,17 @@ namespace BRASAREX.PipeCalculation
             }
         }
 
+        public bool? HasAirDuct
+        {
+            get { return ForAllRibs<bool?>(r => RibProperties.HasAirDuct(r), (v1, v2) => v1 == v2); }
+            set
+            {
+                if (!value.HasValue) return;
+                UpdateAllRibs(r => RibProperties.SetHasAirDuct(r, value.Value));
+                RaisePropertyChanged("HasAirDuct");
+            }
+        }
+
         public double? PipeDiameter
         {
             get { return Display(PipeDiameterQuantity.IdValue, r => RibProperties.PipeDiameter(r)); }
