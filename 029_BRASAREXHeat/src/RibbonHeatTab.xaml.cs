@@ -29,8 +29,17 @@ namespace BRASAREX.Heat
             RockHeatModels.Header = IoC.Language.Text(RibbonHeatTabText.RockHeatModelsId);
 
             // Кнопки команд подписаны их именами.
-            AddButtons(HeatModels, new CreateNewHeatModelCommand(), new ViewHeatCommand(), new CalculateCurrentHeatModelCommand(), new SaveResultsToSchemeShellCommand(), new SaveEndNodeAirTemperatureShellCommand());
+            var saveResults = new SaveResultsToSchemeShellCommand();
+            var saveEndNodeAirT = new SaveEndNodeAirTemperatureShellCommand();
+            AddButtons(HeatModels, new CreateNewHeatModelCommand(), new ViewHeatCommand(), new CalculateCurrentHeatModelCommand(), saveResults, saveEndNodeAirT);
             AddButtons(RockHeatModels, new EditRockHeatModelsCommand(), new LoadRockHeatModelsCommand(), new SaveRockHeatModelsCommand());
+
+            // Сохранение в схему доступно только в режиме просмотра теплораспределения.
+            IoC.Scene.DisplayModeChanged += (o, e) =>
+            {
+                saveResults.RefreshCanExecute();
+                saveEndNodeAirT.RefreshCanExecute();
+            };
 
             // Группы других модулей для вкладки "Heat" (например, обработка температурной съемки).
             foreach (var element in IoC.Default.GetAll<IExtraUIElement>()
