@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls.Primitives;
 
 using Fluent;
 
@@ -40,6 +41,24 @@ namespace BRASAREX.Heat
                 saveResults.RefreshCanExecute();
                 saveEndNodeAirT.RefreshCanExecute();
             };
+
+            // Переключатели режимов отображения результатов.
+            HeatDisplayModes.Header = IoC.Language.Text(CommonUITextModule.DisplayId);
+            var service = HeatDisplayModeService.Default;
+            foreach (var mode in service.DisplayModes)
+            {
+                var toggle = new ToggleButton { Content = mode.DiplayName, Tag = mode.Id, IsChecked = service.DisplayModeIsEnabled(mode.Id) };
+                toggle.Click += (o, e) =>
+                {
+                    if (toggle.IsChecked == true)
+                        service.EnableDisplayMode(mode.Id);
+                    else
+                        service.DisableDisplayMode(mode.Id);
+                    foreach (ToggleButton t in HeatDisplayModes.Items)
+                        t.IsChecked = service.DisplayModeIsEnabled((Guid)t.Tag);
+                };
+                HeatDisplayModes.Items.Add(toggle);
+            }
 
             // Группы других модулей для вкладки "Heat" (например, обработка температурной съемки).
             foreach (var element in IoC.Default.GetAll<IExtraUIElement>()
