@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Precaution_Sensors;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons;
+using BRASAREX.EmergencyPlan.UI.Forms.Responsible_Persons;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Phone_Book;
 using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Precaution_Sensors;
@@ -84,6 +85,39 @@ namespace BRASAREX.Tests.EmergencyPlan
                 phoneBook.RemoveContact(surface.Id);
                 persons.UpdateAllPersonContacts();
                 Assert.Equal("2-16", persons.Persons.Single(p => p.Id == engineer.Id).PersonContacts.Single().Phone);
+            }
+            finally
+            {
+                phoneBook.ClearAll();
+                persons.ClearAll();
+            }
+        }
+
+        [Fact]
+        public void FormAddsAndRemovesAPhoneBookContactOfAPerson()
+        {
+            var phoneBook = ResponsibleContactsService.Default;
+            var persons = ResponsiblePersonsService.Default;
+            phoneBook.ClearAll();
+            persons.ClearAll();
+            try
+            {
+                var office = new ResponsibleContactModel { Organization = "Диспетчерская", Phone = "2-15" };
+                phoneBook.AddContact(office);
+                var engineer = new ResponsiblePersonModel { PersonPosition = "Главный инженер", PersonRole = ResponsiblePersonRoles.Executor };
+                persons.AddPerson(engineer);
+                var form = new ResponsiblePersonsFormVM();
+                var row = form.ResponsiblePersons.Single(r => r.Person?.Id == engineer.Id);
+
+                row.ToggledContact = office;
+                Assert.Equal("2-15", row.Person.PersonContacts.Single().Phone);
+                row.ToggledContact = office;
+                Assert.Empty(row.Person.PersonContacts);
+
+                // The blank row becomes a person with the contact, and a new blank row follows it.
+                form.ResponsiblePersons.Last().ToggledContact = office;
+                Assert.Equal(office.Id, form.ResponsiblePersons[1].PersonContacts.Single().Id);
+                Assert.Null(form.ResponsiblePersons.Last().Person);
             }
             finally
             {

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using BRASAREX.EmergencyPlan.UI.Accidents.Services.Responsible_Persons;
 using BRASAREX.WelmeRen.Common;
+using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Phone_Book;
 using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Precautions_List;
 using BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Persons;
 
@@ -50,6 +52,27 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.Responsible_Persons
                 if (_person == null) CreateNewItem();
                 _person.PersonRole = value;
                 RaisePropertyChanged(nameof(PersonRole));
+                _parentVm.Refresh();
+            }
+        }
+
+        public List<ResponsibleContact> PersonContacts => _person?.PersonContacts ?? new List<ResponsibleContact>();
+
+        /// <summary>
+        /// Контакт, выбранный в телефонном справочнике: добавляется к контактам лица, уже добавленный снимается.
+        /// </summary>
+        public ResponsibleContactModel ToggledContact
+        {
+            get => null;
+            set
+            {
+                if (value == null) return;
+                if (_person == null) CreateNewItem();
+                var contacts = _person.PersonContacts.Where(c => c.Id != value.Id).ToList();
+                if (contacts.Count == _person.PersonContacts.Count) contacts.Add(CustomPrecautionsXmlConvertor.GetResponsibleContactFromModel(value));
+                _person.PersonContacts = contacts;
+                RaisePropertyChanged();
+                RaisePropertyChanged(nameof(PersonContacts));
                 _parentVm.Refresh();
             }
         }

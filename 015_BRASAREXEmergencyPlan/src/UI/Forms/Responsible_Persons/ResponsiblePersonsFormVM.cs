@@ -241,6 +241,9 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.Responsible_Persons
             {
                 responsiblePerson.UpdateContacts();
             }
+
+            // The rows are built again, so they show the refreshed contacts and the phone book's current entries.
+            RaisePropertyChanged(nameof(ResponsiblePersons));
         }
     }
 }
