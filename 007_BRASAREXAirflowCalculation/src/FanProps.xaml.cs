@@ -109,6 +109,21 @@ namespace BRASAREX.AirflowCalculation
             var ventModeId = _ventModeSelector.CurrentVentModeId;
             foreach (var field in Fields)
                 field.Box.Configure(field.QuantityId, fans, f => (double?)field.Get(f, ventModeId));
+            // Выбор показан, когда он у всех выбранных вентиляторов один.
+            var fan = fans.First();
+            _cbFanType.SelectedValue = fans.All(f => f.FanType(ventModeId) == fan.FanType(ventModeId)) ? fan.FanType(ventModeId) : null;
+            _cbInstallationType.SelectedValue = fans.All(f => f.FanInstallationType(ventModeId) == fan.FanInstallationType(ventModeId)) ? fan.FanInstallationType(ventModeId) : null;
+            _cbTemplate.ItemsSource = FanTemplateService.Default.FanTemplates.OrderBy(t => t.Name).ToList();
+            _cbTemplate.SelectedValue = fans.All(f => f.FanTemplateId(ventModeId) == fan.FanTemplateId(ventModeId)) ? fan.FanTemplateId(ventModeId) : null;
+            _cbBladeAngle.SelectedValue = fans.All(f => f.FanCurveId(ventModeId) == fan.FanCurveId(ventModeId)) ? fan.FanCurveId(ventModeId) : null;
+        }
+
+        /// <summary>
+        /// Углы лопаток — характеристики выбранного шаблона.
+        /// </summary>
+        private void TemplateChanged(object sender, SelectionChangedEventArgs e)
+        {
+            _cbBladeAngle.ItemsSource = (_cbTemplate.SelectedItem as FanTemplate)?.Curves.OrderBy(c => c.BladeAngle).Select(c => new BladeAngleVM(c)).ToList();
         }
 
         /// <summary>
@@ -126,7 +141,7 @@ namespace BRASAREX.AirflowCalculation
 
         public ISceneCommand Save()
         {
-            // Each box's value is written to every selected fan in the current ventilation mode; no
+            // Each box's value and each choice is written to every selected fan in the current ventilation mode; no
             // scene command is returned, so these edits are not wrapped in an undoable command.
             _tbSimpleFanPressure.ReadSelectedValueFromText();
             _tbSimpleFanEfficiency.ReadSelectedValueFromText();
@@ -141,8 +156,18 @@ namespace BRASAREX.AirflowCalculation
             _tbFixedQFanEfficiency.ReadSelectedValueFromText();
             var ventModeId = _ventModeSelector.CurrentVentModeId;
             foreach (var fan in SelectedFans)
+            {
                 foreach (var field in Fields)
                     field.Box.ReadValue(field.QuantityId, false, value => field.Set(fan, value.Value, ventModeId));
+                if (_cbFanType.SelectedValue is FanTypes type)
+                    fan.SetFanType(type, ventModeId);
+                if (_cbTemplate.SelectedValue is Guid templateId)
+                    fan.SetFanTemplateId(templateId, ventModeId);
+                if (_cbBladeAngle.SelectedValue is Guid curveId)
+                    fan.SetFanCurveId(curveId, ventModeId);
+                if (_cbInstallationType.SelectedValue is FanInstallationTypes installationType)
+                    fan.SetFanInstallationType(installationType, ventModeId);
+            }
 
             return null;
         }
