@@ -27,16 +27,11 @@ namespace BRASAREX.AirRequirements
         /// </summary>
         public override void Initialize()
         {
-            // The verification rules are registered as several bindings of one interface, so a
-            // consumer asking for all IVerificationRule instances gets every rule here. Removing a
-            // line silently drops that rule and raises no error. Binding one rule twice would make
-            // it run twice.
-            this.Kernel.Bind<IVerificationRule>().To<MinQSpecifiedRule>().InSingletonScope();
-            this.Kernel.Bind<IVerificationRule>().To<SectionMinQRule>().InSingletonScope();
-
             // Checkup rules are a separate collection from verification rules. A rule bound only
             // under ICheckupRule is never returned when IVerificationRule is requested, and the
             // other way round.
+            this.Kernel.Bind<ICheckupRule>().To<MinQSpecifiedRule>().InSingletonScope();
+            this.Kernel.Bind<ICheckupRule>().To<SectionMinQRule>().InSingletonScope();
             this.Kernel.Bind<ICheckupRule>().To<NoFactorsAirQuantityCalculationRule>().InSingletonScope();  
             this.Kernel.Bind<ICheckupRule>().To<MineSectionsWithoutQminRule>().InSingletonScope();
             this.Kernel.Bind<ICheckupRule>().To<MineSectionsWithoutCertainQminRule>().InSingletonScope();

@@ -1,6 +1,7 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using BRASAREX.SchemeCheckup;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements
@@ -8,34 +9,26 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Участки, у которых не задан (не рассчитан) требуемый расход воздуха
 	/// </summary>
-	internal class MinQSpecifiedRule : IVerificationRule
+	internal class MinQSpecifiedRule : AmountAirCalculationRule
 	{
-		public bool IsNewVerification => false;
-
-		public Guid RuleId => new Guid("5b0c1e5e-6f2a-4d1b-9c55-2d8f0b7a3e41");
-
-		public VerificationRuleTypes? RuleType => null;
-
-		public VerificationRuleGroups? RuleGroup => null;
-
-		public IEnumerable<VerificationResult> Verify()
+		public MinQSpecifiedRule()
 		{
-			foreach (var mineSection in IoC.MineSections.Sections.ToList())
-			{
-				if (mineSection.MinQ() <= 0)
-				{
-					yield return new VerificationResult(null)
-					{
-						Severity = ErrorSeverities.Warning,
-						ErrorMessage = (IoC.LanguageIsEnglish ? "Required air quantity is not specified: " : "Не задан требуемый расход воздуха: ") + mineSection.DisplayName,
-						CanShowOnSchema = false
-					};
-				}
-			}
+			CheckupType = CheckupType.Warning;
+			IsAutoRule = true;
+			SetupPendingErrorName();
 		}
 
-		public void ExecuteCommand(object args = null)
+		public override void SetupPendingErrorName()
 		{
+			ErrorText = IoC.LanguageIsEnglish ? "Required air quantity is not specified" : "Не задан требуемый расход воздуха";
+		}
+
+		protected override Task<Verifications> VerifyInternalAsync(CancellationToken token = default)
+		{
+			var items = IoC.MineSections.Sections.ToList().Where(s => s.MinQ() <= 0)
+				.Select(s => new VerificationItem(s.DisplayName, null, s.Id, () => IoC.MessageMediator.Send(new WelmeRen.Common.MessageService.ShowMineSectionPanelMessage(s.Id))))
+				.ToArray();
+			return Task.FromResult(items.Any() ? new Verifications(items) : null);
 		}
 	}
 }

@@ -1,6 +1,7 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using BRASAREX.SchemeCheckup;
 using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.AirRequirements
@@ -8,34 +9,26 @@ namespace BRASAREX.AirRequirements
 	/// <summary>
 	/// Участки, на которые по модели поступает меньше воздуха, чем требуется (как у индикатора MinQIndicator)
 	/// </summary>
-	internal class SectionMinQRule : IVerificationRule
+	internal class SectionMinQRule : AmountAirCalculationRule
 	{
-		public bool IsNewVerification => false;
-
-		public Guid RuleId => new Guid("c3f4a8d2-0e7b-4b6a-8f1d-6a2e9c5d7b13");
-
-		public VerificationRuleTypes? RuleType => null;
-
-		public VerificationRuleGroups? RuleGroup => null;
-
-		public IEnumerable<VerificationResult> Verify()
+		public SectionMinQRule()
 		{
-			foreach (var mineSection in IoC.MineSections.Sections.ToList())
-			{
-				if (AirflowProperties.MineSectionProps.ModelInputQ(mineSection) < mineSection.MinQ())
-				{
-					yield return new VerificationResult(null)
-					{
-						Severity = ErrorSeverities.Error,
-						ErrorMessage = (IoC.LanguageIsEnglish ? "Air quantity is less than required: " : "Расход воздуха меньше требуемого: ") + mineSection.DisplayName,
-						CanShowOnSchema = false
-					};
-				}
-			}
+			CheckupType = CheckupType.Error;
+			IsAutoRule = true;
+			SetupPendingErrorName();
 		}
 
-		public void ExecuteCommand(object args = null)
+		public override void SetupPendingErrorName()
 		{
+			ErrorText = IoC.LanguageIsEnglish ? "Air quantity is less than required" : "Расход воздуха меньше требуемого";
+		}
+
+		protected override Task<Verifications> VerifyInternalAsync(CancellationToken token = default)
+		{
+			var items = IoC.MineSections.Sections.ToList().Where(s => AirflowProperties.MineSectionProps.ModelInputQ(s) < s.MinQ())
+				.Select(s => new VerificationItem(s.DisplayName, null, s.Id, () => IoC.MessageMediator.Send(new WelmeRen.Common.MessageService.ShowMineSectionPanelMessage(s.Id))))
+				.ToArray();
+			return Task.FromResult(items.Any() ? new Verifications(items) : null);
 		}
 	}
 }
