@@ -11,7 +11,7 @@ namespace BRASAREX.CadIntegration
 {
     /// <summary>
     /// Задача экспорта схемы в 3D текстовый файл: по строке на участок видимой выработки,
-    /// "X1 Y1 Z1 X2 Y2 Z2" (координаты начала и конца участка, высотные отметки) через табуляцию.
+    /// "X1 Y1 Z1 X2 Y2 Z2" (координаты начала и конца участка по геолокации схемы, высотные отметки) через табуляцию.
     /// </summary>
     internal sealed class ExportSchemaToRallatec3DTask
     {
@@ -28,9 +28,9 @@ namespace BRASAREX.CadIntegration
             foreach (var segment in IoC.Scene.VisibleRibs().SelectMany(r => r.Segments))
             {
                 token.ThrowIfCancellationRequested();
-                var from = segment.FromNode;
-                var to = segment.ToNode;
-                sb.AppendLine(string.Join("\t", new[] { from.Location.X, from.Location.Y, from.Elevation, to.Location.X, to.Location.Y, to.Elevation }
+                var from = IoC.Geolocation.NorthEast(segment.FromNode.Location, segment.FromNode.Elevation);
+                var to = IoC.Geolocation.NorthEast(segment.ToNode.Location, segment.ToNode.Elevation);
+                sb.AppendLine(string.Join("\t", new[] { from.X, from.Y, segment.FromNode.Elevation, to.X, to.Y, segment.ToNode.Elevation }
                     .Select(v => v.ToString(CultureInfo.InvariantCulture))));
             }
 
