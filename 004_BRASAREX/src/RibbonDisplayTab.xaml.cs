@@ -1,12 +1,14 @@
 using System;
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using BRASAREX.WelmeRen.Common;
 using Fluent;
 
 namespace BRASAREX
 {
     /// <summary>
-    /// Вкладка ленты с сохранёнными настройками отображения
+    /// Вкладка ленты с сохранёнными настройками отображения и режимами отображения сцены по категориям
     /// </summary>
     internal partial class RibbonDisplayTab : RibbonTabItem, IRibbonTab
     {
@@ -20,6 +22,19 @@ namespace BRASAREX
             Header = IoC.Language.Text(RibbonDisplayTabText.HeaderId);
             _gSettings.Header = IoC.Language.Text(RibbonDisplayTabText.SettingsId);
             DataContext = RibbonDisplayTabVM.Default;
+            // A group per category, in CategoryIndex order; a toggle per mode shown in the UI.
+            foreach (var category in IoC.Scene.DisplayModes.Where(m => m.IsUIVisible).GroupBy(m => m.CategoryId).OrderBy(c => c.First().CategoryIndex))
+                Groups.Add(new RibbonGroupBox
+                {
+                    Header = new StackPanel
+                    {
+                        Orientation = Orientation.Horizontal,
+                        Children = { new System.Windows.Controls.Image { Source = category.First().LargeCategoryIcon, Width = 16, Height = 16 }, new TextBlock { Text = category.First().CategoryName } }
+                    },
+                    ItemsSource = category.OrderBy(m => m.GroupIndex).ThenBy(m => m.OrderIndex).ToList(),
+                    ItemsPanel = (ItemsPanelTemplate)Resources["DisplayModesPanel"],
+                    ItemTemplate = (DataTemplate)Resources["DisplayModeTemplate"]
+                });
         }
 
         public double OrderIndex => 3;

@@ -32,6 +32,11 @@ namespace BRASAREX
 			public ICommand ApplyCommand { get; set; }
 		}
 
+		/// <summary>
+		/// Сохранение текущих настроек отображения (кнопка рядом с сохранёнными настройками)
+		/// </summary>
+		public SaveCurrentSettingsCommand SaveCurrentSettingsCommand { get; } = new SaveCurrentSettingsCommand();
+
 		public List<DisplaySettingsItem> Settings => DisplaySettingsService.StoredToOptions.Settings
 			.Select(s => new DisplaySettingsItem { DisplaySettings = s, ApplyCommand = new RelayCommand(_ => s.Apply()) }).ToList();
 
