@@ -17,6 +17,18 @@ namespace BRASAREX
 		}
 
 		/// <summary>
+		/// Участки и слои открытой схемы показываются заново после каждой её загрузки
+		/// </summary>
+		private RibbonViewTabVM()
+		{
+			IoC.Scene.SceneReloaded += (o, e) =>
+			{
+				PopulateViewFrames();
+				UpdateLayersVisibility();
+			};
+		}
+
+		/// <summary>
 		/// Участок схемы на ленте и команда его просмотра
 		/// </summary>
 		internal class ViewFrameItem
