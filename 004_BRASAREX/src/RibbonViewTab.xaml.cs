@@ -31,6 +31,7 @@ namespace BRASAREX
             DataContext = RibbonViewTabVM.Default;
             Header = IoC.Language.Text(RibbonViewTabTextModule.HeaderId);
             ViewFrames.Header = IoC.Language.Text(RibbonViewTabTextModule.ViewFramesId);
+            Action.Header = IoC.Language.Text(RibbonViewTabTextModule.ActionId);
             View.Header = IoC.Language.Text(RibbonViewTabTextModule.LayersId);
             RibbonViewTabVM.Default.PopulateViewFrames();
         }

@@ -40,6 +40,15 @@ namespace BRASAREX
 
 		public List<ViewFrameItem> ViewFrames { get; private set; } = new List<ViewFrameItem>();
 
+		/// <summary>
+		/// Печать, фоновые изображения, изображения на схеме и индикаторы
+		/// </summary>
+		public IList<ShellCommandBase> ActionCommands { get; } = new ShellCommandBase[]
+		{
+			new PrintCurrentScreenCommand(), new PrintSelectedAreaCommand(), new AddBackgroundCommand(), new ClearSceneBackgroundCommand(), new EnableBackgroundEditMode(),
+			new DisplayHideAllBackgroundsCommand(), new AddVisualImageCommand(), new TurnOffAllCommand(), new TurnOnAllDisabledIndicatorsCommand()
+		};
+
 		public IEnumerable<ILayer> Layers => IoC.Scene?.Layers ?? Enumerable.Empty<ILayer>();
 
 		public void PopulateViewFrames()
