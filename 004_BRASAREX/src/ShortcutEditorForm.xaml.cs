@@ -1,5 +1,7 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using BRASAREX.WelmeRen.Common;
 
@@ -52,6 +54,47 @@ namespace BRASAREX
                 settings.ShortcutEditorFormHeight = Height;
                 settings.Save();
             });
+        }
+
+        //поле сочетания клавиш, в котором была нажата предыдущая клавиша, и время её нажатия
+        private ShortcutVM _lastShortcut;
+        private DateTime _lastKeyDownTime;
+
+        /// <summary>
+        /// Нажатие клавиши в поле сочетания клавиш задаёт его: клавиша с нажатыми модификаторами, а клавиша,
+        /// нажатая в том же поле вскоре после первой, становится второй клавишей сочетания; Backspace удаляет сочетание
+        /// </summary>
+        private void ShortcutKeyDown(object sender, KeyEventArgs e)
+        {
+            // Escape goes on to the window, which closes the form; a held key is not taken again.
+            if (e.Key == Key.Escape || e.IsRepeat || !KeyboardShortcut.KeyIsValidForShortcutLetter(e.Key))
+                return;
+
+            e.Handled = true;
+            var textBox = (TextBox)sender;
+            var shortcutVM = (ShortcutVM)textBox.DataContext;
+            var now = DateTime.Now;
+            var firstKey = shortcutVM == _lastShortcut && (now - _lastKeyDownTime).TotalMilliseconds < KeyboardShortcut.CommandLetterMaxTimeDelta
+                && shortcutVM.Shortcut?.SecondKey == null ? shortcutVM.Shortcut?.FirstKey : null;
+            _lastShortcut = shortcutVM;
+            _lastKeyDownTime = now;
+
+            if (e.Key == Key.Back)
+            {
+                shortcutVM.Shortcut = null;
+                return;
+            }
+
+            // Modifiers are read at the last key, as the shortcut service reads them.
+            shortcutVM.Shortcut = new KeyboardShortcut
+            {
+                FirstKey = firstKey ?? e.Key,
+                SecondKey = firstKey.HasValue ? e.Key : (Key?)null,
+                HasAltModifier = Keyboard.Modifiers.HasFlag(ModifierKeys.Alt),
+                HasControlModifier = Keyboard.Modifiers.HasFlag(ModifierKeys.Control),
+                HasShiftModifier = Keyboard.Modifiers.HasFlag(ModifierKeys.Shift)
+            };
+            textBox.GetBindingExpression(TextBox.TextProperty).UpdateTarget();
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace BRASAREX
                 }
 
                 //обновляем список шоткатов
-                _shellCommand.ShortcutService.AddCommandShortcut(_shortcut);
+                _shellCommand.ShortcutService.AddCommandShortcut(_shortcut, false);
 
                 _shellCommand.RefreshShortcutsInfo();
 
