@@ -17,6 +17,18 @@ namespace BRASAREX
 		}
 
 		/// <summary>
+		/// Участки и слои открытой схемы показываются заново после каждой её загрузки
+		/// </summary>
+		private RibbonViewTabVM()
+		{
+			IoC.Scene.SceneReloaded += (o, e) =>
+			{
+				PopulateViewFrames();
+				UpdateLayersVisibility();
+			};
+		}
+
+		/// <summary>
 		/// Участок схемы на ленте и команда его просмотра
 		/// </summary>
 		internal class ViewFrameItem
@@ -27,6 +39,15 @@ namespace BRASAREX
 		}
 
 		public List<ViewFrameItem> ViewFrames { get; private set; } = new List<ViewFrameItem>();
+
+		/// <summary>
+		/// Печать, фоновые изображения, изображения на схеме и индикаторы
+		/// </summary>
+		public IList<ShellCommandBase> ActionCommands { get; } = new ShellCommandBase[]
+		{
+			new PrintCurrentScreenCommand(), new PrintSelectedAreaCommand(), new AddBackgroundCommand(), new ClearSceneBackgroundCommand(), new EnableBackgroundEditMode(),
+			new DisplayHideAllBackgroundsCommand(), new AddVisualImageCommand(), new TurnOffAllCommand(), new TurnOnAllDisabledIndicatorsCommand()
+		};
 
 		public IEnumerable<ILayer> Layers => IoC.Scene?.Layers ?? Enumerable.Empty<ILayer>();
 
