@@ -79,8 +79,9 @@ namespace BRASAREX.WelmeRen.Common
         }
 
         /// <summary>
-        /// Ignores visualObject and builds the view model from all selected nodes. With no node
-        /// selected, ViewModel keeps its previous value.
+        /// Ignores visualObject and builds the view model from all selected nodes, and the boxes
+        /// show its coordinates, which Save reads back. With no node selected, ViewModel keeps
+        /// its previous value.
         /// </summary>
         public virtual void Initialize(IVisualObject visualObject)
         {
@@ -88,7 +89,15 @@ namespace BRASAREX.WelmeRen.Common
 
             if (nodes.Length != 0)
             {
-                ViewModel = new ObjectCoordinateViewModel(nodes.ToArray());
+                var viewModel = new ObjectCoordinateViewModel(nodes.ToArray());
+                ViewModel = viewModel;
+                foreach (var (box, value) in new[] { (NodeXTextBox, viewModel.StartNodeX), (NodeYTextBox, viewModel.StartNodeY), (NodeZTextBox, viewModel.StartNodeZ) })
+                {
+                    // With its unit shown the text is no number, so Save reads the exact value.
+                    box.Unit = viewModel.CoordinatesUnit;
+                    box.DigitsAfterComma = viewModel.CoordinatesDigitsAfterComma;
+                    box.SetSelectedValue(value);
+                }
             }
         }
 
