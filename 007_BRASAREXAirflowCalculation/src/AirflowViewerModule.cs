@@ -59,7 +59,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new RibEndNodeAirProps());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new RibEndNodeCommonProps());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FanProps());
-            // held by no file: Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new MeasurementList());
+            Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new MeasurementList());
             // held by no file: Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new FindMeasuringStation());
             Kernel.Bind<IVisualObjectPropertiesSection>().ToConstant(new HeaterVentilationProps());
 
