@@ -40,8 +40,9 @@ namespace BRASAREX
                 _selectedReport = value;
                 RaisePropertyChanged ("SelectedReport");
 
-                // Create is enabled only while a report is selected.
+                // Create is enabled only while a report is selected, Configure while it can be configured.
                 CreateReportCommand.RefreshCanExecute();
+                ConfigureReportCommand.RefreshCanExecute();
             }
 
             #endregion
@@ -84,6 +85,24 @@ namespace BRASAREX
             }
 
             #endregion
+        }
+
+        #endregion
+
+        #region ConfigureReportCommand
+
+        RelayCommand _configureReportCommand;
+
+        public RelayCommand ConfigureReportCommand
+        {
+            get
+            {
+                return _configureReportCommand ?? (_configureReportCommand = new RelayCommand
+                (
+                    args => SelectedReport != null && SelectedReport.Report.CanBeConfigured,
+                    args => SelectedReport.Report.Configure()
+                ));
+            }
         }
 
         #endregion
