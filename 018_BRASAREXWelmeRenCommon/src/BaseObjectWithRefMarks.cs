@@ -91,13 +91,21 @@ namespace BRASAREX.WelmeRen.Common
             {
                 var viewModel = new ObjectCoordinateViewModel(nodes.ToArray());
                 ViewModel = viewModel;
-                foreach (var (box, value) in new[] { (NodeXTextBox, viewModel.StartNodeX), (NodeYTextBox, viewModel.StartNodeY), (NodeZTextBox, viewModel.StartNodeZ) })
-                {
-                    // With its unit shown the text is no number, so Save reads the exact value.
-                    box.Unit = viewModel.CoordinatesUnit;
-                    box.DigitsAfterComma = viewModel.CoordinatesDigitsAfterComma;
-                    box.SetSelectedValue(value);
-                }
+                ShowCoordinates(viewModel.StartNodeX, viewModel.StartNodeY, viewModel.StartNodeZ, viewModel.CoordinatesUnit, viewModel.CoordinatesDigitsAfterComma);
+            }
+        }
+
+        /// <summary>
+        /// The boxes show the coordinates that Save reads back. With its unit shown the text is no
+        /// number, so Save reads the exact value.
+        /// </summary>
+        protected void ShowCoordinates(double x, double y, double z, string unit, int digitsAfterComma)
+        {
+            foreach (var (box, value) in new[] { (NodeXTextBox, x), (NodeYTextBox, y), (NodeZTextBox, z) })
+            {
+                box.Unit = unit;
+                box.DigitsAfterComma = digitsAfterComma;
+                box.SetSelectedValue(value);
             }
         }
 

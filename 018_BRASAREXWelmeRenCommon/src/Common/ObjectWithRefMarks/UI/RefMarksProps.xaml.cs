@@ -28,7 +28,9 @@ namespace BRASAREX.WelmeRen.Common.Common.ObjectWithRefMarks.UI
             // visualObject passed in.
             var selectedObjects = IoC.Scene.SelectedObjects.OfType<INodeRefMark>().Where(rm => !rm.Node.IsPosition()).ToArray();
 
-            ViewModel = new RefMarksViewModel(selectedObjects);           
+            var viewModel = new RefMarksViewModel(selectedObjects);
+            ViewModel = viewModel;
+            ShowCoordinates(viewModel.StartNodeX, viewModel.StartNodeY, viewModel.StartNodeZ, viewModel.CoordinatesUnit, viewModel.CoordinatesDigitsAfterComma);
         }
 
         /// <summary>
