@@ -37,6 +37,19 @@ namespace BRASAREX
                 });
         }
 
+        /// <summary>
+        /// The scene switches the mode, as the modes' own commands do, so those who listen to its
+        /// display modes hear of it.
+        /// </summary>
+        private void DisplayModeClick(object sender, RoutedEventArgs e)
+        {
+            var mode = (ISceneDisplayMode)((FrameworkElement)sender).DataContext;
+            if (mode.IsEnabled)
+                IoC.Scene.DisableDisplayMode(mode.Id);
+            else
+                IoC.Scene.EnableDisplayMode(mode.Id);
+        }
+
         public double OrderIndex => 3;
 
         public FrameworkElement UI => this;
