@@ -125,6 +125,7 @@ namespace BRASAREX
             // the interface is resolved as a collection.
             Kernel.Bind<IRibPreRenderTemplate>().To<LayerColorRibTemplate>().InSingletonScope();
             Kernel.Bind<IRibPostRenderTemplate>().To<VerticalRibTemplate>().InSingletonScope();
+            Kernel.Bind<IRibPostRenderTemplate>().To<RibDirectionTemplate>().InSingletonScope();
             Kernel.Bind<IRibBorderPreRenderTemplate>().To<DottedRibBorderTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<SubnetColorRibTemplate>().InSingletonScope();
             Kernel.Bind<IRibPreRenderTemplate>().To<MineSectionColorRibTemplate>().InSingletonScope();
@@ -178,6 +179,7 @@ namespace BRASAREX
             Kernel.Bind<ISceneDisplayMode>().To<DisplayFansModes>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplaySubnetColorOnRibsMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayRibInnerNodesMode>();
+            Kernel.Bind<ISceneDisplayMode>().To<DisplayRibDirectionsMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayMineSectionColorOnRibsMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplayMineSectionColorOnRibBordersMode>();
             Kernel.Bind<ISceneDisplayMode>().To<DisplaySubnetColorOnRibBordersMode>();
@@ -223,6 +225,7 @@ namespace BRASAREX
             Kernel.Bind<IShellCommand>().To<DeleteAllDocumentsShellCommand>();
             Kernel.Bind<IShellCommand>().To<OpenShortcutEditorCommand>();
             Kernel.Bind<IShellCommand>().To<BRASAREX.WelmeRen.Common.RepeatLastShellCommand>();
+            Kernel.Bind<IShellCommand>().To<TurnOrthoModeOnOffCommand>();
             Kernel.Bind<IShellCommand>().To<TurnVerticalsHorizontalsModeOnOffCommand>();
             Kernel.Bind<IShellCommand>().To<TurnSharedSegmentsModeOnOffCommand>();
             Kernel.Bind<IShellCommand>().To<TurnParallelSegmentsModeOnOffCommand>();

@@ -316,14 +316,14 @@ namespace BRASAREX.WelmeRen.Core
         }
 
         /// <summary>
-        /// With unsaved changes the file opens in a new process of the entry executable, so the
+        /// With unsaved changes the file opens in a new process of the program's executable, so the
         /// current schema stays untouched. Otherwise it replaces the current schema in place.
         /// </summary>
         public void OpenSchemaFromFileInNewWindow(string fileName)
         {
             if (IoC.Scene.HasUnsavedChanges)
             {
-                var shellAssemblyName = Assembly.GetEntryAssembly().Location;
+                var shellAssemblyName = Process.GetCurrentProcess().MainModule.FileName;
                 try
                 {
                     // The path is quoted so a file name with spaces arrives as a single argument.
