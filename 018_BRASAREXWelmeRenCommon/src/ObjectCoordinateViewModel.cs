@@ -138,7 +138,7 @@ namespace BRASAREX.WelmeRen.Common
             Node = editedNodes.Last();
             // Takes the initializer branch of StartNodeZ, so Node is re-positioned once through
             // the unit conversion before editing starts.
-            StartNodeZ = Node.Elevation;
+            StartNodeZ = IoC.UnitDisplayValue(ElevationQuantity.IdValue, Node.Elevation).Value;
             _isStartInitializer = false;
         }
 
