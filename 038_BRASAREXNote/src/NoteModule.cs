@@ -428,8 +428,8 @@ namespace BRASAREX.Note
 
 		public Color DefaultFontColor
 		{
-			// A missing value falls back to "0" before parsing.
-			get { return ColorExtensions.FromArgb(Int32.Parse(LoadOption("Note.DefaultFontColor") ?? "0"));  }
+			// A missing value falls back to opaque black.
+			get { return ColorExtensions.FromArgb(Int32.Parse(LoadOption("Note.DefaultFontColor") ?? Colors.Black.ToArgb().ToString(CultureInfo.InvariantCulture)));  }
 			set { SetOption("Note.DefaultFontColor", value.ToArgb().ToString(CultureInfo.InvariantCulture)); }
 		}
 
