@@ -135,9 +135,8 @@ namespace BRASAREX.Borehole {
         public static Color TextColor( this INode node ) {
             if( node == null )
                 throw new ArgumentNullException( "node" );
-            // Stored in the same ARGB integer form as Foreground, with the same default when
-            // missing.
-            int function = int.Parse( node.CustomFields[ "BoreHole.TextColor" ] ?? "0" );
+            // Stored in the same ARGB integer form as Foreground; missing, the text is opaque black.
+            int function = int.Parse( node.CustomFields[ "BoreHole.TextColor" ] ?? Colors.Black.ToArgb().ToString( CultureInfo.InvariantCulture ) );
             return ColorExtensions.FromArgb( function );
         }
 
