@@ -453,7 +453,7 @@ namespace BRASAREX.AirflowCalculation
 
             Kernel.Bind<IMeasurementType>().To<UserDefinedQMeasurementType>().InSingletonScope();
             Kernel.Bind<IMeasurementType>().To<UserDefinedPMeasurementType>().InSingletonScope();
-            // held by no file: Kernel.Bind<IMeasurementPropsPanel>().To<UserDefinedQMeasurementProps>().InSingletonScope();
+            Kernel.Bind<IMeasurementPropsPanel>().To<UserDefinedQMeasurementProps>().InSingletonScope();
             Kernel.Bind<IDefaultPropsHandler>().To<RibDefaultPropsHandler>().InSingletonScope();
             Kernel.Bind<IDefaultPropsHandler>().To<DefaultRibTypeHandler>().InSingletonScope();
         }
@@ -519,7 +519,7 @@ namespace BRASAREX.AirflowCalculation
             Kernel.Bind<IUITextModule>().To<PressureChartFormText>();
             Kernel.Bind<IUITextModule>().To<MeasurementListText>();
             Kernel.Bind<IUITextModule>().To<MeasurementCreatorText>();
-            // held by no file: Kernel.Bind<IUITextModule>().To<UserDefinedQMeasurementPropsText>();
+            Kernel.Bind<IUITextModule>().To<UserDefinedQMeasurementPropsText>();
             Kernel.Bind<IUITextModule>().To<VentModeFormText>();
             // held by no file: Kernel.Bind<IUITextModule>().To<TChartFormText>();
             Kernel.Bind<IUITextModule>().To<GasConcentrationChartFormText>();
