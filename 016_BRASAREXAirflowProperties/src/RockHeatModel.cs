@@ -451,7 +451,7 @@ namespace BRASAREX.AirflowProperties
                 // GetValueOrDefault gives 0 or false, and the property setters then decide whether
                 // that 0 is accepted.
                 Id = XmlHelper.ReadGuidAttribute(reader, IdAttribute, true).GetValueOrDefault();
-                DisplayName = XmlHelper.ReadStringAttribute(reader, DisplayNameAttribute, true);
+                DisplayName = XmlHelper.ReadStringAttribute(reader, DisplayNameAttribute, false);
                 RibLength = XmlHelper.ReadDoubleAttribute(reader, RibLengthAttribute, true).GetValueOrDefault();
                 // This must be set before HeatLevelingJacketRadius, because that setter validates
                 // against the current radius.

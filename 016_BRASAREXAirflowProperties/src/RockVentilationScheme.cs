@@ -167,7 +167,7 @@ namespace BRASAREX.AirflowProperties
                 // A missing id gives Guid.Empty rather than keeping the one generated in the
                 // constructor.
                 Id = reader.ReadGuidAttribute(IdAttribute, true) ?? Guid.Empty;
-                DisplayName = reader.ReadStringAttribute(DisplayNameAttribute, true);
+                DisplayName = reader.ReadStringAttribute(DisplayNameAttribute, false);
                 OrderIndex = reader.ReadDoubleAttribute(OrderIndexAttribute, true) ?? 0;
                 AirTemperature = reader.ReadDoubleAttribute(AirTemperatureAttribute, true) ?? 0;
                 AirQ = reader.ReadDoubleAttribute(AirQAttribute, true) ?? 0;
