@@ -110,12 +110,12 @@ namespace BRASAREX.AirflowCalculation
             foreach (var field in Fields)
                 field.Box.Configure(field.QuantityId, fans, f => (double?)field.Get(f, ventModeId));
             // Выбор показан, когда он у всех выбранных вентиляторов один.
-            var fan = fans.First();
-            _cbFanType.SelectedValue = fans.All(f => f.FanType(ventModeId) == fan.FanType(ventModeId)) ? fan.FanType(ventModeId) : null;
-            _cbInstallationType.SelectedValue = fans.All(f => f.FanInstallationType(ventModeId) == fan.FanInstallationType(ventModeId)) ? fan.FanInstallationType(ventModeId) : null;
+            object Shared(Func<IRibItem, object> get) { var values = fans.Select(get).Distinct().ToList(); return values.Count == 1 ? values[0] : null; }
+            _cbFanType.SelectedValue = Shared(f => f.FanType(ventModeId));
+            _cbInstallationType.SelectedValue = Shared(f => f.FanInstallationType(ventModeId));
             _cbTemplate.ItemsSource = FanTemplateService.Default.FanTemplates.OrderBy(t => t.Name).ToList();
-            _cbTemplate.SelectedValue = fans.All(f => f.FanTemplateId(ventModeId) == fan.FanTemplateId(ventModeId)) ? fan.FanTemplateId(ventModeId) : null;
-            _cbBladeAngle.SelectedValue = fans.All(f => f.FanCurveId(ventModeId) == fan.FanCurveId(ventModeId)) ? fan.FanCurveId(ventModeId) : null;
+            _cbTemplate.SelectedValue = Shared(f => f.FanTemplateId(ventModeId));
+            _cbBladeAngle.SelectedValue = Shared(f => f.FanCurveId(ventModeId));
         }
 
         /// <summary>
