@@ -360,6 +360,11 @@ namespace BRASAREX.CadIntegration
             sb.Append(IoC.LanguageIsEnglish ? "\"Bulkhead traction source, %\"" : "\"Смещение источника тяги, %\"");
             sb.Append(separator);
             if (@default)
+            {
+                sb.Append(IoC.LanguageIsEnglish ? "\"Traction source type\"" : "\"Тип источника тяги\"");
+                sb.Append(separator);
+            }
+            if (@default)
                 sb.Append(IoC.LanguageIsEnglish ? "\"Traction source sum pressure" : "\"Суммарый напор источников тяги");
             else
                 sb.Append(IoC.LanguageIsEnglish ? "\"Traction source pressure" : "\"Напор источника тяги");

@@ -283,7 +283,7 @@ namespace BRASAREX.CadIntegration
             //Traction source
             if (data.ConsiderTractionSource) {
                 sb.Append(SplitSymbol);
-                WriteTractionSourcesColumnNames(sb, data, separator);
+                WriteTractionSourcesColumnNames(sb, data, separator, false);
                 sb.Append(Environment.NewLine);
                 foreach (var rib in ribs) {
                     foreach (var ribSegment in rib.Segments) {
