@@ -71,10 +71,10 @@ namespace BRASAREX.CadIntegration.Entities.Indicators
             {
                 if (!first)
                 {
-                    // Each line after the first moves a further verticalOffset + 2.5, measured
+                    // Each line after the first moves a further TextHeight + 2.5, measured
                     // from the previous line.
                     textStartPoint = DxfUtilities.GetRibPointByPointAndAngle(textStartPoint.Value,
-                        verticalOffset + 2.5, rotationAngle, RibDxfPointTypes.RightTop); 
+                        TextHeight + 2.5, rotationAngle, RibDxfPointTypes.RightTop); 
                 }
                 else
                 {
