@@ -327,6 +327,7 @@ namespace BRASAREX.CadIntegration
             if (textId == RibNameId) return isEn ? "Name" : "Название";
             if (textId == RibCrossAreaId) return isEn ? "Cross-section" : "Сечение";
             if (textId == RibLengthId) return isEn ? "Length" : "Длина";
+            if (textId == DiffLengthId) return isEn ? "Length difference" : "Разница длин";
             if (textId == RibPerimeterId) return isEn ? "Perimeter" : "Периметр";
             if (textId == RibQId) return isEn ? "Air quantity" : "Расход";
             if (textId == RibResistanceId) return isEn ? "Resistance" : "Сопротивление";
