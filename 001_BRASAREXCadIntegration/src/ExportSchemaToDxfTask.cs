@@ -346,9 +346,9 @@ namespace BRASAREX.CadIntegration
                     foreach (var segment in rib.Segments)
                     {
                         // Keeps the arrow inside short segments. With offset 8 and a length of 20,
-                        // 20 - 5 = 15 is less than 16, so the half-length becomes 15. Longer
+                        // 20 - 5 = 15 is less than 16, so the half-length becomes 7.5. Longer
                         // segments keep 8.
-                        var segmentOffset = segment.Length - 5 < offset * 2 ? segment.Length - 5 : offset;
+                        var segmentOffset = segment.Length - 5 < offset * 2 ? (segment.Length - 5) / 2 : offset;
                         
                         // левая линия
                         var leftSegmentStartPoint = DxfUtilities.FindPointCoordinateOnLine(segment.Length / 2 - segmentOffset,
