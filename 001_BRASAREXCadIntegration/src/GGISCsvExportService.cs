@@ -54,6 +54,11 @@ namespace BRASAREX.CadIntegration
 
         private static double TgdQ(IRib rib) => Math.Round(RibProperties.TgdQ(rib), 4);
 
+        private static double TgdQ(ExportStringDataGGIS data, IRib rib) {
+            var q = data.RibQUnit.DisplayValue(RibProperties.TgdQ(rib));
+            return Math.Round(q, 4);
+        }
+
         private static string RibLayer(ILayer layer) => layer == null ? string.Empty : layer.DisplayName;
 
         private static string WriteDouble(double value) => GetWritableDouble(value);
@@ -199,7 +204,7 @@ namespace BRASAREX.CadIntegration
             }
 
             if (data.HasRibQ) {
-                WriteCell(WriteDouble(TgdQ(rib)), "");
+                WriteCell(WriteDouble(TgdQ(data, rib)), "");
             }
             
             _stringBuilder.Append(Environment.NewLine);
@@ -259,7 +264,7 @@ namespace BRASAREX.CadIntegration
             }
             
             if (data.HasRibQ) {
-                WriteCell(WriteDouble(TgdQ(ribItem.Rib)), "");
+                WriteCell(WriteDouble(TgdQ(data, ribItem.Rib)), "");
             }
             
             _stringBuilder.Append(Environment.NewLine);
