@@ -233,13 +233,14 @@ namespace BRASAREX.CadIntegration
                             {
                                 var value = Data.RibResistanceUnit.InternalValue(ReadDouble(row[Data.RibResistanceColumn]));
                                 // The airway resistance is stored net of its jumpers. For example,
-                                // a total of 10 with jumpers of 3 and 2 gives 5. This needs
-                                // _bulkheads, so with this column enabled but jumpers off the list
-                                // is null and this throws.
+                                // a total of 10 with jumpers of 3 and 2 gives 5. With jumpers off,
+                                // or an id that is neither numeric nor a Guid, nothing is subtracted.
                                 var ribGuidId = int.TryParse(ribId, out var ribIntId) 
                                     ? ToGuid(ribIntId) 
-                                    : Guid.Parse(ribId);
-                                var bulkheadsSum = _bulkheads
+                                    : Guid.TryParse(ribId, out var parsedGuid) ? parsedGuid : (Guid?)null;
+                                var bulkheadsSum = ribGuidId == null || _bulkheads == null
+                                    ? 0
+                                    : _bulkheads
                                     .Where(b => b.Item2 == ribGuidId)
                                     .Select(b => b.Item1.Resistance).Sum();
                                 newRibDto.Resistance = value - bulkheadsSum;
