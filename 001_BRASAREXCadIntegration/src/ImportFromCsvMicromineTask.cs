@@ -174,11 +174,11 @@ namespace BRASAREX.CadIntegration
                 var (nodeDto, endNode) = addedNodeData;
                 var (x, y, z) = (nodeDto.X, nodeDto.Y, nodeDto.Z);
 
-                // The axes compare absolute values, so points mirrored in sign, such as x = 5 and
-                // x = -5, count as the same position.
-                if (Math.Abs(Math.Abs(newNodeDto.X) - Math.Abs(x)) <= coordinatesTolerance
-                    && Math.Abs(Math.Abs(newNodeDto.Y) - Math.Abs(y)) <= coordinatesTolerance
-                    && Math.Abs(Math.Abs(newNodeDto.Z) - Math.Abs(z)) <= coordinatesTolerance
+                // Each axis compares the signed coordinates, so points mirrored in sign, such as
+                // x = 5 and x = -5, stay distinct positions.
+                if (Math.Abs(newNodeDto.X - x) <= coordinatesTolerance
+                    && Math.Abs(newNodeDto.Y - y) <= coordinatesTolerance
+                    && Math.Abs(newNodeDto.Z - z) <= coordinatesTolerance
                 )
                 {
                     return nodeDto.EndNode;
