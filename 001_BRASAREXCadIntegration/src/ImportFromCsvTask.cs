@@ -689,8 +689,8 @@ namespace BRASAREX.CadIntegration
                 var rib = IoC.Default.Get<IRib>();
                 // ImportNode returns the end node cached on the NodeDto if one exists, so a shared
                 // junction is created only once.
-                rib.FromNode = ImportNode(ribDto.FromNode, rib.Layer);
-                rib.ToNode = ImportNode(ribDto.ToNode, rib.Layer);
+                rib.FromNode = ImportNode(ribDto.FromNode, HasRibLayer ? ribDto.Layer : rib.Layer);
+                rib.ToNode = ImportNode(ribDto.ToNode, HasRibLayer ? ribDto.Layer : rib.Layer);
                 if (HasRibName)
                     rib.Name = ribDto.Name;
                 
