@@ -257,14 +257,14 @@ namespace BRASAREX.CadIntegration
 
 		private Point EastNorth(double cadX, double cadY)
 		{
-			// With no unit of length set, CAD values are taken as internal units unchanged.
+			// With no unit of length set, CAD values are taken as internal units before scaling.
 			if (_unitOfLength != null)
 			{
 				cadX = _unitOfLength.InternalValue(cadX);
 				cadY = _unitOfLength.InternalValue(cadY);
 			}
 
-			return new Point(cadX, cadY);
+			return new Point(cadX * _scaleFactor, cadY * _scaleFactor);
 		}
 
 		private double Elevation(double cadZ)
@@ -274,7 +274,7 @@ namespace BRASAREX.CadIntegration
 				cadZ = _unitOfLength.InternalValue(cadZ);
 			}
 
-			return cadZ;
+			return cadZ * _scaleFactor;
 		}
 
 		private double _scaleFactor = 1.0;
