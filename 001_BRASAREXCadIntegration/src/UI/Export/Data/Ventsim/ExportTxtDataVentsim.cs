@@ -367,14 +367,15 @@ namespace BRASAREX.CadIntegration.UI.Export.Data.Ventsim
 		}
 
 		/// <summary>
-		/// Recalculates the layout on any property change and does not call the base method, so
-		/// ExportTxtDataVentsim raises no change notifications of its own.
+		/// Recalculates the layout on any property change and then calls the base method, so
+		/// ExportTxtDataVentsim raises its change notifications as usual.
 		/// </summary>
 		public override void OnPropertyChanged(string propertyName)
 		{
 			// The null check is needed because the base constructor or earlier setters can trigger
 			// this before LayoutOrder is assigned.
 			LayoutOrder?.RecalculateOrderIndex(this);
+			base.OnPropertyChanged(propertyName);
 		}
 
 		public ExportTxtDataVentsim()
