@@ -160,9 +160,8 @@ namespace BRASAREX.CadIntegration.UI.Export.Txt
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				// Takes only the second character of SeparatorString. A string of length 1 or less
-				// gives an empty separator.
-				Data.Separator = new string(SelectedSeparator.SeparatorString.Skip(1).Take(1).ToArray());
+				// The only separator entry, "Tab", is the tab character.
+				Data.Separator = "\t";
 				if (oldData != null)
 				{
 					CopyUnits(Data, oldData);
