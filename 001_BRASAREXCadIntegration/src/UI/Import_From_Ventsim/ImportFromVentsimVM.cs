@@ -158,9 +158,8 @@ namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 						{
 							var tmpres = GetDoubleValueFrom(row[reader.Titles.IndexOf("Resistance Type")]);
 
-							// A missing or unparsable value is null, which also differs from zero,
-							// so it creates a door as well.
-							if (tmpres != 0)
+							// A missing or unparsable value is null and creates no door.
+							if (tmpres != null && tmpres != 0)
 							{
 								var bulkeadDto = new BulkheadDto();
 								item.Bulkheads = new[] { bulkeadDto };
@@ -179,7 +178,7 @@ namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 						{
 							var tmpres = GetDoubleValueFrom(row[reader.Titles.IndexOf("Pressure Fan")]);
 
-							if (tmpres != 0)
+							if (tmpres != null && tmpres != 0)
 							{
 								var tractionSourceDto = new TractionSourceDto();
 								item.TractionSources = new[] { tractionSourceDto };
@@ -226,11 +225,11 @@ namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 				var y = nodeDto.Y;
 				var z = nodeDto.Z;
 
-				// Absolute values are compared, so mirrored points such as (5, 0, 0) and (-5, 0,
-				// 0) match when within tolerance. The first match in list order wins.
-				if (Math.Abs( Math.Abs( newNodeDto.X ) - Math.Abs( x ) ) <= accValue &&
-				    Math.Abs( Math.Abs( newNodeDto.Y ) - Math.Abs( y ) ) <= accValue &&
-				    Math.Abs( Math.Abs( newNodeDto.Z ) - Math.Abs( z ) ) <= accValue)
+				// Signed coordinates are compared, so mirrored points such as (5, 0, 0) and (-5, 0,
+				// 0) do not match. The first match in list order wins.
+				if (Math.Abs( newNodeDto.X - x ) <= accValue &&
+				    Math.Abs( newNodeDto.Y - y ) <= accValue &&
+				    Math.Abs( newNodeDto.Z - z ) <= accValue)
 					return nodeDto.EndNode;
 			}
 
