@@ -48,13 +48,13 @@ namespace BRASAREX.AdvancedRibItems
         public override Rect Perimeter()
         {
             // Works from the rib width without its border. For example, Thickness 5 and
-            // BorderThickness 1 give 4, and 4 × √2 ≈ 5.66 is used for both the offset and the
-            // size.
+            // BorderThickness 1 give 4, and 4 × √2 ≈ 5.66 is used as the offset and twice that
+            // as the size.
             double thickness = RibItem.Rib.Thickness - RibItem.Rib.BorderThickness;
 
             double sqrt2 = Math.Sqrt(2.0);
 
-            return new Rect(-thickness * sqrt2, -thickness * sqrt2, thickness * sqrt2, thickness * sqrt2);
+            return new Rect(-thickness * sqrt2, -thickness * sqrt2, 2 * thickness * sqrt2, 2 * thickness * sqrt2);
         }
 
         /// <summary>
