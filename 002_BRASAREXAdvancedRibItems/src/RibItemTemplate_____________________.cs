@@ -63,7 +63,7 @@ namespace BRASAREX.AdvancedRibItems
             }
             // For example, Thickness 7.56 gives 7.56 × 2 / 1.512 = 10.
             double thickness = RibItem.Rib.Thickness * 2.0 / Scale;
-            return new Rect(-15, -thickness / 2 - 10, 20, thickness + 20);
+            return new Rect(-15, -thickness / 2 - 10, 30, thickness + 20);
         }
 
         public override string OriginalDisplayName => "Установка холодильная";
