@@ -93,8 +93,9 @@ namespace BRASAREX.AdvancedRibItems
 
         /// <summary>
         /// Thickness*2/Scale/(2*RibItem.Scale) reduces to Thickness/(Scale*RibItem.Scale). E.g.
-        /// 30/(1.512*1) ≈ 19.84, which gives a 15-wide rect from y ≈ -19.92 with height ≈ 39.84
-        /// (the rib plus both stubs). With no rib, the base bounds apply.
+        /// 30/(1.512*1) ≈ 19.84, which gives a rect from x = -7.5 to max(7.5, h/2), the outer edge
+        /// of the arc stroke, and from y ≈ -19.92 with height ≈ 39.84 (the rib plus both stubs).
+        /// With no rib, the base bounds apply.
         /// </summary>
         public override System.Windows.Rect Perimeter()
         {
@@ -104,7 +105,7 @@ namespace BRASAREX.AdvancedRibItems
             double h =
                 RibItem.Rib.Thickness * 2 / Scale / (2 * RibItem.Scale);
 
-            return new Rect(-7.5, -h / 2 - 10, 15, h + 20);
+            return new Rect(-7.5, -h / 2 - 10, Math.Max(15, 7.5 + h / 2), h + 20);
         }
 
         public override string OriginalDisplayName
