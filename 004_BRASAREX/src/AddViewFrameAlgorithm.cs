@@ -85,7 +85,7 @@ namespace BRASAREX
         {
             // The preview rectangle is removed only if it was ever added to the scene, since
             // removing an object never added is avoided.
-            base.FinishOrCancel();
+            base.FinishOrCancel(newAlgo);
             if (_rectWasAdded)
                 IoC.Scene.RemoveVisualObject(_rectangle);
         }
