@@ -59,7 +59,7 @@ namespace BRASAREX
                     var resultCalcSheet = sheets.FirstOrDefault(w => w.Name.ToString().Equals("Результаты расчета"));
                     FillResultCalcSheet(resultCalcSheet);
                 }
-                // A failed save is caught here and not reported to the caller. On both paths the
+                // A failed save is passed on to the caller. On both paths the
                 // stream is rewound and closed.
                 try
                 {
@@ -68,6 +68,8 @@ namespace BRASAREX
                 catch (Exception)
                 {
                     this.MemStreaem.Seek(0, SeekOrigin.Begin);
+                    this.MemStreaem.Close();
+                    throw;
                 }
                 this.MemStreaem.Seek(0, SeekOrigin.Begin);
                 this.MemStreaem.Close();
