@@ -216,7 +216,7 @@ namespace BRASAREX
 				try
 				{
 					var isBeingUsed = true;
-					foreach (var file in _openFiles)
+					foreach (var file in _openFiles.ToList())
 					{
 						// A file still locked by another process is skipped; if every file is
 						// locked, the user is told and nothing is imported.
@@ -226,6 +226,7 @@ namespace BRASAREX
 								(BRASAREX.WelmeRen.Common.Document.DocumentTypes)file.Item3,
 								file.Item2);
 							isBeingUsed = false;
+							_openFiles.Remove(file);
 						}
 					}
 					if (isBeingUsed)
@@ -233,7 +234,7 @@ namespace BRASAREX
 						System.Windows.MessageBox.Show("The files are being used by another file, complete the operation with that file", "Info");
 					}
 				}
-				catch { }
+				catch { throw; }
 
 				// Проставить PlanPosition.DocumentUpdateDateTime и обновить инфу на экране
 				foreach (var position in positions)
@@ -252,9 +253,8 @@ namespace BRASAREX
 				}
 			}
 
-			// The list is cleared after every close, so a file skipped here because it was locked
-			// is not tried again on a later close.
-			_openFiles = new List<ValueTuple<string, string, int>>();
+			// Only imported files are removed from the list, so a file skipped here because it was
+			// locked is tried again on a later close.
 		}
 
 		/// <summary>
