@@ -128,8 +128,8 @@ namespace BRASAREX
                 Name = XmlHelper.ReadStringAttribute(reader, NameAttribute, true);
                 // A missing diameter becomes MinDiameter.
                 Diameter = XmlHelper.ReadDoubleAttribute(reader, DiameterAttribute, true).GetValueOrDefault(MinDiameter);
-                MinSpeed = XmlHelper.ReadIntAttribute(reader, MinSpeedAttribute, false).GetValueOrDefault(0);
-                MaxSpeed = XmlHelper.ReadIntAttribute(reader, MaxSpeedAttribute, true).GetValueOrDefault(0);
+                MinSpeed = XmlHelper.ReadDoubleAttribute(reader, MinSpeedAttribute, false).GetValueOrDefault(0);
+                MaxSpeed = XmlHelper.ReadDoubleAttribute(reader, MaxSpeedAttribute, true).GetValueOrDefault(0);
             },
             () =>
             {
