@@ -112,7 +112,7 @@ namespace BRASAREX
 		/// </summary>
 		public void OnWindowClosing(object sender, CancelEventArgs e)
 		{
-			if (IoC.NeedDownloadUpdate)
+			if (IoC.NeedDownloadUpdate && !e.Cancel)
 			{
 				InstallerService.StartInstallerProcess(false);
 			}
