@@ -154,6 +154,7 @@ namespace BRASAREX
 
         private void PrepareExcelData()
         {
+            ExcelInputData = new List<AmountAirSectionModel>();
             PrepareSectionData();
         }
 
