@@ -549,6 +549,12 @@ namespace BRASAREX
 					sectionVM.MineSection.ParentId = null;
 					sectionVM.ParentSectionVM = null;
 
+					// Обновляем индексы всех секций
+					for (int i = 0; i < _topSections.Count; i++)
+					{
+						_topSections[i].MineSection.ListIndex = i;
+					}
+
 					// Обновляем индекс секции
 					sectionVM.MineSection.ListIndex = newParentVM.MineSection.ListIndex;
 
