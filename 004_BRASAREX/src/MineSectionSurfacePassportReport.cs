@@ -74,9 +74,9 @@ namespace BRASAREX
     private List<string> _componentTypes { get; set; }
 
     /// <summary>
-    /// One model per report instance. Each processed component overwrites its own cells, so a cell
-    /// not written for the current section keeps its earlier value. When two components share a
-    /// type, the last one processed wins.
+    /// A new model is created for each section prepared. Each processed component overwrites its own
+    /// cells, so a cell not written for the current section keeps its default value. When two
+    /// components share a type, the last one processed wins.
     /// </summary>
     private SurfacePassportModel ExcelInputData { get; set; } = new SurfacePassportModel();
     #endregion
@@ -163,6 +163,7 @@ namespace BRASAREX
     {
       // Seal components are dropped. The rest are applied in the order returned, and that order
       // decides which one wins on shared cells.
+      ExcelInputData = new SurfacePassportModel();
       var airRequirementProps = AirRequirementsMineSectionProps.Components(section);
       var components = airRequirementProps.Where(c => c.TypeId != ExcelSeal.IdValue).ToList(); // Не вентилируемые выработки
       foreach (var component in components)
