@@ -195,16 +195,17 @@ namespace BRASAREX
         public void InsertaAfterChildSections(MineSectionVM sectionVM, MineSectionVM newParentVM)
         {
             sectionVM.MineSection.ListIndex = newParentVM.MineSection.ListIndex;
-            // The section is removed before the insert position is used, so if it sat earlier in
-            // the list, every later index shifts down by one.
+            // The section is removed before the insert position is taken, so the position is read
+            // from newParentVM's place in the list after the removal.
             _childSections.Remove(sectionVM);
-            if (_childSections.Count == newParentVM.MineSection.ListIndex + 1)
+            var targetIndex = _childSections.IndexOf(newParentVM) + 1;
+            if (_childSections.Count == targetIndex)
             {
                 _childSections.Add(sectionVM);
             }
             else
             {
-                _childSections.Insert(newParentVM.MineSection.ListIndex + 1, sectionVM);
+                _childSections.Insert(targetIndex, sectionVM);
             }
 
             RecalcChildIndex();
