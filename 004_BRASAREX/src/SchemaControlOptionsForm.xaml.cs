@@ -116,13 +116,14 @@ namespace BRASAREX
 
             // Only rules whose RuleGroup equals this group are added. Rules with no group never
             // match, so they are never added here.
-            settings.RuleGroups.Add(group);
+            if (!settings.RuleGroups.Contains(group))
+                settings.RuleGroups.Add(group);
 
             var libs = IoC.Default.GetAll<IVerificationRule>()
                 .Where(w => w.RuleGroup == group)
                 .Select(s => s.RuleId);
 
-            settings.RulesId.AddRange(libs);
+            settings.RulesId.AddRange(libs.Except(settings.RulesId).ToList());
         }
     }
 }
