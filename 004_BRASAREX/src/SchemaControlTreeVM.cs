@@ -68,14 +68,17 @@ namespace BRASAREX
         }
 
         /// <summary>
-        /// Copies the result's data into a new node instead of keeping the result. parentVM.Result
+        /// Copies the result's data into this node instead of keeping the result. parentVM.Result
         /// must be non-null.
         /// </summary>
         public SchemaControlTreeVM(SchemaControlCheckResultVM parentVM)
         {
             if (parentVM == null)
                 throw new ArgumentNullException("parentVM");
-            _parentVM = new SchemaControlTreeVM() { ErrorMessage = parentVM.ErrorMessage, CommentMessage = parentVM.CommentMessage, Severity = parentVM.Result.Severity, Inspector = parentVM.Result.Inspector };
+            ErrorMessage = parentVM.ErrorMessage;
+            CommentMessage = parentVM.CommentMessage;
+            Severity = parentVM.Result.Severity;
+            Inspector = parentVM.Result.Inspector;
         }
 
         public void AddChildCategory(SchemaControlCheckResultVM childrenVM)
