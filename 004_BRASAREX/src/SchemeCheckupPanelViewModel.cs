@@ -262,30 +262,33 @@ namespace BRASAREX
                 switch (checkupRule)
                 {
                     case SchemeBuildingRule _:
-                        category = _categories.First(c => c is SchemeBuildingCheckupCategory);
+                        category = _categories.FirstOrDefault(c => c is SchemeBuildingCheckupCategory);
                         break;
                     case MineSitesRule _:
-                        category = _categories.First(c => c is MineSitesCheckupCategory);
+                        category = _categories.FirstOrDefault(c => c is MineSitesCheckupCategory);
                         break;
                     case ModelBuildingRule _:
-                        category = _categories.First(c => c is ModelBuildingCheckupCategory);
+                        category = _categories.FirstOrDefault(c => c is ModelBuildingCheckupCategory);
                         break;
                     case ModelingRule _:
-                        category = _categories.First(c => c is ModelingCheckupCategory);
+                        category = _categories.FirstOrDefault(c => c is ModelingCheckupCategory);
                         break;
                     case EmergencyResponsePlanRule _:
-                        category = _categories.First(c => c is EmergencyResponsePlanCheckupCategory);
+                        category = _categories.FirstOrDefault(c => c is EmergencyResponsePlanCheckupCategory);
                         break;
                     case AmountAirCalculationRule _:
-                        category = _categories.First(c => c is AmountAirCalculationCheckupCategory);
+                        category = _categories.FirstOrDefault(c => c is AmountAirCalculationCheckupCategory);
                         break;
                     case MilestonesRule _:
-                        category = _categories.First(c => c is MilestonesCheckupCategory);
+                        category = _categories.FirstOrDefault(c => c is MilestonesCheckupCategory);
                         break;
                 }
 
                 // CancellationToken.None: CleanUp's token does not cancel this check.
-                await category.AddAndCheckRuleAsync(checkupRule, CancellationToken.None);
+                if (category != null)
+                {
+                    await category.AddAndCheckRuleAsync(checkupRule, CancellationToken.None);
+                }
             }
 
             IoC.Shell.DataProvider.AddPendingCheckupRules
