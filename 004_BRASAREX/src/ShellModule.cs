@@ -94,7 +94,6 @@ namespace BRASAREX
             Kernel.Bind<IShellPanel>().To<TextSearchPanel>();
             Kernel.Bind<IShellPanel>().To<MineSectionPanel>();
             Kernel.Bind<IShellPanel>().To<SchemeCheckupPanelView>();
-            Kernel.Bind<IShellPanel>().To<SchemeCheckupPanelView>();
 
 
             // Формы настроек
