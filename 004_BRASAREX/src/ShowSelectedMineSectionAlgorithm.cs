@@ -50,7 +50,7 @@ namespace BRASAREX
             UnhighlightRibs();
             IoC.Scene.DisableDisplayMode(ShowSelectedMineSectionMode.ModeId);
             IoC.Navigator.Cursor = _previousCursor;
-            base.FinishOrCancel();
+            base.FinishOrCancel(newAlgo);
         }
 
 
