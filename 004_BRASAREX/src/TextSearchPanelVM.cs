@@ -557,7 +557,7 @@ namespace BRASAREX
 
     private void IndicatorSearch()
     {
-      if ((!SelectedValue.HasValue || SelectedIndicator == null ) && (SelectedItemType?.IsAnyType ?? false)) return; 
+      if (SelectedIndicator == null || (!SelectedValue.HasValue && (SelectedItemType?.IsAnyType ?? false))) return; 
       
       _items.Clear();
       SelectedObject = null;
