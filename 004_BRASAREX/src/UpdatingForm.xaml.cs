@@ -186,6 +186,7 @@ namespace BRASAREX
             {
                 DownloadingTask.CancelDownloading();
             }
+            StopUpdating();
         }
 
         private void UpdatingProgressFormKeyDown(object sender, KeyEventArgs e)
