@@ -332,7 +332,9 @@ namespace BRASAREX.AirControlSensors
             {
                 KeyValuePair<Guid, double> stationQ = stationQs[i];
                 IRibItem station = scene.RibItem(stationQ.Key);
-                SetStationQ(station, stationQ.Value);
+                // Stations removed from the scene since the calculation are skipped.
+                if (station != null)
+                    SetStationQ(station, stationQ.Value);
             }
             List<KeyValuePair<Guid, double>> ribQs = _ribQs.ToList();
             for (int i = 0; i < ribQs.Count; i++)
