@@ -23,6 +23,7 @@ namespace BRASAREX.AirControlSensors
         DateTime? _startDate;
         DateTime? _endDate;
         bool _stopPackagePopulatingThread;
+        volatile object _packagePopulatingToken;
         RelayCommand _setDateTimeRangeCommand;
 
         public ICommand SetDateTimeRangeCommand
@@ -44,7 +45,7 @@ namespace BRASAREX.AirControlSensors
                     return;
                 // A failed probe leaves the flag unchanged, so the bound checkbox falls back to
                 // its previous state.
-                if (!CreateDataProvider())
+                if (value && !CreateDataProvider())
                     return;
                 _isConnectedToDb = value;
                 if (_isConnectedToDb)
@@ -104,12 +105,14 @@ namespace BRASAREX.AirControlSensors
         private void StartPackagePopulatingThread()
         {
             _stopPackagePopulatingThread = false;
+            var token = new object();
+            _packagePopulatingToken = token;
             // The loop posts work to the dispatcher, because the package collection is bound to
             // the UI and must only change on the UI thread.
             var thread = new Thread(() => {
                 // The stop flag is read only between sleeps, so a stop takes effect up to one
                 // refresh interval later.
-                while (!_stopPackagePopulatingThread && Application.Current != null)
+                while (!_stopPackagePopulatingThread && token == _packagePopulatingToken && Application.Current != null)
                 {
                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
@@ -120,6 +123,7 @@ namespace BRASAREX.AirControlSensors
                     // RefreshInterval is in seconds; for example 15 becomes a 15000 ms sleep.
                     Thread.Sleep((int)AirControlSensorsOptions.Default.RefreshInterval * 1000);
                 } });
+            thread.IsBackground = true;
             thread.Start();
         }
 
