@@ -120,17 +120,21 @@ namespace BRASAREX.AirflowCalculation
 					else if (averageQ < 0)
 						garantedQ = averageQ + 1.65 * deviation;
 
+					var relativeDeviation = Math.Abs(averageQ) > Double.Epsilon
+						? 1.65 * deviation / Math.Abs(averageQ)
+						: deviation;
+
 					var ribEntity = scene.Rib(rib.Id);
 					if(ribEntity != null)
 					{
-						RibProperties.SetQDeviation(ribEntity, 1.65 * deviation / Math.Abs(averageQ));
+						RibProperties.SetQDeviation(ribEntity, relativeDeviation);
 						RibProperties.SetGuaranteedQ(ribEntity, garantedQ);
 					}
 
 					// MaxDeviation is a fraction (0.165 means 16.5 %) despite the percent note.
-					if (MaxDeviation < 1.65 * deviation / Math.Abs(averageQ))
+					if (MaxDeviation < relativeDeviation)
 					{
-						MaxDeviation = 1.65 * deviation / Math.Abs(averageQ);
+						MaxDeviation = relativeDeviation;
 					}
 				}
 			}
