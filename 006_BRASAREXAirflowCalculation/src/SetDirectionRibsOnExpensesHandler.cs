@@ -26,7 +26,7 @@ namespace BRASAREX.AirflowCalculation
             {
                 return;
             }
-            AirflowCalculationProperties.Default.SetDirectionRibsOnExpenses = true;
+            AirflowCalculationProperties.Default.SetDirectionRibsOnExpenses = bool.Parse(settingValue);
         }
     }
 }
