@@ -36,10 +36,9 @@ namespace BRASAREX.AirflowCalculation
 			set
 			{
 				// Converts from display units to internal units before storing. The getter
-				// converts back through BulkheadDestructionPressureQuantity, but this line
-				// converts through BulkheadDestructionPressureMPaUnit, so a round trip only
-				// matches when those two resolve to the same conversion.
-				value = IoC.UnitInternalValue(BulkheadDestructionPressureMPaUnit.IdValue, value, true).Value;
+				// converts back through BulkheadDestructionPressureQuantity, and this line
+				// converts through the same quantity, so a round trip returns the entered value.
+				value = IoC.UnitInternalValue(BulkheadDestructionPressureQuantity.IdValue, value, true).Value;
 				_energyOfDestruction.EnergyOfDestruction = value;
 				// Every assignment is persisted at once, including a value equal to the current
 				// one, and then bindings are notified.
