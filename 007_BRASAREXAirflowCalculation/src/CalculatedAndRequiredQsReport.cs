@@ -83,7 +83,7 @@ namespace BRASAREX.AirflowCalculation
 
             foreach (var shaft in shafts)
             {
-                lastRow = CreateTableRow(worksheet, shaft, qFormat, lastRow);
+                lastRow = CreateTableRow(worksheet, shaft, qFormat, lastRow) + 1;
             }
 
             workbook.SaveAs(fileName);
