@@ -347,8 +347,8 @@ namespace BRASAREX.AirflowCalculation
         {
             IList<IRib> adjacentRibs = endNode.AdjacentRibs;
             // This matches flow leaving the node through an outside rib, since Q above MinQ runs
-            // From to To and Q below MinQ runs the other way.
-            if (!adjacentRibs.Any((r) => { return !areaRibs.Contains(r) && ((r.FromNode == endNode && r.Q > MinQ) || (r.ToNode == endNode && r.Q < MinQ)); }))
+            // From to To and Q below -MinQ runs the other way.
+            if (!adjacentRibs.Any((r) => { return !areaRibs.Contains(r) && ((r.FromNode == endNode && r.Q > MinQ) || (r.ToNode == endNode && r.Q < -MinQ)); }))
             {
                 return;
             }
@@ -363,7 +363,7 @@ namespace BRASAREX.AirflowCalculation
                     continue;
                 }
                 //
-                if (!(q > MinQ && rib.ToNode == endNode || q < MinQ && rib.FromNode == endNode))
+                if (!(q > MinQ && rib.ToNode == endNode || q < -MinQ && rib.FromNode == endNode))
                 {
                     continue;
                 }
