@@ -50,13 +50,13 @@ namespace BRASAREX.AirflowCalculation
 		ConcentrationCoStation = 0x40000,
 		ConcentrationCo2Station = 0x10,
 		ConcentrationH2sStation = 0x40000000,
-		ConcentrationNoxStation = 0x40000001,
-		ConcentrationO2Station = 0x40000003,
-		ConcentrationSo2Station = 0x40000005,
+		ConcentrationNoxStation = 0x40,
+		ConcentrationO2Station = 0x200,
+		ConcentrationSo2Station = unchecked((int)0x80000000),
 		/// <summary>
-		/// Every bit from 0 through 30 except 0x40 and 0x200, which no member uses.
+		/// Every bit from 0 through 31.
 		/// </summary>
-		All = 0x7FFFFDBF
+		All = ~0
 	}
 
 	internal enum QProperties
