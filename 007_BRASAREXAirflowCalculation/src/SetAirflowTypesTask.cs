@@ -17,8 +17,8 @@ namespace BRASAREX.AirflowCalculation
         private static SetAirflowTypesTask _default;
         private readonly HashSet<IRib> _startRibs = new HashSet<IRib>();
         /// <summary>
-        /// Ids of every airway inside a polluted work area; it is appended on each run and never
-        /// cleared, so ids from earlier runs stay and count as ventilated inflow in later weighing.
+        /// Ids of every airway inside a polluted work area; it is cleared and refilled on each run,
+        /// so only the current work areas count as ventilated inflow in weighing.
         /// </summary>
         private readonly List<Guid> _usedStartRibs = new List<Guid>();
         /// <summary>
@@ -43,6 +43,7 @@ namespace BRASAREX.AirflowCalculation
             bool UseVisible = AirflowCalculationProperties.Default.UseVisibleRibsOnly;
 
             _startRibs.Clear();
+            _usedStartRibs.Clear();
 
             var workAreas = IoC.MineSections.Sections.Where(s => MineSectionProperties.AirPollution(s)).ToList();
             for (int i = 0; i < workAreas.Count; i++)
