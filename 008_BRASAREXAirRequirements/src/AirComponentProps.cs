@@ -40,7 +40,7 @@ namespace BRASAREX.AirRequirements
         public const string ExplosiveFumesField = "ExplosiveFumes";
         public const string ExplosiveMassField = "ExplosiveMass";
         public const string ExplosiveMassGalravexField = "ExplosiveMassGalravex";
-        public const string TimeGalravexField = "ExplosiveMassGalravex";
+        public const string TimeGalravexField = "TimeGalravex";
         public const string VentPeriodField = "VentPeriod";
         public const string MiningMethodField = "MiningMethod";
         public const string DeepHolesField = "DeepHoles";
@@ -3340,7 +3340,7 @@ namespace BRASAREX.AirRequirements
                 throw new ArgumentNullException("component");
 
             double weight = 2.0;
-            string str = component.CustomFields[ExplosiveMassGalravexField];
+            string str = component.CustomFields[TimeGalravexField];
             if (!string.IsNullOrEmpty(str))
             {
                 weight = double.Parse(str, CultureInfo.InvariantCulture);
