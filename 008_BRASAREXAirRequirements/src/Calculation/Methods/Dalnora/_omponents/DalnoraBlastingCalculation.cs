@@ -261,7 +261,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                 }
                 else if (length > 480)
                 {
-                    return LinearInterpolation(length, 480, 500, 0.14, 0.12);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, 0.14, 0.12);
                 }
             }
             else if (power > 4 && power < 5)
@@ -411,7 +411,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                     var firstValue = LinearInterpolation(power, 4, 5, 0.14, 0.28);
                     var secondValue = LinearInterpolation(power, 4, 5, 0.12, 0.26);
 
-                    return LinearInterpolation(length, 480, 500, firstValue, secondValue);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, firstValue, secondValue);
                 }
             }
             else if (power >= 5 && power <= 6)
@@ -498,7 +498,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                 }
                 else if (length > 480)
                 {
-                    return LinearInterpolation(length, 480, 500, 0.28, 0.26);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, 0.28, 0.26);
                 }
             }
             else if (power > 6 && power < 8)
@@ -645,7 +645,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                     var firstValue = LinearInterpolation(power, 6, 8, 0.28, 0.38);
                     var secondValue = LinearInterpolation(power, 6, 8, 0.26, 0.36);
 
-                    return LinearInterpolation(length, 480, 500, firstValue, secondValue);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, firstValue, secondValue);
                 }
             }
             else if (power >= 8)
@@ -732,7 +732,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                 }
                 else if (length > 480)
                 {
-                    return LinearInterpolation(length, 480, 500, 0.38, 0.36);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, 0.38, 0.36);
                 }
             }
 
@@ -851,7 +851,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                 }
                 else if (length > 480)
                 {
-                    return LinearInterpolation(length, 480, 500, 0.281, 0.283);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, 0.281, 0.283);
                 }
             }
             else if (power > 4 && power < 5)
@@ -1002,7 +1002,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                     var firstValue = LinearInterpolation(power, 4, 5, 0.281, 0.257);
                     var secondValue = LinearInterpolation(power, 4, 5, 0.283, 0.260);
 
-                    return LinearInterpolation(length, 480, 500, firstValue, secondValue);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, firstValue, secondValue);
                 }
             }
             else if (power >= 5 && power <= 6)
@@ -1089,7 +1089,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                 }
                 else if (length > 480)
                 {
-                    return LinearInterpolation(length, 480, 500, 0.257, 0.260);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, 0.257, 0.260);
                 }
             }
             else if (power > 6 && power < 8)
@@ -1237,7 +1237,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                     var firstValue = LinearInterpolation(power, 6, 8, 0.257, 0.248);
                     var secondValue = LinearInterpolation(power, 6, 8, 0.260, 0.251);
 
-                    return LinearInterpolation(length, 480, 500, firstValue, secondValue);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, firstValue, secondValue);
                 }
             }
             else if (power >= 8)
@@ -1324,7 +1324,7 @@ namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
                 }
                 else if (length > 480)
                 {
-                    return LinearInterpolation(length, 480, 500, 0.248, 0.251);
+                    return LinearInterpolation(Math.Min(length, 500), 480, 500, 0.248, 0.251);
                 }
             }
 
