@@ -57,9 +57,7 @@ namespace BRASAREX.AirRequirements
                     FillResultCalcSheet(sheet);
                 }
 
-                // If saving fails, the error is swallowed and the stream is only rewound. The
-                // method then returns as normal, without writing a file, and the old copy is
-                // already deleted.
+                // If saving fails, the stream is rewound and the error is passed on to the caller.
                 try
                 {
                     package.SaveAs(newFile);
@@ -67,6 +65,7 @@ namespace BRASAREX.AirRequirements
                 catch (Exception)
                 {
                     MemStreaem.Seek(0, SeekOrigin.Begin);
+                    throw;
                 }
                 MemStreaem.Seek(0, SeekOrigin.Begin);
                 // The template stream is closed after the save. A second export on this instance
