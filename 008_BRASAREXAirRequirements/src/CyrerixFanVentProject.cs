@@ -357,6 +357,7 @@ namespace BRASAREX.AirRequirements
             // the duct resistance curve is drawn.
             int pressurePointCount = PopulateFanCurvePoints(wsData, out maxPressure);
             int ductRPointCount = PopulateDuctRPoint(wsData, maxPressure);
+            if (pressurePointCount == 0 || ductRPointCount == 0) { return; }
             AddFanChart(wsChart, wsData, pressurePointCount, ductRPointCount);
         }
 
@@ -364,8 +365,8 @@ namespace BRASAREX.AirRequirements
         {
             maxPressure = 0;
             var fan = Fan;
-            // With no fan, both point counts are zero and maxPressure stays at 0. The chart is
-            // still added, and its ranges then begin at row 1 and end at row 0.
+            // With no fan, both point counts are zero and maxPressure stays at 0. No chart is
+            // added in that case.
             if (fan == null) { return 0; }
 
             var pressure = FanPressure(fan);
@@ -452,14 +453,13 @@ namespace BRASAREX.AirRequirements
                     // same chart does not create duplicates.
                     if (valAx.SelectSingleNode("c:majorGridlines", nsManager) == null)
                     {
-                        // AppendChild places the gridlines after any existing children of valAx,
-                        // so their position in the element order depends on what valAx already
-                        // contains.
-                        valAx.AppendChild(chartXml.CreateNode(System.Xml.XmlNodeType.Element, "c:majorGridlines", ns));
+                        // The gridlines are placed right after axPos, where the chart schema
+                        // expects them.
+                        valAx.InsertAfter(chartXml.CreateNode(System.Xml.XmlNodeType.Element, "c:majorGridlines", ns), valAx.SelectSingleNode("c:axPos", nsManager));
                     }
                     if (valAx.SelectSingleNode("c:minorGridlines", nsManager) == null)
                     {
-                        valAx.AppendChild(chartXml.CreateNode(System.Xml.XmlNodeType.Element, "c:minorGridlines", ns));
+                        valAx.InsertAfter(chartXml.CreateNode(System.Xml.XmlNodeType.Element, "c:minorGridlines", ns), valAx.SelectSingleNode("c:majorGridlines", nsManager) ?? valAx.SelectSingleNode("c:axPos", nsManager));
                     }
                 }
             }
