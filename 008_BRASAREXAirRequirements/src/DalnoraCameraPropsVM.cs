@@ -405,7 +405,7 @@ namespace BRASAREX.AirRequirements
         {
             // Hood area is converted with the same quantity as the chamber cross area, so both
             // share one unit and number of digits.
-            get => IoC.UnitDisplayValue(RibCrossAreaQuantity.IdValue, ForAllComponents<double?>(camera => AirComponentProps.ExhaustHoodArea(camera), (v1, v2) => v1.HasValue && v1.HasValue && Math.Abs(v1.Value - v2.Value) < 0.01), true);
+            get => IoC.UnitDisplayValue(RibCrossAreaQuantity.IdValue, ForAllComponents<double?>(camera => AirComponentProps.ExhaustHoodArea(camera), (v1, v2) => v1.HasValue && v2.HasValue && Math.Abs(v1.Value - v2.Value) < 0.01), true);
             set
             {
                 if (value.HasValue == false)
