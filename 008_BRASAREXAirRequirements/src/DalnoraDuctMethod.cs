@@ -113,7 +113,7 @@ namespace BRASAREX.AirRequirements
 
         /// <summary>
         /// Rigid tables are close to linear in length: 400-class gives 11.4 per 50 m, so 300 m
-        /// gives 68.4. The 600 m point (146.8) is the only one that breaks this step.
+        /// gives 68.4 and 600 m gives 136.8.
         /// </summary>
         private readonly ValueInterpolator _d400Rigid = new ValueInterpolator(new Tuple<double, double>[]
         {
@@ -125,7 +125,7 @@ namespace BRASAREX.AirRequirements
             Tuple.Create(300d, 68.4),
             Tuple.Create(400d, 91.2),
             Tuple.Create(500d, 114d),
-            Tuple.Create(600d, 146.8),
+            Tuple.Create(600d, 136.8),
             Tuple.Create(800d, 182.4),
             Tuple.Create(1000d, 228d),
         });
