@@ -375,7 +375,7 @@ namespace BRASAREX.AirRequirements
                 {
                     UIControlHelpers.ReadValue(_ductResistanceTextBox, DuctAirResistanceQuantity.IdValue, false, r =>
                     {
-                        AirComponentProps.SetDuctResistance(component, DuctResistance);
+                        AirComponentProps.SetDuctResistance(component, r.Value);
                     });
                 }
                 else
