@@ -23,7 +23,7 @@ namespace BRASAREX.AirRequirements
             Tuple.Create(7.72, 0.46),
             Tuple.Create(9.6, 0.53),
             Tuple.Create(12.1, 0.6),
-            Tuple.Create(15.8, 0.76),
+            Tuple.Create(15.8, 0.67),
             Tuple.Create(21.85, 0.74),
             Tuple.Create(30.8, 0.81),
             Tuple.Create(48.1, 0.87),
