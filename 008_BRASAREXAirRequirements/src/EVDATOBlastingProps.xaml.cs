@@ -409,7 +409,7 @@ namespace BRASAREX.AirRequirements
 				// Parses the current text before use, the same as the ventilation period.
 				_tbDuctLeakage.ReadSelectedValueFromText();
 				if (_tbDuctLeakage.SelectedValue.HasValue && _tbDuctLeakage.SelectedValueIsValid())
-					AirComponentProps.SetLeakage(component, CalculateDuctLeakage());
+					AirComponentProps.SetLeakage(component, _tbDuctLeakage.SelectedValue.Value);
 
 				UIControlHelpers.ReadValue(_tbForceFanDuctL, RibLengthQuantity.IdValue, false, length => AirComponentProps.SetForceFanStopeFaceToDuctL(component, length.Value));
 
