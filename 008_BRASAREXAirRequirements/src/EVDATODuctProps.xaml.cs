@@ -389,6 +389,7 @@ namespace BRASAREX.AirRequirements
                         delegate (double? perimeter) { AirComponentProps.SetRibPerimeter(component, perimeter.Value); });
                     UIControlHelpers.ReadValue(_tbRibAlpha, RibFrictionFactorQuantity.IdValue, false,
                         delegate (double? alpha) { AirComponentProps.SetRibAlpha(component, alpha.Value); });
+                    _tbRibLeakage.ReadSelectedValueFromText();
                     if (_tbRibLeakage.SelectedValue.HasValue && _tbRibLeakage.SelectedValueIsValid())
                         AirComponentProps.SetLeakage(component, _tbRibLeakage.SelectedValue.Value / 100 + 1);
                 }
