@@ -177,9 +177,9 @@ namespace BRASAREX.AirRequirements
 
                 case "3695260c-acee-4a8c-acdb-00f8b97f876c":
                     localSection.Min = true;
-                    // The section type label must already be set; with a null Type this call
-                    // throws. Types other than РЗ, УЧ and П only get the Min flag.
-                    if (localSection.Type.Equals("РЗ") || localSection.Type.Equals("УЧ"))
+                    // The section type label should already be set; a null Type, like types
+                    // other than РЗ, УЧ and П, only gets the Min flag.
+                    if (localSection.Type == "РЗ" || localSection.Type == "УЧ")
                     {
                         localSection.CalculationData.K158 = GetCrossSectionTypeName(component);
                         localSection.CalculationData.K160 = CommonUtils.GetDouble(component.CustomFields["CrossArea"]);
@@ -189,7 +189,7 @@ namespace BRASAREX.AirRequirements
                             ? _defaultCrossArea
                             : localSection.CalculationData.K160;
                     }
-                    if (localSection.Type.Equals("П"))
+                    if (localSection.Type == "П")
                     {
                         localSection.CalculationData.K221 = GetCrossSectionTypeName(component);
                         localSection.CalculationData.K223 = CommonUtils.GetDouble(component.CustomFields["CrossArea"]);
