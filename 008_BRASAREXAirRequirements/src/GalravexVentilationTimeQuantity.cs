@@ -30,7 +30,7 @@ namespace BRASAREX.AirRequirements
 
         public static readonly Guid IdValue = new Guid("209b9f13-28c5-43d7-8860-8f4509e2e2a9");
         public Guid Id { get { return IdValue; } }
-        public Guid QuantityId { get { return EngineStayTimeQuantity.IdValue; } }
+        public Guid QuantityId { get { return GalravexVentilationTimeQuantity.IdValue; } }
         public string DisplayName => IoC.LanguageIsEnglish ? @"Minute" : "Минута";
         public string UnitStr => IoC.LanguageIsEnglish ? @"min" : @"мин";
        
