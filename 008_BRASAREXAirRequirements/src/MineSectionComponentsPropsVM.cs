@@ -99,11 +99,14 @@ namespace BRASAREX.AirRequirements
         }
 
         /// <summary>
-        /// Replaces the visible list with new components, but the section's stored components are
-        /// only added to, not cleared.
+        /// Replaces the visible list with new components, and the section's stored components that
+        /// were listed are replaced as well.
         /// </summary>
         public void UpdateComponents(List<IAirComponentType> components)
         {
+            foreach (var componentVM in _components)
+                MineSectionProps.RemoveVanillaComponent(Section, componentVM.Component.Id);
+
             _components.Clear();
 
             for (int i = components.Count - 1; i >= 0; i--)
