@@ -421,9 +421,10 @@ namespace BRASAREX.AirRequirements
             {
                 throw new ArgumentNullException("component");
             }
-            // The list built here comes from the filtered view, so it contains no components of
-            // suppressed types when it is written back.
-            List<VanillaComponent> components = section.VanillaComponents().ToList();
+            // The list built here comes from the full cached list, so components of suppressed
+            // types are kept when it is written back.
+            section.VanillaComponents();
+            List<VanillaComponent> components = ((section[VanillaComponentsAttr] as List<VanillaComponent>) ?? new List<VanillaComponent>()).ToList();
             // Adding an id that already exists does nothing.
             if (!components.Any(c => c.Id == component.Id))
             {
@@ -438,7 +439,9 @@ namespace BRASAREX.AirRequirements
             {
                 throw new ArgumentNullException("section");
             }
-            List<VanillaComponent> components = section.VanillaComponents().ToList();
+            // As in AddVanillaComponent, components of suppressed types are kept.
+            section.VanillaComponents();
+            List<VanillaComponent> components = ((section[VanillaComponentsAttr] as List<VanillaComponent>) ?? new List<VanillaComponent>()).ToList();
             VanillaComponent component = components.FirstOrDefault(c => c.Id == componentId);
             if (component != null)
             {
@@ -1183,9 +1186,9 @@ namespace BRASAREX.AirRequirements
             {
                 throw new ArgumentNullException("section");
             }
-            // Reads the cached value rather than the text field. A value that exists only in
-            // CustomFields and was never set in this session reads as 0.
-            var customFields = section[SafetyFactorValue];
+            // Reads the text field rather than the cached value, so a value stored in an earlier
+            // session is found.
+            var customFields = section.CustomFields[SafetyFactorValue];
             
             return GetDouble(customFields?.ToString());
         }
