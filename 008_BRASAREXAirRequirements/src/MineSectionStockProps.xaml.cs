@@ -87,6 +87,10 @@ namespace BRASAREX.AirRequirements
 					CoefficientUnevennessSectionElement = _coefficientUnevennessSectionElement,
 					CoefficientMainFanSectionElement = _coefficientMainFanSectionElement
 				};
+				// The text boxes report their new values to the DataContext, so they are passed on
+				// once the new view model is in place.
+				((MineSectionStockPropsViewModel)ViewModel).CoefficientsLakeValueElement = _coefficientsLakeValueElement;
+				((MineSectionStockPropsViewModel)ViewModel).CoefficientsLakeMainFanValueElement = _coefficientsLakeMainFanValueElement;
 			}
 
 			// Parent is cast to GroupBox unchecked, so this control must sit directly inside a
