@@ -247,6 +247,7 @@ namespace BRASAREX.AirRequirements
 			}
 			// The Checked and Unchecked handlers do not fire for null or for an unchanged value,
 			// so the area fields are synced directly.
+			CheckVisibleCdScrubber();
 			CbScrubberChecked(this, null);
 
 			_tbCOConcentration.Configure(GasConcentrationQuantity.IdValue, _editedItems, i => i.COConcentration(), 1E-6);
