@@ -226,20 +226,20 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 
 		/// <summary>
 		/// Same scheme as the leakage value, but the result is read from and written to
-		/// CoefficientUnevennessValue.
+		/// the main-fan leakage field.
 		/// </summary>
 		private double GetCoefficientLakeMainFanValue()
 		{
 			switch (CoefficientLakeMainFanType)
 			{
 				case 0:
-					CoefficientUnevennessValue = 1.1;
-					return CoefficientUnevennessValue;
+					this._coefficientLakeMainFanValue = 1.1;
+					return (double)this._coefficientLakeMainFanValue;
 				case 1:
-					return CoefficientUnevennessValue;
+					return (double)this._coefficientLakeMainFanValue;
 				case 2:
-					CoefficientUnevennessValue = CalculateModalLeakageRate();
-					return CoefficientUnevennessValue;
+					this._coefficientLakeMainFanValue = CalculateModalLeakageRate();
+					return (double)this._coefficientLakeMainFanValue;
 				default:
 					return 0.0;
 			}
@@ -392,8 +392,9 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 					this._coefficientLakeMainFanType = value;
 				}
 				// Switching the main-fan type also recalculates the section leakage value from the
-				// model.
-				this.CoefficientLakeValue = this.CalculateModalLeakageRate();
+				// model when that value is model-based.
+				if (this.CoefficientLakeType == 2)
+					this.CoefficientLakeValue = this.CalculateModalLeakageRate();
 				this.ChangeEditCoefficientsLakeMainFanValue();
 				RaisePropertyChanged("CoefficientLakeMainFanType");
 			}
