@@ -305,9 +305,11 @@ namespace BRASAREX.AirRequirements
                     case (int)BlastingTypes.TreatmentRib:
                         component.SetBlastingType(BlastingTypes.TreatmentRib);
                         break;
+                    case (int)BlastingTypes.ThroughAirway:
+                        component.SetBlastingType(BlastingTypes.ThroughAirway);
+                        break;
                 }
-                _tbRibLength.ReadValue(RibLengthQuantity.IdValue, false,
-                    length => component.SetDuctLag(_tbDuctLag.SelectedValue.GetValueOrDefault()));
+                _tbDuctLag.ReadValue(RibLengthQuantity.IdValue, false, lag => component.SetDuctLag(lag.Value));
                 _tbRibLength.ReadValue(RibLengthQuantity.IdValue, false, length => component.SetRibLength(length.Value));
                 // Only the area box of the visible sub-panel is written. The horizontal-stope box
                 // and the raise box both edit the same property.
