@@ -71,6 +71,7 @@ namespace BRASAREX.BaseRibItems
 
         protected override void OnRenderInternal(DrawingContext ctx)
         {
+            if (RibItem == null) return;
             double MoveVert = HeightOffset();
             // The stored position is restored only while the field is still unset. Otherwise the
             // mouse updates it, but only when the item is selected and rotation has been stable
