@@ -97,7 +97,7 @@ namespace BRASAREX.DbDataProvider
 
             // A merge only adds the other schema's items to the open scene, so the provider keeps
             // pointing at the schema it had before; a failed load also restores it.
-            if (!result || mergeOption)
+            if (!result || mergeOption || !loadingWasSuccesful)
             {
                 CurrentSchema = oldSchema;
             }
@@ -193,9 +193,11 @@ namespace BRASAREX.DbDataProvider
 
             // The selected schema replaces CurrentSchema before the comparison below, so the
             // comparison reads the former schema through the shell's provider instead.
+            var oldSchema = CurrentSchema;
             CurrentSchema = SelectSchema(DataContext, SelectDbSchemaFormModes.SchemaSaving);
             if (CurrentSchema == null)
             {
+                CurrentSchema = oldSchema;
                 return false;
             }
 
