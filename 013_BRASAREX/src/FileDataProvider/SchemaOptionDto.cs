@@ -18,6 +18,8 @@ namespace BRASAREX.FileDataProvider
 
 		public string Name { get; set; }
 		public string Value { get; set; }
+
+		private bool isTextValue;
 		
 		#endregion // Properties
 
@@ -39,10 +41,12 @@ namespace BRASAREX.FileDataProvider
 						if (reader.NodeType == XmlNodeType.Text)
 						{
 							Value = reader.ReadContentAsString();
+							isTextValue = true;
 						}
 						else if (reader.NodeType == XmlNodeType.Element)
 						{
 							Value = reader.ReadOuterXml();
+							isTextValue = false;
 						}
 					});
 		}
@@ -58,9 +62,17 @@ namespace BRASAREX.FileDataProvider
 				() =>
 					{
 						writer.WriteAttributeString(SchemaOptionDto.NameAttribute, Name);
-						// Value is written raw without escaping, so markup read by ReadOuterXml
-						// goes back out as elements.
-						writer.WriteRaw(Value);
+						// Text is written escaped: text read as plain content, and a setting's value that
+						// is no markup (markup begins with "<"). Markup read by ReadOuterXml or made by a
+						// setting is written raw, so it goes back out as elements.
+						if (isTextValue || (!string.IsNullOrEmpty(Value) && !Value.StartsWith("<")))
+						{
+							writer.WriteString(Value);
+						}
+						else
+						{
+							writer.WriteRaw(Value);
+						}
 					});
 		}
 
