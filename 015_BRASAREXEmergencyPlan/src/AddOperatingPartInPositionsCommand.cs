@@ -63,10 +63,9 @@ namespace BRASAREX.EmergencyPlan
                         IoC.Notification.Notify("Импорт оперативной части ПЛА", "JSON-файл пуст. Импорт ПЛА невозможен.");
                         return;
                     }
-                    positions = JsonConvert.DeserializeObject<List<ImportFromJsonPosition>>(jsonContent);
+                    positions = JsonConvert.DeserializeObject<List<ImportFromJsonPosition>>(jsonContent) ?? new List<ImportFromJsonPosition>();
                     // A repeated Id in the file makes ToDictionary throw, which is caught below; a
-                    // JSON null gives an empty deserialized list here and a null reference that is
-                    // also caught.
+                    // JSON null gives an empty list here.
                     var jsonDir = positions.ToDictionary(n => n.Id);
                     foreach (var pair in jsonDir)
                     {
