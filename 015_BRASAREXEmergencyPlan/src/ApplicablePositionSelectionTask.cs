@@ -46,9 +46,9 @@ namespace BRASAREX.EmergencyPlan
                         var position = positions[i];
                         if (!result.ContainsKey(position.Id))
                         {
-                            // The containment check above means this Add cannot throw on a
-                            // duplicate key, even if the position lists the airway more than once.
-                            foreach (var rib in PositionProperties.Ribs(position).Where(l => l.RibId == currentRib.Id))
+                            // The position is added once, even if it lists the airway more than
+                            // once.
+                            if (PositionProperties.Ribs(position).Any(l => l.RibId == currentRib.Id))
                             {
                                 result.Add(position.Id, position);
                             }
