@@ -20,10 +20,9 @@ namespace BRASAREX.AirflowCalculation
         public double[] RibsTimeToExit { get; }
         private IRib[] AllRibs { get; set; }
         /// <summary>
-        /// This is static, so each new form overwrites the data seen by every open instance at
-        /// export time.
+        /// Each form keeps its own segment data, which is used at export time.
         /// </summary>
-        private static List<Tuple<double, double, double>> SegmentsSpeedTimeData { get; set; }
+        private List<Tuple<double, double, double>> SegmentsSpeedTimeData { get; set; }
 
         /// <summary>
         /// ribsTimeToExit must have at least as many entries as the path has ribs, since entries
@@ -33,7 +32,7 @@ namespace BRASAREX.AirflowCalculation
         {
             Path = path ?? throw new ArgumentNullException(nameof(path));
             AllRibs = allRibs ?? throw new ArgumentNullException(nameof(allRibs));
-            SegmentsSpeedTimeData = segmentsSpeedTimeData ?? throw new ArgumentNullException(nameof(segmentsSpeedTimeData));
+            SegmentsSpeedTimeData = (segmentsSpeedTimeData ?? throw new ArgumentNullException(nameof(segmentsSpeedTimeData))).ToList();
             // The times are copied into an array so that the plotting loop can index them.
             RibsTimeToExit = ribsTimeToExit.ToArray();
             InitializeComponent();
