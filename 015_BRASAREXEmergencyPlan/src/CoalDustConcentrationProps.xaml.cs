@@ -117,6 +117,7 @@ namespace BRASAREX.EmergencyPlan
 				return null;
 			}
 
+            bool clearConcentration = false;
             for (int index = 0; index < _editedRibs.Count; ++index)
             {
                 IRib rib = _editedRibs[index];
@@ -135,10 +136,14 @@ namespace BRASAREX.EmergencyPlan
                 }
                 else
                 {
-                    // For a rib without coal dust the text box is cleared, but the rib's stored
-                    // concentration is not changed.
-                    _tbRibCoalDustConcentration.SetSelectedValue(null);
+                    // For a rib without coal dust the text box is cleared once all ribs are
+                    // written, but the rib's stored concentration is not changed.
+                    clearConcentration = true;
                 }
+            }
+            if (clearConcentration)
+            {
+                _tbRibCoalDustConcentration.SetSelectedValue(null);
             }
             return null;
 		}
