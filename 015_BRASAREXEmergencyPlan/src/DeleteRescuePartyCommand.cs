@@ -48,6 +48,8 @@ namespace BRASAREX.EmergencyPlan
 			if (RescuePartyService.Default.RescueParty(RescueParty.Id) == null) return false;
 
 			// Links are cleared before the party is removed, while its Id is still registered.
+			_deletedRescueRoutes.Clear();
+			_deletedDirections.Clear();
 			DeleteRescueRoutes();
 			DeleteRescueRouteDirections();
 			RescuePartyService.Default.RemoveRescueParty(RescueParty.Id);
