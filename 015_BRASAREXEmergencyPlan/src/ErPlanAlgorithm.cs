@@ -324,16 +324,17 @@ namespace BRASAREX.EmergencyPlan
             }
 
             // The old task cancels itself because it use the _findingCriticalHeatPowerToken.
+            var tokenSource = new CancellationTokenSource();
 
             try
             {
-                _findingCriticalHeatPowerToken = new CancellationTokenSource();
+                _findingCriticalHeatPowerToken = tokenSource;
 
                 // Subscribed only for this run and removed in finally, so handlers do not pile up
                 // across restarts.
                 FindCritialFirePowerTask.Canceled += FindCritialFirePowerTaskOnCanceled;
 
-                await FindCritialFirePowerTask.RunAsync(_findingCriticalHeatPowerToken.Token).ConfigureAwait(false);
+                await FindCritialFirePowerTask.RunAsync(tokenSource.Token);
             }
             catch (TaskCanceledException)
             {
@@ -348,6 +349,12 @@ namespace BRASAREX.EmergencyPlan
             finally
             {
                 FindCritialFirePowerTask.Canceled -= FindCritialFirePowerTaskOnCanceled;
+            }
+
+            // A newer run owns the current token; leave it alone.
+            if (!ReferenceEquals(_findingCriticalHeatPowerToken, tokenSource))
+            {
+                return;
             }
 
             // Finish.
