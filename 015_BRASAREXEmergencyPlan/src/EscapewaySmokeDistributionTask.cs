@@ -140,10 +140,10 @@ namespace BRASAREX.EmergencyPlan
       {
         if (nextRib.ToNode == rib.FromNode)
         {
-          if (AirDirection(nextRib) == AirDirections.ToNodeFromNode)
+          if (AirDirection(nextRib) == AirDirections.ToNodeFromNode || AirDirection(nextRib) == AirDirections.None)
             yield return nextRib;
         }
-        else if (AirDirection(nextRib) == AirDirections.None)
+        else if (AirDirection(nextRib) == AirDirections.FromNodeToNode || AirDirection(nextRib) == AirDirections.None)
         {
           yield return nextRib;
         }
@@ -153,10 +153,10 @@ namespace BRASAREX.EmergencyPlan
       {
         if (nextRib.ToNode == rib.ToNode)
         {
-          if (AirDirection(nextRib) == AirDirections.ToNodeFromNode)
+          if (AirDirection(nextRib) == AirDirections.ToNodeFromNode || AirDirection(nextRib) == AirDirections.None)
             yield return nextRib;
         }
-        else if (AirDirection(nextRib) == AirDirections.None)
+        else if (AirDirection(nextRib) == AirDirections.FromNodeToNode || AirDirection(nextRib) == AirDirections.None)
         {
           yield return nextRib;
         }
