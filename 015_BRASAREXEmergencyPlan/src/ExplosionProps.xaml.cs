@@ -260,14 +260,16 @@ namespace BRASAREX.EmergencyPlan
                 IsExplosivesMixtureType = true;
             }
 
-            // The flag is cleared before the single save below, so that save and the change event
-            // happen exactly once per load rather than once per control.
+            // The flag is cleared before the save below, so that save and the change event
+            // happen at most once per load rather than once per control.
             _isLoaded = false;
 
-            // This writes the loaded values straight back to every edited location and raises the
-            // change event. Those are the first location's values, so a multi-selection is made
-            // uniform as soon as the panel opens.
-            UpdateCalculatedInitialPressure();
+            // With a single location, this writes the loaded values straight back to it and raises
+            // the change event. A multi-selection is left as stored until the user edits a value.
+            if (_editedRibItems.Count == 1)
+            {
+                UpdateCalculatedInitialPressure();
+            }
         }
 
         private void SaveExplosionInitialPressure(IRibItem ribItem, bool isPercussionWaveExplosionAlgorithm)
