@@ -61,12 +61,20 @@ namespace BRASAREX.EmergencyPlan
 
             var ribItem = _editedRibItems.First();
 
-            // Setting SelectedValue here may raise OnTCalculationTypeChanged, which calls Save,
-            // while the text boxes still hold values from the previous selection.
-            _cbTCalculationType.SelectedValue = AirflowProperties.FireProperties.FireTCalculationType(ribItem);
+            // Setting SelectedValue here may raise OnTCalculationTypeChanged; saving is held back
+            // until the text boxes hold this selection's values.
+            _initializing = true;
+            try
+            {
+                _cbTCalculationType.SelectedValue = AirflowProperties.FireProperties.FireTCalculationType(ribItem);
 
-            UIControlHelpers.Configure(_tbFirePower, FireHeatEmissionPowerQuantity.IdValue, AirflowProperties.FireProperties.FirePowerRelease(ribItem));
-            UIControlHelpers.Configure(_tbFireTemperature, AirTemperatureQuantity.IdValue, AirflowProperties.FireProperties.FireTemperature(ribItem));
+                UIControlHelpers.Configure(_tbFirePower, FireHeatEmissionPowerQuantity.IdValue, AirflowProperties.FireProperties.FirePowerRelease(ribItem));
+                UIControlHelpers.Configure(_tbFireTemperature, AirTemperatureQuantity.IdValue, AirflowProperties.FireProperties.FireTemperature(ribItem));
+            }
+            finally
+            {
+                _initializing = false;
+            }
 
             // Called directly so that visibility matches the stored type even when the selection
             // did not change and no event was raised.
@@ -149,10 +157,12 @@ namespace BRASAREX.EmergencyPlan
         /// </summary>
         private void UpdateSettings()
         {
-            Save();
+            if (!_initializing)
+                Save();
             DisplayCalculatedTemperature();
         }
 
         private readonly List<IRibItem> _editedRibItems = new List<IRibItem>();
+        private bool _initializing;
     }
 }
