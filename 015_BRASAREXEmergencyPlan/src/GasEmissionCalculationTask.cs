@@ -85,6 +85,7 @@ namespace BRASAREX.EmergencyPlan
             var result = true;
             try
             {
+                _ribAllConcentrations.Clear();
                 // Null or empty source list counts as success; UpdateConcentrations then zeroes
                 // every working.
                 if (gasEmissionLocations == null || gasEmissionLocations.Count <= 0)
