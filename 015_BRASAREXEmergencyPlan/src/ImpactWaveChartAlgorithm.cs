@@ -207,11 +207,11 @@ namespace BRASAREX.EmergencyPlan
 				double ribSegmentDistance = ribSegment.FromNode.Location.DistanceTo(intersectionPoint);
 				// Going from FromNode, the item furthest along the rib is kept, so
 				// earlier-or-equal candidates are skipped.
-				if (_startWithFromNode && ribSegmentIndex <= explosionItemIndex &&
-				    ribSegmentDistance.CompareTo(explosionItemDistance) <= 0) continue;
+				if (_startWithFromNode && (ribSegmentIndex < explosionItemIndex || ribSegmentIndex == explosionItemIndex &&
+				    ribSegmentDistance.CompareTo(explosionItemDistance) <= 0)) continue;
 				// Going the other way, the item nearest FromNode is kept.
-				if (!_startWithFromNode && ribSegmentIndex >= explosionItemIndex &&
-				    ribSegmentDistance.CompareTo(explosionItemDistance) >= 0) continue;
+				if (!_startWithFromNode && (ribSegmentIndex > explosionItemIndex || ribSegmentIndex == explosionItemIndex &&
+				    ribSegmentDistance.CompareTo(explosionItemDistance) >= 0)) continue;
 				result = item;
 				explosionItemIndex = ribSegmentIndex;
 				explosionItemDistance = ribSegmentDistance;
@@ -286,7 +286,7 @@ namespace BRASAREX.EmergencyPlan
 			// calculation.
 			SelectedPathChanged -= OnSelectedPathChanged;
 			if (!_displayRibEndNodes) IoC.Scene.DisableDisplayMode(DisplayRibEndNodesModeId);
-			base.FinishOrCancel();
+			base.FinishOrCancel(newAlgo);
 		}
 
 		private static string GetStringRoundValue(double value)
