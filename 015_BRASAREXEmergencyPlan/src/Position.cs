@@ -226,9 +226,15 @@ namespace BRASAREX.EmergencyPlan
         public override void OnRender(DrawingContext drawingContext)
         {
             if (ParentNode == null || RenderCache == null)
+            {
+                DeselectedEmergencyPaths();
                 return;
+            }
             if (!IsVisible)
+            {
+                DeselectedEmergencyPaths();
                 return;
+            }
             if (ParentNode.IsSelected)
                 this.RenderSelection(drawingContext);
             this.RenderPosition(drawingContext);
