@@ -22,7 +22,7 @@ namespace BRASAREX.EmergencyPlan
             _layout = layout;
             isCreated = true;
             // Assigning here runs the Z setter and renders the node with its current elevation.
-            StartNodeZ = Node.Elevation;
+            StartNodeZ = StartNodeZ;
         }
 
         public string CoordinatesUnit => IoC.UnitStr(ElevationQuantity.IdValue);
@@ -103,11 +103,10 @@ namespace BRASAREX.EmergencyPlan
 
         public void UpdateCoordinate()
         {
-            // These setters take display units, but internal values are assigned here, so the two
-            // only match when both units agree.
-            StartNodeX = IoC.Geolocation.NorthEast(Node.Location, Node.Elevation).X;
-            StartNodeY = IoC.Geolocation.NorthEast(Node.Location, Node.Elevation).Y;
-            StartNodeZ = Node.Elevation;
+            // These setters take display units, so the current display values are assigned here.
+            StartNodeX = StartNodeX;
+            StartNodeY = StartNodeY;
+            StartNodeZ = StartNodeZ;
             _layout.UpdateLayout();
         }
     }
