@@ -66,18 +66,18 @@ namespace BRASAREX.EmergencyPlan
 			Default = this;
 			InitializeCommands();
 			IScene scene = IoC.Scene;
-			// Only a node whose template is a Position triggers a rebuild; any non-node target
-			// ends the handler without rebuilding.
+			// Only a node whose template is a Position triggers a rebuild; non-node targets are
+			// skipped.
 			scene.VisualObjectAdded += (o, e) => 
 			{ 
 				bool relevant = false;
 				foreach (var item in e.TargetObjects)
 				{
-					if(!(e.TargetObject is INode))
+					if(!(item is INode))
 					{
-						return;
+						continue;
 					}
-					if (((INode)e.TargetObject).Template is Position)
+					if (((INode)item).Template is Position)
 					{
 						relevant = true;
 					}
