@@ -70,14 +70,13 @@ namespace BRASAREX.EmergencyPlan
         }
 
         /// <summary>
-        /// Writes to the node itself, not to its main position. Called on a copy, the value is not
-        /// seen by IsApplicable, which reads the main position.
+        /// Writes to the main position, so a value set through a copy is seen by IsApplicable.
         /// </summary>
         public static void SetIsApplicable(this INode node, bool isDangerous)
         {
             if (node == null)
                 throw new ArgumentNullException(nameof(node));
-            node[IsApplicableField] = isDangerous;
+            node.MainPosition()[IsApplicableField] = isDangerous;
         }
 
         /// <summary>
