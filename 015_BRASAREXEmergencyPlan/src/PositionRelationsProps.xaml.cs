@@ -256,11 +256,10 @@ namespace BRASAREX.EmergencyPlan
                 _lastRelationType = PositionRelationTypes.RescueRoutes;
             }
 
-            // Here the stored node is used directly, while Initialize first maps it to its main
-            // position.
+            // As in Initialize, the stored node is first mapped to its main position.
             if (_editedPositions.Count == 1)
             {
-                var position = _editedPositions.First();
+                var position = PositionProperties.MainPosition(_editedPositions.First());
                 PopulatePositionRelations(position, _lastRelationType);
             }
         }
