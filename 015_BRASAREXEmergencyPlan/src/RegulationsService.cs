@@ -393,7 +393,7 @@ namespace BRASAREX.EmergencyPlan
             SetRescueGroupSpeed(40.0, 6.6, 1.0, RescuersWorkType.MoveDownBreathableAtmosphere, 0);
             SetRescueGroupSpeed(70.0, 3.3, 1.0, RescuersWorkType.MoveDownBreathableAtmosphere, 0);
 
-            SetRescueGroupSpeed(0.0, 22.8, 1.2, RescuersWorkType.MoveDownBreathableAtmosphere, 0);
+            SetRescueGroupSpeed(0.0, 28.8, 1.2, RescuersWorkType.MoveDownBreathableAtmosphere, 0);
             SetRescueGroupSpeed(10.0, 23.6, 1.2, RescuersWorkType.MoveDownBreathableAtmosphere, 0);
             SetRescueGroupSpeed(15.0, 19.0, 1.2, RescuersWorkType.MoveDownBreathableAtmosphere, 0);
             SetRescueGroupSpeed(20.0, 15.5, 1.2, RescuersWorkType.MoveDownBreathableAtmosphere, 0);
@@ -868,7 +868,7 @@ namespace BRASAREX.EmergencyPlan
 
                 var upper = speeds.FindLast(s => Math.Abs(s.Angle) >= angleAbs);
                 var lower = speeds.Find(s => Math.Abs(s.Angle) <= angleAbs);
-                return CalculateRescueGroupOxygenFlow(angle, upper, lower);
+                return CalculateRescueGroupOxygenFlow(angleAbs, upper, lower);
             }
 
             // Non-interpolated flow is taken from the floored table row, or is 0 when no row
