@@ -48,7 +48,10 @@ namespace BRASAREX.EmergencyPlan
 			PositionProperties.RemoveRescueRoute(_position, _ribId, _rescuePartyId);
 
 			// The rib may already be gone from the scene; the route is still removed.
-			IoC.Scene.Rib(_ribId)?.Render();
+			var rib = IoC.Scene.Rib(_ribId);
+			if (rib != null && AlgorithmIsRunning)
+				rib.IsHighlighted = false;
+			rib?.Render();
 
 			// Mode lists depend on existing rescue routes, so they are rebuilt after each change.
 			RibbonBrasarexTabVM.Default?.PopulateModes();
