@@ -53,7 +53,7 @@ namespace BRASAREX.EmergencyPlan
         public void Initialize( IVisualObject visualObject )
         {
             this._editedRibItems.Clear();
-            this._editedRibItems.AddRange( this.SelectedRibItems );
+            this._editedRibItems.AddRange( this.SelectedRibItems.Where( i => i.Template is RescueRouteDirection ) );
 
             // Check for nothing to init at all
             if( !this._editedRibItems.Any( ) )
