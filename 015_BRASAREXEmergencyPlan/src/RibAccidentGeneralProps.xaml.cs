@@ -42,10 +42,10 @@ namespace BRASAREX.EmergencyPlan
         }
 
         /// <summary>
-        /// Unlike IsApplicable, this takes every selected airway, including those with an inner
-        /// node selected, so Save may also write to them.
+        /// Like IsApplicable, this takes only the selected airways without an inner
+        /// node selected, so Save writes only to them.
         /// </summary>
-        private IEnumerable<IRib> SelectedRibs => IoC.Scene.SelectedObjects.OfType<IRib>();
+        private IEnumerable<IRib> SelectedRibs => IoC.Scene.SelectedObjects.OfType<IRib>().Where( r => IsApplicable( r ) );
 
         private readonly List<IRib> _editedRibs = new List<IRib>();
 
