@@ -157,7 +157,7 @@ namespace BRASAREX.EmergencyPlan
             UnhighlightSelectedPath();
             SelectedPath.RemoveAllRibPath();
 
-            base.FinishOrCancel();
+            base.FinishOrCancel(newAlgo);
         }
 
         private void UnhighlightEscapeway(IRib rib)
