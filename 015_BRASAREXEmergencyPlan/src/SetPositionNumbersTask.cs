@@ -100,7 +100,7 @@ namespace BRASAREX.EmergencyPlan
     {
       // Ordering ascending and taking the last item gives the largest numeric name, not the last
       // one in importance order.
-      INode lastPosition = (from n in _positions where int.TryParse(PositionProperties.Name(n), out _) orderby int.Parse(PositionProperties.Name(n)) select n).LastOrDefault();
+      INode lastPosition = (from n in IoC.Scene.AllNodes() where n.IsEmergencyPosition() && int.TryParse(PositionProperties.Name(n), out _) orderby int.Parse(PositionProperties.Name(n)) select n).LastOrDefault();
       int res;
       int.TryParse(lastPosition == null ? null : PositionProperties.Name(lastPosition), out res);
       return res;
