@@ -306,7 +306,7 @@ namespace BRASAREX.EmergencyPlan
                     // Reverse flow mirrors it: the front moves toward 0 from the entry point and
                     // only ever shrinks.
                     var ribSmokeOffsetAtTheBegin = (distanceFromFire - remainingTime * ribAirVelocity) / length;
-                    if (rib.SmokeStartOffset > ribSmokeOffsetAtTheBegin)
+                    if (rib.SmokeStartOffset > ribSmokeOffsetAtTheBegin || !CalculatedSmokeInRibs.Any(item => item.Item1 == rib.Id))
                     {
                         rib.SmokeStartOffset = ribSmokeOffsetAtTheBegin;
                     }
