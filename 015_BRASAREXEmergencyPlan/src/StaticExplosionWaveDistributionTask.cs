@@ -102,6 +102,7 @@ namespace BRASAREX.EmergencyPlan
 			}
 			// Cut the copy at the blast point so RealLength and the item distances end there.
 			startPart.LastSegment.ToNode.Location = middlePoint;
+			currentRibs.Clear();
 			// The pressure is updated only if the wave gets through. Otherwise the FromNode side
 			// gets no neighbours at all.
 			if (!RibEliminatesExplosionWave(startPart, ref _startFirstExplosionPressure))
@@ -202,7 +203,7 @@ namespace BRASAREX.EmergencyPlan
 							currentRib.PressureSurge = _pressure;
 							foreach (IRib nextRib in NextExplosionWaveRibs(currentRib))
 							{
-								if (!reachedRibs.Contains(nextRib) && !nextRibs.Contains(nextRib))
+								if (!reachedRibs.Contains(nextRib) && !nextRibs.Contains(nextRib) && !followingRibs.Contains(nextRib))
 								{
 									nextRibs.Add(nextRib);
 								}
@@ -248,7 +249,8 @@ namespace BRASAREX.EmergencyPlan
 				{
 					distance = previousPoint.DistanceTo(ribItem.Location);
 					currentPressure = rib.FinalPressure(currentPressure, distance);
-					// Items that are not bulkheads do not move previousPoint.
+					previousPoint = ribItem.Location;
+					// Every item moves previousPoint, so each stretch is counted once.
 					if (ribItem.Template.HasPropertyEnabled("IsBulkhead"))
 					{
 						if (ribItem.Template.HasPropertyEnabled("IsSeal") || ribItem.Template.HasPropertyEnabled("NotPassable"))
