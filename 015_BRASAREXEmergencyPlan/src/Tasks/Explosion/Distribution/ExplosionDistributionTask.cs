@@ -1292,7 +1292,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution
 
                 // This is the distance of the bulkhead from the explosion point. The final check
                 // against the zone length also catches bulkheads lying exactly on the boundary.
-                var position = explodedNetRib.StartPressure.Length + bulkheadPositionOnSegment;
+                var position = explodedNetRib.EndPressure.Length - segmentLength + bulkheadPositionOnSegment;
                 //Если перемычка находится в зоне горения, то пропускаем ее
                 if (position <= explodedZoneLength) continue;
 
