@@ -46,13 +46,13 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Extensions
                     ((TableCellMargin)CellMargins.Clone()),
                         new TableCellVerticalAlignment { Val = settings.VerticalAlign },
                             new TableCellWidth { Type = settings.WidthType, Width = settings.Width });
-            // A reset adds a second TableCellMargin after the cloned default, so the cell
-            // properties then hold two margin elements.
+            // A reset changes the cloned default TableCellMargin, so the cell properties keep
+            // a single margin element.
             if (settings.IsResetMarginTopBottom || settings.IsResetMarginLeftRight)
             {
-                TableCellMargin margin = new TableCellMargin();
-                // Only the sides whose flag is set are zeroed; the other sides of this extra
-                // margin element stay unset.
+                TableCellMargin margin = cellProperties.TableCellMargin;
+                // Only the sides whose flag is set are zeroed; the other sides keep their
+                // default values.
                 if (settings.IsResetMarginTopBottom)
                 {
                     margin.TopMargin = new TopMargin { Width = "0", Type = TableWidthUnitValues.Dxa };
@@ -64,8 +64,6 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Extensions
                     margin.LeftMargin = new LeftMargin { Width = "0", Type = TableWidthUnitValues.Dxa };
                     margin.RightMargin = new RightMargin { Width = "0", Type = TableWidthUnitValues.Dxa };
                 }
-
-                cellProperties.Append(margin);
             }
             // Restart opens a vertically merged range; cells below it continue the range through
             // IsVerticalMerge.
@@ -119,10 +117,9 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Extensions
                 );
                 if (settings.Spacing != null)
                 {
-                    // The Spacing instance from settings is appended directly, so the same
-                    // settings object can only be used for one paragraph unless Spacing is
-                    // replaced between calls.
-                    p.ParagraphProperties.Append(settings.Spacing);
+                    // A copy of the Spacing instance from settings is appended, so the same
+                    // settings object can be used for many paragraphs.
+                    p.ParagraphProperties.Append(settings.Spacing.CloneNode(true));
                 }
                 p.Append(new Run(
                             new RunProperties(
@@ -169,7 +166,7 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Extensions
 
             if (settings.Spacing != null)
             {
-                // As with cells, settings.Spacing is attached without a clone, so each paragraph
+                // Here settings.Spacing is attached without a clone, so each paragraph
                 // needs its own instance.
                 paragraphProperties.Append(settings.Spacing);
             }
