@@ -89,13 +89,17 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Extensions
         private bool? _isResetMargin;
 
         /// <summary>
+        /// Флаг для сброса отступов слева и справа в ячейке
+        /// </summary>
+        private bool? _isResetMarginLeftRight;
+
+        /// <summary>
         /// Флаг для очистки сверху
         /// </summary>
         public bool IsResetMarginTopBottom
         {
-            // Both reset properties share the _isResetMargin field: when it is unset, top and
-            // bottom are reset and left and right are not; setting either property makes both
-            // return that value.
+            // Each reset property has its own field: when unset, top and bottom are reset and
+            // left and right are not.
             get => _isResetMargin ?? true;
             set => _isResetMargin = value;
         }
@@ -105,10 +109,9 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Extensions
         /// </summary>
         public bool IsResetMarginLeftRight
         {
-            // Setting this to true also turns on the top/bottom reset, because the field is
-            // shared.
-            get => _isResetMargin ?? false;
-            set => _isResetMargin = value;
+            // Setting this does not change the top/bottom reset.
+            get => _isResetMarginLeftRight ?? false;
+            set => _isResetMarginLeftRight = value;
         }
         /// <summary>
         /// Выравниание ячейки
