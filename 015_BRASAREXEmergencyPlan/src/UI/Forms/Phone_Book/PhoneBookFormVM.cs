@@ -107,8 +107,6 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.Phone_Book
                 if (IoC.MessageBox.ShowAskMessage(confirmation, false) != System.Windows.MessageBoxResult.Yes) return;
             }
 
-            ResponsibleContactsService.Default.RemoveContact(contact.Contact.Id);
-
             if (_contacts.Contains(contact)) _contacts.Remove(contact);
             Refresh();
         }
