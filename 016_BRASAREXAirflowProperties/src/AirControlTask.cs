@@ -69,6 +69,8 @@ namespace BRASAREX.AirflowProperties
 			// minus the bulkhead's own minimum.
 			if (MinQSource == MinQSources.MineSections)
 				_method.BulkheadQChecker = bulkhead => QDeltaForMineSection(bulkhead);
+			else
+				_method.BulkheadQChecker = new MultiFanAirControlMethod().BulkheadQChecker;
 
 			DoActionOnCalculationThread(() => {
 				var result = _method.Run(fans, bulkheads);
