@@ -173,6 +173,8 @@ namespace BRASAREX.AirflowProperties
                                 loopResidual += (direction ? 1 : -1) * (fanP - (Q >= 0.0 ? 1 : -1) * rib.Resistance() * Q * Q + deltaP);
                                 if (CalculateLocalResistances)
                                 {
+                                    // The local loss comes back zero or negative, so adding it
+                                    // with the flow's sign makes it oppose the flow, as friction does.
                                     loopResidual += (direction ? 1 : -1) * (Q >= 0.0 ? 1 : -1) * rib.CalculateLocalAirResistanceDeltaP(_airDensity);
                                 }
                             }
@@ -219,9 +221,9 @@ namespace BRASAREX.AirflowProperties
                                 {
                                     var rib = ribs[i].Rib;
                                     var ribFanDP = rib.FanPressure != null ? rib.FanPressure.PressureDerivative(rib.Q) : 0;
-                                    // Derivative of the rib's pressure loss (2rQ) minus the fan
+                                    // Derivative of the rib's pressure loss (2r|Q|) minus the fan
                                     // curve slope.
-                                    var ribDP = 2 * rib.Resistance() * rib.Q - ribFanDP;
+                                    var ribDP = 2 * rib.Resistance() * Math.Abs(rib.Q) - ribFanDP;
                                     if (pressureDerivativeCorrector != null)
                                     {
                                         ribDP += pressureDerivativeCorrector(rib);
