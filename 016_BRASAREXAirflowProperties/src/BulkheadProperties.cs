@@ -271,9 +271,8 @@ namespace BRASAREX.AirflowProperties
       if (ribItem == null)
         throw new ArgumentNullException(nameof(ribItem));
 
-      // The shared VentWindowArea field written by the setter is never read here. Outside a mode,
-      // the result is always the computed default.
-      var fieldValue = VentWindowAreaDefaultValue(ribItem);
+      // Without a stored shared VentWindowArea value, the computed default is used.
+      var fieldValue = ribItem.CustomFields[VentWindowAreaField] != null ? double.Parse(ribItem.CustomFields[VentWindowAreaField], CultureInfo.InvariantCulture) : VentWindowAreaDefaultValue(ribItem);
       var modeId = VentModeUtils.GetVentModeId(ventModeId);
       if (modeId.HasValue)
       {
@@ -372,6 +371,8 @@ namespace BRASAREX.AirflowProperties
       if (ribItem == null)
         throw new ArgumentNullException(nameof(ribItem));
 
+      if (ribItem.Rib == null)
+        return 0;
       var area = ribItem.Rib.CrossSectionArea();
       // The window is clamped to the section area so the area ratio never exceeds 1.
       var ventWindowArea = ribItem.VentWindowArea(ventModeId) < area ? ribItem.VentWindowArea(ventModeId) : area;
