@@ -135,9 +135,8 @@ namespace BRASAREX.AirflowProperties
             while (toProcess.Count > 0)
                 {
                 // Pressures spread outward from the start nodes; each node is expanded once and a
-                // neighbour's pressure is set only when it is not already queued, so a node
-                // reached by several paths can receive a value more than once, and the last one
-                // written before it is processed is kept.
+                // neighbour's pressure is set only when it is neither queued nor processed, so a
+                // node reached by several paths keeps the first value it receives.
                 var node = toProcess.Values.First();
                 var id = node.Id;
                 toProcess.Remove(id);
@@ -169,7 +168,7 @@ namespace BRASAREX.AirflowProperties
                         var outputNode = rib.ToNode;
                         var outputNodeId = outputNode.Id;
 
-                        if (!toProcess.ContainsKey(outputNodeId))
+                        if (!toProcess.ContainsKey(outputNodeId) && !processed.ContainsKey(outputNodeId))
                             {
                             outputNode.ModelAirP = node.ModelAirP + deltaP;
                             toProcess.Add(outputNode.Id, outputNode);
@@ -200,7 +199,7 @@ namespace BRASAREX.AirflowProperties
                         var inputNode = rib.FromNode;
                         var inputNodeId = inputNode.Id;
 
-                        if (!toProcess.ContainsKey(inputNodeId))
+                        if (!toProcess.ContainsKey(inputNodeId) && !processed.ContainsKey(inputNodeId))
                             {
                             inputNode.ModelAirP = node.ModelAirP + deltaP;
                             toProcess.Add(inputNode.Id, inputNode);
