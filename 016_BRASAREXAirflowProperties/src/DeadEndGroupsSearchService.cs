@@ -80,7 +80,7 @@ namespace BRASAREX.AirflowProperties
 		}
 		public List<DeadEndRibGroup> GetAllSuitableDeadEndGroups()
 		{
-			// Pendant means at most one adjacent rib and no atmosphere; ToArray takes a snapshot
+			// Pendant means exactly one adjacent rib and no atmosphere; ToArray takes a snapshot
 			// of the scene nodes before filtering.
 			List<IRibEndNode> pendantEndNodes=IoC.Scene.RibEndNodes().ToArray().Where(RibEndNodeIsPendant).ToList();
 			// A rib whose both ends are pendant would otherwise be walked twice, once from each
@@ -227,8 +227,8 @@ namespace BRASAREX.AirflowProperties
 		}
 
 		/// <summary>
-		/// Depth-first walk that appends every reachable rib with zero airflow and ore contact. No
-		/// visited set is kept, so a cycle of such ribs would recurse without end.
+		/// Depth-first walk that appends every reachable rib with zero airflow and ore contact. Ribs
+		/// already passed are skipped, so a cycle of such ribs is walked only once.
 		/// </summary>
 		private void PassRibs(List<IRib> passedRibs,List<IRib> ignorePendantRibs,IRibEndNode startEndNode,IRib previousRib)
 		{
@@ -238,7 +238,7 @@ namespace BRASAREX.AirflowProperties
 			nodesToPass.Remove(previousRib);
 			foreach(IRib rib in nodesToPass)
 			{
-				if(rib.Q != 0 || !RibProperties.HasContactOreBody(rib) || ignorePendantRibs.Contains(rib))
+				if(rib.Q != 0 || !RibProperties.HasContactOreBody(rib) || ignorePendantRibs.Contains(rib) || passedRibs.Contains(rib))
 					continue;
 				passedRibs.Add(rib);
 				IRibEndNode nextEndNode=rib.ToNode == startEndNode ? rib.FromNode : rib.ToNode;
@@ -250,7 +250,7 @@ namespace BRASAREX.AirflowProperties
 			if (node == null)
 				throw new ArgumentNullException("node");
 			// A node with atmosphere, such as a surface exit, is never treated as a dead end.
-			return node.AdjacentRibs.Count<=1 && !node.HasAtmosphere;
+			return node.AdjacentRibs.Count==1 && !node.HasAtmosphere;
 		}
 
 		#endregion
