@@ -27,7 +27,7 @@ namespace BRASAREX.AirflowProperties
         {
             get
             {
-                // The getter reports at least MinError, but Solve compares against the raw field.
+                // The getter reports at least MinError, and Solve compares against this value.
                 if (_maxError < MinError)
                 {
                     return MinError;
@@ -90,7 +90,7 @@ namespace BRASAREX.AirflowProperties
                     return false;
                 }
 
-            } while (Math.Abs(f1 - f2) > _maxError);
+            } while (Math.Abs(f1 - f2) > MaxError);
             // Root is the midpoint of the final bracket.
             Root = (q1 + q2) / 2.0;
             return true;
