@@ -44,7 +44,7 @@ namespace BRASAREX.AirflowProperties
         public double PressureDerivative(double airQ)
         {
             // Flipping the sign twice leaves the derivative sign unchanged: d/dQ[−P(−Q)] = P′(−Q).
-            return PressureDerivativeInternal((IsReversed ? -1 : 1) * airQ) * (IsReversed ? -1 : 1);
+            return PressureDerivativeInternal((IsReversed ? -1 : 1) * airQ);
         }
 
         protected abstract double PressureInternal(double airQ, double deltaP = 0);
