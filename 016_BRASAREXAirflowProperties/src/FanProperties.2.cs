@@ -248,7 +248,7 @@ namespace BRASAREX.AirflowProperties
                 string strValue = VentModeFieldValue(fan, id.Value, FanFixedPressureField);
                 // A mode value that parses below zero falls back to the base value, which itself
                 // is never below zero.
-                double d = (strValue == null) ? 0 : double.Parse(strValue, CultureInfo.InvariantCulture);
+                double d = (strValue == null) ? defaultValue : double.Parse(strValue, CultureInfo.InvariantCulture);
                 return (d >= 0) ? d : defaultValue;
             }
             else
