@@ -64,7 +64,7 @@ namespace BRASAREX.AirflowProperties
 
         public override double FanQ(double ribQ) => ribQ;
 
-        public override bool IsStopped { get { return TargetQ > 0; } }
+        public override bool IsStopped { get { return TargetQ <= 0; } }
     }
 
     /// <summary>
