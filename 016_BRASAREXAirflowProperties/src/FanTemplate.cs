@@ -168,8 +168,8 @@ namespace BRASAREX.AirflowProperties
 				double? diameter = XmlHelper.ReadDoubleAttribute(reader, DiameterAttribute, true);
 				// A missing diameter falls back to MinDiameter.
 				Diameter = diameter != null ? diameter.GetValueOrDefault() : MinDiameter;
-				MinSpeed = XmlHelper.ReadIntAttribute(reader, MinSpeedAttribute, false).GetValueOrDefault();
-				MaxSpeed = XmlHelper.ReadIntAttribute(reader, MaxSpeedAttribute, true).GetValueOrDefault();
+				MinSpeed = XmlHelper.ReadDoubleAttribute(reader, MinSpeedAttribute, false).GetValueOrDefault();
+				MaxSpeed = XmlHelper.ReadDoubleAttribute(reader, MaxSpeedAttribute, true).GetValueOrDefault();
 			}, delegate
 			       {
 				if (reader.LocalName == CurvesTag)
