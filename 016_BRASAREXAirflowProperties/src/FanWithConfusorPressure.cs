@@ -244,8 +244,12 @@ namespace BRASAREX.AirflowProperties
         /// <see cref="FanPressure.FanQ"/>
         public override double FanQ(double ribQ)
         {
-            // The fan flow is cached after the first call and never reset, so ribQ is ignored on
-            // every later call, including after switching FanQIsUserDefined.
+            // The calculated fan flow is cached after the first call and never reset, so ribQ is
+            // ignored on every later call; a user-defined flow is always read directly.
+            if (FanQIsUserDefined)
+            {
+                return UserDefinedFanQ;
+            }
             if (_calculatedFanQ.HasValue)
             {
                 return _calculatedFanQ.Value;
@@ -344,7 +348,7 @@ namespace BRASAREX.AirflowProperties
         {
             // The rib-minus-chamber area is clamped away from zero so 1/s stays finite.
             var s = Math.Abs(_F - _S) > MinConfusorResistance ? _F - _S : MinConfusorResistance;
-            var result = _bulkheadResistance + 1.0 / (AirDensity * G) * Math.Pow(1.0 / s - 1.0 / _S, 2);
+            var result = _bulkheadResistance + AirDensity / (2 * G) * Math.Pow(1.0 / s - 1.0 / _S, 2);
             // The returned resistance is never below MinConfusorResistance, which keeps the
             // division in PressureInternal finite.
             if (result < MinConfusorResistance)
