@@ -1104,18 +1104,17 @@ namespace BRASAREX.AirflowProperties
 				throw new ArgumentNullException("reader");
 			}
 
-			// Clearing here, instead of setting null, keeps a loaded dictionary loaded; if results
-			// were never loaded they stay unloaded and are fetched lazily later from the file name
-			// read below.
+			// Results held before the read are dropped, not cleared, so they are fetched lazily
+			// later from the file name read below.
 			if (_ribDataLists != null)
 			{
-				_ribDataLists.Clear();
+				_ribDataLists = null;
 			}
 
-			// Only heat-source schedules are cleared before reading; fan schedules are not, and
-			// AddFanSchedule ignores a FanId that is already present, so a fan schedule held
-			// before the read is kept over one in the XML.
+			// Heat-source and fan schedules are both cleared before reading, so only the
+			// schedules in the XML remain.
 			_sourceSchedules.Clear();
+			_fanSchedules.Clear();
 
 			XmlHelper.ReadXmlTag(reader, () =>
 			{
