@@ -56,19 +56,19 @@ namespace BRASAREX.AirflowProperties
                 foreach(object targetObj in e.TargetObjects)
                 {
                     // Only removed ribs whose template has the schedule property can carry
-                    // heat-source schedules; any other object ends the handler.
+                    // heat-source schedules; any other object is skipped.
                     IRibItem targetRib = targetObj as IRibItem;
 
                     if (targetRib == null || targetRib.Template == null)
                     {
-                        // This returns from the whole handler, so later objects in the same
-                        // removal event are not checked.
-                        return;
+                        // This skips only the current object, so later objects in the same
+                        // removal event are still checked.
+                        continue;
                     }
 
                     if (!targetRib.Template.HasPropertyEnabled(HeatSourceSchedule.HasScheduleProperty))
                     {
-                        return;
+                        continue;
                     }
 
                     foreach (HeatModel heatModel in this._models.Values)
