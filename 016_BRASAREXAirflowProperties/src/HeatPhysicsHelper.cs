@@ -14,7 +14,7 @@ namespace BRASAREX.AirflowProperties
     {
         /// <summary>
         /// Cache of condensation results, keyed by temperature rounded to 0.1 and absolute humidity
-        /// rounded to 0.0004 precision. Writes take a lock but reads do not.
+        /// rounded to 0.0004 precision. Reads and writes take a lock.
         /// </summary>
         static Dictionary<float, Dictionary<float, Tuple<float, float>>> _correctedValues = new Dictionary<float, Dictionary<float, Tuple<float, float>>>();
 
@@ -117,12 +117,15 @@ namespace BRASAREX.AirflowProperties
             newAbsoluteHumidity = null;
             tCelsius = (float)System.Math.Round(tCelsius, 1);
             absoluteHumidity = (float)System.Math.Round(absoluteHumidity, 4);
-            if (!_correctedValues.ContainsKey(tCelsius)) return;
-            var gur = _correctedValues[tCelsius];
-            if (!gur.ContainsKey(absoluteHumidity)) return;
-            var props = gur[absoluteHumidity];
-            newTCelsius = props.Item1;
-            newAbsoluteHumidity = props.Item2;
+            lock (_correctedValues)
+            {
+                if (!_correctedValues.ContainsKey(tCelsius)) return;
+                var gur = _correctedValues[tCelsius];
+                if (!gur.ContainsKey(absoluteHumidity)) return;
+                var props = gur[absoluteHumidity];
+                newTCelsius = props.Item1;
+                newAbsoluteHumidity = props.Item2;
+            }
         }
 
         static void SaveCorrectedTemperatureAndHumidity(
@@ -221,8 +224,8 @@ namespace BRASAREX.AirflowProperties
                 newTCelsius = newTCelsius - step;
                 delta -= step;
                 // After a step the air is treated as saturated at the new temperature. When
-                // dAbsoluteHumidity is not positive, this still overwrites the humidity output
-                // with the saturated value.
+                // dAbsoluteHumidity is not positive, the humidity output keeps the air's actual
+                // moisture.
                 newAbsoluteHumidity = AbsoluteHumidity(100, newTCelsius);
                 var dAbsoluteHumidity = (absoluteHumidity - newAbsoluteHumidity);
                 if (dAbsoluteHumidity > 0)
@@ -230,6 +233,7 @@ namespace BRASAREX.AirflowProperties
                     absoluteHumidity -= dAbsoluteHumidity;
                     newTCelsius = (float)AirTemperatureAfterSteamСondensation(newTCelsius, dAbsoluteHumidity);
                 }
+                else newAbsoluteHumidity = absoluteHumidity;
             }
         }
 
