@@ -317,8 +317,8 @@ namespace BRASAREX.AirflowProperties
 
                         if (_calculateLocalResistances)
                         {
-                            // Local resistance loss also takes the sign of the flow, matching the
-                            // friction term.
+                            // The local loss comes back zero or negative, so adding it with the
+                            // flow's sign makes it oppose the flow, matching the friction term.
                             sum += (direction ? 1 : -1) * (q >= 0 ? 1 : -1) * rib.CalculateLocalAirResistanceDeltaP(_airDensity);
                         }
                     }
@@ -439,9 +439,8 @@ namespace BRASAREX.AirflowProperties
                     var rib = ribs[k];
                     var ribQ = rib.Q;
                     var u = rib.FanPressure != null ? rib.FanPressure.PressureDerivative(ribQ) : 0;
-                    // Derivative of the rib term: d(R*q|q|)/dq = 2R|q|, minus the fan curve slope;
-                    // the sign of q is dropped by the Abs below.
-                    var value = 2 * rib.Resistance() * ribQ - u;
+                    // Derivative of the rib term: d(R*q|q|)/dq = 2R|q|, minus the fan curve slope.
+                    var value = 2 * rib.Resistance() * Math.Abs(ribQ) - u;
 
                     if (pressureDerivativeCorrector != null)
                     {
