@@ -275,7 +275,7 @@ namespace BRASAREX.AirflowProperties
 				if (!CalculateQs()) return false;
 				// Checked after each recalculation, so up to BulkheadMaxIterationCount + 1
 				// adjustment rounds run.
-				if (iterationNumber > BulkheadMaxIterationCount) return false;
+				if (iterationNumber > BulkheadMaxIterationCount) return MinQsAreSatified();
 				iterationNumber++;
 			}
 
