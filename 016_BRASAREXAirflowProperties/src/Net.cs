@@ -643,7 +643,7 @@ namespace BRASAREX.AirflowProperties
                 // order.
                 foreach (RibBase adjacentRib in lastRib.FindFromNode().FindAdjacentRibs().ToArray())
                 {
-                    if (Math.Abs(adjacentRib.StepNumber) == number)
+                    if (_spanningTreeRibs.ContainsKey(adjacentRib.Id) && Math.Abs(adjacentRib.StepNumber) == number)
                     {
                         ribByStepMin = (RibType)adjacentRib;
                         break;
@@ -654,7 +654,7 @@ namespace BRASAREX.AirflowProperties
                 {
                     foreach (RibBase adjacentRib in lastRib.FindToNode().FindAdjacentRibs().ToArray())
                     {
-                        if (Math.Abs(adjacentRib.StepNumber) == number)
+                        if (_spanningTreeRibs.ContainsKey(adjacentRib.Id) && Math.Abs(adjacentRib.StepNumber) == number)
                         {
                             ribByStepMin = (RibType)adjacentRib;
                             break;
