@@ -87,15 +87,15 @@ namespace BRASAREX.AirflowProperties
             {
                 var success = _method.Calculate(net);
 
-                if (afterAction != null)
+                if (afterAction != null || SaveResultsAfterCalculation)
                 {
                     DoActionOnUiThread(() =>
                     {
-                        // Saving depends on SaveResultsAfterCalculation, not on success, so a
-                        // failed run can still write pressures.
-                        if (SaveResultsAfterCalculation)
+                        // Saving depends on SaveResultsAfterCalculation and on success, so a
+                        // failed run does not write pressures.
+                        if (SaveResultsAfterCalculation && success)
                             SaveResults();
-                        afterAction(success);
+                        afterAction?.Invoke(success);
                     });
                 }
             });
