@@ -235,8 +235,8 @@ namespace BRASAREX.AirflowProperties
             {
                 SkipPreciseQs = QDistributionProperties.Default.SkipPreciseQs,
                 PreserveQDirections = QDistributionProperties.Default.PreserveQDirections,
-                MaxIterationCount = QDistributionProperties.Default.QCorrectionMaxIterationCount,
-                MaxError = QDistributionProperties.Default.QCorrectionMaxError
+                MaxIterationCount = QCorrectionMaxIterationCount,
+                MaxError = QCorrectionMaxError
             };
 
             correctionTask.IterationIsOver += (o, e) => ActualIterationCount = correctionTask.ActualIterationCount;
