@@ -123,8 +123,8 @@ namespace BRASAREX.AirflowProperties
         {
             var net = BuildNet();
 
-            // In silent mode a disconnected net still invokes the callback with false but does not
-            // return, so the calculation goes on and the callback can fire a second time.
+            // A disconnected net invokes the callback with false and stops the run; in silent mode
+            // no message is shown.
             if (!net.IsFullyConnected())
             {
                 if (!SilentModeIsOn)
@@ -139,6 +139,7 @@ namespace BRASAREX.AirflowProperties
                 }
 
                 afterAction?.Invoke(false);
+                return;
             }
 
             // Flows passed in by the caller are used as given; the scheme is read only when none
@@ -157,18 +158,15 @@ namespace BRASAREX.AirflowProperties
                 {
                     var success = _method.Calculate(net, knownQs);
 
-                    // Without a callback the results are never saved, because saving happens only
-                    // inside the UI-thread action.
-                    if (afterAction != null)
+                    // Results are saved, as SaveResultsAfterCalculation asks, whether or not a
+                    // callback is given; the callback, if any, runs afterwards inside the UI-thread action.
+                    DoActionOnUiThread(() =>
                     {
-                        DoActionOnUiThread(() =>
-                        {
-                            // Results are written on the UI thread, and only on success, so the
-                            // scene is never left half updated by a failed run.
-                            if (success) SaveResultsOnSceneRibs();
-                            afterAction(success);
-                        });
-                    }
+                        // Results are written on the UI thread, and only on success, so the
+                        // scene is never left half updated by a failed run.
+                        if (success && SaveResultsAfterCalculation) SaveResultsOnSceneRibs();
+                        afterAction?.Invoke(success);
+                    });
                 });
         }
 
