@@ -324,7 +324,7 @@ namespace BRASAREX.AirflowProperties
                 if(model.Data.ContainsKey(rib.Id))
                 {
                     var tgdRibData = model.Data[rib.Id].ForTime(currentTime.Value);
-                    if(tgdRibData != null)
+                    if(tgdRibData != null && tgdRibData.GasConcentration.Count > 0)
                     {
                         var value = (rib.FromNode.Id == endNode.Id) ?
                             tgdRibData.GasConcentration.First() * 100 :
