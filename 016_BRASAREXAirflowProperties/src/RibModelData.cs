@@ -203,10 +203,11 @@ namespace BRASAREX.AirflowProperties
                 throw new ArgumentNullException("reader");
             }
 
-            // Only the temperature and gas lists are cleared here, so humidity values from an
-            // earlier read of the same instance are added on to.
+            // All three lists are cleared here, so values from an earlier read of the same
+            // instance are not added on to.
             this._temperatureArray.Clear();
             this._gasConcentrationArray.Clear();
+            this._absoluteHumidityArray.Clear();
 
             reader.ReadXmlTag(() =>
             {
@@ -322,11 +323,10 @@ namespace BRASAREX.AirflowProperties
                     writer.WriteAttributeString(RockTemperatureAttribute, ConvertRockTemperatureToString());
                 }
 
-                // Runs as far as the longest list. A list that is empty writes null, but a
-                // non-empty shorter list is still indexed at k.
+                // Runs as far as the longest list. A list that has no value at k writes null.
                 for (int k = 0; k < this._temperatureArray.Count || k < this._gasConcentrationArray.Count || k < this._absoluteHumidityArray.Count; k++)
                 {
-                    if (this._temperatureArray.Count > 0)
+                    if (this._temperatureArray.Count > k)
                     {
                         this._ribPartData.AirTemperature = this._temperatureArray[k];
                     }
@@ -334,7 +334,7 @@ namespace BRASAREX.AirflowProperties
                     {
                         this._ribPartData.AirTemperature = null;
                     }
-                    if (this._gasConcentrationArray.Count > 0)
+                    if (this._gasConcentrationArray.Count > k)
                     {
                         this._ribPartData.GasConcentration = this._gasConcentrationArray[k];
                     }
@@ -342,7 +342,7 @@ namespace BRASAREX.AirflowProperties
                     {
                         this._ribPartData.GasConcentration = null;
                     }
-                    if (this._absoluteHumidityArray.Count > 0)
+                    if (this._absoluteHumidityArray.Count > k)
                     {
                         this._ribPartData.AbsoluteHumidity = this._absoluteHumidityArray[k];
                     }
