@@ -372,9 +372,9 @@ namespace BRASAREX.AirflowProperties
 
                 var matrixA = DenseMatrix.OfArray(_matrixA);
                 var vectorB = new DenseVector(_vectorB);
-                // The result array is created once and then reused. Solve writes into vectorX,
+                // The result array is created once per layer count and then reused. Solve writes into vectorX,
                 // which wraps this array, so the solution lands directly in _nextPartTemperatures.
-                if (_nextPartTemperatures == null)
+                if (_nextPartTemperatures == null || _nextPartTemperatures.Length != _partRadiusDeltas.Length)
                 {
                     _nextPartTemperatures = new double[_partRadiusDeltas.Length];
                 }
@@ -408,13 +408,13 @@ namespace BRASAREX.AirflowProperties
         private void PopulateMatrixAAndVectorB()
         {
             int partCount = _partRadiusDeltas.Length;
-            // The matrix and vector are allocated once and sized by the first run. Every entry
+            // The matrix and vector are allocated again whenever the layer count changes. Every entry
             // written below is assigned fresh on each run, so nothing builds up between runs.
-            if (_matrixA == null)
+            if (_matrixA == null || _matrixA.GetLength(0) != partCount)
             {
                 _matrixA = new double[partCount, partCount];
             }
-            if (_vectorB == null)
+            if (_vectorB == null || _vectorB.Length != partCount)
             {
                 _vectorB = new double[partCount];
             }
