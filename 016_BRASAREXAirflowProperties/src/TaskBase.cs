@@ -34,6 +34,7 @@ namespace BRASAREX.AirflowProperties
 
         protected void DoActionOnCalculationThread(Action action)
         {
+            CalculationIsCancelled = false;
             // With a separate thread the call returns at once and the work may still be running;
             // otherwise it runs to completion on the caller's thread.
             if (SeparateCalculationThread)
