@@ -19,11 +19,10 @@ namespace BRASAREX.AirflowProperties
             var defaultVentMode = IoC.Scene.DefaultVentMode;
 
             // A nullable Guid compared with the default mode; an explicit request for the default
-            // falls through to the current mode instead of being returned.
-            if (ventModeId != null &&
-                ventModeId != defaultVentMode)
+            // returns null rather than falling through to the current mode.
+            if (ventModeId != null)
             {
-                return ventModeId;
+                return ventModeId == defaultVentMode ? null : ventModeId;
             }
 
             var currentVentModeId = IoC.Scene.CurrentVentModeId;
