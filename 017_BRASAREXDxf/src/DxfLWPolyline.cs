@@ -29,11 +29,8 @@ namespace BRASAREX.Dxf
                 throw new ArgumentNullException(nameof(vertex));
             }
 
-            // Adding a vertex already in the set does nothing.
-            if (!_vertices.Contains(vertex))
-            {
-                _vertices.Add(vertex);
-            }
+            // Vertices are kept in insertion order; a repeated point is stored again.
+            _vertices.Add(vertex);
         }
 
         public void RemoveVertex(DxfVertex2D vertex)
@@ -107,8 +104,7 @@ namespace BRASAREX.Dxf
                         {
                             if (ReadCoordinate(reader, value => vertex.Y = value))
                             {
-                                // The HashSet drops a vertex equal to one already stored and, as a
-                                // HashSet, does not promise input order.
+                                // Vertices are kept in input order, including repeated points.
                                 _vertices.Add(vertex);
                             }
                             else
@@ -147,11 +143,12 @@ namespace BRASAREX.Dxf
             writer.WriteLine(5); writer.WriteLine(Id);
             writer.WriteLine(8); writer.WriteLine(Layer);
 
-            // Elevation goes before the vertices; each vertex writes its 10 and then its 20.
+            // Vertex count and elevation go before the vertices; each vertex writes its 10 and then its 20.
+            writer.WriteLine(90); writer.WriteLine(_vertices.Count.ToString(CultureInfo.InvariantCulture));
             writer.WriteLine(38); writer.WriteLine(Z.ToString(CultureInfo.InvariantCulture));
 
-            // The vertices are copied to a list so they are written in one pass in the set's
-            // current order.
+            // The vertices are copied to a list so they are written in one pass in their
+            // stored order.
             var vertices = _vertices.ToList();
             for (int index = 0; index < vertices.Count; index++)
             {
@@ -167,9 +164,8 @@ namespace BRASAREX.Dxf
         }
 
         /// <summary>
-        /// Set storage means the order of the vertices is not guaranteed to be the input or
-        /// insertion order.
+        /// List storage keeps the vertices in input or insertion order.
         /// </summary>
-        private readonly HashSet<DxfVertex2D> _vertices = new HashSet<DxfVertex2D>();
+        private readonly List<DxfVertex2D> _vertices = new List<DxfVertex2D>();
     }
 }
