@@ -162,6 +162,6 @@ namespace BRASAREX.Dxf
             return String.Format("POLYLINE: {0} ({1})", Layer ?? "", Vertices.Count);
         }
 
-        private readonly HashSet<DxfVertex> _vertices = new HashSet<DxfVertex>();
+        private readonly List<DxfVertex> _vertices = new List<DxfVertex>();
     }
 }
