@@ -53,13 +53,15 @@ namespace BRASAREX.WelmeRen.Common
             }
             // The add action is recorded only when placement finishes, so a cancelled placement
             // leaves nothing to undo. Each run attaches its own handler to the algorithm in use.
-            addNodeAlgorithm.FinishedOrCancelled += (o, e) =>
+            void OnFinishedOrCancelled(object o, EventArgs e)
+            {
+                addNodeAlgorithm.FinishedOrCancelled -= OnFinishedOrCancelled;
+                if (addNodeAlgorithm.IsFinished)
                 {
-                    if (addNodeAlgorithm.IsFinished)
-                    {
-                        new AddNodeCommand(node).Register();
-                    }
-                };
+                    new AddNodeCommand(node).Register();
+                }
+            }
+            addNodeAlgorithm.FinishedOrCancelled += OnFinishedOrCancelled;
             LastAddedNode = node;
             base.Execute(args);
         }
