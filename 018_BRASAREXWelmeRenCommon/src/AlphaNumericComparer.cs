@@ -18,8 +18,8 @@ namespace BRASAREX.WelmeRen.Common
             while (i < l1 && j < l2)
             {
                 char c1 = s1[i], c2 = s2[j];
-                // Buffers are sized to the whole string, so the unfilled tail is '\0' characters
-                // inside the run string.
+                // Buffers are sized to the whole string; only the filled part forms
+                // the run string.
                 var sb1 = new char[l1];
                 int i1 = 0;
                 var sb2 = new char[l2];
@@ -36,7 +36,7 @@ namespace BRASAREX.WelmeRen.Common
                     if (++j >= l2) break;
                     c2 = s2[j];
                 } while (char.IsDigit(c2) == char.IsDigit(sb2[0]));
-                string r1 = new string(sb1), r2 = new string(sb2);
+                string r1 = new string(sb1, 0, i1), r2 = new string(sb2, 0, i2);
 
                 // Digit runs compare as numbers; int.Parse throws for runs larger than
                 // int.MaxValue. Null inputs throw on Length.
