@@ -159,6 +159,7 @@ namespace BRASAREX.WelmeRen.Common
             // When closed, the figure joins the two barb ends, so filling with the stroke brush
             // gives a solid triangle.
             pathFigure.IsClosed = IsArrowClosed;
+            pathFigure.IsFilled = IsArrowClosed;
             return pathFigure;
         }
 
