@@ -152,25 +152,18 @@ namespace BRASAREX
             }
 
             // Verification and the Add run on the UI dispatcher because the collection is bound to
-            // the view; the awaited task ends when the async lambda reaches its first await, not
-            // when it finishes.
-            await Application.Current.Dispatcher.BeginInvoke(new Action(async () =>
+            // the view; the awaited task ends when the async lambda finishes.
+            await Application.Current.Dispatcher.InvokeAsync(new Func<Task>(async () =>
             {
                 var verify = await verificationRule.VerifyAsync(token);
 
                 if (verify != null)
                 {
                     var checkupRuleViewModel = new CheckupRuleViewModel(verificationRule, verify);
+                    checkupRuleViewModel.OnPendingPropertiesChanged += CheckupRuleViewModelOnOnPendingPropertiesChanged;
                     _ruleError.Add(checkupRuleViewModel);
                 }
-            })).Task;
-
-            // Subscribes every listed view model, not just the new one, so items seen by several
-            // runs can get the handler more than once.
-            foreach (var checkupRuleViewModel in _ruleError)
-            {
-                checkupRuleViewModel.OnPendingPropertiesChanged += CheckupRuleViewModelOnOnPendingPropertiesChanged;
-            }
+            })).Task.Unwrap();
         }
 
         /// <summary>
