@@ -316,7 +316,7 @@ namespace BRASAREX
 
 		/// <summary>
 		/// Looks at a node on the area boundary: it is used only if some rib outside the area
-		/// carries flow out of (Q above MinQ) or into (Q below MinQ) this node. Matching area ribs
+		/// carries flow out of (Q above MinQ) or into (Q below -MinQ) this node. Matching area ribs
 		/// become start ribs when startPaths is true, otherwise end ribs.
 		/// </summary>
 		private void FindStartRibsNearNode(
@@ -327,7 +327,7 @@ namespace BRASAREX
 		{
 			var adjacentRibs = endNode.AdjacentRibs;
 			if (!adjacentRibs.Any(r => !areaRibs.Contains(r) && 
-			                           (r.FromNode == endNode && r.Q > MinQ || r.ToNode == endNode && r.Q < MinQ)))
+			                           (r.FromNode == endNode && r.Q > MinQ || r.ToNode == endNode && r.Q < -MinQ)))
 				return;
 
 			for (var i = 0; i < adjacentRibs.Count; i++)
