@@ -120,8 +120,8 @@ namespace BRASAREX.WelmeRen.Common
                 .Select(a => a.nodeRefMark).ToArray();
 
         /// <summary>
-        /// Empty text gives 0. Text that doesn't parse as an invariant-culture number falls back to
-        /// SelectedValue, and a null SelectedValue gives 0.
+        /// Empty text gives 0. Text that parses neither as an invariant-culture nor as a current-culture
+        /// number falls back to SelectedValue, and a null SelectedValue gives 0.
         /// </summary>
         private double GetValueFromCoordinateTextBox(NumericTextBox box)
         {
@@ -130,7 +130,8 @@ namespace BRASAREX.WelmeRen.Common
             if (string.IsNullOrEmpty(box.Text))
                 return value;
 
-            if (!double.TryParse(box.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out value))
+            if (!double.TryParse(box.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) &&
+                !double.TryParse(box.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
                 value = Convert.ToDouble(box.SelectedValue);
 
             return value;
