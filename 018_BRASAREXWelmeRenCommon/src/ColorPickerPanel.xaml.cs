@@ -98,7 +98,7 @@ namespace BRASAREX.WelmeRen.Common
 
             // Values above 255 are replaced with "255" and the colour is left unchanged until the
             // next commit. Text that is not a number throws here.
-            if (Convert.ToInt32(((TextBox)sender).Text) > 255)
+            if (ExceedsByteRange(((TextBox)sender).Text))
             {
                 ((TextBox)sender).Text = "255";
                 return;
@@ -116,7 +116,7 @@ namespace BRASAREX.WelmeRen.Common
                 return;
             }
 
-            if (Convert.ToInt32(((TextBox)sender).Text) > 255)
+            if (ExceedsByteRange(((TextBox)sender).Text))
             {
                 ((TextBox)sender).Text = "255";
                 return;
@@ -134,7 +134,7 @@ namespace BRASAREX.WelmeRen.Common
                 return;
             }
 
-            if (Convert.ToInt32(((TextBox)sender).Text) > 255)
+            if (ExceedsByteRange(((TextBox)sender).Text))
             {
                 ((TextBox)sender).Text = "255";
                 return;
@@ -318,6 +318,18 @@ namespace BRASAREX.WelmeRen.Common
             return Math.Abs(color1.R - color2.R) + Math.Abs(color1.G - color2.G) + Math.Abs(color1.B - color2.B) < 20;
         }
 
+        private static bool ExceedsByteRange(string text)
+        {
+            try
+            {
+                return Convert.ToInt32(text) > 255;
+            }
+            catch (OverflowException)
+            {
+                return true;
+            }
+        }
+
         /// <summary>
         /// Every mouse-up inside the panel is consumed here; the menu closes only after a swatch
         /// has been picked.
@@ -327,6 +339,7 @@ namespace BRASAREX.WelmeRen.Common
             e.Handled = true;
             if (this._closePanelOnMouseUp)
             {
+                this._closePanelOnMouseUp = false;
                 this.CloseParentMenu();
             }
         }
