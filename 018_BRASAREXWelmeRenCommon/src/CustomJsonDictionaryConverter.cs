@@ -46,11 +46,11 @@ namespace BRASAREX.WelmeRen.Common
         /// <summary>
         /// Converts the raw token value to the requested type through its string form. Returns null
         /// when the type has no FullName, when parsing fails, or when the type is not listed. A
-        /// null token value throws at value.GetType().
+        /// null token value returns null.
         /// </summary>
         private object ConvertToType(Type type, object value)
         {
-            if (type.FullName == null)
+            if (type.FullName == null || value == null)
                 return null;
         
             if (type.FullName.Equals(value.GetType().FullName))
@@ -58,10 +58,15 @@ namespace BRASAREX.WelmeRen.Common
                 return value;
             }
 
-            // DateTime targets receive the text unchanged, not a parsed date.
-            if (type.FullName.Equals(typeof(string).FullName) || type.FullName.Equals(typeof(DateTime).FullName))
+            // DateTime targets are parsed from the text.
+            if (type.FullName.Equals(typeof(string).FullName))
             {
                 return value.ToString();
+            }
+
+            if (type.FullName.Equals(typeof(DateTime).FullName) && DateTime.TryParse(value.ToString(), out var dateRes))
+            {
+                return dateRes;
             }
         
             if (type.FullName.Equals(typeof(bool).FullName) && bool.TryParse(value.ToString(), out var boolRes))
@@ -79,14 +84,13 @@ namespace BRASAREX.WelmeRen.Common
                 return doubleRes;
             }
         
-            // The decimal and float branches parse with double.TryParse and return a boxed double,
-            // not the requested type.
-            if (type.FullName.Equals(typeof(decimal).FullName) && double.TryParse(value.ToString(), out var decimalRes))
+            // The decimal and float branches parse and return the requested type.
+            if (type.FullName.Equals(typeof(decimal).FullName) && decimal.TryParse(value.ToString(), out var decimalRes))
             {
                 return decimalRes;
             }
         
-            if (type.FullName.Equals(typeof(float).FullName) && double.TryParse(value.ToString(), out var floatRes))
+            if (type.FullName.Equals(typeof(float).FullName) && float.TryParse(value.ToString(), out var floatRes))
             {
                 return floatRes;
             }
