@@ -302,6 +302,8 @@ namespace BRASAREX.WelmeRen.Common
 			// The flag is set before repopulating because DocumentIsVisible reads it.
 			_documentsAreFiltered = true;
 			PopulateDocuments();
+			if (_clearFilterCommand != null)
+				_clearFilterCommand.RefreshCanExecute();
 		}
 
 		/// <summary>
