@@ -614,11 +614,16 @@ namespace BRASAREX.WelmeRen.Common
         public bool UseEnglish 
         { 
             get { return this._currentLanguage == "en"; }
-            // The incoming value is ignored. WPF radio buttons write false to the unchecked one,
-            // and that write is what switches the language back, so both setters must stay
+            // Only a true write switches the language. WPF radio buttons write false to the
+            // unchecked one, and that write is ignored, so both setters must stay
             // symmetric.
             set
             {
+                if (!value)
+                {
+                    return;
+                }
+
                 this._currentLanguage = "en";
                 ShellOptions.Default.CurrentDictionaryLanguage = this._currentLanguage;
                 ShellOptions.Default.Save();
@@ -640,6 +645,11 @@ namespace BRASAREX.WelmeRen.Common
             get { return this._currentLanguage == "ru"; }
             set
             {
+                if (!value)
+                {
+                    return;
+                }
+
                 this._currentLanguage = "ru";
                 ShellOptions.Default.CurrentDictionaryLanguage = this._currentLanguage;
                 ShellOptions.Default.Save();
