@@ -118,9 +118,9 @@ namespace BRASAREX.WelmeRen.Common
 
         public override Rect Perimeter()
         {
-            // Unlike the hit test, this rectangle starts at Location instead of being centred on
-            // it, so it is offset by one radius from the drawn symbol.
-            return new Rect(Location, new Size(20, 20));
+            // Like the hit test, this rectangle is centred on Location, so it covers the drawn
+            // symbol.
+            return new Rect(new Point(Location.X - OuterRadius, Location.Y - OuterRadius), new Size(20, 20));
         }
     }
 }
