@@ -311,7 +311,7 @@ namespace BRASAREX.WelmeRen.Common {
         public PhysicalQuantityUnitFormatting DefaultFormatting {
             get {
                 return new PhysicalQuantityUnitFormatting {
-                    DigitsAfterCommaForDisplay = 0,
+                    DigitsAfterCommaForDisplay = 2,
                     DigitsAfterCommaForStorage = 2,
                     GroupDigits = true
                 };
