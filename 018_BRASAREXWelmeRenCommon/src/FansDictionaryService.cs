@@ -32,14 +32,16 @@ namespace BRASAREX.WelmeRen.Common
             {
                 var dictionaryItem = JsonConvert.DeserializeObject<JsonFansModel>(jToken.ToString(),
                     new JsonSerializerSettings { ContractResolver = new CustomJsonDictionaryContractResolver() });
-                // A null item is skipped for Id but still added, and AddAllElements then throws on
-                // model.Name.
+                // A null item gets no Id and is not added to the list.
                 if (int.TryParse(key, out var keyOfDict) && dictionaryItem != null)
                 {
                     dictionaryItem.Id = keyOfDict;
                 }
 
-                FromJsonModels.Add(dictionaryItem);
+                if (dictionaryItem != null)
+                {
+                    FromJsonModels.Add(dictionaryItem);
+                }
             }
         }
 
