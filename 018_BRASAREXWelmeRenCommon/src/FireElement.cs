@@ -102,8 +102,8 @@ namespace BRASAREX.WelmeRen.Common
 
         public override Rect Perimeter()
         {
-            // Starts at Location rather than centred on it, unlike the hit-test area.
-            return new Rect(Location, new Size(20, 20));
+            // Centred on Location, like the hit-test area.
+            return new Rect(Location.X - OuterRadius, Location.Y - OuterRadius, 2 * OuterRadius, 2 * OuterRadius);
         }
     }
 }
