@@ -52,10 +52,9 @@ namespace BRASAREX.WelmeRen.Common
             // one.
             int parentSectionType = newParentSection != null && !MineSectionTypeIsEmpty(newParentSection) ?
                 MineSectionType(newParentSection) : GetNearestParentSectionType(newParentSection);
-            // A positive parent type collects the children of every rule that lists it as a
-            // parent; otherwise only rules with no parents, the root rules, apply. Type 0 falls
-            // into the root branch too.
-            List<int> availableTypes = parentSectionType > 0 ?
+            // A non-negative parent type collects the children of every rule that lists it as a
+            // parent; otherwise only rules with no parents, the root rules, apply.
+            List<int> availableTypes = parentSectionType > -1 ?
                 IoC.HierarchySitesRule?.Where(rule => rule.Parents != null && rule.Parents.Contains(parentSectionType))
                 .Aggregate(new List<int>(), (prev, current) =>
                 {
@@ -333,9 +332,8 @@ namespace BRASAREX.WelmeRen.Common
 
             for (int mSectionRule = tResult.Count, counter = 0; counter < mSectionRule; counter++)
             {
-                // Indexes the original list, not the distinct one, so with duplicates some types
-                // are visited twice and others not at all.
-                int currentType = types[counter];
+                // Each distinct type is visited once, in its original order.
+                int currentType = types.Distinct().ElementAt(counter);
 
                 int[] allChildren = tResult.ToArray();
 
