@@ -548,12 +548,22 @@ namespace BRASAREX.WelmeRen.Common
             {
                 if (_default == null)
                 {
+                    // Cached before the modules load, because loading them reads Default again
+                    // (ShellModule's services read IoC.Scene). A failed load drops it again.
                     _default = new StandardKernel();
 
                     if (!SkipAssemblyLoading)
                     {
-                        LoadExternalModules();
-                        LoadCurrentDomainModules(_default);
+                        try
+                        {
+                            LoadExternalModules();
+                            LoadCurrentDomainModules(_default);
+                        }
+                        catch
+                        {
+                            _default = null;
+                            throw;
+                        }
                     }
                 }
 
