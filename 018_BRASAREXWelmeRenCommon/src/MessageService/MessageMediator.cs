@@ -42,19 +42,22 @@ namespace BRASAREX.WelmeRen.Common.MessageService
         }
 
         /// <summary>
-        /// Removes only the first pair owned by subscriber; an unknown subscriber is ignored.
+        /// Removes every pair owned by subscriber; an unknown subscriber is ignored.
         /// </summary>
         public void Unsubscribe(object subscriber)
         {
-            ValueTuple<Action<Message>, object> subscriberToRemove = _subscribers.FirstOrDefault(s => s.Item2 == subscriber);
-            (Action<Message>, object) tuple = subscriberToRemove;
-            if (tuple.Item1 == null && tuple.Item2 == null)
+            while (true)
             {
-                return;
-            }
-            if (!_subscribers.Remove(subscriberToRemove))
-            {
-                throw new InvalidOperationException();
+                ValueTuple<Action<Message>, object> subscriberToRemove = _subscribers.FirstOrDefault(s => s.Item2 == subscriber);
+                (Action<Message>, object) tuple = subscriberToRemove;
+                if (tuple.Item1 == null && tuple.Item2 == null)
+                {
+                    return;
+                }
+                if (!_subscribers.Remove(subscriberToRemove))
+                {
+                    throw new InvalidOperationException();
+                }
             }
         }
 
