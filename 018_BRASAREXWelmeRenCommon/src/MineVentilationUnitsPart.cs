@@ -2230,8 +2230,8 @@ namespace BRASAREX.WelmeRen.Common
         {
             // The Practical-unit factor is two multipliers applied in a row, and InternalValue
             // must divide by both of them. For example, 1 internal unit shows as 1 × 9.80665 ×
-            // 0.8942 ≈ 8.769 PU. Showing 8.769 PU and reading it back returns about 1.
-            return internalValue * 9.80665 * 0.8942;
+            // 8.942 ≈ 87.69 PU. Showing 87.69 PU and reading it back returns about 1.
+            return internalValue * 9.80665 * 8.942;
         }
 
         /// <summary>
@@ -2244,7 +2244,7 @@ namespace BRASAREX.WelmeRen.Common
             // This must undo DisplayValue exactly by dividing by the same two factors. If one
             // constant is changed in only one of the two methods, every stored resistance drifts
             // on each save.
-            return displayValue / 9.80665 / 0.8942;
+            return displayValue / 9.80665 / 8.942;
         }
 
         /// <summary>
@@ -2450,9 +2450,8 @@ namespace BRASAREX.WelmeRen.Common
         {
             get
             {
-                // The rounding threshold here is 10, not 1 as for the other resistance units,
-                // because N·s²/m⁸ values run about ten times larger than PU values for the same
-                // airway. Anything below 0.00001 is treated as zero.
+                // The rounding threshold here is 10, not 1 as for the other resistance units.
+                // Anything below 0.00001 is treated as zero.
                 return new PhysicalQuantityUnitFormatting
                 {
                     DigitsAfterCommaForDisplay = 4,
