@@ -62,6 +62,8 @@ namespace BRASAREX.WelmeRen.Common
 					bottom = Math.Max(rect.Bottom, bottom);
 				}
 			}
+			if (left > right)
+				return true;
 			double width = right - left;
 			double height = bottom - top;
 			// Small extents grow equally on both sides, keeping the centre: a width of 100 gains
