@@ -77,8 +77,8 @@ namespace BRASAREX.WelmeRen.Common
 			if (stayEditing)
 				nud.SelectAll();
 
-			// if a new value was set by user, detach the focus from the control
-			if (valueChanged)
+			// if a new value was set by user, detach the focus from the control, unless Enter will move it onward
+			if (valueChanged && !(nud.TextIsEdited && nud.MoveFocusOnEnter))
 				Keyboard.Focus(null);
 
 			// While the user is editing, Enter and LostFocus raise the event themselves after
