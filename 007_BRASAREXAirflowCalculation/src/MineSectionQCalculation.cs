@@ -367,7 +367,7 @@ namespace BRASAREX.AirflowCalculation
 			var ribs = endNode.AdjacentRibs;
 			// A node counts only if air leaves it through some working outside the area; otherwise
 			// the area has no boundary there.
-			bool atLeastOneRibExists = ribs.Any(r => !areaRibs.Contains(r) && ((r.FromNode == endNode && r.Q > MinQ) || (r.ToNode == endNode && r.Q < MinQ)));
+			bool atLeastOneRibExists = ribs.Any(r => !areaRibs.Contains(r) && ((r.FromNode == endNode && r.Q > MinQ) || (r.ToNode == endNode && r.Q < -MinQ)));
 			if (!atLeastOneRibExists)
 				return;
 			for (int i = 0; i < ribs.Count; i++)
@@ -377,10 +377,10 @@ namespace BRASAREX.AirflowCalculation
 				if (!areaRibs.Contains(rib))
 					continue;
 
-				// The check uses signed flow against MinQ, unlike the Math.Abs tests used
-				// elsewhere.
+				// Only an area working that brings air into the node counts: Q above MinQ at its
+				// To end or below -MinQ at its From end.
 				if (q > MinQ && rib.ToNode == endNode ||
-					q < MinQ && rib.FromNode == endNode)
+					q < -MinQ && rib.FromNode == endNode)
 				{
 					if (startPaths)
 					{
