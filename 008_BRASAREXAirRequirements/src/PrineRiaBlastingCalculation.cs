@@ -203,8 +203,7 @@ namespace BRASAREX.AirRequirements
         }
 
         /// <summary>
-        /// Keyed by l1 / effective duct diameter, giving the turbulence factor k. Note 15.8 maps to
-        /// 0.76 and 21.85 to 0.74, so k is not monotonic there.
+        /// Keyed by l1 / effective duct diameter, giving the turbulence factor k.
         /// </summary>
         private static ValueInterpolator _turbulenceValues = new ValueInterpolator(
             Tuple.Create(3.22, 0.25),
@@ -217,7 +216,7 @@ namespace BRASAREX.AirRequirements
             Tuple.Create(7.72, 0.46),
             Tuple.Create(9.60, 0.53),
             Tuple.Create(12.1, 0.60),
-            Tuple.Create(15.8, 0.76),
+            Tuple.Create(15.8, 0.67),
             Tuple.Create(21.85, 0.74),
             Tuple.Create(30.80, 0.81),
             Tuple.Create(48.10, 0.87)
