@@ -308,10 +308,8 @@ namespace BRASAREX.AirRequirements
 				}
 				_tbDuctDiameter.ReadValue(RibPerimeterQuantity.IdValue, false, diameter => AirComponentProps.SetForceFanDuctDiameter(component, diameter.Value));
 				_tbDuctLeakage.ReadSelectedValueFromText();
-				// The leakage box only gates the write. The value stored is the result of
-				// CalculateDuctLeakage, not the number the user typed.
 				if (_tbDuctLeakage.SelectedValue != null && _tbDuctLeakage.SelectedValueIsValid())
-					AirComponentProps.SetLeakage(component, CalculateDuctLeakage());
+					AirComponentProps.SetLeakage(component, _tbDuctLeakage.SelectedValue.Value);
 				_tbForceFanDuctL.ReadValue(RibLengthQuantity.IdValue, false, length => AirComponentProps.SetForceFanStopeFaceToDuctL(component, length.Value));
 
                 _tbPollutedVolume.ReadValue(RibVolumeQuantity.IdValue, false, volume => AirComponentProps.SetTotalVolume(component, volume.Value));
