@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using BRASAREX.AirRequirements;
@@ -27,6 +29,30 @@ namespace BRASAREX.Tests.AirRequirements
                     using (var reread = new ExcelPackage(saved))
                         Assert.Equal("Режим 1", reread.Workbook.Worksheets.First().Cells[4, 2].Text);
                 }
+            }
+        }
+
+        [Fact]
+        public void AirAmountWorkbookThatCannotBeSavedIsReported()
+        {
+            var template = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var target = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "air.xlsx");
+            try
+            {
+                using (var package = new ExcelPackage())
+                {
+                    package.Workbook.Worksheets.Add("Факторы");
+                    package.SaveAs(new FileInfo(template));
+                }
+
+                // The target's folder doesn't exist, so the workbook can't be written there.
+                var export = new CalculationAmountAir(template, target, new List<BRASAREX.WelmeRen.Common.AmountAirSectionModel>());
+                Assert.ThrowsAny<Exception>(() => export.ExportToExcel());
+                Assert.False(File.Exists(target));
+            }
+            finally
+            {
+                File.Delete(template);
             }
         }
     }
