@@ -44,9 +44,8 @@ namespace BRASAREX.AirRequirements
 
         private void CheckVisibleCdScrubber()
         {
-            // Under these calculation methods the scrubber option is hidden. Initialize() later
-            // sets IsChecked again from the edited items, so the false set here lasts only until
-            // then.
+            // Under these calculation methods the scrubber option is hidden and unchecked.
+            // Initialize() runs this again after it sets IsChecked from the edited items.
             if (_availableCalculationMethods.Contains(IoC.MethodCalculatingAmountAir))
             {
                 _cbScrubber.Visibility = Visibility.Collapsed;
@@ -252,6 +251,7 @@ namespace BRASAREX.AirRequirements
                 _cbScrubber.IsChecked = null;
             // Called by hand because Checked and Unchecked fire neither for a null state nor for
             // an unchanged value. Without it, the area fields would keep their old visibility.
+            CheckVisibleCdScrubber();
             CbScrubberChecked(this, null);
 
             _tbCOConcentration.Configure(GasConcentrationQuantity.IdValue, _editedItems,
