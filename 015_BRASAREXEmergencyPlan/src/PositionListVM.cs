@@ -94,7 +94,7 @@ namespace BRASAREX.EmergencyPlan
 				{
 					if (!(item is INode))
 					{
-						return;
+						continue;
 					}
 					if (((INode)item).Template is Position)
 					{
