@@ -62,7 +62,7 @@ namespace BRASAREX.EmergencyPlan
             var ribItem = _editedRibItems.First();
 
             // Setting SelectedValue here may raise OnTCalculationTypeChanged; saving is held back
-            // until the text boxes hold this selection's values.
+            // while this selection's values are loaded.
             _initializing = true;
             try
             {
@@ -70,15 +70,16 @@ namespace BRASAREX.EmergencyPlan
 
                 UIControlHelpers.Configure(_tbFirePower, FireHeatEmissionPowerQuantity.IdValue, AirflowProperties.FireProperties.FirePowerRelease(ribItem));
                 UIControlHelpers.Configure(_tbFireTemperature, AirTemperatureQuantity.IdValue, AirflowProperties.FireProperties.FireTemperature(ribItem));
+
+                // Called directly so that visibility matches the stored type even when the selection
+                // did not change and no event was raised. Nothing is saved on load, so a
+                // multi-selection keeps its own values until the user edits one.
+                OnTCalculationTypeChanged(null, null);
             }
             finally
             {
                 _initializing = false;
             }
-
-            // Called directly so that visibility matches the stored type even when the selection
-            // did not change and no event was raised.
-            OnTCalculationTypeChanged(null, null);
             DisplayCalculatedTemperature();
         }
 
