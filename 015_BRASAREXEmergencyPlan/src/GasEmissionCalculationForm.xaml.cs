@@ -29,6 +29,7 @@ namespace BRASAREX.EmergencyPlan
 		public GasEmissionCalculationForm()
 		{
 			this.InitializeComponent();
+			this.Closed += delegate { this.StopUpdating(); };
 			this.Calculate();
 		}
 		
@@ -61,6 +62,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			this._calculationStartTime = DateTime.Now;
 			this._updateThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.UpdateStatus));
+			this._updateThread.IsBackground = true;
 			this._updateThread.Start();
 		}
 		
