@@ -20,6 +20,7 @@ namespace BRASAREX.EmergencyPlan
 		public FireResistanceAnalysisForm()
 		{
 			this.InitializeComponent();
+			this.Closed += delegate { this.StopUpdating(); };
 			// The analysis starts from the constructor, so building the window is enough to launch
 			// it.
 			this.Calculate();
@@ -51,6 +52,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			this._calculationStartTime = DateTime.Now;
 			this._updateThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.UpdateStatus));
+			this._updateThread.IsBackground = true;
 			this._updateThread.Start();
 		}
 		
