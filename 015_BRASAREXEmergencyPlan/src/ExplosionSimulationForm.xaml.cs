@@ -26,6 +26,7 @@ namespace BRASAREX.EmergencyPlan
 		public ExplosionSimulationForm()
 		{
 			this.InitializeComponent();
+			this.Closed += delegate { this.StopUpdating(); };
 			this.Calculate();
 		}
 		
@@ -59,6 +60,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			this._calculationStartTime = DateTime.Now;
 			this._updateThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.UpdateStatus));
+			this._updateThread.IsBackground = true;
 			this._updateThread.Start();
 		}
 		
