@@ -166,9 +166,9 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Extensions
 
             if (settings.Spacing != null)
             {
-                // Here settings.Spacing is attached without a clone, so each paragraph
-                // needs its own instance.
-                paragraphProperties.Append(settings.Spacing);
+                // A copy of settings.Spacing is attached, so the same settings object can be
+                // used for many paragraphs.
+                paragraphProperties.Append(settings.Spacing.CloneNode(true));
             }
             
             var run = new Run();
