@@ -51,6 +51,8 @@ namespace BRASAREX.EmergencyPlan
 				IoC.Scene.RaiseVisualObjectChanged(_position);
 			}
 			var rib = IoC.Scene.Rib(_ribId);
+			if (rib != null && AlgorithmIsRunning)
+				rib.IsHighlighted = false;
 			rib?.Render();
 
 			return true;
