@@ -84,6 +84,10 @@ namespace BRASAREX.EmergencyPlan
 			if (!anotherReserveEscapewayExists)
 				RibProperties.SetReserveEscapewayAlwaysShown(rib, false);
 
+			// While the selection runs, only main escapeways stay highlighted.
+			if (AlgorithmIsRunning && (newTypes & EscapewayTypes.Main) == EscapewayTypes.None)
+				rib.IsHighlighted = false;
+
 			rib.Render();
 
 			return true;
