@@ -38,6 +38,12 @@ namespace BRASAREX.Tests.EmergencyPlan
                 Assert.Equal(0, regulations.RescueGroupSpeed(12, 0.5, RescuersWorkType.MoveDown));
 
                 Assert.Throws<ArgumentOutOfRangeException>(() => regulations.RescueGroupSpeed(95, 0.6, RescuersWorkType.MoveDown));
+
+                // On the level a 1.2 m working is walked as fast down as up in breathable air:
+                // 28.8 m/min, 26.2 halfway to the 10° row (23.6).
+                Assert.Equal(28.8, regulations.RescueGroupSpeed(0, 1.2, RescuersWorkType.MoveDownBreathableAtmosphere), 10);
+                options.UseInterpolationForRescueGroups = true;
+                Assert.Equal(26.2, regulations.RescueGroupSpeed(5, 1.2, RescuersWorkType.MoveDownBreathableAtmosphere), 10);
             }
             finally
             {
