@@ -145,7 +145,7 @@ namespace BRASAREX.AirflowProperties
       // getters, this makes the default depend on the rib and not on zero.
       var fieldValue = bulkhead.CustomFields[BulkheadDepressionSurveyDischargeField] != null
         ? double.Parse(bulkhead.CustomFields[BulkheadDepressionSurveyDischargeField], CultureInfo.InvariantCulture)
-        : bulkhead.Rib.VentSurveyQ();
+        : bulkhead.Rib == null ? 0 : bulkhead.Rib.VentSurveyQ();
       var modeId = VentModeUtils.GetVentModeId(ventModeId);
       if (modeId.HasValue)
       {
