@@ -118,6 +118,31 @@ namespace BRASAREX.Tests.AirflowProperties
             Assert.Equal(q, net.Rib(IntakeShaft).Q, 6);
         }
 
+        [Theory]
+        [MemberData(nameof(Methods))]
+        public void LocalLossWhereTheWorkingsMergeLowersTheFanFlow(IAirCalculationMethod method)
+        {
+            IoC.SkipAssemblyLoading = true;
+            method.MaxError = 0.0001;
+            method.MaxIterationCount = 50000;
+            method.ContourFlowMethodFactorStep = 1.1;
+            method.AirDensity = 1.2;
+
+            double FanQ(bool localResistances)
+            {
+                var net = MineNet(MainFanCurve());
+                foreach (var rib in net.Ribs.Where(r => !r.IsAtmosphere))
+                    rib.CrossArea = 2;
+                method.CalculateLocalResistances = localResistances;
+                Assert.True(Solve(net, method), method.ErrorMessage);
+                return net.Rib(ReturnShaft).Q;
+            }
+
+            // The two workings merge into the return shaft: the junction loss is a loss, so the
+            // fan delivers less air than without it.
+            Assert.True(FanQ(true) < FanQ(false) - 0.01);
+        }
+
         [Fact]
         public void CalculationStopsAtTheIterationLimitUnlessTheCallerGrantsMore()
         {
