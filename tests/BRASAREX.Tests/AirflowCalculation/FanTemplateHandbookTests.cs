@@ -39,5 +39,29 @@ namespace BRASAREX.Tests.AirflowCalculation
                 File.Delete(fileName);
             }
         }
+
+        [Fact]
+        public void FractionalSpeedsLoadBack()
+        {
+            var fileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".vent");
+            try
+            {
+                var template = new FanTemplate { Name = "VOD-21", MinSpeed = 490.5, MaxSpeed = 745.5 };
+                var saved = new FanTemplateService();
+                saved.AddFanTemplate(template);
+                saved.SaveToFile(fileName);
+
+                var loaded = new FanTemplateService();
+                loaded.LoadFromFile(fileName);
+
+                var fan = loaded.FanTemplate(template.Id);
+                Assert.Equal(490.5, fan.MinSpeed);
+                Assert.Equal(745.5, fan.MaxSpeed);
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+        }
     }
 }
