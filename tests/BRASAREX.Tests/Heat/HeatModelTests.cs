@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Xml;
 using System.Linq;
 using BRASAREX.AirflowProperties;
 using BRASAREX.Heat;
@@ -129,6 +132,33 @@ namespace BRASAREX.Tests.Heat
             Assert.Equal(25, HeatCalculationMethod.InterpolateValue(old, 1, 2, true), 4);
             var ten = Enumerable.Range(1, 10).Select(i => (float)(10 * i)).ToArray();
             Assert.Equal(70, HeatCalculationMethod.InterpolateValue(ten, 3, 5, false));
+        }
+
+        [Fact]
+        public void ResultsWhoseProfilesDifferInLengthAreWrittenAndReadBack()
+        {
+            // Temperature over two parts, gas concentration over one only; written and read as
+            // HeatModel.SaveRibDataListsToFile and LoadRibDataFromFile do, one list per airway.
+            var data = new RibModelData { Time = 5, Q = 10 };
+            data.AddTemperature(30);
+            data.AddTemperature(31);
+            data.AddGasConcentration(0.01f);
+            var list = new RibModelDataList { RibId = Drift };
+            list.AddRibData(data);
+            var text = new StringBuilder();
+            using (var writer = XmlWriter.Create(text))
+                list.WriteXml(writer);
+
+            var read = new RibModelDataList();
+            using (var reader = XmlReader.Create(new StringReader(text.ToString())))
+            {
+                reader.MoveToContent();
+                read.ReadXml(reader);
+            }
+
+            var readData = read.ForTime(5);
+            Assert.Equal(new[] { 30f, 31f }, readData.Temperature);
+            Assert.Equal(new[] { 0.01f }, readData.GasConcentration);
         }
     }
 }
