@@ -59,6 +59,23 @@ namespace BRASAREX.Tests.VentSurvey
         }
 
         [Fact]
+        public void MeasurementsThatBreakTheJunctionBalanceAreCorrected()
+        {
+            var net = MineNet();
+            // 25 + 10 leave the shaft bottom where only 30 arrive.
+            var knownQs = new Dictionary<Guid, StationQInfo>
+            {
+                { IntakeShaft, new StationQInfo { Q = 30, QIsPrecise = true } },
+                { WorkingA, new StationQInfo { Q = 25 } },
+                { WorkingB, new StationQInfo { Q = 10 } }
+            };
+
+            Assert.True(new QDistributionMethod().Calculate(net, knownQs));
+
+            Assert.Equal(net.Rib(IntakeShaft).Q, net.Rib(WorkingA).Q + net.Rib(WorkingB).Q, 3);
+        }
+
+        [Fact]
         public void CalculationIsRefusedWithoutMeasurementsOrWithoutAtmosphereConnection()
         {
             var method = new QDistributionMethod();
