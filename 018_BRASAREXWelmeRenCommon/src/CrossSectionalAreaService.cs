@@ -42,6 +42,11 @@ namespace BRASAREX.WelmeRen.Common
                 
                 var dictionaryItem = JsonConvert.DeserializeObject<JsonCrossSectionalAreaModel>(jToken.ToString(),
                     new JsonSerializerSettings { ContractResolver = new CustomJsonDictionaryContractResolver() });
+                if (dictionaryItem == null)
+                {
+                    continue;
+                }
+
                 if (int.TryParse(key, out var keyOfDict))
                 {
                     dictionaryItem.Id = keyOfDict;
