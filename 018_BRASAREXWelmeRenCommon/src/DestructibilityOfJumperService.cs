@@ -31,13 +31,16 @@ namespace BRASAREX.WelmeRen.Common
             {
                 var dictionaryItem = JsonConvert.DeserializeObject<JsonEngineVolumeModel>(jToken.ToString(),
                     new JsonSerializerSettings { ContractResolver = new CustomJsonDictionaryContractResolver() });             
-                // A null item is still added to the list; only the Id assignment is skipped.
+                // A null item gets no Id and is not added to the list.
                 if (dictionaryItem != null && int.TryParse(key, out var keyOfDict))
                 {
                     dictionaryItem.Id = keyOfDict;
                 }
 
-                FromJsonModels.Add(dictionaryItem);
+                if (dictionaryItem != null)
+                {
+                    FromJsonModels.Add(dictionaryItem);
+                }
             }
         }
         
