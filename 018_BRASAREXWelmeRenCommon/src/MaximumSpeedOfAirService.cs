@@ -28,7 +28,12 @@ namespace BRASAREX.WelmeRen.Common
             {
                 var dictionaryItem = JsonConvert.DeserializeObject<JsonMaximumSpeedOfAirModel>(jToken.ToString(),
                     new JsonSerializerSettings { ContractResolver = new CustomJsonDictionaryContractResolver() });
-                // A non-numeric key leaves Id at its default; a JSON null item throws here.
+                if (dictionaryItem == null)
+                {
+                    continue;
+                }
+
+                // A non-numeric key leaves Id at its default.
                 if (int.TryParse(key, out var keyOfDict))
                 {
                     dictionaryItem.Id = keyOfDict;
