@@ -37,13 +37,14 @@ namespace BRASAREX.WelmeRen.Common
                 {
                     ContractResolver = new CustomJsonDictionaryContractResolver()
                 });
-                // The null check covers entries whose JSON value deserializes to null, but such an
-                // entry is still added to the list.
+                // The null checks cover entries whose JSON value deserializes to null; such an
+                // entry is not added to the list.
                 if (int.TryParse(item.Key, out var jsonItemId))
                     if (tmpModel != null)
                         tmpModel.Id = jsonItemId;
 
-                FromJsonModels.Add(tmpModel);
+                if (tmpModel != null)
+                    FromJsonModels.Add(tmpModel);
             }
         }
 
