@@ -37,6 +37,8 @@ namespace BRASAREX.WelmeRen.Common
                 {
                     ContractResolver = new CustomJsonDictionaryContractResolver()
                 });
+                if (tmpModel == null)
+                    continue;
                 // A key that is not an integer leaves the Id at its default while the entry is
                 // still kept.
                 if (int.TryParse(item.Key, out var jsonItemId))
