@@ -38,6 +38,8 @@ namespace BRASAREX.WelmeRen.Common
                 {
                     ContractResolver = new CustomJsonDictionaryContractResolver()
                 });
+                if (tmpModel == null)
+                    continue;
                 // A key that is not an integer leaves the model's Id unchanged and still adds the
                 // entry.
                 if (int.TryParse(item.Key, out var jsonItemId))
