@@ -338,11 +338,11 @@ namespace BRASAREX
 
 				if (!areaRibs.Contains(currentRib)) 
 					continue;
-				// Keeps an area rib only if Q > MinQ with its ToNode here, or Q < MinQ with its
+				// Keeps an area rib only if Q > MinQ with its ToNode here, or Q < -MinQ with its
 				// FromNode here; everything else is skipped.
 				if (currentRibQ <= MinQ || currentRib.ToNode != endNode)
 				{
-					if (currentRibQ >= MinQ || currentRib.FromNode != endNode)
+					if (currentRibQ >= -MinQ || currentRib.FromNode != endNode)
 						continue;
 				}
 
