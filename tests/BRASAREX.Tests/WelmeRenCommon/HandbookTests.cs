@@ -20,6 +20,24 @@ namespace BRASAREX.Tests.WelmeRenCommon
 
         private static JsonDictionaryField<T> Field<T>(T value) => new JsonDictionaryField<T>(null, null, value);
 
+        private static readonly Guid FansDictionaryId = new Guid("bf0ff5e0-57b3-4b05-a25f-804954cab88b");
+
+        [Fact]
+        public void FansHandbookWithEmptyEntryAndEmptyFieldStillLoads()
+        {
+            IoC.SkipAssemblyLoading = true;
+            const string fansJson =
+                "{\"1\": {\"name\": \"VM-6\", \"manufacturer\": null, \"diametr\": 600, \"maximum_speed\": 3000," +
+                " \"fun_type\": \"axial\", \"fan_characteristic\": [[\"angle\"], [\"10\", \"no\", \"3000\", \"5\"]]}," +
+                " \"2\": null}";
+
+            var fans = (FansDictionaryService)RestApiDictionariesKeyMap.GetDictionaryModel(FansDictionaryId, fansJson, null);
+
+            var fan = fans.FromJsonModels.Single();
+            Assert.Null(fan.Manufacturer.Value);
+            Assert.Equal("VM-6", fans.XmlModel.Elements.Single().DisplayName);
+        }
+
         [Fact]
         public void HandbookJsonGivesElementsOfTheChosenCategory()
         {

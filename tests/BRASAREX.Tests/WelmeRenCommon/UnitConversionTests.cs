@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using BRASAREX.WelmeRen.Common;
 using Xunit;
@@ -54,6 +55,37 @@ namespace BRASAREX.Tests.WelmeRenCommon
                 Assert.Null(IoC.UnitDisplayValue(AirQQuantity.IdValue, null));
                 Assert.Equal("150", IoC.UnitDisplayValueStr(AirQQuantity.IdValue, 2.50666));
                 Assert.Equal("", IoC.UnitDisplayValueStr(AirQQuantity.IdValue, 0.001, hideZeroValue: true));
+            }
+            finally
+            {
+                IoC.QuantityService = null;
+            }
+        }
+
+        [Fact]
+        public void FanFlowInCubicMetresPerSecondKeepsItsDecimals()
+        {
+            UseUnit(new FanQM3PerSecondUnit());
+            try
+            {
+                Assert.Equal(2.5, double.Parse(IoC.UnitDisplayValueStr(FanQQuantity.IdValue, 2.5), CultureInfo.CurrentCulture));
+                Assert.Equal(0.4, double.Parse(IoC.UnitDisplayValueStr(FanQQuantity.IdValue, 0.4), CultureInfo.CurrentCulture));
+            }
+            finally
+            {
+                IoC.QuantityService = null;
+            }
+        }
+
+        [Fact]
+        public void ResistanceIsShownAndReadBackInPracticalUnits()
+        {
+            UseUnit(new AirResistancePUUnit());
+            try
+            {
+                // One N·s²/m⁸ (1 / 9.80665 internal) is about 8.942 PU.
+                Assert.Equal(8.942, IoC.UnitDisplayValue(AirResistanceQuantity.IdValue, 1 / 9.80665, false).Value, 9);
+                Assert.Equal(1 / 9.80665, IoC.UnitInternalValue(AirResistanceQuantity.IdValue, 8.942).Value, 9);
             }
             finally
             {
