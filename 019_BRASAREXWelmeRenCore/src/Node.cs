@@ -474,16 +474,19 @@ namespace BRASAREX.WelmeRen.Core
 				{
 					// Every file still listed as open is imported, not just the one whose process
 					// exited; a file another program still holds for writing is skipped and stays
-					// unimported once the list is reset below.
-					foreach (var doc in _openFiles)
+					// listed, so it is tried again on a later close.
+					foreach (var doc in _openFiles.ToList())
 					{
 						var tt = CheckIfFileIsBeingUsed(doc.Item1);
 						if (!tt)
+						{
 							IoC.Shell.DataProvider.ImportDocument(doc.Item1, Document.DocumentTypes.DotNone, doc.Item2);
+							_openFiles.Remove(doc);
+						}
 					}
 				}
 				catch (Exception)
-				{ }
+				{ throw; }
 
 				foreach (var position in positions)
 				{
@@ -499,9 +502,6 @@ namespace BRASAREX.WelmeRen.Core
 				}
 			}
 
-			// The list is replaced even when import is unavailable or the path check fails
-			// earlier, so each Exited event drains all pending files at most once.
-			_openFiles = new List<(string, string)>();
 			afterUpdateAction?.Invoke();
 		}
 
