@@ -57,18 +57,22 @@ namespace BRASAREX.CadIntegration
                     var ribId = row[Data.RibUseTractionSourcesRibIdColumn];
 
                     // A numeric id goes through ToGuid so it matches the key built for the same
-                    // airway id in ReadRibs. Any other text must be a valid Guid, otherwise
-                    // Guid.Parse throws and the whole import fails.
+                    // airway id in ReadRibs. Other text that is no Guid matches no airway, so the
+                    // row is skipped.
                     var ribGuidId = int.TryParse(ribId, out var ribIntId) 
                         ? ToGuid(ribIntId) 
-                        : Guid.Parse(ribId);
+                        : Guid.TryParse(ribId, out var parsedGuid) ? parsedGuid : (Guid?)null;
+                    if (ribGuidId == null)
+                    {
+                        continue;
+                    }
                     var tSource = new TractionSourceDto
                     {
                         Offset = ReadDouble(row[Data.RibTractionSourceOffsetColumn]),
                         Type = CsvImportTractionSourceType.Simple,
                         Pressure = Data.FanPressureUnit.InternalValue(ReadDouble(row[Data.RibTractionSourcePressureColumn]))
                     };
-                    _tractionSources.Add((tSource, ribGuidId));
+                    _tractionSources.Add((tSource, ribGuidId.Value));
                 }
             }
         }
@@ -97,9 +101,15 @@ namespace BRASAREX.CadIntegration
                     var jumper = new BulkheadDto();
                     var ribId = row[Data.RibUseJumpersRibIdColumn];
 
+                    // Text that is neither numeric nor a Guid matches no airway, so the row is
+                    // skipped.
                     var ribGuidId = int.TryParse(ribId, out var ribIntId) 
                         ? ToGuid(ribIntId) 
-                        : Guid.Parse(ribId);
+                        : Guid.TryParse(ribId, out var parsedGuid) ? parsedGuid : (Guid?)null;
+                    if (ribGuidId == null)
+                    {
+                        continue;
+                    }
 
                     jumper.Offset = ReadDouble(row[Data.RibJumpersOffsetColumn]);
                     // Only the exact text "vent", case-sensitive and untrimmed, gives a vent. Any
@@ -108,7 +118,7 @@ namespace BRASAREX.CadIntegration
                         ? CsvImportBulkheadType.Vent
                         : CsvImportBulkheadType.Seal;
                     jumper.Resistance = Data.RibResistanceUnit.InternalValue(ReadDouble(row[Data.RibJumpersResistanceColumn]));
-                    _bulkheads.Add((jumper, ribGuidId));
+                    _bulkheads.Add((jumper, ribGuidId.Value));
                 }
             }
         }
