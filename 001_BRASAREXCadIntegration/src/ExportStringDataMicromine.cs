@@ -50,6 +50,7 @@ namespace BRASAREX.CadIntegration
     public override void OnPropertyChanged(string propertyName)
     {
       LayoutOrder?.RecalculateOrderIndex(this);
+      base.OnPropertyChanged(propertyName);
     }
 
     public ExportStringDataMicromine()
