@@ -69,6 +69,7 @@ namespace BRASAREX.CadIntegration
     public override void OnPropertyChanged(string propertyName)
     {
       LayoutOrder?.RecalculateOrderIndex(this);
+      base.OnPropertyChanged(propertyName);
     }
 
     public ExportCsvDataVentsim()
