@@ -70,6 +70,7 @@ namespace BRASAREX.BaseRibItems
 
         protected override void OnRenderInternal(DrawingContext ctx)
         {
+            if (RibItem == null) return;
             double MoveVert = HeightOffset();
             // An unset field is first seeded from the stored property. Mouse tracking applies only
             // to a selected item after rotation has settled.
