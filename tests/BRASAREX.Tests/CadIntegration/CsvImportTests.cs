@@ -141,6 +141,47 @@ namespace BRASAREX.Tests.CadIntegration
         }
 
         [Fact]
+        public void NetAirwayResistanceTakesTextIdsWithOrWithoutJumperFile()
+        {
+            var nodes = WriteFile("1;0;0;0;Да;", "2;10;0;0;Нет;", "3;20;0;0;Нет;");
+            var ribs = WriteFile(
+                "5;1;2;\"Штрек\";10;;9;12;20;0,5;\"\";\"\";",
+                "Ш-2;2;3;\"Сбойка\";10;;9;12;20;0,25;\"\";\"\";");
+            var data = new ImportCsvDataDefault
+            {
+                Separator = ";", NodesFilePath = nodes, RibsFilePath = ribs, HasRibResistance = true, HasResistance = false
+            };
+            var r = data.RibResistanceUnit;
+
+            // No jumper file: nothing is subtracted, and the text id is kept.
+            var read = Read(new ImportFromCsvDefaultTask(data), data);
+            Assert.Equal(new[] { ("5", r.InternalValue(0.5)), ("Ш-2", r.InternalValue(0.25)) }, read.Select(x => (x.Id, x.Resistance.Value)));
+
+            // With jumpers the airway's resistance is net of its jumpers; a jumper row of a text id matches no airway.
+            data.HasRibJumpers = true;
+            data.RibJumpersFilePath = WriteFile("5;0,5;vent;0,2;", "Ш-2;0,5;seal;0,1;");
+            read = Read(new ImportFromCsvDefaultTask(data), data);
+            Assert.Equal(r.InternalValue(0.5) - r.InternalValue(0.2), read[0].Resistance.Value, 12);
+            Assert.Equal(r.InternalValue(0.25), read[1].Resistance.Value);
+            Assert.Empty(read[1].Bulkheads);
+        }
+
+        [Fact]
+        public void VentsimTxtRowWithEmptyDoorAndFanCellsGetsNeither()
+        {
+            var file = WriteFile(
+                "MAIN\tExport",
+                "ID\tBranch Name\tType\tGUID\tStage\tX1\tY1\tZ1\tX2\tY2\tZ2\tArea\tkFactor\tResistance Type\tPressure Fan\ticonpos",
+                "1\tDrift\t0\tA1\t1\t0\t0\t0\t50\t0\t0\t9\t0.01\t\t\t0.5",
+                "END\tMAIN");
+            var data = new ImportTxtDataVentsim { RibsFilePath = file };
+            var rib = Read(new ImportVentsimTask(data), data).Single();
+
+            Assert.Null(rib.Bulkheads);
+            Assert.Null(rib.TractionSources);
+        }
+
+        [Fact]
         public void WrongDelimiterIsRefusedAndAnEmptyFileGivesNoRibs()
         {
             var data = new ImportCsvDataMicromine { Separator = ";", RibsFilePath = WriteFile("\"X\",\"Y\",\"Z\",\"Join\"", "0,0,0,1", "1,0,0,1") };
