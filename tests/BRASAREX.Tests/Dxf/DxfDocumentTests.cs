@@ -69,6 +69,19 @@ namespace BRASAREX.Tests.Dxf
         }
 
         [Fact]
+        public void LightweightPolylineThatRevisitsAPointIsWrittenWhole()
+        {
+            // A closed outline: the last vertex is the first one again.
+            var document = Read("0\nSECTION\n2\nENTITIES\n" +
+                "0\nLWPOLYLINE\n5\n1C\n8\nWalls\n38\n0\n10\n0\n20\n0\n10\n4\n20\n0\n10\n4\n20\n3\n10\n0\n20\n0\n" +
+                "0\nENDSEC\n0\nEOF", out var ok);
+            Assert.True(ok);
+
+            var written = Write(document).Replace("\r\n", "\n");
+            Assert.Contains("0\nLWPOLYLINE\n5\n1C\n8\nWalls\n90\n4\n38\n0\n10\n0\n20\n0\n10\n4\n20\n0\n10\n4\n20\n3\n10\n0\n20\n0\n", written);
+        }
+
+        [Fact]
         public void MalformedInputIsReported()
         {
             // A coordinate that is no number fails the read, and the section that holds it is dropped.
