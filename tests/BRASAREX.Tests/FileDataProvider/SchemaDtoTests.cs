@@ -35,5 +35,25 @@ namespace BRASAREX.Tests.FileDataProvider
             Assert.Equal((fan.Id, 42, 1, 0.25, 2.0, "ВМЭ-6"), (item.Id, item.ItemCode, item.SegmentIndex, item.SegmentOffset, item.Scale, item.Description));
             Assert.Equal("True", item.VentModeFields[VentModeObjectTypes.Fans][modeId]["IsOn"]);
         }
+
+        [Fact]
+        public void SchemeOptionsOfTextAndOfXmlAreWrittenAndReadBack()
+        {
+            // As the scheme's save makes them from the settings: a text value, and one a setting wrote as XML.
+            var text = new SchemaOptionDto { Name = "Legend.Title", Value = "Шахта \"Северная\" & <участок 2>" };
+            var markup = new SchemaOptionDto { Name = "DisplaySettings", Value = "<settings mode=\"1\" />" };
+
+            var readText = new SchemaOptionDto();
+            Assert.True(readText.TryToReadFromString(text.WriteToString()));
+            Assert.Equal(("Legend.Title", text.Value), (readText.Name, readText.Value));
+            var readMarkup = new SchemaOptionDto();
+            Assert.True(readMarkup.TryToReadFromString(markup.WriteToString()));
+            Assert.Equal(markup.Value, readMarkup.Value);
+
+            // Read and saved again, the text stays text.
+            var again = new SchemaOptionDto();
+            Assert.True(again.TryToReadFromString(readText.WriteToString()));
+            Assert.Equal(text.Value, again.Value);
+        }
     }
 }
