@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using BRASAREX.WelmeRen.Common;
 using Ninject;
 
+// The Office-file tests save and open packages at once when test collections run in parallel,
+// and then now and then read a package whose content types list "rels" twice; one at a time they don't.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BRASAREX.Tests
 {
     /// <summary>
