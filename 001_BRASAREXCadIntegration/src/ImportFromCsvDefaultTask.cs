@@ -57,18 +57,22 @@ namespace BRASAREX.CadIntegration
                     var ribId = row[Data.RibUseTractionSourcesRibIdColumn];
 
                     // A numeric id goes through ToGuid so it matches the key built for the same
-                    // airway id in ReadRibs. Any other text must be a valid Guid, otherwise
-                    // Guid.Parse throws and the whole import fails.
+                    // airway id in ReadRibs. Other text that is no Guid matches no airway, so the
+                    // row is skipped.
                     var ribGuidId = int.TryParse(ribId, out var ribIntId) 
                         ? ToGuid(ribIntId) 
-                        : Guid.Parse(ribId);
+                        : Guid.TryParse(ribId, out var parsedGuid) ? parsedGuid : (Guid?)null;
+                    if (ribGuidId == null)
+                    {
+                        continue;
+                    }
                     var tSource = new TractionSourceDto
                     {
                         Offset = ReadDouble(row[Data.RibTractionSourceOffsetColumn]),
                         Type = CsvImportTractionSourceType.Simple,
                         Pressure = Data.FanPressureUnit.InternalValue(ReadDouble(row[Data.RibTractionSourcePressureColumn]))
                     };
-                    _tractionSources.Add((tSource, ribGuidId));
+                    _tractionSources.Add((tSource, ribGuidId.Value));
                 }
             }
         }
@@ -97,9 +101,15 @@ namespace BRASAREX.CadIntegration
                     var jumper = new BulkheadDto();
                     var ribId = row[Data.RibUseJumpersRibIdColumn];
 
+                    // Text that is neither numeric nor a Guid matches no airway, so the row is
+                    // skipped.
                     var ribGuidId = int.TryParse(ribId, out var ribIntId) 
                         ? ToGuid(ribIntId) 
-                        : Guid.Parse(ribId);
+                        : Guid.TryParse(ribId, out var parsedGuid) ? parsedGuid : (Guid?)null;
+                    if (ribGuidId == null)
+                    {
+                        continue;
+                    }
 
                     jumper.Offset = ReadDouble(row[Data.RibJumpersOffsetColumn]);
                     // Only the exact text "vent", case-sensitive and untrimmed, gives a vent. Any
@@ -108,7 +118,7 @@ namespace BRASAREX.CadIntegration
                         ? CsvImportBulkheadType.Vent
                         : CsvImportBulkheadType.Seal;
                     jumper.Resistance = Data.RibResistanceUnit.InternalValue(ReadDouble(row[Data.RibJumpersResistanceColumn]));
-                    _bulkheads.Add((jumper, ribGuidId));
+                    _bulkheads.Add((jumper, ribGuidId.Value));
                 }
             }
         }
@@ -233,13 +243,14 @@ namespace BRASAREX.CadIntegration
                             {
                                 var value = Data.RibResistanceUnit.InternalValue(ReadDouble(row[Data.RibResistanceColumn]));
                                 // The airway resistance is stored net of its jumpers. For example,
-                                // a total of 10 with jumpers of 3 and 2 gives 5. This needs
-                                // _bulkheads, so with this column enabled but jumpers off the list
-                                // is null and this throws.
+                                // a total of 10 with jumpers of 3 and 2 gives 5. With jumpers off,
+                                // or an id that is neither numeric nor a Guid, nothing is subtracted.
                                 var ribGuidId = int.TryParse(ribId, out var ribIntId) 
                                     ? ToGuid(ribIntId) 
-                                    : Guid.Parse(ribId);
-                                var bulkheadsSum = _bulkheads
+                                    : Guid.TryParse(ribId, out var parsedGuid) ? parsedGuid : (Guid?)null;
+                                var bulkheadsSum = ribGuidId == null || _bulkheads == null
+                                    ? 0
+                                    : _bulkheads
                                     .Where(b => b.Item2 == ribGuidId)
                                     .Select(b => b.Item1.Resistance).Sum();
                                 newRibDto.Resistance = value - bulkheadsSum;

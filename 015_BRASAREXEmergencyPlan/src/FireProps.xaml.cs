@@ -61,16 +61,25 @@ namespace BRASAREX.EmergencyPlan
 
             var ribItem = _editedRibItems.First();
 
-            // Setting SelectedValue here may raise OnTCalculationTypeChanged, which calls Save,
-            // while the text boxes still hold values from the previous selection.
-            _cbTCalculationType.SelectedValue = AirflowProperties.FireProperties.FireTCalculationType(ribItem);
+            // Setting SelectedValue here may raise OnTCalculationTypeChanged; saving is held back
+            // while this selection's values are loaded.
+            _initializing = true;
+            try
+            {
+                _cbTCalculationType.SelectedValue = AirflowProperties.FireProperties.FireTCalculationType(ribItem);
 
-            UIControlHelpers.Configure(_tbFirePower, FireHeatEmissionPowerQuantity.IdValue, AirflowProperties.FireProperties.FirePowerRelease(ribItem));
-            UIControlHelpers.Configure(_tbFireTemperature, AirTemperatureQuantity.IdValue, AirflowProperties.FireProperties.FireTemperature(ribItem));
+                UIControlHelpers.Configure(_tbFirePower, FireHeatEmissionPowerQuantity.IdValue, AirflowProperties.FireProperties.FirePowerRelease(ribItem));
+                UIControlHelpers.Configure(_tbFireTemperature, AirTemperatureQuantity.IdValue, AirflowProperties.FireProperties.FireTemperature(ribItem));
 
-            // Called directly so that visibility matches the stored type even when the selection
-            // did not change and no event was raised.
-            OnTCalculationTypeChanged(null, null);
+                // Called directly so that visibility matches the stored type even when the selection
+                // did not change and no event was raised. Nothing is saved on load, so a
+                // multi-selection keeps its own values until the user edits one.
+                OnTCalculationTypeChanged(null, null);
+            }
+            finally
+            {
+                _initializing = false;
+            }
             DisplayCalculatedTemperature();
         }
 
@@ -149,10 +158,12 @@ namespace BRASAREX.EmergencyPlan
         /// </summary>
         private void UpdateSettings()
         {
-            Save();
+            if (!_initializing)
+                Save();
             DisplayCalculatedTemperature();
         }
 
         private readonly List<IRibItem> _editedRibItems = new List<IRibItem>();
+        private bool _initializing;
     }
 }
