@@ -52,12 +52,7 @@ namespace BRASAREX.CadIntegration
             return Math.Round(area, 4);
         }
 
-        private static double TgdQ(IRib rib) => Math.Round(RibProperties.TgdQ(rib), 4);
-
-        private static double TgdQ(ExportStringDataGGIS data, IRib rib) {
-            var q = data.RibQUnit.DisplayValue(RibProperties.TgdQ(rib));
-            return Math.Round(q, 4);
-        }
+        private static double TgdQ(ExportStringDataGGIS data, IRib rib) => Math.Round(data.RibQUnit.DisplayValue(RibProperties.TgdQ(rib)), 4);
 
         private static string RibLayer(ILayer layer) => layer == null ? string.Empty : layer.DisplayName;
 

@@ -461,12 +461,6 @@ namespace BRASAREX.AirRequirements
 		}
 		#endregion 
 
-		private double CalculateDuctLeakage()
-		{
-			return 0;
-			
-		} 
-
 		#region PanelIsVisible
 		public bool PanelIsVisible { get; set; }
 		#endregion 

@@ -358,11 +358,6 @@ namespace BRASAREX.AirRequirements
 			return null;
 		}
 
-		private double CalculateDuctLeakage()
-		{
-			return 0.0;
-		}
-
 		public bool PanelIsVisible { get; set; }
 
 		#endregion

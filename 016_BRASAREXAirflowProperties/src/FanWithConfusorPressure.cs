@@ -254,31 +254,24 @@ namespace BRASAREX.AirflowProperties
             {
                 return _calculatedFanQ.Value;
             }
-            if(!FanQIsUserDefined)
+            var confuserR = CalculateConfusorResistance();
+            // With a negligible confuser resistance the balance equation has no useful root;
+            // the fan is taken at its maximum flow if it produces any pressure at zero flow,
+            // else zero.
+            if (confuserR < MinConfusorResistance)
             {
-                var confuserR = CalculateConfusorResistance();
-                // With a negligible confuser resistance the balance equation has no useful root;
-                // the fan is taken at its maximum flow if it produces any pressure at zero flow,
-                // else zero.
-                if (confuserR < MinConfusorResistance)
-                {
-                    return Math.Abs(FanPressure.Pressure(0, 0)) > 0 ? FanPressure.MaxQ : 0;
-                }
+                return Math.Abs(FanPressure.Pressure(0, 0)) > 0 ? FanPressure.MaxQ : 0;
+            }
 
-                // Finds the flow where fan pressure equals the confuser loss r*q^2 on [0, MaxQ].
-                bool solveIsCompleted = _solver.Solve(q => { return FanPressure.Pressure(q, 0) - confuserR * q * q; }, 0.0, FanPressure.MaxQ);
-                // If bisection finds no sign change, the fan is assumed to run at MaxQ.
-                double calculatedQ = FanPressure.MaxQ;
-                if (solveIsCompleted)
-                {
-                    calculatedQ = Math.Min(_solver.Root, FanPressure.MaxQ);
-                }
-                _calculatedFanQ = calculatedQ;
-            }
-            else
+            // Finds the flow where fan pressure equals the confuser loss r*q^2 on [0, MaxQ].
+            bool solveIsCompleted = _solver.Solve(q => { return FanPressure.Pressure(q, 0) - confuserR * q * q; }, 0.0, FanPressure.MaxQ);
+            // If bisection finds no sign change, the fan is assumed to run at MaxQ.
+            double calculatedQ = FanPressure.MaxQ;
+            if (solveIsCompleted)
             {
-                _calculatedFanQ = UserDefinedFanQ;
+                calculatedQ = Math.Min(_solver.Root, FanPressure.MaxQ);
             }
+            _calculatedFanQ = calculatedQ;
             return _calculatedFanQ.Value;
         }
 
