@@ -16,6 +16,7 @@ namespace BRASAREX.WelmeRen.Common
         public IVisualObject VisualObject { get; private set; }
         public IVisualObject CopiedVisualObject { get; private set; }
         private readonly Vector _motionVector;
+        private IVisualObject _pastedVisualObject;
         private readonly List<IVisualObjectPasteHandler> _usedHandlers = new List<IVisualObjectPasteHandler>();
 
         public PasteCommand(IVisualObject visualObject
@@ -47,6 +48,7 @@ namespace BRASAREX.WelmeRen.Common
             }
 
             IoC.Scene.AddVisualObject(copyOfObject);
+            _pastedVisualObject = copyOfObject;
 
             _usedHandlers.AddRange(
                 IoC.Default.GetAll<IVisualObjectPasteHandler>()
@@ -71,6 +73,6 @@ namespace BRASAREX.WelmeRen.Common
             return false;
         }
 
-        protected override void UndoInternal() => IoC.Scene.RemoveVisualObject(VisualObject);
+        protected override void UndoInternal() => IoC.Scene.RemoveVisualObject(_pastedVisualObject ?? VisualObject);
     }
 }
