@@ -47,12 +47,12 @@ namespace BRASAREX.WelmeRen.Common
                 ResponsiblePerson = ResponsiblePerson?.Copy(), Executors = new List<ResponsiblePerson>(), 
                 Sensors = new List<Sensors>()
             };
-            // Null executors and sensors are left out of the copy, but a null list itself throws.
-            foreach (ResponsiblePerson person in Executors.Where(person => person != null))
+            // Null executors and sensors are left out of the copy, and a null list copies as empty.
+            foreach (ResponsiblePerson person in (Executors ?? Enumerable.Empty<ResponsiblePerson>()).Where(person => person != null))
             {
                 result.Executors.Add(person.Copy());
             }
-            foreach (Sensors sensor in Sensors.Where(sensor => sensor != null))
+            foreach (Sensors sensor in (Sensors ?? Enumerable.Empty<Sensors>()).Where(sensor => sensor != null))
             {
                 result.Sensors.Add(sensor.Copy());
             }
