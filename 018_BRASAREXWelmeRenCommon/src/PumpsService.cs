@@ -23,8 +23,8 @@ namespace BRASAREX.WelmeRen.Common
             _jsonString = jsonString == "null" ? "" : jsonString;
             DictionaryKey = dictKey;
 
-            // Parsing uses the argument as it came in, not the normalized _jsonString.
-            var jsonBinedFormulario = JObject.Parse(jsonString);
+            // Parsing uses the normalized _jsonString; an empty value gives no elements.
+            var jsonBinedFormulario = string.IsNullOrEmpty(_jsonString) ? new JObject() : JObject.Parse(_jsonString);
             ConvertJsonToObject(jsonBinedFormulario);
             ConvertObjectToXml(selectedCategoryId);
         }
