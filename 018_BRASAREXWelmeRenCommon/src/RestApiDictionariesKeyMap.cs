@@ -52,7 +52,7 @@ namespace BRASAREX.WelmeRen.Common
             var serviceName = serviceKey.restApiKey;
             // Lookup is case-insensitive and returns null on failure instead of throwing. The
             // class name must be resolvable by Type.GetType from this assembly's context.
-            var serviceClass = Type.GetType(serviceKey.serviceClassName, false, true);
+            var serviceClass = serviceKey.serviceClassName != null ? Type.GetType(serviceKey.serviceClassName, false, true) : null;
             // The handler type needs a constructor taking (string json, string key, Guid?
             // categoryId). Without one, Activator throws MissingMethodException.
             return serviceClass != null ? (IJsonDictionaryService)Activator.CreateInstance(serviceClass, jsonString, serviceName, selectedCategoryId) : null;
