@@ -1,7 +1,7 @@
 namespace BRASAREX.WelmeRen.Common
 {
 	/// <summary>
-	/// Base for undoable scene commands; Execute runs once and Undo only after a successful
+	/// Base for undoable scene commands; Execute runs once until it is undone, and Undo only after a successful
 	/// execute.
 	/// </summary>
 	public abstract class SceneCommandBase : ISceneCommand
@@ -35,6 +35,7 @@ namespace BRASAREX.WelmeRen.Common
 		{
 			if (IsExecuted) {
 				UndoInternal();
+				IsExecuted = false;
 			}
 		}
 
