@@ -200,7 +200,7 @@ namespace BRASAREX.WelmeRen.Common
 			}
 
 			// Стандартное завершение алгоритма
-			base.FinishOrCancel();
+			base.FinishOrCancel(newAlgo);
 		}
 
 		#endregion // EventHandling
