@@ -110,9 +110,6 @@ namespace BRASAREX.WelmeRen.Common
 
                 int currentRibCount = SelectedPath.Ribs.Count;
                 SelectedPath.AddRib(rib, PathFilter, FirstRibEndNodeFilter, findPathOnlyFromLastNode: FindPathOnlyFromLastNode);
-                // Raised after every attempt, including one where no route was found and the path
-                // is unchanged.
-                SelectedPathChanged?.Invoke(this, EventArgs.Empty);
                 int newRibCount = SelectedPath.Ribs.Count;
                 bool addLabelSuccess = true;
                 if (newRibCount > currentRibCount)//Произошло добавление выработки
@@ -141,6 +138,10 @@ namespace BRASAREX.WelmeRen.Common
                 {
                     SelectedPath.RemoveLastRibPath();
                 }
+
+                // Raised after every attempt, including one where no route was found and the path
+                // is unchanged.
+                SelectedPathChanged?.Invoke(this, EventArgs.Empty);
 
                 HighlightSelectedPath();
                 ShowLabels();
@@ -528,7 +529,7 @@ namespace BRASAREX.WelmeRen.Common
             UnhighlightSelectedPath();
             UnhighlightLastRib();
             RemoveAllTextLabels();
-            base.FinishOrCancel(newAlgo: null);
+            base.FinishOrCancel(newAlgo: newAlgo);
         }
     }
 }
