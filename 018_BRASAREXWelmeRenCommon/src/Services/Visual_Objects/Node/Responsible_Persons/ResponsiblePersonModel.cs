@@ -140,6 +140,7 @@ namespace BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Pers
             var role = !string.IsNullOrEmpty(personRole)
                 ? (ResponsiblePersonRoles)Enum.Parse(typeof(ResponsiblePersonRoles), personRole)
                 : ResponsiblePersonRoles.Operator;
+            var storedRole = role;
 
             // Each check is applied in turn, so when flags from both groups are present,
             // Responsible wins because it is applied last.
@@ -149,9 +150,9 @@ namespace BRASAREX.WelmeRen.Common.Services.Visual_Objects.Node.Responsible_Pers
                 role = ResponsiblePersonRoles.Executor;
             }
 
-            if (role.HasFlag(ResponsiblePersonRoles.AccidentResponseDirector) ||
-                role.HasFlag(ResponsiblePersonRoles.MineRescueOperationsDirector) ||
-                role.HasFlag(ResponsiblePersonRoles.Responsible))
+            if (storedRole.HasFlag(ResponsiblePersonRoles.AccidentResponseDirector) ||
+                storedRole.HasFlag(ResponsiblePersonRoles.MineRescueOperationsDirector) ||
+                storedRole.HasFlag(ResponsiblePersonRoles.Responsible))
             {
                 role = ResponsiblePersonRoles.Responsible;
             }
