@@ -84,12 +84,14 @@ namespace BRASAREX.WelmeRen.Common
                         }
                     }
                 }
-                // Skipped when reading throws, so the mutex stays held by this thread.
-                _mutex.ReleaseMutex();
             }
             catch (System.Exception ex)
             {
                 throw new System.Exception(ex.Message);
+            }
+            finally
+            {
+                _mutex.ReleaseMutex();
             }
             return result;
         }
@@ -128,11 +130,12 @@ namespace BRASAREX.WelmeRen.Common
                 {
                     if (mmfStream.CanWrite == true)
                     {
-                        // Each write restarts at offset 0; a shorter string leaves older bytes
-                        // behind its end.
+                        // Each write restarts at offset 0; an empty string follows the value so
+                        // readers stop before any older bytes behind it.
                         using (var writer = new BinaryWriter(mmfStream))
                         {
                             writer.Write(value);
+                            writer.Write(string.Empty);
                         }
                     }
                     else
