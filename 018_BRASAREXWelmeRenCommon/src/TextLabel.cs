@@ -53,14 +53,14 @@ namespace BRASAREX.WelmeRen.Common
         {
             var location = Location;
             var textRect = TextBorderRect();
-            textRect.Location = location;
+            textRect.Location = new Point(location.X - textRect.Width / 2d, location.Y - textRect.Height);
             return textRect;
         }
         public override bool IsInside(Rect rect, bool isFullyInside = false)
         {
             var location = Location;
             var textRect = TextBorderRect();
-            textRect.Location = location;
+            textRect.Location = new Point(location.X - textRect.Width / 2d, location.Y - textRect.Height);
 
             if (isFullyInside)
                 return rect.Contains(textRect);
