@@ -106,8 +106,14 @@ namespace BRASAREX.WelmeRen.Common
 		
 		private void DoOperation(Action operation)
         {
-			operation.Invoke();			
-			_operationIsFinished = true;
+			try
+			{
+				operation.Invoke();
+			}
+			finally
+			{
+				_operationIsFinished = true;
+			}
 		}
 
 		private void DoActionOnUIThread(Action action)
