@@ -68,7 +68,7 @@ namespace BRASAREX.WelmeRen.Common
         public static readonly Guid OutputDataId = new Guid("fd881bc5-4239-4844-a9cf-03a4b2f11ff8");
         public static readonly Guid DisplayedIndicatorsId = new Guid("6efd3859-aa4e-4127-9ced-9455c5d0a466");
         public static readonly Guid FansId = new Guid("fcf56189-8426-4231-9931-26145dd3a37e");
-        public static readonly Guid ResponsiblePersonsId = new Guid("fcf56189-8426-4231-9931-26145dd3a37e");
+        public static readonly Guid ResponsiblePersonsId = new Guid("4d0a6e2b-9c31-4f7e-8b52-e1a7c3d94f68");
         public static readonly Guid RegulatorsId = new Guid("a2e9bdf2-8ad4-40ba-b1e9-4a1cb528f69d");
         public static readonly Guid SealsId = new Guid("294797ba-9bd3-442a-910e-56ad5b285b19");
         public static readonly Guid AirflowId = new Guid("a6ba1eb1-7080-4774-84a6-3709a36e1cdd");
