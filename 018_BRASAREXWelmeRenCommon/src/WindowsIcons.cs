@@ -38,6 +38,9 @@ namespace BRASAREX.WelmeRen.Common
         private static extern int ExtractIconEx([MarshalAs(UnmanagedType.LPTStr)] string lpszFile,
             int nIconIndex, IntPtr[] phIconLarge, IntPtr[] phIconSmall, int nIcons);
 
+        [DllImport("User32", EntryPoint = "DestroyIcon")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         /// <summary> 
         /// Get the corresponding icon by extension 
         /// </summary> 
@@ -97,9 +100,14 @@ namespace BRASAREX.WelmeRen.Common
                 // out-of-range index, and only SecurityException is caught below.
                 ExtractIconEx(temp[0], Convert.ToInt16(num), large, small, 1);
 
-                // If extraction found nothing, the handle stays zero and Icon.FromHandle receives
-                // it as is.
-                return size == SystemIconSize.Large ? Icon.FromHandle(large[0]) : Icon.FromHandle(small[0]);
+                // If extraction found nothing, the handle stays zero and no icon is returned.
+                IntPtr handle = size == SystemIconSize.Large ? large[0] : small[0];
+                Icon icon = handle == IntPtr.Zero ? null : (Icon)Icon.FromHandle(handle).Clone();
+                if (large[0] != IntPtr.Zero)
+                    DestroyIcon(large[0]);
+                if (small[0] != IntPtr.Zero)
+                    DestroyIcon(small[0]);
+                return icon;
             }
             catch (SecurityException)
             {
