@@ -21,8 +21,9 @@ namespace BRASAREX.WelmeRen.Common
             //no bookmark by name
             if (bookmarkStart == null)
             {
-                // Returns false when the name is not found or when no end marker shares the
-                // start's Id.
+                // Returns false when the name is not found, when no end marker shares the
+                // start's Id, or when the end marker lies neither beside the start nor in a block
+                // after the start's paragraph.
                 return false;
             }
 
@@ -34,13 +35,31 @@ namespace BRASAREX.WelmeRen.Common
                 return false;
             }
 
+            // An end in a later block: the blocks between go whole, and the end's own paragraph
+            // loses what stands before the end, except its properties.
+            if (bookmarkEnd.Parent != bookmarkStart.Parent)
+            {
+                var blocksAfter = bookmarkStart.Parent.ElementsAfter().ToList();
+                int endBlock = blocksAfter.FindIndex(item => item == bookmarkEnd || item.Descendants().Contains(bookmarkEnd));
+                if (endBlock < 0)
+                {
+                    return false;
+                }
+                var between = blocksAfter.Take(endBlock).ToList();
+                if (bookmarkEnd.Parent != bookmarkStart.Parent.Parent)
+                {
+                    between.AddRange(bookmarkEnd.ElementsBefore().Where(item => !(item is ParagraphProperties)));
+                }
+                between.ForEach(item => item.Remove());
+            }
+
             //get all items between start and end
             var itemsToRemove = new List<OpenXmlElement>();
             OpenXmlElement element = bookmarkStart;
 
             RunProperties runProperties = null;
             // Only siblings of the start are walked. When the end sits under a different parent,
-            // the walk runs to the last sibling, and all of those siblings are removed.
+            // the walk runs to the last sibling, the rest of the bookmark in this paragraph.
             while (element != null && element != bookmarkEnd)
             {
                 // The start marker is kept so that the new run can be inserted after it; the end
