@@ -31,6 +31,7 @@ namespace BRASAREX.WelmeRen.Core
 			{
 				return;
 			}
+			_stopThread = false;
 			_watchThread = new Thread(CheckFile);
 			_watchThread.Start();
 		}
@@ -38,7 +39,7 @@ namespace BRASAREX.WelmeRen.Core
 		public void StopTracking()
 		{
 			// The flag is not volatile, and the thread may sleep up to one more second before it
-			// exits.
+			// exits; a thread that TrackChanges has since replaced exits then too.
 			_stopThread = true;
 		}
 
@@ -61,7 +62,7 @@ namespace BRASAREX.WelmeRen.Core
 
 		void CheckFile()
 		{
-			while (!_stopThread)
+			while (!_stopThread && _watchThread == Thread.CurrentThread)
 			{
 				Thread.Sleep(1000);
 				var newHash = ComputeHash();
