@@ -29,13 +29,16 @@ namespace BRASAREX.WelmeRen.Core
             {
                 throw new ArgumentNullException("item");
             }
-            // Add and Remove ignore the filter, so an added item becomes visible even if the
-            // current filter would reject it until Filter is set again.
+            // Remove ignores the filter; an added item becomes visible only when the current
+            // filter accepts it.
             if (!this._itemsById.ContainsKey(item.Id))
             {
                 this._items.Add(item);
                 this._itemsById.Add(item.Id, item);
-                this._visualObjects.Add(item);
+                if ((this._filter == null) || this._filter(item))
+                {
+                    this._visualObjects.Add(item);
+                }
             }
         }
 
