@@ -150,7 +150,7 @@ namespace BRASAREX.WelmeRen.Core
         // Methods
         private void UpdateTransformFromViewport()
         {
-            if ((!(this.Viewport.Width <= 0.0) && !(this.Viewport.Height <= 0.0)))
+            if ((!(this.Viewport.Width <= 0.0) && !(this.Viewport.Height <= 0.0)) && (this.ActualWidth > 0.0) && (this.ActualHeight > 0.0))
             {
                 // The smaller of the two ratios is used so the whole requested rectangle fits
                 // inside the control. A zero or negative size leaves the transform unchanged.
@@ -521,9 +521,8 @@ namespace BRASAREX.WelmeRen.Core
             // factor below 1 and zooms in. Example: delta +120 gives d = 1/1.2, which shrinks the
             // viewport.
             int num = -e.Delta;
-            // Integer division means that deltas smaller than 120, as sent by high-resolution
-            // wheels, give d = 0.
-            double d = Math.Abs((int) (num / 120)) * 1.2;
+            // Deltas smaller than 120, as sent by high-resolution wheels, count as one notch.
+            double d = Math.Max(1, Math.Abs((int) (num / 120))) * 1.2;
             if (num < 0)
             {
                 d = 1.0 / d;
