@@ -83,7 +83,7 @@ namespace BRASAREX.WelmeRen.Core
         protected override void FinishOrCancel(IAlgorithm newAlgo = null)
         {
             // The navigator's cursor is restored to the one saved in Start.
-            base.FinishOrCancel();
+            base.FinishOrCancel(newAlgo);
 
             var navigator = IoC.Navigator;
             if (navigator != null)
