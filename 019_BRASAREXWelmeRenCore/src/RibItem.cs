@@ -141,7 +141,7 @@ namespace BRASAREX.WelmeRen.Core
                 // cached closest point that the offset below depends on.
                 if (this._ribSegment == null)
                 {
-                    this._ribSegment = this.Rib.ClosestSegment(nullableP.Value, out this._closetSegmentToRefMarkPointLocation);
+                    this._ribSegment = this.Rib?.ClosestSegment(nullableP.Value, out this._closetSegmentToRefMarkPointLocation);
                 }
 
                 if (this._ribSegment != null && this._ribSegment.Rib != null && this._ribSegment.Rib.IsVisible)
