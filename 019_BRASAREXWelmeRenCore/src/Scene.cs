@@ -336,10 +336,9 @@ namespace BRASAREX.WelmeRen.Core
         public IEnumerable<IVisualObject> OtherVisualObjects => _otherObjects.Items.Concat(_foregroundObjects.Items);
 
         /// <summary>
-        /// The message collection is concatenated with itself, so each message object is yielded
-        /// twice.
+        /// Yields each message object once.
         /// </summary>
-        public IEnumerable<IVisualObject> MessageVisualObjects => _messageObjects.Items.Concat(_messageObjects.Items);
+        public IEnumerable<IVisualObject> MessageVisualObjects => _messageObjects.Items;
 
         public IRib Rib(Guid ribId)
         {
