@@ -208,8 +208,8 @@ namespace BRASAREX.WelmeRen.Core
 
         /// <summary>
         /// Loads through the current provider, which must be a FileDataProviderBase or the cast
-        /// throws. In a merge the current provider reloads from filePath, so the export and import
-        /// loop reads and writes the same provider.
+        /// throws. In a merge the current provider loads filePath with merging on, and the export
+        /// and import loop reads and writes the same provider.
         /// </summary>
         public void OpenExternalSchemeFile(string filePath, bool mergeOption = false)
         {
@@ -221,7 +221,7 @@ namespace BRASAREX.WelmeRen.Core
                 try
                 {
                     var provider = (FileDataProviderBase)this.DataProvider;
-                    if (!provider.Load(filePath, false)) return;
+                    if (!provider.Load(filePath, mergeOption)) return;
                     if (!mergeOption)
                     {
                         this.DataProvider = provider;
