@@ -34,7 +34,7 @@ namespace BRASAREX.PipeProperties
 
         public static double? GetDifferentialPressure(this IRib rib)
         {
-            return FieldValue(rib, DifferentialPressureField, FromStrToDouble);
+            return FieldValue(rib, DifferentialPressureField, str => (double?)FromStrToDouble(str));
         }
 
         public static void SetDifferentialPressure(this IRib rib, double value)
