@@ -189,11 +189,15 @@ namespace BRASAREX.FileDataProvider
                     MessageBoxResult.Yes ||
                     IoC.MessageBox == null)
                 {
-                    // The autosave copy is loaded in place of the file, then FileName is pointed
-                    // back at the real file so later saves go there and not to the temporary copy.
+                    // The autosave copy is loaded in place of the file; after a successful non-merge
+                    // load FileName is pointed back at the real file so later saves go there and
+                    // not to the temporary copy.
                     var result = Load(autoSaveFile, mergeOption);
-                    FileName = fileName;
-                    DeleteAutoSaveFile(fileName);
+                    if (result && !mergeOption)
+                    {
+                        FileName = fileName;
+                        DeleteAutoSaveFile(fileName);
+                    }
                     return result;
                 }
                 DeleteAutoSaveFile(fileName);
@@ -209,17 +213,23 @@ namespace BRASAREX.FileDataProvider
             FileName = fileName;
             var openResult = ErrorHandler.TryExecuteFileAction(() =>
             {
-                OpenOrCreatePackage((package) =>
+                try
                 {
-                    CurrentlyUsedPackage = package;
+                    OpenOrCreatePackage((package) =>
+                    {
+                        CurrentlyUsedPackage = package;
 
-                    var schemaDto = LoadSchemaFromFile(package);
-                    LoadSchema(schemaDto, mergeOption, importedLayers);
-                    TriggerLoadHandlers(mergeOption);
-                });
-                // CurrentlyUsedPackage is cleared only when the action returns normally; if
-                // loading throws, the field keeps pointing at the package.
-                CurrentlyUsedPackage = null;
+                        var schemaDto = LoadSchemaFromFile(package);
+                        LoadSchema(schemaDto, mergeOption, importedLayers);
+                        TriggerLoadHandlers(mergeOption);
+                    });
+                }
+                finally
+                {
+                    // CurrentlyUsedPackage is cleared whether the action returns normally or
+                    // loading throws.
+                    CurrentlyUsedPackage = null;
+                }
 
                 IoC.Notification?.Notify(
                     IoC.LanguageIsEnglish ? "Opening the schema" : "Открытие схемы из файла",
@@ -231,6 +241,8 @@ namespace BRASAREX.FileDataProvider
             if (!openResult || mergeOption)
             {
                 FileName = previousFileName;
+                if (!openResult && fileName != previousFileName)
+                    CloseFile(fileName);
                 return openResult;
             }
             // After switching to a new file, packages of the previous file are closed to release
@@ -291,29 +303,35 @@ namespace BRASAREX.FileDataProvider
         {
             IoC.LoadingSchema = true;
             IoC.Scene.SuspendVisualObjectChangedEvent();
-            // Merging selects the current objects first and inverts the selection afterwards,
-            // which leaves only the newly loaded objects selected.
-            if (!mergeOption)
+            try
             {
-                IoC.Scene.Clear(false, false);
+                // Merging selects the current objects first and inverts the selection afterwards,
+                // which leaves only the newly loaded objects selected.
+                if (!mergeOption)
+                {
+                    IoC.Scene.Clear(false, false);
+                }
+                else
+                {
+                    new SelectAllCommand().Execute().Register();
+                }
+
+                var convertor = new DtoConverter();
+
+                convertor.LoadSchema(schemaDto, mergeOption, importedLayers);
+
+                if (mergeOption)
+                    new InvertSelectionCommand().Execute().Register();
+
+                // Backgrounds are read from the document list, so CurrentlyUsedPackage must still be
+                // set when this runs from Load.
+                LoadBackgroundImages();
             }
-            else
+            finally
             {
-                new SelectAllCommand().Execute().Register();
+                IoC.Scene.ResumeVisualObjectEvents();
+                IoC.LoadingSchema = false;
             }
-
-            var convertor = new DtoConverter();
-
-            convertor.LoadSchema(schemaDto, mergeOption, importedLayers);
-
-            if (mergeOption)
-                new InvertSelectionCommand().Execute().Register();
-
-            // Backgrounds are read from the document list, so CurrentlyUsedPackage must still be
-            // set when this runs from Load.
-            LoadBackgroundImages();
-            IoC.Scene.ResumeVisualObjectEvents();
-            IoC.LoadingSchema = false;
         }
 
         private void LoadBackgroundImages()
