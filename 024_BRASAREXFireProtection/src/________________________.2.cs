@@ -78,7 +78,7 @@ namespace BRASAREX.FireProtection
 
         public override Rect Perimeter()
         {
-            return new Rect(-15, -10, 20, 20);
+            return new Rect(-15, -10, 30, 20);
         }
 
         public override string OriginalDisplayName => IoC.LanguageIsEnglish ? "Fire engine" : "Место стоянки противопожарной автомашины, автопоезда";
