@@ -78,9 +78,8 @@ namespace BRASAREX.Grid.UI.Position_Coordinates
             if (!node.IsSelected) throw new Exception("node not selected");
             Node = node;
             // Assigning through the setter relocates and redraws the node once on creation,
-            // passing the internal elevation where a display value is expected, so the two agree
-            // only when display and internal units match.
-            StartNodeZ = Node.Elevation;
+            // passing the current elevation in display units, as the setter expects.
+            StartNodeZ = StartNodeZ;
         }
 
         /// <summary>
