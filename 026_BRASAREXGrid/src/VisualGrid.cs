@@ -73,12 +73,15 @@ namespace BRASAREX.Grid
 		private void Action(BRASAREX.WelmeRen.Common.MessageService.Message message)
 		{
 			BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.ChangeSchemeScaleFactorMessage changeSchemeScaleFactorMessage = message as BRASAREX.WelmeRen.Common.Shell.Services.MessageService.Messages.ChangeSchemeScaleFactorMessage;
-			if (changeSchemeScaleFactorMessage != null)
+			// Each render leaves a new copy of this template on the node (RefreshTemplate) while
+			// the old copies, and the unattached one the kernel made, stay subscribed; only the
+			// node's current template scales it, so the factor is applied once.
+			if (changeSchemeScaleFactorMessage != null && ParentNode?.Template == this)
 			{
 				// The factor is multiplied rather than replaced, so successive scheme scale
 				// changes compound. For example, 2 followed by 0.5 gives 1. The result is stored
 				// on the node because OnRender reloads _scaleFactor from there.
-				_scaleFactor *= changeSchemeScaleFactorMessage.ScaleFactor;
+				_scaleFactor = GridProps.GetScaleFactor(ParentNode) * changeSchemeScaleFactorMessage.ScaleFactor;
 				GridProps.SetScaleFactor(ParentNode, _scaleFactor);
 			}
 		}
@@ -291,6 +294,7 @@ namespace BRASAREX.Grid
 			}
 			GridProps.SetVerticalAzimuth(parentNode, newVerticalAzimuth);
 			GridProps.SetHorizontalAzimuth(parentNode, newHorizontalAzimuth);
+			RotationAngle = 0;
 		}
 
 		private Point ScalePoint(Point point)
