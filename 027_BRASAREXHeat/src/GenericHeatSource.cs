@@ -63,6 +63,8 @@ namespace BRASAREX.Heat
 
 			double effectiveLength = (endRatio - startRatio) * rib.Length;
 			double area = rib.CrossArea;
+			if (effectiveLength <= 0 || area <= 0)
+				return;
 
 			int partCount = rib.AirTemperatures.Length;
 			double partlen = rib.Length / partCount;	// Длина участка выработки
