@@ -217,8 +217,8 @@ namespace BRASAREX.Heat
         private void ModifyFanPressures(IList<FanSchedule> ventSchedules)
         {
             var time = Time;
-            // The fan map is built on the first call from the ribs that have a fan and is reused
-            // after that. ToDictionary throws if two fans share a FanId.
+            // The fan map is built on the first call of each run from the ribs that have a fan and
+            // is reused for the rest of that run. ToDictionary throws if two fans share a FanId.
             if (_fans == null)
             {
                 _fans = _net.Ribs.Where(r => r.FanPressure != null)
@@ -294,6 +294,7 @@ namespace BRASAREX.Heat
             if (airCalculationMethod == null)
                 throw new ArgumentNullException(nameof(airCalculationMethod));
             _net = net;
+            _fans = null;
             _airCalculationMethod = airCalculationMethod;
 
             Time = StartTime;
@@ -361,7 +362,8 @@ namespace BRASAREX.Heat
             }
 
             // Takes the time back by the same save interval and drops the first snapshot, which
-            // holds only the initial state. The remaining results keep their order.
+            // holds only the initial state, or with LastResultsSaveTimeDelta the one stamped just
+            // before that window. The remaining results keep their order.
             Time -= 1 * ResultsSaveTimeDelta;
             var trueResults = new HeatModelResult[_results.Count - 1];
             Array.Copy(_results.ToArray(), 1, trueResults, 0, _results.Count - 1);
@@ -864,6 +866,7 @@ namespace BRASAREX.Heat
             if (!CheckModelTimeIncrement)
                 return MaxModelTimeIncrement;
             var timeDelta = MaxModelTimeIncrement;
+            var timeDeltaLock = new object();
             var ribs = _net.Ribs.ToList();
             var ribCount = ribs.Count;
             Parallel.For(0, ribCount,
@@ -879,8 +882,11 @@ namespace BRASAREX.Heat
                     var rVel = Math.Abs(rib.Q) /
                                rib.CrossArea; // скорость потока воздуха в выработке в м/с. Направление не учитывается
                     var dt = rib.Length / rVel;
-                    if (dt > 0 && dt < timeDelta)
-                        timeDelta = dt;
+                    lock (timeDeltaLock)
+                    {
+                        if (dt > 0 && dt < timeDelta)
+                            timeDelta = dt;
+                    }
                 });
             return timeDelta;
         }
