@@ -55,9 +55,14 @@ namespace BRASAREX.Heat
 			if (rib.AirTemperatures == null || rib.AirTemperatures.Length == 0)
 				return;
 			double Q = Math.Abs(rib.Q);
-			// With no flow the exponent would divide by zero, so the air is left unchanged.
+			// With no flow the exponent would be infinite, so the air settles to rock temperature.
 			if (Math.Abs(Q) < double.Epsilon)
+			{
+				if (_nonStationaryHeatFactor > 0)
+					for (int i = 0; i < rib.AirTemperatures.Length; i++)
+						rib.AirTemperatures[i] = (float)_untouchedRockT;
 				return;
+			}
 
 			int partCount = rib.AirTemperatures.Length;
 
