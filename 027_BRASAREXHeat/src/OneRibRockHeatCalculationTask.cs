@@ -170,7 +170,10 @@ namespace BRASAREX.Heat
 			if (ribLength <= 0)
 				return 1.0;
 
-			// With a flow of zero this divides by zero and gives positive infinity.
+			if (q == 0)
+				return 1.0;
+
+			// Flow is non-zero here, so the step is finite.
 			return ribLength * ribCrossSectionArea / (Math.Abs(q) * partCount);
 		}
 
