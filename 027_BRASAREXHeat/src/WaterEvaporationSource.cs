@@ -51,7 +51,7 @@ namespace BRASAREX.Heat
             // receives 1/n of it.
             double partEvaporationSurfaceArea = _evaporationSurfaceArea / n;
 
-            for (int j = 0; j < n; j++)
+            for (int j = 0; j < n && j < rib.AirTemperatures.Length; j++)
             {
                 float T_air = rib.AirTemperatures[j];
                 float W_old = rib.AbsoluteHumidity[j];
