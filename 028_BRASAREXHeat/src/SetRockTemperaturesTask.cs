@@ -75,9 +75,11 @@ namespace BRASAREX.Heat
             if (elevation > _neutralLayerElevation)
                 return CalculateRockTemperature(_neutralLayerElevation);
 
-            // The step is never zero or negative here, because the setter rejects such values and
-            // keeps the previous one.
-            var value = _neutralLayerTemperature + (_neutralLayerElevation - elevation) / _geothermalHeightStep;
+            // The setter rejects zero or negative steps, but the step stays zero if no valid value was
+            // ever set; then no depth gradient is applied.
+            var value = _geothermalHeightStep > 0
+                ? _neutralLayerTemperature + (_neutralLayerElevation - elevation) / _geothermalHeightStep
+                : _neutralLayerTemperature;
             return Math.Round(value, 3);
         }
 
