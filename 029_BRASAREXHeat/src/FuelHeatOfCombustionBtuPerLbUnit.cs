@@ -45,13 +45,13 @@ namespace BRASAREX.Heat
         };
 
         /// <summary>
-        /// The internal value is in MJ/kg. For example, 46.4 MJ/kg ÷ 2.322175 ≈ 19981.3 Btu/lb.
+        /// The internal value is in MJ/kg. For example, 46.4 MJ/kg ÷ 0.002322175 ≈ 19981.3 Btu/lb.
         /// </summary>
-        public double DisplayValue(double internalValue) => internalValue / 2.322175;
+        public double DisplayValue(double internalValue) => internalValue / 0.002322175;
 
         /// <summary>
         /// Multiplies by the same factor, so it is the exact inverse of DisplayValue.
         /// </summary>
-        public double InternalValue(double displayValue) => displayValue * 2.322175;
+        public double InternalValue(double displayValue) => displayValue * 0.002322175;
     }
 }
