@@ -100,7 +100,7 @@ namespace BRASAREX.Heat
 			navigator.ToolTip = null;
 			IoC.Scene.DisableDisplayMode(HeatModelViewMode.ModeId);
 			RibHeatModelResultsForm.CloseAllOpenedForms();
-			base.FinishOrCancel();
+			base.FinishOrCancel(newAlgo);
 		}
 	}
 }
