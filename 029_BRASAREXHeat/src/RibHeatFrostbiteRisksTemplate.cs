@@ -111,14 +111,14 @@ namespace BRASAREX.Heat
                 var color = colors[i];
                 var pointStartPos = pointLen * i;
 
-                // A stop at the start of the previous point gives each colour a solid band.
-                // Example: pointLen 10 and i = 3 on the first segment put stops at 20 and 30
+                // Stops at the start and end of the point give each colour a solid band.
+                // Example: pointLen 10 and i = 3 on the first segment put stops at 30 and 40
                 // divided by the segment length.
-                gradient.GradientStops.Add(new GradientStop() { Color = color, Offset = Math.Max(pointStartPos - pointLen - prevRibPosition, 0.0) / iRibSegLen });
+                gradient.GradientStops.Add(new GradientStop() { Color = color, Offset = Math.Max(pointStartPos - prevRibPosition, 0.0) / iRibSegLen });
 
                 if (pointStartPos + pointLen <= prevRibPosition + iRibSegLen)
                 {
-                    gradient.GradientStops.Add(new GradientStop() { Color = color, Offset = Math.Max(pointStartPos - prevRibPosition, 0.0) / iRibSegLen });
+                    gradient.GradientStops.Add(new GradientStop() { Color = color, Offset = Math.Max(pointStartPos + pointLen - prevRibPosition, 0.0) / iRibSegLen });
 
                     ++i;
                 }
