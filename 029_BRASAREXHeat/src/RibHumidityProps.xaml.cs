@@ -62,9 +62,13 @@ namespace BRASAREX.Heat
 
 			if (_editedRibs.All(r => r.HumidityCalculationType() == firstRib.HumidityCalculationType()))
 			{
-				// Unlike the exchange type, a mixed value does not reset this combo to -1. The
-				// previous selection stays and Save writes it to every segment.
+				// As with the exchange type, a mixed value resets this combo to -1, and Save then
+				// keeps each segment's own value.
 				_cbMoistureCalculationType.SelectedIndex = (int)firstRib.HumidityCalculationType();
+			}
+			else
+			{
+				_cbMoistureCalculationType.SelectedIndex = -1;
 			}
 
 			// Factors within 0.001 of each other count as equal. The stored fraction is shown as a
