@@ -67,8 +67,8 @@ namespace BRASAREX.Legend
 
         /// <summary>
         /// Builds the view list with "everything" (Tag null) first. A view is preselected only when
-        /// every legend targets that same view. Otherwise, or when all legends target nothing,
-        /// index 0 is selected.
+        /// every legend targets that same view. When all legends target nothing, or share a view
+        /// that is not listed, index 0 is selected. When they differ, nothing is selected.
         /// </summary>
         private void DisplayTargetViewFrame()
         {
@@ -103,9 +103,13 @@ namespace BRASAREX.Legend
                     itemFound = true;
                 }
             }
-            if (viewFrameEncountered || !itemFound)
+            if (viewFrameEncountered || (!itemFound && viewFrameId != null))
             {
                 _cbViewFrame.SelectedIndex = 0;
+            }
+            else if (!itemFound)
+            {
+                _cbViewFrame.SelectedIndex = -1;
             }
         }
 
@@ -286,8 +290,8 @@ namespace BRASAREX.Legend
             {
                 INode legend = _editedLegends[i];
 
-                // The view choice is always written, so saving several legends with differing
-                // views sets them all to the one shown.
+                // The view choice is written when one is selected. With differing views nothing
+                // is selected, and the views are left as they are.
                 if (_cbViewFrame.SelectedItem != null)
                 {
                     LegendProperties.SetTargetViewFrameId(legend, ((ComboBoxItem)_cbViewFrame.SelectedItem).Tag as Guid?);
