@@ -159,7 +159,7 @@ namespace BRASAREX.MinerGeolocation
                 }
                 else
                 {
-                    IoC.Scene.EnableDisplayMode(PositioningDisplayMode.ModeId);
+                    IoC.Scene.DisableDisplayMode(PositioningDisplayMode.ModeId);
                 }
             }
         }
