@@ -176,8 +176,8 @@ namespace Microsoft.Research.DynamicDataDisplay
 		/// </summary>
 		private void CreateDataPointTable(IXLWorksheet worksheet)
 		{
-			// Each line's points go to columns i*2+3 and i*2+6, so line 0 uses C and F and line 1
-			// uses E and H. This overlaps the branch table's columns.
+			// Each line's points go to columns i*2+7 and i*2+8, so line 0 uses G and H and line 1
+			// uses I and J. These lie to the right of the branch table's columns.
 			var allLines = _exportToExcel.Plotter.Children.OfType<LineGraph>().ToList();
 
 			for (var i = 0; i < allLines.Count; i++)
@@ -222,7 +222,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 				worksheet.Cell(4, 5).Style.NumberFormat.Format = TimeFormat;
 				var counter = 4;
 				var itemNumber = 0;
-				double allTime = 0, smokeTime = 0;
+				double allTime = 0, smokeTime = 0, pathLength = 0;
 				foreach (var rib in AllRibs)
 				{
 					worksheet.Cell(counter, 1).Value = rib.Name;
@@ -236,6 +236,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 					var currentTime = 0.0;
 					foreach (IRibSegment seg in rib.Segments)
 					{
+						pathLength += seg.RealLength();
 						if (itemNumber < SegmentsSpeedTimeData.Count)
 						{
 							currentSmokeTime += SegmentsSpeedTimeData[itemNumber].Item2;
@@ -250,12 +251,14 @@ namespace Microsoft.Research.DynamicDataDisplay
 					smokeTime += currentTime;
 					worksheet.Cell(counter, 4).Value = smokeTime;
 					worksheet.Cell(counter, 5).Value = allTime;
+					worksheet.Cell(counter, 3).Value = pathLength;
+					worksheet.Cell(counter, 6).Value = smokeTime + allTime;
 					counter++;
 				}
 
-				// The stride of 2 with a Y offset of 3 means adjacent lines share columns. An
-				// earlier line's Y column becomes a later line's X column.
-				CreateDataPointTableSection(worksheet, line, i * 2 + 3);
+				// The stride of 2 with a Y offset of 1 gives each line its own pair of columns
+				// past the branch table.
+				CreateDataPointTableSection(worksheet, line, i * 2 + 7);
 
 				#endregion
 			}
@@ -273,13 +276,13 @@ namespace Microsoft.Research.DynamicDataDisplay
 				var point = points[rowIndex];
 
 				var xCell = worksheet.Cell(3 + rowIndex, columnIndex);
-				// A cell is filled only if it is blank, so values already there from the branch
-				// table or an earlier line are kept and that point is dropped.
+				// A cell is filled only if it is blank, so any value already there is kept and
+				// that point is dropped.
 				if (string.IsNullOrWhiteSpace(Convert.ToString(xCell.Value)))
 				{
 					xCell.Value = point.X;
 				}
-				var yCell = worksheet.Cell(3 + rowIndex, columnIndex + 3);
+				var yCell = worksheet.Cell(3 + rowIndex, columnIndex + 1);
 				if (string.IsNullOrWhiteSpace(Convert.ToString(yCell.Value)))
 				{
 					yCell.Value = point.Y;
@@ -291,7 +294,7 @@ namespace Microsoft.Research.DynamicDataDisplay
 			_exportToExcel.LineInfos.Add(new LineGraphInfo(line)
 			{
 				XColumnName = worksheet.Column(columnIndex).ColumnLetter(),
-				YColumnName = worksheet.Column(columnIndex + 3).ColumnLetter()
+				YColumnName = worksheet.Column(columnIndex + 1).ColumnLetter()
 			});
 		}
 
