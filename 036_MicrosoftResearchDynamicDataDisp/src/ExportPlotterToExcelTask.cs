@@ -86,12 +86,11 @@ namespace Microsoft.Research.DynamicDataDisplay
 				var leftX = i * 2 + 1;
 				var rightX = leftX + leftShift;
 
-				var smokeCapture = worksheet.Cell(1, leftX);
+				var smokeCapture = worksheet.Cell(1, rightX);
 				smokeCapture.Value = line.Description.Brief;
 				smokeCapture.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Left;
-				// The title merge starts at leftX even though the data is shifted, so with ribs
-				// present it spans the rib columns too.
-				worksheet.Range(1, leftX, 1, rightX + 1).Merge();
+				// The title merge starts at rightX, so it spans only this line's own X and Y columns.
+				worksheet.Range(1, rightX, 1, rightX + 1).Merge();
 
 				var horizontalNameCell = worksheet.Cell(2, rightX);
 				horizontalNameCell.Value = ExportToExcel.HorizontalAxisName(_exportToExcel.Plotter, false);
