@@ -109,10 +109,9 @@ namespace Microsoft.Research.DynamicDataDisplay
 
 				#region Формирование графика
 
-				// Each line takes three columns (X, air Y, wall Y) but the step is only 2, so line
-				// i+1's X column is line i's wall column.
-				var leftX = i * 2 + 1;
-				var rightX = leftX + leftShift;
+				// Each line takes three columns (X, air Y, wall Y), so the step is 3.
+				var leftX = i * 3 + 1 + (i == 0 ? 0 : leftShift);
+				var rightX = i * 3 + 1 + leftShift;
 
 				var capture = worksheet.Cell(1, leftX);
 				capture.Value = IoC.LanguageIsEnglish ? "Temperature" : "Температура";
