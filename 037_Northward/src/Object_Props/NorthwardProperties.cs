@@ -116,7 +116,8 @@ namespace Northward.Object_Props
 			if (node == null)
 				throw new ArgumentNullException(nameof(node));
 			
-			if (node.CustomFields.HasField(@"Northward.Scale"))
+			if (node.CustomFields.HasField(@"Northward.Scale")
+				&& !string.IsNullOrEmpty(node.CustomFields[@"Northward.Scale"]))
 				return double.Parse(node.CustomFields[@"Northward.Scale"],
 									System.Globalization.CultureInfo.InvariantCulture);
 			
