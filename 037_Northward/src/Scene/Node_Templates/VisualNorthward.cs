@@ -94,7 +94,8 @@ namespace Northward.Scene.Node_Templates
             // 28.6°, plus 90 gives 118.6°.
             var Angle = GeolocationService.Default.GroundRotationAngle * 57.2958 + 90;
             var point = new Point(0,0);
-            return new Rect(point,new Size(Width, 0)).Rotate(Angle,new Point(WidthArrow * _scale / 2, 0));
+            // Turned about the arrow's middle in pixels, the same centre OnRender uses.
+            return new Rect(point,new Size(Width, 0)).Rotate(Angle,new Point(Width / 2, 0));
         }
 
         public override Guid? DisplayModeId => DisplayNorthwardMode.ModeId;
@@ -123,7 +124,7 @@ namespace Northward.Scene.Node_Templates
             var Angle = -GeolocationService.Default.GroundRotationScreenAngle + 90;
 
             var rotateTransform = new RotateTransform(Angle);
-            rotateTransform.CenterX = WidthArrow * _scale / 2;
+            rotateTransform.CenterX = Conversions.FromMmToPixel(WidthArrow * _scale) / 2;
             rotateTransform.CenterY = 0;
             ctx.PushTransform(rotateTransform);
             var textX = new Point();
