@@ -81,7 +81,7 @@ namespace BRASAREX.Polygon.UI.Properties.Position_Coordinates
                 throw new Exception("node not selected");
             Node = node;
 
-            StartNodeZ = Node.Elevation;
+            StartNodeZ = IoC.UnitDisplayValue(ElevationQuantity.IdValue, Node.Elevation).Value;
         }
 
         /// <summary>
