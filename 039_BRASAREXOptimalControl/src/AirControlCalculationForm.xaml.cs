@@ -32,6 +32,13 @@ namespace BRASAREX.OptimalControl
         {
             InitializeComponent();
 
+            // However the window is closed, the calculation and the polling thread end with it.
+            Closed += (sender, e) =>
+            {
+                _task.CancelCalculation();
+                StopUpdating();
+            };
+
             // The calculation begins as soon as the form is built, before it is shown.
             Calculate();
         }
