@@ -82,6 +82,8 @@ namespace BRASAREX.PipeCalculation
       }
       set
       {
+        if (null == Template)
+          return;
         var intVal = IoC.UnitInternalValue(PipeDiameterQuantity.IdValue, value).Value;
         Template.WallThickness = intVal;
         RaisePropertyChanged("WallThickness");
