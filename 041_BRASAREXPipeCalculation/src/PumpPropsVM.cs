@@ -112,8 +112,8 @@ namespace BRASAREX.PipeCalculation
 			{
 				double? intPressure =
 					ForAllPumps(
-						pump => (double?)pump.PumpPressure().Pressure(pump.Rib.Q),
-						(p1, p2) => Math.Abs(p1.Value - p2.Value) < 0.001);
+						pump => pump.Rib == null ? (double?)null : pump.PumpPressure()?.Pressure(pump.Rib.Q),
+						(p1, p2) => p1.HasValue && p2.HasValue && Math.Abs(p1.Value - p2.Value) < 0.001);
 
 				return IoC.UnitDisplayValue(PumpPressureQuantity.IdValue, intPressure, roundValue: true);
 			}
