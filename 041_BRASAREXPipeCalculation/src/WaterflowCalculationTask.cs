@@ -21,6 +21,8 @@ namespace BRASAREX.PipeCalculation
         private readonly Dictionary<Guid, (double r, double targetP, double currentP)> _previousWaterReducers =
             new Dictionary<Guid, (double, double, double)>();
         private double _waterReducersPressureEpsilon;
+        private readonly Dictionary<Guid, (double step, int direction)> _reducerSteps =
+            new Dictionary<Guid, (double, int)>();
 
         private readonly IAirCalculationMethod _method = WaterFlowCalculationProperties.Default.FindCalculationMethod();
 
@@ -161,6 +163,7 @@ namespace BRASAREX.PipeCalculation
             if (reducers == null || reducers.Count <= 0) return true;
 
             var check = CalculateWithClosedReducers(reducers, continueAction);
+            _reducerSteps.Clear();
             var reducerResults = new Dictionary<Guid, ValueTuple<double, double, double>>();
             foreach (var reducer in reducers)
             {
@@ -192,9 +195,13 @@ namespace BRASAREX.PipeCalculation
                         reducerResults[reducer.Id] = (r, targetP, currentP);
                     }
                 }
-                // Once check becomes false, the && short-circuits RunIteration. Later passes then
-                // re-read pressures without recomputing the network.
+                // Once check becomes false, the search stops, since the network is no longer
+                // recomputed.
                 check = check && RunIteration(continueAction);
+                if (!check)
+                {
+                    break;
+                }
                 foreach (var reducer in reducers)
                 {
                     if (reducerResults.ContainsKey(reducer.Id))
@@ -309,10 +316,18 @@ namespace BRASAREX.PipeCalculation
         private double CalculateNextReducerResistance(IRibItem reducer, double currentR, double targetP, double currentP)
         {
             var maxResistance = reducer.CalculateWaterReducerMaxResistance();
-            // Fixed-step search: each pass moves R by a full maxResistance, down when the output
-            // is below target and up otherwise. R is clamped at 0 from below. Example: max 5e6, R
-            // 1e7, output above target gives 1.5e7.
-            var result = Math.Max(currentP.CompareTo(targetP) < 0 ? (currentR - maxResistance) : (currentR + maxResistance), 0d);
+            // Step search: each pass moves R by the current step, which starts at maxResistance
+            // and is halved whenever the direction reverses, down when the output is below target
+            // and up otherwise. R is clamped at 0 from below. Example: max 5e6, R 1e7, output
+            // above target gives 1.5e7 on the first step.
+            var direction = currentP.CompareTo(targetP) < 0 ? -1 : 1;
+            var step = maxResistance;
+            if (_reducerSteps.TryGetValue(reducer.Id, out var previous))
+            {
+                step = previous.direction == direction ? previous.step : previous.step / 2;
+            }
+            _reducerSteps[reducer.Id] = (step, direction);
+            var result = Math.Max(currentR + direction * step, 0d);
             reducer.SetWaterReducerResistance(result);
             if (IsDebugMode)
             {
@@ -338,6 +353,8 @@ namespace BRASAREX.PipeCalculation
             if (currentP - targetP > _waterReducersPressureEpsilon)
             {
                 reducer.SetWaterReducerIsCompleted(false);
+                // The reopened search starts again from the full step.
+                _reducerSteps.Remove(reducer.Id);
 
                 log.Add("Модельное выходное давление на редукторе превысило целевое, редуктор вновь включен в расчет");
                 log.Add($"Модельное выходное давление на редукторе: {currentP / 1e6} МПа");
