@@ -148,7 +148,7 @@ namespace BRASAREX.Polygon
 		/// </summary>
 		public override void Cancel(IAlgorithm newAlgo = null)
 		{
-			base.Cancel();
+			base.Cancel(newAlgo);
 			IoC.Scene.RemoveVisualObject(NewNode);
 		}
 
