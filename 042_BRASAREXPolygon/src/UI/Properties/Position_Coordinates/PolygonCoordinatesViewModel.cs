@@ -142,7 +142,7 @@ namespace BRASAREX.Polygon.UI.Properties.Position_Coordinates
 			Node = editedNodes.Last();
 			// Runs the setter while the flag is still true, so the starting elevation is applied
 			// to the last node only.
-			StartNodeZ = Node.Elevation;
+			StartNodeZ = IoC.UnitDisplayValue(ElevationQuantity.IdValue, Node.Elevation).Value;
 			_isStartInitializer = false;
 		}
 
