@@ -160,8 +160,8 @@ namespace BRASAREX.SchemaEditor
 		/// <inheritdoc />
 		protected override bool ExecuteInternal()
 		{
-			// A repeated execute from the same level does nothing; the first execute always
-			// proceeds because InitialLayerLevel is still null.
+			// A repeated execute from the same level does nothing; the first execute and one after
+			// undo always proceed because InitialLayerLevel is then null.
 			if (InitialLayerLevel == VisualObject.LayerLevel)
 				return false;
 
@@ -205,6 +205,9 @@ namespace BRASAREX.SchemaEditor
 					rib.ToNode.Render(false);
 				}
 			}
+
+			InitialLayerLevel = null;
+			_removeLayerLevelCommand = null;
 		}
 	}
 }
