@@ -114,7 +114,7 @@ namespace BRASAREX.SchemaEditor
             panelsService?.RemovePanel(CompareSchemesPanel.Default.Id);
             IoC.StatusBar.Message = string.Empty;
 
-            base.FinishOrCancel();
+            base.FinishOrCancel(newAlgo);
         }
 
         public double PriorityIndex => 10;
