@@ -66,7 +66,7 @@ namespace BRASAREX.SchemaEditor
         {
             // The rectangle is removed and capture released whether the algorithm finishes or is
             // cancelled.
-            base.FinishOrCancel();
+            base.FinishOrCancel(newAlgo);
             IoC.Scene.RemoveVisualObject(_rectangle);
             Mouse.Capture(null);
         }
