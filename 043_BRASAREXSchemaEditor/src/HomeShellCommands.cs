@@ -280,9 +280,8 @@ namespace BRASAREX.SchemaEditor
 					return;
 			}
 			// Reference marks of the selected nodes that are not selected themselves are added, so
-			// deleting a node also removes its marks. Note that this reads the full selection,
-			// including hidden objects.
-			var allRefMarks = IoC.Scene.SelectedObjects.OfType<INode>()
+			// deleting a node also removes its marks. Only visible selected nodes are considered.
+			var allRefMarks = selectedObjects.OfType<INode>()
 				.SelectMany(n => n.GetRefMarks().Where(r => r.IsSelected == false)).ToArray();
 			// Distinct keeps a mark from getting two delete commands when it is both selected and
 			// added here.
