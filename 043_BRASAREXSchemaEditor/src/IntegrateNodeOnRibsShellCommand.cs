@@ -147,9 +147,9 @@ namespace BRASAREX.SchemaEditor
                         return true;
                     }
 
-                    // Only the end node's own rib is checked against the current layer and level
-                    // here. The rib being split is not checked.
-                    if (nodeOverRibResultList != null && RibCanBeSplit(selfRib))
+                    // Only the rib being split is checked against the current layer and level
+                    // here.
+                    if (nodeOverRibResultList != null && RibCanBeSplit(rib))
                     {
                         RibSplitCommand ribSplitCommand = new RibSplitCommand(rib, closestPointOnSegment);
                         ribSplitCommand.Execute();
