@@ -192,10 +192,12 @@ internal class MoveObjectsCommand : SceneCommandBase
 
 	protected override void UndoInternal()
 	{
-		// The offsets are negated in place, so a redo after undo moves in the original direction
-		// again.
+		// The offsets are negated for the replay and restored afterwards, so a redo after undo
+		// moves in the original direction again.
 		_deltaX = -_deltaX;
 		_deltaY = -_deltaY;
 		ExecuteInternal();
+		_deltaX = -_deltaX;
+		_deltaY = -_deltaY;
 	}
 }
