@@ -169,7 +169,7 @@ namespace BRASAREX.SchemaEditor
             get {
                 var node = AddedRib?.FromNode;
                 if (node == null)
-                    return AddRibAlgorithm.Default.StartNodeElevation ?? 0.0;
+                    return IoC.UnitDisplayValue(ElevationQuantity.IdValue, AddRibAlgorithm.Default.StartNodeElevation ?? 0.0).Value;
                 return IoC.UnitDisplayValue(ElevationQuantity.IdValue, node.Elevation).Value;
             }
             set {
