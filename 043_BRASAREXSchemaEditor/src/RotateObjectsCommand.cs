@@ -18,6 +18,7 @@ internal class RotateObjectsCommand : SceneCommandBase
 	public override string DisplayName => IoC.LanguageIsEnglish ? "Rotating the schema" : "Вращение схемы";
 	private readonly VisualGridManager _visualGridManager = VisualGridManager.GetInstance;
 	private double _complexRotationAngleOz;
+	private Point? _rotationCenter;
 	private readonly List<IVisualObject> _editedObjects = new();
 	private readonly ObjectCoordinatesTransformationService _objectCoordinatesTransformationService = new();
 
@@ -92,7 +93,7 @@ internal class RotateObjectsCommand : SceneCommandBase
 		var layerStates = SetProjectionCommand.HideLayersVisibilityAndSaveState();
 
 		// Fixed items are excluded so they do not pull the rotation centre towards themselves.
-		var center = SchemaCenterInPhysicalCoordinates(FilterByStaticObjects(_editedObjects));
+		var center = _rotationCenter ??= SchemaCenterInPhysicalCoordinates(FilterByStaticObjects(_editedObjects));
 
 		var ribs = new List<IRib>();
 		var nodes = new List<INode>();
@@ -129,9 +130,9 @@ internal class RotateObjectsCommand : SceneCommandBase
 	{
 		foreach (var objectWithRotationAngle in _visualGridManager.ObjectsWithRotationAngle)
 		{
-			// Every object that has a rotation angle gets this command's angle, converted to
-			// degrees, not an accumulated total. After undo that angle is the negated one.
-			objectWithRotationAngle.RotationAngle = _complexRotationAngleOz.FromRadiansToDegrees();
+			// Every object that has a rotation angle accumulates this command's angle, converted to
+			// degrees. After undo the negated angle takes it back to the original value.
+			objectWithRotationAngle.RotationAngle += _complexRotationAngleOz.FromRadiansToDegrees();
 		}
 	}
 	/// <summary>
@@ -268,8 +269,7 @@ internal class RotateObjectsCommand : SceneCommandBase
 
 	protected override void UndoInternal()
 	{
-		// Undo negates the angle and reruns the command, recomputing the centre from the rotated
-		// positions.
+		// Undo negates the angle and reruns the command about the centre taken on the first run.
 		_complexRotationAngleOz = -_complexRotationAngleOz;
 		ExecuteInternal();
 	}
