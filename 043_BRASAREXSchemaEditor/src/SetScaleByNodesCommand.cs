@@ -79,8 +79,10 @@ namespace BRASAREX.SchemaEditor
                 return;
             }
 
-            // Undo puts back only ScaleXY.
+            // Undo puts back ScaleXY and the vertical distortion, then reapplies the projection settings.
+            IoC.Geolocation.OZDistortion *= OldScale / IoC.Geolocation.ScaleXY;
             IoC.Geolocation.ScaleXY = OldScale;
+            IoC.MessageMediator.Send(new ApplyProjectionSettingsMessage(default));
         }
     }
 }
