@@ -58,10 +58,11 @@ namespace BRASAREX.VentJournal
             var inQ = inQIndicator.Recalculate(mineSection, tokenId);
             var leaksIndicator = new LeaksIndicator();
             var leaks = leaksIndicator.Recalculate(mineSection, tokenId);
-            // Returns 1 when there is no intake or no leakage. Example: inQ 100, leaks 20 gives
+            // Returns 1 when there is no intake, no leakage, or leakage equal to intake (no
+            // return flow). Example: inQ 100, leaks 20 gives
             // 100 / 80 = 1.25. Leakage never exceeds intake here, because leaks equal inQ minus
             // outQ and outQ is never negative.
-            return inQ > 0 && leaks > 0 ? inQ / (inQ - leaks) : 1;
+            return inQ > 0 && leaks > 0 && leaks < inQ ? inQ / (inQ - leaks) : 1;
         }
     }
 }
