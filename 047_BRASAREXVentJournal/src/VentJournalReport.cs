@@ -348,23 +348,23 @@ namespace BRASAREX.VentJournal
 
             int maxStationsNumber = Math.Max(inStations.Count, outStations.Count);
             // The responsible-employee cell starts on the section header row, one row above the
-            // first station row. With 5 station rows it spans 6 rows in column 26.
-            IXLCell employeeInChargeCell = worksheet.Cell(rowIndex - maxStationsNumber - 1, 26);
+            // first station row. With 5 station rows it spans 6 rows in column 28.
+            IXLCell employeeInChargeCell = worksheet.Cell(rowIndex - maxStationsNumber - 1, 28);
             employeeInChargeCell.Style.Alignment.TextRotation = 90;
             employeeInChargeCell.Value = section.EmployeeInCharge();
             // Borders are applied to every cell of the block before merging, so the merged cell
             // keeps its outline.
             for (int i = 0; i < maxStationsNumber + 1; i++)
             {
-                SetTableCellProperties(worksheet.Cell(rowIndex - i - 1, 26), XLDataType.Text, true, StationTableFontSize);
+                SetTableCellProperties(worksheet.Cell(rowIndex - i - 1, 28), XLDataType.Text, true, StationTableFontSize);
             }
 
             employeeInChargeCell.Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Left;
             employeeInChargeCell.Style.Alignment.Indent = 1;
 
-            // The column-26 merge covers the header row plus all station rows. With no stations at
+            // The column-28 merge covers the header row plus all station rows. With no stations at
             // all it spans only the header row.
-            worksheet.Range(rowIndex - maxStationsNumber - 1, 26, rowIndex - 1, 26).Merge();
+            worksheet.Range(rowIndex - maxStationsNumber - 1, 28, rowIndex - 1, 28).Merge();
             // The totals row is written only when the section has at least one station. Otherwise
             // the next section's header follows directly.
             if (inStations.Count + outStations.Count > 0)
@@ -449,8 +449,8 @@ namespace BRASAREX.VentJournal
 
         /// <summary>
         /// Writes the section's title row. Root sections get fixed mine-wide intake/return titles,
-        /// while child sections use their upper-cased name. Column 1 and columns 12 to 25 are only
-        /// bordered. Column 26 is left for the employee merge in GenerateStationForSection.
+        /// while child sections use their upper-cased name. Column 1 and columns 12 to 26 are only
+        /// bordered. Column 28 is left for the employee merge in GenerateStationForSection.
         /// </summary>
         private int GenerateSectionHeader(IXLWorksheet worksheet, MineSection section, int rowIndex)
         {
@@ -472,9 +472,9 @@ namespace BRASAREX.VentJournal
             SetTableCellProperties(worksheet.Cell(rowIndex, 10), XLDataType.Text, true, 11);
             SetTableCellProperties(worksheet.Cell(rowIndex, 11), XLDataType.Text, true, 11);
             worksheet.Range(rowIndex, 7, rowIndex, 11).Merge();
-            // The loop covers columns 12 to 25. Column 26 of this row becomes the top of the
+            // The loop covers columns 12 to 26. Column 28 of this row becomes the top of the
             // employee-in-charge merge.
-            for (int j = 0; j < 14; j++)
+            for (int j = 0; j < 15; j++)
             {
                 SetTableCellProperties(worksheet.Cell(rowIndex, 12 + j), XLDataType.Text, true, 11);
             }
@@ -782,8 +782,8 @@ namespace BRASAREX.VentJournal
             humanity1_2Cell.SetValue<int>(26);
             SetTableCellProperties(humanity1_2Cell, XLDataType.Number, true, StationTableFontSize);
 
-            // Columns 27 and 28 appear only in the header. Data, section and footer rows stop at
-            // column 26.
+            // Column 27 appears only in the header, and column 28 otherwise holds only the section
+            // employee merge. Data and footer rows stop at column 26.
             IXLCell no27_1Cell = worksheet.Cell(rowIndex, 27);
             no27_1Cell.Value = "Замечания главного инженера";
             no27_1Cell.Style.Alignment.TextRotation = 90;
