@@ -33,9 +33,8 @@ namespace BRASAREX.WelmeRen.Common
 
         public override void Cancel(IAlgorithm newAlgo)
         {
-            // Null is passed to the base instead of newAlgo, and the node is deleted only after
-            // the base cancel has run.
-            base.Cancel(null);
+            // The node is deleted only after the base cancel has run.
+            base.Cancel(newAlgo);
             DeleteCommand.DeleteVisualObject(_node);
         }
 
