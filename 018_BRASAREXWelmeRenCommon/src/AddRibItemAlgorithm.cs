@@ -136,7 +136,7 @@ namespace BRASAREX.WelmeRen.Common
 
         public override void Cancel(IAlgorithm newAlgo = null)
         {
-            base.Cancel();
+            base.Cancel(newAlgo);
             // Cancelling removes the preview symbol from the scene.
             DeleteCommand.DeleteVisualObject(_ribItem);
         }
