@@ -91,7 +91,7 @@ namespace BRASAREX.Borehole
         {
             // The base cancellation runs first, then the preview node is taken out of the scene,
             // so a cancelled add leaves no borehole behind.
-            base.Cancel();
+            base.Cancel(newAlgo);
             IoC.Scene.RemoveVisualObject(_borehole);
         }
         #endregion
