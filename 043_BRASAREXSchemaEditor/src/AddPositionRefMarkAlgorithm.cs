@@ -115,7 +115,7 @@ namespace BRASAREX.SchemaEditor
 
         public override void Cancel(IAlgorithm newAlgo = null)
         {
-            base.Cancel();
+            base.Cancel(newAlgo);
             NodeRefMarkDeleteHandler.DeleteRefMark(_refMark);
             DeleteCommand.DeleteVisualObject(_refMark);
         }
