@@ -22,6 +22,18 @@ namespace BRASAREX.Tests.WelmeRenCommon
 
         private static readonly Guid FansDictionaryId = new Guid("bf0ff5e0-57b3-4b05-a25f-804954cab88b");
 
+        private static readonly Guid PumpsDictionaryId = new Guid("ba9707bd-f9c2-473e-ba43-9cf284e1bb29");
+
+        [Fact]
+        public void PumpsHandbookAnsweredWithJsonNullLoadsEmpty()
+        {
+            IoC.SkipAssemblyLoading = true;
+
+            var pumps = RestApiDictionariesKeyMap.GetDictionaryModel(PumpsDictionaryId, "null", null);
+
+            Assert.Empty(pumps.XmlModel.Elements);
+        }
+
         [Fact]
         public void FansHandbookWithEmptyEntryAndEmptyFieldStillLoads()
         {
