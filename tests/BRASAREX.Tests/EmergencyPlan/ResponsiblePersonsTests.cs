@@ -94,6 +94,30 @@ namespace BRASAREX.Tests.EmergencyPlan
         }
 
         [Fact]
+        public void PersonStoredAsBothExecutorAndResponsibleIsReadBackAsResponsible()
+        {
+            var persons = ResponsiblePersonsService.Default;
+            persons.ClearAll();
+            try
+            {
+                var engineer = new ResponsiblePersonModel
+                {
+                    PersonPosition = "Главный инженер",
+                    PersonRole = ResponsiblePersonRoles.Executor | ResponsiblePersonRoles.Responsible
+                };
+                persons.AddPerson(engineer);
+
+                SaveAndLoad(persons);
+
+                Assert.Equal(ResponsiblePersonRoles.Responsible, persons.Persons.Single(p => p.Id == engineer.Id).PersonRole);
+            }
+            finally
+            {
+                persons.ClearAll();
+            }
+        }
+
+        [Fact]
         public void FormAddsAndRemovesAPhoneBookContactOfAPerson()
         {
             var phoneBook = ResponsibleContactsService.Default;
