@@ -446,9 +446,10 @@ namespace BRASAREX.FileDataProvider
             // An empty or missing role falls back to DeputyHead. The role is then folded into one
             // of two groups.
             var role = GetRole(personRole, ResponsiblePersonRoles.DeputyHead);
+            var storedRole = role;
 
             // Any of these flags collapses the role to DeputyHead alone. The second check runs
-            // after that, so a combined value holding both groups ends as Agg.
+            // after that on the stored value, so a combined value holding both groups ends as Agg.
             if (role.HasFlag(ResponsiblePersonRoles.DeputyVentilation) ||
                 role.HasFlag(ResponsiblePersonRoles.DeputyHead) ||
                 role.HasFlag(ResponsiblePersonRoles.Foreman) ||
@@ -456,9 +457,9 @@ namespace BRASAREX.FileDataProvider
             {
                 role = ResponsiblePersonRoles.DeputyHead;
             }
-            if (role.HasFlag(ResponsiblePersonRoles.Electrician) ||
-                role.HasFlag(ResponsiblePersonRoles.DeputyElectrician) ||
-                role.HasFlag(ResponsiblePersonRoles.Agg))
+            if (storedRole.HasFlag(ResponsiblePersonRoles.Electrician) ||
+                storedRole.HasFlag(ResponsiblePersonRoles.DeputyElectrician) ||
+                storedRole.HasFlag(ResponsiblePersonRoles.Agg))
             {
                 role = ResponsiblePersonRoles.Agg;
             }
