@@ -94,6 +94,12 @@ namespace BRASAREX.DbDataProvider
 
                         NotificationService?.Notify("Чтение из базы данных", "Чтение схемы из базы данных успешно завершено");
                     });
+            // A failed load gets no RefreshAfterLoading, so the change events that PopulateScene
+            // suspended are resumed here.
+            if (!result)
+            {
+                Scene.ResumeVisualObjectEvents();
+            }
 
             // A merge only adds the other schema's items to the open scene, so the provider keeps
             // pointing at the schema it had before; a failed load also restores it.
