@@ -67,19 +67,25 @@ namespace BRASAREX.AeroNetDataProvider
         {
             // Change events are held back while the scene is rebuilt in bulk.
             IoC.Scene.SuspendVisualObjectChangedEvent();
-            IoC.Scene.Clear(false, false);
-            _layerLevels.Clear();
-            _ribNodes.Clear();
-            _ribs.Clear();
+            try
+            {
+                IoC.Scene.Clear(false, false);
+                _layerLevels.Clear();
+                _ribNodes.Clear();
+                _ribs.Clear();
 
-            // Order matters: levels need layers, airways need levels and nodes, inner nodes and
-            // bulkheads need the airways already built.
-            LoadLayers(data);
-            LoadLayerLevels(data);
-            LoadRibs(data);
-            LoadRibInnerNodes(data);
-            LoadRibItems(data);
-            IoC.Scene.ResumeVisualObjectEvents();
+                // Order matters: levels need layers, airways need levels and nodes, inner nodes and
+                // bulkheads need the airways already built.
+                LoadLayers(data);
+                LoadLayerLevels(data);
+                LoadRibs(data);
+                LoadRibInnerNodes(data);
+                LoadRibItems(data);
+            }
+            finally
+            {
+                IoC.Scene.ResumeVisualObjectEvents();
+            }
         }
 
         private void LoadLayers(NetDataSetDto data)
