@@ -134,6 +134,7 @@ namespace BRASAREX.LegacyDataProvider
             if (result == false)
             {
                 FileName = oldFileName;
+                IoC.Scene.ResumeVisualObjectEvents();
             }
 
             return result;
