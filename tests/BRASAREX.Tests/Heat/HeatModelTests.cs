@@ -98,6 +98,38 @@ namespace BRASAREX.Tests.Heat
         }
 
         [Fact]
+        public void SourceOfZeroLengthLeavesTheAirAsItIs()
+        {
+            // A fire or conveyor belt of length 0 covers no part: the air is as without it.
+            var results = Simulate(new GenericHeatSource(24.6225, 0, 0.5, new[] { new HeatSourceSchedule() }));
+
+            AssertParts(results[1], 5, 30, 30);
+            AssertParts(results[2], 10, 30, 30);
+        }
+
+        [Fact]
+        public void AirAtRestTakesTheVirginRockTemperature()
+        {
+            // Heat survey factor 5 and rock at 20 °C in a drift with no flow: the exponent of the
+            // flowing case grows without bound as the flow falls, so the air ends at 20 °C.
+            var rib = new HeatedRib { Length = 10, Perimeter = 12, Q = 0, AirTemperatures = new float[] { 30, 10 } };
+
+            new NonStationaryHeatSource(5, 20).ModifyRibData(rib, 0, 5);
+
+            Assert.Equal(new[] { 20f, 20f }, rib.AirTemperatures);
+        }
+
+        [Fact]
+        public void HeatOfCombustionIsShownInBtuPerPound()
+        {
+            // 46.4 MJ/kg is about 19981 Btu/lb; an entered 19981.3 Btu/lb is stored as 46.4 MJ/kg.
+            var unit = new FuelHeatOfCombustionBtuPerLbUnit();
+
+            Assert.Equal(19981.3, unit.DisplayValue(46.4), 1);
+            Assert.Equal(46.4, unit.InternalValue(19981.3), 3);
+        }
+
+        [Fact]
         public void HeatTransferFactorFollowsVelocityWithinItsLimits()
         {
             // 5 * (2 / 1)^0.8 = 8.7055; velocities are held within 0.05..15 m/s; a negative standard

@@ -52,6 +52,12 @@ namespace BRASAREX.Tests.Heat
         }
 
         [Fact]
+        public void SchemeWithoutFlowGivesOneSecondStep()
+        {
+            Assert.Equal(1.0, OneRibRockHeatCalculationTask.FindTimeDelta(0, 100, 10, 5));
+        }
+
+        [Fact]
         public void BadGeometryGivesOneSecondStep()
         {
             Assert.Equal(1.0, OneRibRockHeatCalculationTask.FindTimeDelta(10, 0, 10, 5));
