@@ -43,6 +43,15 @@ namespace BRASAREX.Heat
             // Calculation starts straight from the constructor, so the controls must be
             // initialized first.
             InitializeComponent();
+
+            // Closing by the title bar while the calculation runs cancels it as the cancel button does.
+            Closed += (sender, e) =>
+            {
+                if (_updateThread == null)
+                    return;
+                _task.CancelCalculation();
+                StopUpdating();
+            };
             
             HeatModel = heatModel;
             
