@@ -30,6 +30,15 @@ namespace BRASAREX.Heat
                 throw new ArgumentNullException(nameof(heatDistribution));
             
             InitializeComponent();
+
+            // Closing by the title bar while the calculation runs cancels it as the cancel button does.
+            Closed += (sender, e) =>
+            {
+                if (_updateThread == null)
+                    return;
+                _task.CancelCalculation();
+                StopUpdating();
+            };
             
             HeatModel = heatModel;
             HeatDistribution = heatDistribution;
