@@ -39,6 +39,17 @@ namespace BRASAREX.PipeCalculation
 		public WaterFlowCalculationForm()
 		{
 			this.InitializeComponent();
+			// Closing by the title bar while the calculation runs cancels it as the cancel button does.
+			this.Closed += (sender, e) =>
+			{
+				if (this._updateThread == null)
+					return;
+				this._task.CancelCalculation();
+				this._task.RestoreRibsAndRibNodes();
+				this._task.RestoreReducers();
+				this.StopUpdating();
+			};
+
 			// The calculation starts as soon as the window is constructed, so creating this form
 			// runs a calculation.
 			this.Calculate();
