@@ -17,6 +17,15 @@ internal partial class QDistributionCalcForm
     public QDistributionCalcForm()
     {
         InitializeComponent();
+
+        // Closing by the title bar while the calculation runs cancels it as the cancel button does.
+        Closed += (sender, e) =>
+        {
+            if (_updateThread == null)
+                return;
+            _task.CancelCalculation();
+            StopUpdating();
+        };
         
         // The calculation starts as soon as the window is built, so constructing the form is
         // enough to run it.
