@@ -27,6 +27,15 @@ namespace BRASAREX.VentSurvey
         public PressureDistributionCalcForm()
         {
             InitializeComponent();
+            // Closing by the title bar while the calculation runs cancels it as the cancel button does.
+            Closed += (sender, e) =>
+            {
+                if (_updateThread == null)
+                    return;
+                _task.CancelCalculation();
+                StopUpdating();
+            };
+
             Calculate();
         }
 
