@@ -15,6 +15,16 @@ namespace BRASAREX.AirRequirements
 		{
 			InitializeComponent();
 
+			// Closing by the title bar while the calculation runs cancels it as the cancel button does.
+			Closed += (sender, e) =>
+			{
+				if (_updateThread == null)
+					return;
+				Task.CancelCalculation();
+				CalculationWasCancelled = true;
+				StopUpdating();
+			};
+
 			Calculate();
 		}
 
