@@ -57,6 +57,16 @@ namespace BRASAREX.AirflowCalculation
 		public AirflowCalculationForm()
 		{
 			InitializeComponent();
+			// Closing by the title bar while the calculation runs cancels it as the cancel button does.
+			Closed += (sender, e) =>
+			{
+				if (_updateThread == null)
+					return;
+				_task.CancelCalculation();
+				StopUpdating();
+				IoC.Shell.RaiseShellEvent(CalculationCancelledEventId);
+			};
+
 			Calculate();
 		}
 
