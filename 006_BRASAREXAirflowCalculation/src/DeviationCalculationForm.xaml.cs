@@ -56,6 +56,16 @@ namespace BRASAREX.AirflowCalculation
 		public DeviationCalculationForm()
 		{
 			InitializeComponent();
+			// Closing by the title bar while the calculation runs cancels it as the cancel button does.
+			Closed += (sender, e) =>
+			{
+				if (_updateThread == null)
+					return;
+				_airflowTask?.CancelCalculation();
+				_deviationTask?.CancelCalculation();
+				StopUpdating();
+			};
+
 			Calculate();
 		}
 
