@@ -102,6 +102,8 @@ namespace BRASAREX.PipeCalculation
       }
       set
       {
+        if (null == Template)
+          return;
         var intVal = IoC.UnitInternalValue(WaterVelocityQuantity.IdValue, value);
         Template.MaxVelocity = intVal;
         RaisePropertyChanged("MaxVelocity");
