@@ -269,9 +269,11 @@ internal class RotateObjectsCommand : SceneCommandBase
 
 	protected override void UndoInternal()
 	{
-		// Undo negates the angle and reruns the command about the centre taken on the first run.
+		// Undo reruns the command with the angle negated about the centre taken on the first run,
+		// then restores the angle, so a redo after undo turns in the original direction again.
 		_complexRotationAngleOz = -_complexRotationAngleOz;
 		ExecuteInternal();
+		_complexRotationAngleOz = -_complexRotationAngleOz;
 	}
 
 	private static readonly IList<(INode Node, Point Position)> TransformNodesBuffer =
