@@ -216,13 +216,14 @@ namespace BRASAREX.SchemaEditor
         }
 
         /// <summary>
-        /// Undo reuses execution with the reciprocal factor; 2 becomes 0.5. The reciprocal is
-        /// stored, so a redo after undo relies on another inversion elsewhere.
+        /// Undo reuses execution with the reciprocal factor; 2 becomes 0.5. The factor is put
+        /// back afterwards, so a redo after undo scales by the original factor again.
         /// </summary>
         protected override void UndoInternal()
         {
             _scaleFactor = 1 / _scaleFactor;
             ExecuteInternal();
+            _scaleFactor = 1 / _scaleFactor;
         }
         #endregion
     }
