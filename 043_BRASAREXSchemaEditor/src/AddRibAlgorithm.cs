@@ -615,6 +615,7 @@ namespace BRASAREX.SchemaEditor
                     RaiseAddedRibChanged();
                     AddedRib.UpdateGeometry();
                     AddedRib.RefreshAll();
+                    RegisterAddingRib();
                     Finish();
                     return true;
                 }
