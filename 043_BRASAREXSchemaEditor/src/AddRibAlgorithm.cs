@@ -708,7 +708,7 @@ namespace BRASAREX.SchemaEditor
             if (_addedRib != null)
                 DeleteCommand.DeleteVisualObject(_addedRib);
 
-            base.Cancel();
+            base.Cancel(newAlgo);
         }
 
         public enum Stages
