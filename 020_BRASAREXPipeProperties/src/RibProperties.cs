@@ -412,11 +412,12 @@ namespace BRASAREX.PipeProperties
             //Учитываем насосы.
             var pumps = rib.Items.Where(i => i.Template.HasPropertyEnabled(RibItemTemplateBase.IsPumpProperty)).ToList();
 
-            // Every pump on the rib counts, whatever its position, and each one lowers the result.
+            // Every pump on the rib counts, whatever its position, and each one lowers the result. A
+            // pump without a curve is skipped, as the water flow calculation skips it.
             for (int index = 0; index < pumps.Count; index++)
             {
                 FanPressure fanPressure = pumps[index].PumpPressure();
-                appResult -= fanPressure.Pressure(flow) * 9.80665;
+                appResult -= (fanPressure?.Pressure(flow) ?? 0) * 9.80665;
             }
 
             return appResult;
@@ -461,7 +462,7 @@ namespace BRASAREX.PipeProperties
             foreach (var pump in pumps)
             {
                 FanPressure fanPressure = pump.PumpPressure();
-                appResult -= fanPressure.Pressure(flow) * 9.80665;
+                appResult -= (fanPressure?.Pressure(flow) ?? 0) * 9.80665;
             }
 
             return appResult;
