@@ -82,6 +82,8 @@ namespace BRASAREX.PipeCalculation
       }
       set
       {
+        if (null == Template)
+          return;
         var intVal = IoC.UnitInternalValue(PipeDiameterQuantity.IdValue, value).Value;
         Template.WallThickness = intVal;
         RaisePropertyChanged("WallThickness");
@@ -100,6 +102,8 @@ namespace BRASAREX.PipeCalculation
       }
       set
       {
+        if (null == Template)
+          return;
         var intVal = IoC.UnitInternalValue(WaterVelocityQuantity.IdValue, value);
         Template.MaxVelocity = intVal;
         RaisePropertyChanged("MaxVelocity");

@@ -603,6 +603,7 @@ namespace BRASAREX.SchemaEditor
                     RaiseAddedRibChanged();
                     AddedRib.UpdateGeometry();
                     AddedRib.RefreshAll();
+                    RegisterAddingRib();
                     Finish();
                     return true;
                 }
@@ -614,6 +615,7 @@ namespace BRASAREX.SchemaEditor
                     RaiseAddedRibChanged();
                     AddedRib.UpdateGeometry();
                     AddedRib.RefreshAll();
+                    RegisterAddingRib();
                     Finish();
                     return true;
                 }
@@ -706,7 +708,7 @@ namespace BRASAREX.SchemaEditor
             if (_addedRib != null)
                 DeleteCommand.DeleteVisualObject(_addedRib);
 
-            base.Cancel();
+            base.Cancel(newAlgo);
         }
 
         public enum Stages
