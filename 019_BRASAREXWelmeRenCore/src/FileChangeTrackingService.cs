@@ -12,7 +12,6 @@ namespace BRASAREX.WelmeRen.Core
 	{
 		Thread _watchThread;
 		byte[] _lastHash;
-		bool _stopThread;
 		string _fileName;
 		Action _updateAction;
 
@@ -31,16 +30,15 @@ namespace BRASAREX.WelmeRen.Core
 			{
 				return;
 			}
-			_stopThread = false;
 			_watchThread = new Thread(CheckFile);
 			_watchThread.Start();
 		}
 
 		public void StopTracking()
 		{
-			// The flag is not volatile, and the thread may sleep up to one more second before it
-			// exits; a thread that TrackChanges has since replaced exits then too.
-			_stopThread = true;
+			// The polling thread ends once it is no longer the current watch thread, which also ends
+			// one that TrackChanges has since replaced; it may sleep up to one more second first.
+			_watchThread = null;
 		}
 
 		private byte[] ComputeHash()
@@ -62,7 +60,7 @@ namespace BRASAREX.WelmeRen.Core
 
 		void CheckFile()
 		{
-			while (!_stopThread && _watchThread == Thread.CurrentThread)
+			while (_watchThread == Thread.CurrentThread)
 			{
 				Thread.Sleep(1000);
 				var newHash = ComputeHash();
