@@ -1,8 +1,8 @@
 namespace BRASAREX.WelmeRen.Common
 {
 	/// <summary>
-	/// Base for undoable scene commands; Execute runs once until it is undone, and Undo only after a successful
-	/// execute.
+	/// Base for undoable scene commands; Execute runs once until it is undone, and Undo only
+	/// after a successful execute.
 	/// </summary>
 	public abstract class SceneCommandBase : ISceneCommand
 	{
