@@ -96,7 +96,7 @@ namespace BRASAREX.AirflowProperties
         /// <param name="tCelsius"></param>
         /// <param name="condensatedWaterDensity"></param>
         /// <returns></returns>
-        public static double AirTemperatureAfterSteamСondensation(double tCelsius, double condensatedWaterDensity)
+        public static double AirTemperatureAfterSteamCondensation(double tCelsius, double condensatedWaterDensity)
         {
             // Latent heat released per m^3 of air warms the air. Example: 0.001 kg/m^3 condensed
             // adds 2256 / (1.225 * 1005), about 1.83 °C.
@@ -185,14 +185,14 @@ namespace BRASAREX.AirflowProperties
             if (solver.Solve((dAH) =>
             {
                 double newAH = absoluteHumidity - dAH;
-                double newT = AirTemperatureAfterSteamСondensation(tCelsius, dAH);
+                double newT = AirTemperatureAfterSteamCondensation(tCelsius, dAH);
                 return RelativeHumidity(newAH, newT) - 100;
             }
             , 0, absoluteHumidity))
             {
                 // If the solver fails, the outputs keep the input values and nothing is cached.
                 newAbsoluteHumidity = absoluteHumidity - (float)solver.Root;
-                newTCelsius = (float)AirTemperatureAfterSteamСondensation(tCelsius, solver.Root);
+                newTCelsius = (float)AirTemperatureAfterSteamCondensation(tCelsius, solver.Root);
                 SaveCorrectedTemperatureAndHumidity(tCelsius, absoluteHumidity, newTCelsius, newAbsoluteHumidity);
             }
         }
@@ -231,7 +231,7 @@ namespace BRASAREX.AirflowProperties
                 if (dAbsoluteHumidity > 0)
                 {
                     absoluteHumidity -= dAbsoluteHumidity;
-                    newTCelsius = (float)AirTemperatureAfterSteamСondensation(newTCelsius, dAbsoluteHumidity);
+                    newTCelsius = (float)AirTemperatureAfterSteamCondensation(newTCelsius, dAbsoluteHumidity);
                 }
                 else newAbsoluteHumidity = absoluteHumidity;
             }
