@@ -70,7 +70,7 @@ namespace BRASAREX.Heat
       var ribItem = visualObject as IRibItem;
 
       // Only rib items whose template is a conveyor belt get this panel.
-      return ribItem != null && ribItem.Template is CоnveyorBelt;
+      return ribItem != null && ribItem.Template is ConveyorBelt;
     }
 
     IEnumerable<IRibItem> SelectedRibItems

@@ -124,9 +124,7 @@ namespace BRASAREX.Heat
             Kernel.Bind<IRibItemTemplate>().To<Fire>();
             Kernel.Bind<IRibItemTemplate>().To<Heater>();
             Kernel.Bind<IRibItemTemplate>().To<AirCooler>();
-            // The class name is kept exactly as declared; the binding must match that declared
-            // type name.
-            Kernel.Bind<IRibItemTemplate>().To<CоnveyorBelt>();
+            Kernel.Bind<IRibItemTemplate>().To<ConveyorBelt>();
             Kernel.Bind<IRibItemTemplate>().To<ConveyorDrive>();
             Kernel.Bind<IRibItemTemplate>().To<CombustionEngine>();
             Kernel.Bind<IRibItemTemplate>().To<GasEmission>();

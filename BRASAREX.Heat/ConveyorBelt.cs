@@ -8,10 +8,9 @@ using System.Windows.Media;
 namespace BRASAREX.Heat
 {
 	/// <summary>
-	/// Conveyor belt symbol: a band along the airway divided into three sections. The class name
-	/// contains a Cyrillic 'о'.
+	/// Conveyor belt symbol: a band along the airway divided into three sections.
 	/// </summary>
-	class CоnveyorBelt : HeatModelSource
+	class ConveyorBelt : HeatModelSource
 	{
 		public const int CodeValue = 85;
 
@@ -24,7 +23,7 @@ namespace BRASAREX.Heat
 
 		public override IRibItemTemplate Copy()
 		{
-			return new CоnveyorBelt();
+			return new ConveyorBelt();
 		}
 
 		public override int Code
