@@ -7,7 +7,7 @@ namespace BRASAREX.WelmeRen.Common
     /// <summary>
     /// Единица измерения. Килоджоуль.
     /// </summary>
-    public class ExplosionEnergyКJUnit : IPhysicalQuantityUnit
+    public class ExplosionEnergyKJUnit : IPhysicalQuantityUnit
     {
         /// <summary>
         /// Идентификатор.

@@ -367,7 +367,7 @@ namespace BRASAREX
             Kernel.Bind<IPhysicalQuantityUnit>().To<FuelConsumptionGPerKWattHourUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<FuelConsumptionLbPerHorsepowerHourUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<EngineEfficiencyPercentUnit>().InSingletonScope();
-            Kernel.Bind<IPhysicalQuantityUnit>().To<ExplosionEnergyКJUnit>().InSingletonScope();
+            Kernel.Bind<IPhysicalQuantityUnit>().To<ExplosionEnergyKJUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<ExplosionEnergyMJUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<ExplosionPressureKPascalUnit>().InSingletonScope();
             Kernel.Bind<IPhysicalQuantityUnit>().To<ExplosionPressureMPascalUnit>().InSingletonScope();
