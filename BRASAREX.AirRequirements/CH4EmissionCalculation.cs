@@ -9,7 +9,7 @@ namespace BRASAREX.AirRequirements
     /// Limit of 0.5%. It is made public as a constant so other code can use it.
     /// </summary>
     public const double MaxGasCValue = 0.50; // порог 0.5%
-    public override double MaxGasС { get; } = MaxGasCValue;
+    public override double MaxGasC { get; } = MaxGasCValue;
     public override Guid FactorId { get; } = CH4Factor.IdValue;
   }
 }

@@ -7,7 +7,7 @@ namespace BRASAREX.AirRequirements
     /// <summary>
     /// Limit of 0.5%, the same as for CH4.
     /// </summary>
-    public override double MaxGasС { get; } = 0.50; // порог 0.5%
+    public override double MaxGasC { get; } = 0.50; // порог 0.5%
     public override Guid FactorId { get; } = CO2Factor.IdValue;
   }
 }

@@ -8,7 +8,7 @@ namespace BRASAREX.AirRequirements
     /// The CO concentration limit. It is made public as a constant for other code.
     /// </summary>
     public const double MaxGasCValue = 0.0017;
-    public override double MaxGasС { get; } = MaxGasCValue;
+    public override double MaxGasC { get; } = MaxGasCValue;
     public override Guid FactorId { get; } = COFactor.IdValue;
   }
 }

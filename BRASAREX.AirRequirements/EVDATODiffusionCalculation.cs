@@ -25,7 +25,7 @@ namespace BRASAREX.AirRequirements
 
             var t = AirComponentProps.VentPeriod(component);
 
-            var Cx = new NOxEmissionCalculation().MaxGasС;
+            var Cx = new NOxEmissionCalculation().MaxGasC;
             var fi = Math.Log(100 * m * Q / l / b / h / Cx);
 
             var qss = 55.2 * Math.Pow(l, 1.1) * fi / b / b / Math.Sqrt(h) / t;

@@ -19,7 +19,7 @@ namespace BRASAREX.AirRequirements
       var ribType = AirComponentProps.RibType(component);
       var evoloutionGasFlowSI = new GasEmissionM3PerMinuteUnit().DisplayValue(AirComponentProps.GasEmission(component));
       var initialGasCPercent = new GasConcentrationPercentUnit().DisplayValue(AirComponentProps.InitialGasC(component));
-      var maxGasCPercent = new GasConcentrationPercentUnit().DisplayValue(MaxGasС);
+      var maxGasCPercent = new GasConcentrationPercentUnit().DisplayValue(MaxGasC);
       // If the intake air is already at or above the limit, no amount of dilution helps, so no
       // requirement is returned.
       if (initialGasCPercent >= maxGasCPercent)
@@ -31,7 +31,7 @@ namespace BRASAREX.AirRequirements
       ret.SetFactorQ(FactorId, required / 60.0);
       return ret;
     }
-    public abstract double MaxGasС { get; }
+    public abstract double MaxGasC { get; }
     public abstract Guid FactorId { get; } 
     ValueInterpolator _factors = new ValueInterpolator(
       Tuple.Create(0.3, 2.10),

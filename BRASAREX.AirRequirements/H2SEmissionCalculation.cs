@@ -17,7 +17,7 @@ namespace BRASAREX.AirRequirements
         /// <summary>
         /// Limit concentration used by the base gas calculation for this gas.
         /// </summary>
-        public override double MaxGasС => 0.00071;
+        public override double MaxGasC => 0.00071;
 
         public override Guid FactorId => H2SFactor.IdValue;
 

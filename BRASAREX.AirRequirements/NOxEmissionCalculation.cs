@@ -14,7 +14,7 @@ namespace BRASAREX.AirRequirements
             return (component.TypeId == NOxEmission.IdValue);
         }
 
-        public override double MaxGasС => MaxGasCValue;
+        public override double MaxGasC => MaxGasCValue;
 
         public override Guid FactorId => NOxFactor.IdValue;
     }

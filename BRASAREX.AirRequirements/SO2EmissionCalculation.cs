@@ -12,7 +12,7 @@ namespace BRASAREX.AirRequirements
         /// <summary>
         /// Limit concentration used by the base gas calculation for this gas.
         /// </summary>
-        public override double MaxGasС => 0.00038;
+        public override double MaxGasC => 0.00038;
 
         public override Guid FactorId => SO2Factor.IdValue;
 
