@@ -181,7 +181,7 @@ namespace BRASAREX.VentSurvey
         /// </summary>
         public override void Load ()
         {
-            Kernel.Bind<IUITextModule> ().To<QDistributionCalсFormText> ();
+            Kernel.Bind<IUITextModule> ().To<QDistributionCalcFormText> ();
             Kernel.Bind<IUITextModule> ().To<QDistributionParamsFormText> ();
             Kernel.Bind<IUITextModule> ().To<PressureDistributionParamsFormText> ();
             Kernel.Bind<IUITextModule> ().To<StationAirPropsText> ();

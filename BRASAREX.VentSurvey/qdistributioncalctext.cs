@@ -7,7 +7,7 @@ namespace BRASAREX.VentSurvey
     /// <summary>
     /// Текст базового окна вычислительного модуля
     /// </summary>
-    class QDistributionCalсFormText: IUITextModule
+    class QDistributionCalcFormText: IUITextModule
     {
         
         #region Идентификаторы
