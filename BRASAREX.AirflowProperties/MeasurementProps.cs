@@ -411,7 +411,7 @@ namespace BRASAREX.AirflowProperties
         }
 
 
-        public static void SetArсSizeA(this Measurement measurement, double value)
+        public static void SetArcSizeA(this Measurement measurement, double value)
         {
             if (measurement == null)
                 throw new ArgumentNullException("measurement");

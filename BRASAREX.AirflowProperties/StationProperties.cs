@@ -587,7 +587,7 @@ namespace BRASAREX.AirflowProperties
                 measurement.SetRectangleSizeB(station.RectangleSizeB());
                 measurement.SetTrapeziumSizeA(station.TrapeziumSizeA());
                 measurement.SetTrapeziumSizeB(station.TrapeziumSizeB());
-                measurement.SetArсSizeA(station.ArcSizeA());
+                measurement.SetArcSizeA(station.ArcSizeA());
                 measurement.SetArcSizeB(station.ArcSizeB());
                 measurement.SetArcSizeC(station.ArcSizeC());
 

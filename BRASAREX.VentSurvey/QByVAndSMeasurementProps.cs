@@ -68,7 +68,7 @@ namespace BRASAREX.VentSurvey
                     UIControlHelpers.ReadValue(_tbSizeB, RibLengthQuantity.IdValue, false, value => Measurement.SetTrapeziumSizeB(value.Value));
                     break;
                 case StationCrossSectionTypes.Arc:
-                    UIControlHelpers.ReadValue(_tbSizeA, RibLengthQuantity.IdValue, false, value => Measurement.SetArсSizeA(value.Value));
+                    UIControlHelpers.ReadValue(_tbSizeA, RibLengthQuantity.IdValue, false, value => Measurement.SetArcSizeA(value.Value));
                     UIControlHelpers.ReadValue(_tbSizeB, RibLengthQuantity.IdValue, false, value => Measurement.SetArcSizeB(value.Value));
                     UIControlHelpers.ReadValue(_tbSizeC, RibLengthQuantity.IdValue, false, value => Measurement.SetArcSizeC(value.Value));
                     break;
