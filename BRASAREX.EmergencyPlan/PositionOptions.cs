@@ -165,7 +165,7 @@ namespace BRASAREX.EmergencyPlan
         }
 
         //интенсивный замусоренности в зоне взрыва
-        private bool? _severeСlutterInTheExplosionZone;
+        private bool? _severeClutterInTheExplosionZone;
         /// <summary>
         /// The value is read once and then cached. Any value other than the exact string "True"
         /// becomes false, including a missing value, so this option defaults to false.
@@ -175,16 +175,16 @@ namespace BRASAREX.EmergencyPlan
         {
             get
             {
-                if (_severeСlutterInTheExplosionZone != null)
-                    return _severeСlutterInTheExplosionZone.Value;
+                if (_severeClutterInTheExplosionZone != null)
+                    return _severeClutterInTheExplosionZone.Value;
 
                 var value = LoadOption("Position.SevereClutterInTheExplosionZone");
-                _severeСlutterInTheExplosionZone = value == "True";
-                return _severeСlutterInTheExplosionZone.Value;
+                _severeClutterInTheExplosionZone = value == "True";
+                return _severeClutterInTheExplosionZone.Value;
             }
             set
             {
-                _severeСlutterInTheExplosionZone = value;
+                _severeClutterInTheExplosionZone = value;
                 SetOption("Position.SevereClutterInTheExplosionZone", value.ToString(CultureInfo.InvariantCulture));
             }
         }
