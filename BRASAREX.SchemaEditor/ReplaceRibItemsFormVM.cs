@@ -10,7 +10,7 @@ namespace BRASAREX.SchemaEditor
 		private IRibItem _fromRibItem;
 		private IRibItem _toRibItem;
 		private RelayCommand _replaceCommand;
-		private RelayCommand _сhooseFromRibItemTypeCommand;
+		private RelayCommand _chooseFromRibItemTypeCommand;
 		private RelayCommand _chooseToRibItemTypeCommand;
 
 		public RelayCommand ReplaceCommand
@@ -30,7 +30,7 @@ namespace BRASAREX.SchemaEditor
 		{
 			get
 			{
-				return _сhooseFromRibItemTypeCommand ?? (_сhooseFromRibItemTypeCommand =
+				return _chooseFromRibItemTypeCommand ?? (_chooseFromRibItemTypeCommand =
 					new RelayCommand(args => ChooseFromRibItemType()));
 			}
 		}
