@@ -58,7 +58,7 @@ namespace BRASAREX.Heat
 			}
 			// The SelectionChanged event may not fire when the index is unchanged, so visibility
 			// is refreshed here by hand.
-			СbMoistureExchangeTypeChanged(this, null);
+			CbMoistureExchangeTypeChanged(this, null);
 
 			if (_editedRibs.All(r => r.HumidityCalculationType() == firstRib.HumidityCalculationType()))
 			{
@@ -168,7 +168,7 @@ namespace BRASAREX.Heat
 		public bool PanelIsVisible { get; set; }
 		public bool IsResizable { get { return false; } }
 
-		private void СbMoistureExchangeTypeChanged(object sender, SelectionChangedEventArgs e)
+		private void CbMoistureExchangeTypeChanged(object sender, SelectionChangedEventArgs e)
 		{
 			// Index 0 is no exchange and -1 is a mixed selection. Both hide the calculation type.
 			if (_cbMoistureExchangeType.SelectedIndex > 0)
@@ -183,10 +183,10 @@ namespace BRASAREX.Heat
 			}
 			// Dependent field visibility hangs on both combos, so it is recomputed whenever the
 			// exchange type changes.
-			СbMoistureCalculationTypeChanged(this, null);
+			CbMoistureCalculationTypeChanged(this, null);
 		}
 
-		private void СbMoistureCalculationTypeChanged(object sender, SelectionChangedEventArgs e)
+		private void CbMoistureCalculationTypeChanged(object sender, SelectionChangedEventArgs e)
 		{
 			// Everything is collapsed first, then only the fields for the current survey or design
 			// mode are shown again.
