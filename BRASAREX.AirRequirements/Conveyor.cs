@@ -47,9 +47,9 @@ namespace BRASAREX.AirRequirements
                 },
             };
 
-            foreach (var сonveyor in conveyors)
+            foreach (var conveyor in conveyors)
             {
-                _conveyors.Add(сonveyor.Id, сonveyor);
+                _conveyors.Add(conveyor.Id, conveyor);
             }
         }
 
@@ -68,9 +68,9 @@ namespace BRASAREX.AirRequirements
                     DisplayName = IoC.LanguageIsEnglish ? "Missing" : "Отсутствует",
                     CrossArea = 0
                 };
-                foreach (var сonveyor in _conveyors.Values)
+                foreach (var conveyor in _conveyors.Values)
                 {
-                    yield return сonveyor;
+                    yield return conveyor;
                 }
             }
         }
