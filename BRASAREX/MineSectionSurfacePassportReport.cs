@@ -435,7 +435,7 @@ namespace BRASAREX
   /// </summary>
   public class SurfacePassportModel
   {
-    public string С29 { get; set; }          // Порядок работ	
+    public string C29 { get; set; }          // Порядок работ	
     public string C150 { get; set; }         // Источник_ тепла	
     public double C163 { get; set; }         // Площадь_сечения_(S)	
     public double C164 { get; set; }         // Длина_взрывоопасного_участка_(L)	

@@ -63,7 +63,7 @@ namespace BRASAREX.SurfacePassportExporter
         private void FillPassportSheet(OfficeOpenXml.ExcelWorksheet sheet)
         {
             var cellNum = "C29";
-            sheet.Cells[cellNum].Value = InputData.С29;
+            sheet.Cells[cellNum].Value = InputData.C29;
 
             cellNum = "C150";
             sheet.Cells[cellNum].Value = InputData.C150;
