@@ -1,4 +1,4 @@
-namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
+namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Components
 {
     using BRASAREX.AirRequirements;
     using BRASAREX.AirRequirements.VolumeWeight;

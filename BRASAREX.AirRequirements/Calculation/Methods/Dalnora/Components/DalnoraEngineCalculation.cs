@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using BRASAREX.WelmeRen.Common;
 
-namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
+namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Components
 {
 	/// <summary>
 	/// Air demand for one engine's CO, NOx and O2, scaled down when a section runs several engines.

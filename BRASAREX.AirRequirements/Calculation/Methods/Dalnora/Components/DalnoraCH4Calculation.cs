@@ -4,7 +4,7 @@ using System.ComponentModel;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.WelmeRen.Common.Annotations;
 
-namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
+namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Components
 {
 	/// <summary>
 	/// Air demand for methane released by one component, under the method identified by

@@ -1,7 +1,7 @@
 using System;
 using BRASAREX.WelmeRen.Common;
 
-namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Сomponents
+namespace BRASAREX.AirRequirements.Calculation.Methods.Dalnora.Components
 {
 	/// <summary>
 	/// Air demand from a minimum air speed over the working's perimeter.
