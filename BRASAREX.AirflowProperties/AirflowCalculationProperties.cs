@@ -74,7 +74,7 @@ namespace BRASAREX.AirflowProperties
 		public static AirflowCalculationProperties Default => _default ?? (_default = new AirflowCalculationProperties());
 
 	    /// <summary>
-		/// Гets or sets the calculation method.
+		/// Gets or sets the calculation method.
 		/// </summary>
 		/// <value>
 		/// The calculation method.

@@ -25,7 +25,7 @@ namespace BRASAREX.AirflowProperties
 		/// <summary>Xml атрибут кода элемента фигуры.  </summary>
 		public const string ItemCodeAttribute="itemCode";
 
-		/// <summary>Хml атрибут воздухоотдачи перемычки.</summary>
+		/// <summary>Xml атрибут воздухоотдачи перемычки.</summary>
 		public const string AirPermeabilityAttribute="airPermeability";
 
 		#endregion

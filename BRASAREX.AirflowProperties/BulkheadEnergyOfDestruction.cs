@@ -32,7 +32,7 @@ namespace BRASAREX.AirflowProperties
 		public const string ItemCodeAttribute="itemCode";
 
 		/// <summary>
-		/// Хml атрибут удельной линейной энергии разрушения перемычки.
+		/// Xml атрибут удельной линейной энергии разрушения перемычки.
 		/// </summary>
 		public const string EnergyOfDestructionAttribute="energyOfDestruction";
 

@@ -20,7 +20,7 @@ namespace BRASAREX.AirflowProperties
         public const String XmlTag = "brasarexVentModes";
 
         /// <summary>
-        /// Гets the default instance.
+        /// Gets the default instance.
         /// </summary>
         /// <value>
         /// The default.
@@ -91,7 +91,7 @@ namespace BRASAREX.AirflowProperties
             }
 
         /// <summary>
-        /// Гets the storaged vent modes.
+        /// Gets the storaged vent modes.
         /// </summary>
         /// <value>
         /// The vent modes.
@@ -142,7 +142,7 @@ namespace BRASAREX.AirflowProperties
             }
 
         /// <summary>
-        /// Гets the name of the service document.
+        /// Gets the name of the service document.
         /// </summary>
         /// <value>
         /// The name of the service document.
@@ -150,7 +150,7 @@ namespace BRASAREX.AirflowProperties
         public override String DocumentName => "BrasarexVentModes.DataDocument";
 
         /// <summary>
-        /// Гets a value indicating whether to compress the document.
+        /// Gets a value indicating whether to compress the document.
         /// </summary>
         /// <returns></returns>
         protected override Boolean UseCompression => false;
