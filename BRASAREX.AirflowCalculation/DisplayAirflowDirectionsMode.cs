@@ -81,7 +81,7 @@ namespace BRASAREX.AirflowCalculation
     }
 
     #endregion
-    #region Cвойства
+    #region Свойства
 
     ///<summary>
     /// Идентификатор режима

@@ -54,7 +54,7 @@ namespace BRASAREX.AirflowCalculation
     }
 
     #endregion
-    #region Cвойства
+    #region Свойства
 
     ///<summary>
     /// Идентификатор режима

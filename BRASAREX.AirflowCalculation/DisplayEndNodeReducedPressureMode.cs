@@ -51,7 +51,7 @@ namespace BRASAREX.AirflowCalculation
     }
 
     #endregion
-    #region Cвойства
+    #region Свойства
 
     ///<summary>
     /// Идентификатор режима

@@ -27,7 +27,7 @@ namespace BRASAREX.AirflowCalculation
 
     #endregion
 
-    #region Cвойства
+    #region Свойства
 
     ///<summary>
     /// Идентификатор режима

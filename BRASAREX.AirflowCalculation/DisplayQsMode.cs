@@ -29,7 +29,7 @@ namespace BRASAREX.AirflowCalculation
 
     #endregion
 
-    #region Cвойства
+    #region Свойства
 
     ///<summary>
     /// Идентификатор режима

@@ -26,7 +26,7 @@ namespace BRASAREX.AirflowCalculation
 
     #endregion
 
-    #region Cвойства
+    #region Свойства
 
     ///<summary>
     /// Идентификатор режима

@@ -50,7 +50,7 @@ namespace BRASAREX.AirflowCalculation
     }
     #endregion
 
-    #region Cвойства
+    #region Свойства
 
     ///<summary>
     /// Идентификатор режима

@@ -55,7 +55,7 @@ namespace BRASAREX.AirflowCalculation
 
     #endregion
 
-    #region Cвойства
+    #region Свойства
 
     ///<summary>
     /// Идентификатор режима

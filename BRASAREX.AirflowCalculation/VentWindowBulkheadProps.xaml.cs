@@ -9,7 +9,7 @@ using BRASAREX.WelmeRen.Common;
 namespace BRASAREX.AirflowCalculation
 {
     /// <summary>
-    /// Cвойства перемычки.
+    /// Свойства перемычки.
     /// </summary>
     // ReSharper disable once InconsistentNaming
     internal partial class VentWindowBulkheadProps : UserControl, IVisualObjectPropertiesSection

@@ -94,7 +94,7 @@ namespace BRASAREX.AirflowProperties
         /// <summary>
         /// Массив смежных выработок данного узла.
         /// </summary>
-        /// <returns>Массив смежных выработок (cписок входящих и выходящих)</returns>
+        /// <returns>Массив смежных выработок (список входящих и выходящих)</returns>
         public override RibBase[] FindAdjacentRibs()
         {
             RibBase[] ribs = AdjacentRibs;

@@ -62,7 +62,7 @@ namespace BRASAREX.SchemaEditor
         /// </summary>
         private void SetRibItemCode(int itemCode)
         {
-            RibItem.ItemCode = itemCode;        //<=====   СНАЧАЛА УСТАНАВЛИВАЕМ НОВЫЙ ТИП oБЪЕКТА   ====================<
+            RibItem.ItemCode = itemCode;        //<=====   СНАЧАЛА УСТАНАВЛИВАЕМ НОВЫЙ ТИП ОБЪЕКТА   ====================<
             RibItem.RefreshTemplate();          //<=====   И ТОЛЬКО ПОТОМ ВЫЗЫВАЕМ ПЕРЕЗАГРУЗКУ ЭТОГО ОБЪЕКТА   ===========<
             RibItem.Render(false);
 

@@ -454,7 +454,7 @@ namespace BRASAREX.WelmeRen.Common {
     }
 
     /// <summary>
-    /// Интерфейс прориcовки поверхностного узла до того как начнется процесс рендеринга
+    /// Интерфейс прорисовки поверхностного узла до того как начнется процесс рендеринга
     /// </summary>
     public interface INodePreRenderTemplate {
         /// <summary>

@@ -54,7 +54,7 @@ namespace BRASAREX.WelmeRen.Core
         public IEnumerable<IRibItem> RibItems => _visualObjects.Items.OfType<IRibItem>();
 
         /// <summary>
-        /// Все узлы (исключая снесенныx)
+        /// Все узлы (исключая снесенных)
         /// </summary>
         public IEnumerable<INode> Nodes => _visualObjects.Items.OfType<INode>();
 
