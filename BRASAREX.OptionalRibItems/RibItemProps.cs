@@ -4,37 +4,50 @@ using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.OptionalRibItems
 {
-    internal static class RibItemProps
-    {
-        public const string OrientationField = "Orientation";
+	/// <summary>
+	/// Extension helpers that keep a rib item's orientation in its custom fields as a string.
+	/// </summary>
+	internal static class RibItemProps
+	{
 
-        /// <summary>
-        /// An absent or empty field means Horizontal. Non-numeric text makes int.Parse throw
-        /// FormatException.
-        /// </summary>
-        public static Orientations Orientation(this IRibItem item)
-        {
-            if (item == null)
-                throw new ArgumentNullException("item");
+		public const string OrientationField = "Orientation";
 
-            var res = Orientations.Horizontal;
-            var rawRes = item.CustomFields[OrientationField];
-            if (!string.IsNullOrEmpty(rawRes))
-            {
-                res = (Orientations)int.Parse(rawRes, CultureInfo.InvariantCulture);
-            }
+		/// <summary>
+		/// Returns orientation of specified <see cref="IRibItem"/>
+		/// </summary>
+		public static Orientations Orientation(this IRibItem item)
+		{
+			if (item == null)
+			{
+				throw new ArgumentNullException("item");
+			}
+			Orientations result = Orientations.Horizontal;
+			// A missing or empty field reads as Horizontal. Any other text must be an integer:
+			// Int32.Parse throws on anything else, and the cast does not check that the number is
+			// a defined Orientations value.
+			string customFieldValue = item.CustomFields[OrientationField];
+			if (!String.IsNullOrEmpty(customFieldValue))
+			{
+				result = (Orientations)Int32.Parse(customFieldValue, CultureInfo.InvariantCulture);
+			}
+			return result;
+		}
 
-            return res;
-        }
+		/// <summary>
+		///  Set orientation of specified <see cref="IRibItem"/>
+		/// </summary>
+		public static void SetOrientation(this IRibItem item, Orientations orientation)
+		{
+			if (item == null)
+			{
+				throw new ArgumentNullException("item");
+			}
+			// Writes the enum's integer in invariant culture (a value of 1 is stored as "1"), the
+			// format Orientation parses back.
+			item.CustomFields[OrientationField] = ((int)orientation).ToString(CultureInfo.InvariantCulture);
+		}
 
-        public static void SetOrientation(this IRibItem item, Orientations orientation)
-        {
-            if (item == null)
-                throw new ArgumentNullException("item");
 
-            // Stored as invariant-culture integer text so Orientation() parses it back the same
-            // way. For example, an enum value of 1 is stored as "1".
-            item.CustomFields[OrientationField] = ((int)orientation).ToString(CultureInfo.InvariantCulture);
-        }
-    }
+	}
+
 }
