@@ -5,30 +5,58 @@ using BRASAREX.WelmeRen.Common;
 
 namespace BRASAREX.OptionalRibItems
 {
+	/// <summary>
+	/// Fire door symbol: two red bars across the working, 5 units apart, each as long as the rib is
+	/// thick.
+	/// </summary>
 	internal class FireDoor : RibItemTemplateBase
 	{
-		public override double Scale => 1.512;
+		public override double Scale
+		{
+			get
+			{
+				return 1.512;
+			}
+		}
+
+		public override bool IsDisabledByDefault
+		{
+			get
+			{
+				return true;
+			}
+		}
 
 		public override void OnRender(DrawingContext ctx)
 		{
-			// Two red strokes at x = -2.5 and x = 2.5, each spanning the full rib thickness.
-			var pen = RenderCache.Pen(RenderCache.SolidColorBrush(Colors.Red, 1), 1);
-			var w = RibThickness() / 2;
-			ctx.DrawLine(pen, new Point(-2.5, -w), new Point(-2.5, w));
-			ctx.DrawLine(pen, new Point(2.5, -w), new Point(2.5, w));
+			Pen pen = RibItemTemplateBase.RenderCache.Pen(RibItemTemplateBase.RenderCache.SolidColorBrush(Colors.Red), 1);
+			// Half the rib thickness, so each bar spans -num to num. A thickness of 4 gives bars
+			// from y -2 to 2 at x = ±2.5.
+			double num = base.RibThickness() / 2;
+			ctx.DrawLine(pen, new Point(-2.5, -num), new Point(-2.5, num));
+			ctx.DrawLine(pen, new Point(2.5, -num), new Point(2.5, num));
 		}
 
-		/// <summary>
-		/// Turns on the general-purpose, bulkhead, seal and along-segment flags; every other
-		/// property falls back to the base class.
-		/// </summary>
 		public override bool HasPropertyEnabled(string propertyName)
 		{
-			if (propertyName == IsGeneralPurposeProperty) return true;
-			if (propertyName == IsBulkheadProperty) return true;
-			if (propertyName == IsSealProperty) return true;
-			if (propertyName == IsAlignedAlongSegmentProperty) return true;
-
+			// A disabled template offers no properties; otherwise the general-purpose, bulkhead
+			// and along-segment flags are added.
+			if (IsDisabled)
+			{
+				return false;
+			}
+			if (propertyName == RibItemTemplateBase.IsGeneralPurposeProperty)
+			{
+				return true;
+			}
+			if (propertyName == RibItemTemplateBase.IsBulkheadProperty)
+			{
+				return true;
+			}
+			if (propertyName == RibItemTemplateBase.IsAlignedAlongSegmentProperty)
+			{
+				return true;
+			}
 			return base.HasPropertyEnabled(propertyName);
 		}
 
@@ -37,37 +65,80 @@ namespace BRASAREX.OptionalRibItems
 			return new FireDoor();
 		}
 
-		public override int Code => 135;
+		public override int Code
+		{
+			get
+			{
+				return 135;
+			}
+		}
 
-		public override string OriginalDisplayName => !IoC.LanguageIsEnglish ? "Противопожарная дверь" : "Fire door";
+		public override string OriginalDisplayName
+		{
+			get
+			{
+				if (IoC.LanguageIsEnglish)
+				{
+					return "Fire door";
+				}
+				return "Противопожарная дверь";
+			}
+		}
 
-		public override string CategoryName => IoC.Language.Text(CommonUITextModule.SealsId);
+		public override string CategoryName
+		{
+			get
+			{
+				return IoC.Language.Text(CommonUITextModule.RegulatorsId);
+			}
+		}
+
+		public override Guid? CreationModeId
+		{
+			get
+			{
+				// New fire doors are placed through the bulkhead display mode.
+				return new Guid?(RibItemTemplateBase.BulkheadDisplayModeId);
+			}
+		}
+
+		public override bool GOST
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		public override ImageSource IconSource
+		{
+			get
+			{
+				return UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/fire_door_16.png", UriKind.RelativeOrAbsolute);
+			}
+		}
 
 		/// <summary>
-		/// Created in the bulkhead mode, although it is listed under the seals category.
+		/// Fixed values for three properties; all other names go to the base. Air permeability
+		/// gives 9.80665 (1 squared times 9.80665). Durability comes back as a boxed int, while the
+		/// other two are boxed doubles.
 		/// </summary>
-		public override Guid? CreationModeId => BulkheadDisplayModeId;
-		
-		public override ImageSource IconSource => UIHelpers.CreateImageSource("pack://application:,,,/BRASAREX;component/Images/fire_door_16.png", UriKind.RelativeOrAbsolute);
-
 		public override object Value(string propertyName)
 		{
-			// air permeability
-			if (propertyName == AirPermeabilityProperty)
+			if (propertyName == RibItemTemplateBase.AirPermeabilityProperty)
 			{
-				// Math.Pow(1, 2) is 1, so this returns 9.80665, the standard gravity constant.
-				var airResistance = Math.Pow(1, 2) * 9.80665;
-				return airResistance;
+				return Math.Pow(1, 2) * 9.80665;
 			}
-
-			// bulkhead durability
-			if (propertyName == DurabilityProperty)
+			if (propertyName == RibItemTemplateBase.BulkheadEnergyOfDestructionProperty)
 			{
-				// Fixed durability for every fire door.
+				return 0.0;
+			}
+			if (propertyName == RibItemTemplateBase.DurabilityProperty)
+			{
 				return 10000;
 			}
-
 			return base.Value(propertyName);
 		}
 	}
+
 }
