@@ -154,9 +154,9 @@ namespace BRASAREX.WelmeRen.Core
             {
                 // The smaller of the two ratios is used so the whole requested rectangle fits
                 // inside the control. A zero or negative size leaves the transform unchanged.
-                double num = Math.Min((double) (this.ActualWidth / this.Viewport.Width), (double) (this.ActualHeight / this.Viewport.Height));
-                this._scale.ScaleX = num;
-                this._scale.ScaleY = num;
+                double scale = Math.Min((double) (this.ActualWidth / this.Viewport.Width), (double) (this.ActualHeight / this.Viewport.Height));
+                this._scale.ScaleX = scale;
+                this._scale.ScaleY = scale;
                 this._translate.X = -this.Viewport.Location.X;
                 this._translate.Y = -this.Viewport.Location.Y;
             }
@@ -520,25 +520,25 @@ namespace BRASAREX.WelmeRen.Core
             // The delta is negated, so scrolling the wheel forward (positive delta) makes the
             // factor below 1 and zooms in. Example: delta +120 gives d = 1/1.2, which shrinks the
             // viewport.
-            int num = -e.Delta;
+            int negatedDelta = -e.Delta;
             // Deltas smaller than 120, as sent by high-resolution wheels, count as one notch.
-            double d = Math.Max(1, Math.Abs((int) (num / 120))) * 1.2;
-            if (num < 0)
+            double d = Math.Max(1, Math.Abs((int) (negatedDelta / 120))) * 1.2;
+            if (negatedDelta < 0)
             {
                 d = 1.0 / d;
             }
             Point point = e.GetPosition(this);
             // The cursor position is mapped into scene coordinates. Moving the centre toward that
             // point by the factor d keeps the spot under the cursor roughly fixed while zooming.
-            double num3 = this.Viewport.X + ((this.Viewport.Width * point.X) / this.ActualWidth);
-            double num4 = this.Viewport.Y + ((this.Viewport.Height * point.Y) / this.ActualHeight);
-            Point point2 = new Point(num3, num4);
-            Vector vector = this.Center - point2;
-            Vector vector2 = Vector.Multiply(d, vector);
-            Point p = Vector.Add(vector2, point2);
-            double num5 = this.Viewport.Width * d;
-            double num6 = this.Viewport.Height * d;
-            this.Viewport = new Rect(new Point(p.X - (num5 / 2.0), p.Y - (num6 / 2.0)), new Point(p.X + (num5 / 2.0), p.Y + (num6 / 2.0)));
+            double sceneX = this.Viewport.X + ((this.Viewport.Width * point.X) / this.ActualWidth);
+            double sceneY = this.Viewport.Y + ((this.Viewport.Height * point.Y) / this.ActualHeight);
+            Point scenePoint = new Point(sceneX, sceneY);
+            Vector vector = this.Center - scenePoint;
+            Vector scaledVector = Vector.Multiply(d, vector);
+            Point p = Vector.Add(scaledVector, scenePoint);
+            double width = this.Viewport.Width * d;
+            double height = this.Viewport.Height * d;
+            this.Viewport = new Rect(new Point(p.X - (width / 2.0), p.Y - (height / 2.0)), new Point(p.X + (width / 2.0), p.Y + (height / 2.0)));
         }
 
         protected override void OnRender(DrawingContext drawingContext)
