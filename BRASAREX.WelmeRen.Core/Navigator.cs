@@ -39,7 +39,7 @@ namespace BRASAREX.WelmeRen.Core
             this._group.Children.Add(_translate);
             this._group.Children.Add(_scale);
             this.Viewport = new Rect(-100, -100, 200, 200);
-            this.Child = (UIElement)(object)IoC.Scene;
+            this.Child = (UIElement)IoC.Scene;
             if (IoC.Default.TryGet<INavigator>() == null)
             {
                 IoC.Default.Bind<INavigator>().ToConstant(this);
@@ -96,7 +96,7 @@ namespace BRASAREX.WelmeRen.Core
                 // Changes are applied only strictly inside the open range (0.01, 100) and when
                 // they differ from the current zoom by at least 0.001, so tiny wheel jitter never
                 // triggers a rerender or a ScaleChanged event.
-                if ((((value > 0.0) && (value > 0.01)) && ((value < 100.0) && (Math.Abs((double) (value - this._scale.ScaleX)) >= 0.001))) && (value != this._scale.ScaleX))
+                if ((((value > 0.0) && (value > 0.01)) && ((value < 100.0) && (Math.Abs(value - this._scale.ScaleX) >= 0.001))) && (value != this._scale.ScaleX))
                 {
                     Point center = this.Center;
                     this._scale.ScaleX = (this._scale.ScaleY = value);
@@ -154,7 +154,7 @@ namespace BRASAREX.WelmeRen.Core
             {
                 // The smaller of the two ratios is used so the whole requested rectangle fits
                 // inside the control. A zero or negative size leaves the transform unchanged.
-                double scale = Math.Min((double) (this.ActualWidth / this.Viewport.Width), (double) (this.ActualHeight / this.Viewport.Height));
+                double scale = Math.Min(this.ActualWidth / this.Viewport.Width, this.ActualHeight / this.Viewport.Height);
                 this._scale.ScaleX = scale;
                 this._scale.ScaleY = scale;
                 this._translate.X = -this.Viewport.Location.X;
@@ -229,7 +229,7 @@ namespace BRASAREX.WelmeRen.Core
             // the mouse.
             if (this.UseHitTestObjectToReturn)
             {
-                return new PointHitTestResult((Visual)(object)this.HitTestObjectToReturn, e.NavigatorMouseLocation);
+                return new PointHitTestResult((Visual)this.HitTestObjectToReturn, e.NavigatorMouseLocation);
             }
             return VisualTreeHelper.HitTest(this, e.NavigatorMouseLocation);
         }
@@ -242,7 +242,7 @@ namespace BRASAREX.WelmeRen.Core
             }
             if (this.UseHitTestObjectToReturn)
             {
-                hitTestCallback(new PointHitTestResult((Visual)(object)this.HitTestObjectToReturn, e.NavigatorMouseLocation));
+                hitTestCallback(new PointHitTestResult((Visual)this.HitTestObjectToReturn, e.NavigatorMouseLocation));
             }
             else
             {
@@ -493,7 +493,7 @@ namespace BRASAREX.WelmeRen.Core
             {
                 // The ratios are rounded to four decimals before they are compared, so rounding
                 // noise in the layout sizes does not count as a mismatch.
-                if (Math.Round((double) (rect.Width / rect.Height), 4).EpsilonEqualsTo(Math.Round((double) (this.ActualWidth / this.ActualHeight), 4)))
+                if (Math.Round(rect.Width / rect.Height, 4).EpsilonEqualsTo(Math.Round(this.ActualWidth / this.ActualHeight, 4)))
                 {
                     return rect;
                 }
@@ -522,7 +522,7 @@ namespace BRASAREX.WelmeRen.Core
             // viewport.
             int negatedDelta = -e.Delta;
             // Deltas smaller than 120, as sent by high-resolution wheels, count as one notch.
-            double d = Math.Max(1, Math.Abs((int) (negatedDelta / 120))) * 1.2;
+            double d = Math.Max(1, Math.Abs(negatedDelta / 120)) * 1.2;
             if (negatedDelta < 0)
             {
                 d = 1.0 / d;
