@@ -65,24 +65,24 @@ namespace BRASAREX
             // Pads the list to pageCount entries, so every page has a flag. With pageCount 0 the
             // index is -1 and the list stays empty.
             pageRange.SetPage(pageCount - 1, false);
-            string[] strArrays = dataStr.Split(',');
-            for (int i = 0; i < (int)strArrays.Length; i++)
+            string[] pieces = dataStr.Split(',');
+            for (int i = 0; i < (int)pieces.Length; i++)
             {
-                string str = strArrays[i];
-                string[] strArrays1 = str.Split('-');
-                int num = 0;
-                if (int.TryParse(strArrays1[0].Trim(), out num))
+                string piece = pieces[i];
+                string[] bounds = piece.Split('-');
+                int firstPage = 0;
+                if (int.TryParse(bounds[0].Trim(), out firstPage))
                 {
-                    if ((int)strArrays1.Length <= 1)
+                    if ((int)bounds.Length <= 1)
                     {
-                        pageRange.SetPage(num - 1, true);
+                        pageRange.SetPage(firstPage - 1, true);
                     }
                     else
                     {
-                        int num1 = 0;
-                        if (int.TryParse(strArrays1[1].Trim(), out num1))
+                        int lastPage = 0;
+                        if (int.TryParse(bounds[1].Trim(), out lastPage))
                         {
-                            for (int j = num - 1; j <= num1 - 1; j++)
+                            for (int j = firstPage - 1; j <= lastPage - 1; j++)
                             {
                                 pageRange.SetPage(j, true);
                             }
@@ -100,18 +100,18 @@ namespace BRASAREX
         /// </summary>
         public int NextPrintedPageIndex(int pageIndex, bool reverseOrder)
         {
-            int num = 0;
+            int printedCount = 0;
             if (!reverseOrder)
             {
                 for (int i = 0; i < this._pages.Count; i++)
                 {
                     if (this._pages[i])
                     {
-                        if (num == pageIndex)
+                        if (printedCount == pageIndex)
                         {
                             return i;
                         }
-                        num++;
+                        printedCount++;
                     }
                 }
             }
@@ -121,11 +121,11 @@ namespace BRASAREX
                 {
                     if (this._pages[j])
                     {
-                        if (num == pageIndex)
+                        if (printedCount == pageIndex)
                         {
                             return j;
                         }
-                        num++;
+                        printedCount++;
                     }
                 }
             }
