@@ -96,16 +96,16 @@ namespace BRASAREX.WelmeRen.Core
                 this._visualObjects.Clear();
                 if (this._filter != null)
                 {
-                    foreach (T local in this._items.Where<T>(elem => this._filter(elem)))
+                    foreach (T item in this._items.Where<T>(elem => this._filter(elem)))
                     {
-                        this._visualObjects.Add(local);
+                        this._visualObjects.Add(item);
                     }
                 }
                 else
                 {
-                    foreach (T local2 in this._items)
+                    foreach (T item in this._items)
                     {
-                        this._visualObjects.Add(local2);
+                        this._visualObjects.Add(item);
                     }
                 }
             }

@@ -1915,16 +1915,16 @@ namespace BRASAREX.WelmeRen.Core
                     return Name;
                 }
 
-                string num = IoC.LanguageIsEnglish ? "# " : "№ ";
+                string numberSign = IoC.LanguageIsEnglish ? "# " : "№ ";
 
                 if (string.IsNullOrEmpty(Name))
                 {
-                    return num + Number;
+                    return numberSign + Number;
                 }
 
                 // With both set, the result looks like "Name (№ Number)". With only a number, it
                 // is the number sign and the number.
-                return string.Format("{0} (" + num + "{1})", Name, Number);
+                return string.Format("{0} (" + numberSign + "{1})", Name, Number);
             }
         }
 
