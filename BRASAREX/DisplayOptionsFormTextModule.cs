@@ -19,10 +19,10 @@ namespace BRASAREX
 		{
 			// Only the English language id selects English; any other language id, including an
 			// unknown one, gets the Russian text.
-			bool flag = languageId == EnglishUILanguage.IdValue;
+			bool isEnglish = languageId == EnglishUILanguage.IdValue;
 			if (textId == DisplaySettingsId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Настройки отображения";
 				}
@@ -30,7 +30,7 @@ namespace BRASAREX
 			}
 			if (textId == UseProjectionSettingsId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Учитывать проекцию при смене настроек отображения";
 				}

@@ -222,8 +222,8 @@ namespace BRASAREX
 			if (askUser)
 			{
 				string text = (IoC.LanguageIsEnglish ? "Delete the document called '{0}'?" : "Удалить документ '{0}'?");
-				string text2 = string.Format(text, document.DisplayName);
-				if (IoC.MessageBox.ShowAskMessage(text2, false) != MessageBoxResult.Yes)
+				string message = string.Format(text, document.DisplayName);
+				if (IoC.MessageBox.ShowAskMessage(message, false) != MessageBoxResult.Yes)
 				{
 					return;
 				}

@@ -18,9 +18,9 @@ namespace BRASAREX
       var sec = new List<MineSection>();
       foreach (var section in sectioins)
       {
-        var value1 = section.CustomFields["Air.MineSectionType"];
+        var sectionType = section.CustomFields["Air.MineSectionType"];
         // A missing type field skips the section; a non-numeric one makes int.Parse throw.
-        if (value1 != null && int.Parse(value1) == (int)MineSectionType.Roadway)
+        if (sectionType != null && int.Parse(sectionType) == (int)MineSectionType.Roadway)
         {
           // A section is offered when at least one non-seal component has a type from
           // _componentTypes, the same filter the report applies before filling cells.

@@ -35,15 +35,15 @@ namespace BRASAREX
             {
                 // The dash brush takes the rib's visual opacity, so a faded rib also has a faded
                 // dash.
-                var pen = this.RenderCache.SolidColorBrush(Colors.Black, rib.VisualOpacity);
+                var brush = this.RenderCache.SolidColorBrush(Colors.Black, rib.VisualOpacity);
                 // Dash lengths scale with pen thickness, so a {1, 10} dash gives short dots with
                 // long gaps at any width. This needs InnerPen to be non-null.
-                var pen2 = this.RenderCache.Pen(pen, rib.InnerPen.Thickness, this._dashStyle);   
+                var dashPen = this.RenderCache.Pen(brush, rib.InnerPen.Thickness, this._dashStyle);   
 
                 foreach (IRibSegment segment in rib.Segments)
                 {
                     // рисуем пунктирную линию сегмента с прозрачностью ребра
-                    ctx.DrawLine(pen2, segment.FromNode.Location, segment.ToNode.Location);
+                    ctx.DrawLine(dashPen, segment.FromNode.Location, segment.ToNode.Location);
                 }
             }
         }
