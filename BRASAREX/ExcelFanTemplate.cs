@@ -31,7 +31,7 @@ namespace BRASAREX
             Name = IoC.LanguageIsEnglish ? "New Fan" : "Вентилятор";
             MinSpeed = 0;
             MaxSpeed = AirOptions.Default.DefaultFanMaxSpeed;
-            Diameter = (double)AirOptions.Default.DefaultFanDiameter;
+            Diameter = AirOptions.Default.DefaultFanDiameter;
         }
 
 
