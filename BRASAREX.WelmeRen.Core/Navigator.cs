@@ -96,7 +96,7 @@ namespace BRASAREX.WelmeRen.Core
                 // Changes are applied only strictly inside the open range (0.01, 100) and when
                 // they differ from the current zoom by at least 0.001, so tiny wheel jitter never
                 // triggers a rerender or a ScaleChanged event.
-                if ((((value > 0.0) && (value > 0.01)) && ((value < 100.0) && (Math.Abs(value - this._scale.ScaleX) >= 0.001))) && (value != this._scale.ScaleX))
+                if ((((value > 0.0) && (value > MinScale)) && ((value < MaxScale) && (Math.Abs(value - this._scale.ScaleX) >= 0.001))) && (value != this._scale.ScaleX))
                 {
                     Point center = this.Center;
                     this._scale.ScaleX = (this._scale.ScaleY = value);
@@ -132,7 +132,7 @@ namespace BRASAREX.WelmeRen.Core
                 // UpdateTransformFromViewport derives the scale from the rectangle, so a rectangle
                 // that would zoom to or past a limit is rolled back to the previous one and the
                 // transform is rebuilt from it.
-                if ((this.Scale <= 0.01) || (this.Scale >= 100.0))
+                if ((this.Scale <= MinScale) || (this.Scale >= MaxScale))
                 {
                     this._viewPort = oldRect;
                     this.UpdateTransformFromViewport();
