@@ -66,14 +66,14 @@ namespace BRASAREX
             // index is -1 and the list stays empty.
             pageRange.SetPage(pageCount - 1, false);
             string[] pieces = dataStr.Split(',');
-            for (int i = 0; i < (int)pieces.Length; i++)
+            for (int i = 0; i < pieces.Length; i++)
             {
                 string piece = pieces[i];
                 string[] bounds = piece.Split('-');
                 int firstPage = 0;
                 if (int.TryParse(bounds[0].Trim(), out firstPage))
                 {
-                    if ((int)bounds.Length <= 1)
+                    if (bounds.Length <= 1)
                     {
                         pageRange.SetPage(firstPage - 1, true);
                     }
