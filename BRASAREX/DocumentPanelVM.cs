@@ -199,9 +199,7 @@ namespace BRASAREX
 				CheckPathExists = true,
 				Multiselect = true
 			};
-			bool? flag = openFileDialog.ShowDialog();
-			bool flag2 = true;
-			if (!(flag.GetValueOrDefault() == flag2 && flag.HasValue))
+			if (openFileDialog.ShowDialog() != true)
 			{
 				return;
 			}

@@ -324,10 +324,8 @@ namespace BRASAREX
 		{
 			var renameForm = new BRASAREX.WelmeRen.Common.RenameForm(_document.FileName);
 			renameForm.Owner = BRASAREX.WelmeRen.Common.IoC.Shell.OwnerForDialogs;
-			bool? showedNullable = renameForm.ShowDialog();
-			var showed = true;
 			// The new name is stored and persisted only when the user confirms the dialog.
-			if (showedNullable.GetValueOrDefault() == showed && showedNullable.HasValue)
+			if (renameForm.ShowDialog() == true)
 			{
 				var dataProvider = BRASAREX.WelmeRen.Common.IoC.Shell.DataProvider;
 				_document.FileName = renameForm.ResultName;

@@ -61,11 +61,8 @@ namespace BRASAREX
 			{
 				RibItemOptions.Default.DefaultScale = Conversions.FromScreenScale(_tbScale.SelectedValue.Value);
 			}
-			RibItemOptions @default = RibItemOptions.Default;
-			bool? isChecked = _cbArrowsAreAbove.IsChecked;
-			bool flag = true;
 			// An indeterminate (null) checkbox state counts as unchecked.
-			@default.AirflowArrowAreAboveRibs = (isChecked.GetValueOrDefault() == flag && isChecked.HasValue);
+			RibItemOptions.Default.AirflowArrowAreAboveRibs = _cbArrowsAreAbove.IsChecked == true;
 		}
 	}
 }
