@@ -563,7 +563,7 @@ namespace BRASAREX.FileDataProvider
                 node.Routes = nodeDto.Routes;
                 // For these two item codes the elevation counts as set. X and Y are computed from
                 // the location and elevation through the geolocation service.
-                if (node.ItemCode == 1001 || node.ItemCode == 1006)
+                if (node.ItemCode == (int)ItemTypeCode.Position || node.ItemCode == (int)ItemTypeCode.PositionCopy)
                 {
                     node.ElevationIsInitialize = true;
                     node.X = IoC.Geolocation.NorthEast(node.Location, node.Elevation).X;
