@@ -48,8 +48,8 @@ namespace BRASAREX
 		{
 			// The stored scale is kept in internal units and shown in screen units; Save converts
 			// back with FromScreenScale.
-			_tbScale.SetSelectedValue(new double?(Conversions.ToScreenScale(RibItemOptions.Default.DefaultScale)));
-			_cbArrowsAreAbove.IsChecked = new bool?(RibItemOptions.Default.AirflowArrowAreAboveRibs);
+			_tbScale.SetSelectedValue(Conversions.ToScreenScale(RibItemOptions.Default.DefaultScale));
+			_cbArrowsAreAbove.IsChecked = RibItemOptions.Default.AirflowArrowAreAboveRibs;
 		}
 		public void Save()
 		{

@@ -50,8 +50,8 @@ namespace BRASAREX
 			_cbAddMethod.SelectedIndex = (int)RibOptions.Default.AddRibMode;
 			// Thicknesses are stored in pixels but edited in millimetres; Save converts back with
 			// FromMmToPixel.
-			_tbDefaultRibThickness.SetSelectedValue(new double?(Conversions.FromPixelToMm(RibOptions.Default.DefaultThickness)));
-			_tbDefaultRibBorderThickness.SetSelectedValue(new double?(Conversions.FromPixelToMm(RibOptions.Default.DefaultBorderThickness)));
+			_tbDefaultRibThickness.SetSelectedValue(Conversions.FromPixelToMm(RibOptions.Default.DefaultThickness));
+			_tbDefaultRibBorderThickness.SetSelectedValue(Conversions.FromPixelToMm(RibOptions.Default.DefaultBorderThickness));
 		}
 		public void Save()
 		{
