@@ -431,7 +431,7 @@ namespace BRASAREX.WelmeRen.Core
                 }
                 // The first move after the middle button is pressed only records a reference
                 // point, so panning never jumps. OnMouseUp clears it.
-                this._lastMouseMoveLocation = new Point?(point);
+                this._lastMouseMoveLocation = point;
             }
             IAlgorithm current = IoC.Algorithm.Current;
             if ((current != null) && (current.IsStarted && !current.IsFinishedOrCancelled))
