@@ -296,7 +296,7 @@ namespace BRASAREX.WelmeRen.Common
 		{
 			// Encoded as "1" for oblique and "0" for every other type; ApplyProjectionSettings
 			// decodes with the same mapping, so any third type reads back as type 0.
-			var projectionType = (int)(IoC.Geolocation.ProjectionType == ProjectionTypes.Oblique ? 1 : 0);
+			var projectionType = IoC.Geolocation.ProjectionType == ProjectionTypes.Oblique ? 1 : 0;
 			var groundRotationAngle = IoC.Geolocation.GroundRotationAngle;
 			var oyAngle = IoC.Geolocation.OYAngle;
 			var oyDistortion = IoC.Geolocation.OYDistortion;

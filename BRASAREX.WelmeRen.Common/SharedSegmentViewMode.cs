@@ -113,7 +113,7 @@ namespace BRASAREX.WelmeRen.Common
                 // other modes, ties keep the earlier segment because the test uses > rather than
                 // >=.
                 if (distance == null
-                    || (object)segment == (object)excludedSegment || distance < ProximityDistance || distance > nearestSegmentDistance
+                    || segment == excludedSegment || distance < ProximityDistance || distance > nearestSegmentDistance
                     )
                     continue;
 
