@@ -54,12 +54,11 @@ namespace BRASAREX.WelmeRen.Common
         private static int DigitsAfterCommaForDisplay(double maxValue, double minValue)
         {
             var diff = maxValue - minValue;
-            var digitsAfterComma = diff >= 0.1 ?
+            return diff >= 0.1 ?
                 diff >= 5.0 ? 0 :
                 diff >= 1 ? 1 : 2 :
                 diff >= 0.01 ? 3 : diff >= 0.001 ? 4 : 5
                     ;
-            return digitsAfterComma;
         }
 
         public SmartCollection<ColorIndication> ColorIndications

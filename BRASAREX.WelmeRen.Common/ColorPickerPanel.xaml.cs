@@ -169,9 +169,7 @@ namespace BRASAREX.WelmeRen.Common
             byte r = Convert.ToByte(this._txtR.Text);
             byte g = Convert.ToByte(this._txtG.Text);
             byte b = Convert.ToByte(this._txtB.Text);
-            var color = Color.FromArgb(255, r, g, b);
-
-            return color;
+            return Color.FromArgb(255, r, g, b);
         }
 
         /// <summary>

@@ -120,10 +120,8 @@ namespace BRASAREX.WelmeRen.Common
             var start = StringToDatetime(startDate);
             var end = StringToDatetime(endDate);
 
-            var result = (start.HasValue && currentMilestone < start) ||
+            return (start.HasValue && currentMilestone < start) ||
                 (end.HasValue && currentMilestone >= end);
-
-            return result;
         }
 
         /// <summary>

@@ -193,9 +193,7 @@ namespace BRASAREX.WelmeRen.Common
 
         public static TableCell CreateTableCell(this string innerText, TableCellBorders cellBorders, JustificationValues justification = JustificationValues.Left)
         {
-            var innerText1 = innerText;
-
-            return CreateTableCell(innerText1,
+            return CreateTableCell(innerText,
                 new TableCellProperties(
                     (TableCellBorders)cellBorders.Clone(),
                     new TableCellVerticalAlignment()
