@@ -519,8 +519,7 @@ namespace BRASAREX.Dxf
         /// <summary>Returns a new, empty entity section.</summary>
         public override DxfSectionContent Copy()
         {
-            var dxfClass = new DxfEntities();
-            return dxfClass;
+            return new DxfEntities();
         }
 
         /// <summary>Liest die Informationen des DXF-Files aus und schreibt sie in das DxfClass-Objekt.</summary>
