@@ -85,8 +85,7 @@ namespace BRASAREX.CadIntegration
 		public CadSchema Load()
 		{
 			ViewModel.ApplySettings();
-			var schema = Converter.Convert(Document);
-			return schema;
+			return Converter.Convert(Document);
 		}
 
 		/// <summary>

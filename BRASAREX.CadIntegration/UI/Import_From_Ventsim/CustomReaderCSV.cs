@@ -82,9 +82,8 @@ namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 						// A row in which no field parses as a number is skipped.
 						if (items.All(s =>
 						{
-							var res = !double.TryParse(s.Replace(",", "."), NumberStyles.Any,
+							return !double.TryParse(s.Replace(",", "."), NumberStyles.Any,
 								new CultureInfo("en-US"), out _);
-							return res;
 						}))
 						{
 							continue;
