@@ -32,10 +32,8 @@ namespace BRASAREX.Table
             {
                 // Only the first selected node with this item code counts; other selected objects
                 // are ignored, and with several such nodes the first in selection order wins.
-                var result = IoC.Scene.SelectedObjects.OfType<INode>()
+                return IoC.Scene.SelectedObjects.OfType<INode>()
                     .FirstOrDefault(n => n.ItemCode == 1101);
-
-                return result;
             }
         }
 
