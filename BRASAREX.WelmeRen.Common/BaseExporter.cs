@@ -64,12 +64,12 @@ namespace BRASAREX.WelmeRen.Common
             }
             // Subtracting 1 before dividing makes the scheme bijective base 26 with no zero digit,
             // so 26 maps to Z, not "A@".
-            uint mod = (number - 1) / 26;
-            uint mod2 = (number - 1) % 26;
-            string str = ((char)('A' + mod2)).ToString();
-            if (mod > 0)
+            uint quotient = (number - 1) / 26;
+            uint remainder = (number - 1) % 26;
+            string str = ((char)('A' + remainder)).ToString();
+            if (quotient > 0)
             {
-                str = NumberToLetters(mod) + str;
+                str = NumberToLetters(quotient) + str;
             }
             return str;
         }

@@ -226,17 +226,17 @@ namespace BRASAREX.WelmeRen.Common
         /// </summary>
         public static string DeclinesWord(int number, string nominative, string genetive, string plural)
         {
-            var number0 = Math.Abs(number);
+            var absoluteNumber = Math.Abs(number);
             var titles = new[] { nominative, genetive, plural };
             var cases = new[] { 2, 0, 1, 1, 1 };
 
-            var preLastDigit = number0 % 100;
+            var preLastDigit = absoluteNumber % 100;
             if (preLastDigit > 4 && preLastDigit < 20)
             {
                 return titles[2];
             }
 
-            var lastDigit = number0 % 10;
+            var lastDigit = absoluteNumber % 10;
             return lastDigit < 5 ? titles[cases[lastDigit]] : titles[2];
         }
 

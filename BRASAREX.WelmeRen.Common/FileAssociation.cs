@@ -26,32 +26,32 @@ namespace BRASAREX.WelmeRen.Common
                 registryKey.SetValue("", progId);
             }
             if (!String.IsNullOrEmpty(progId))
-                using (Microsoft.Win32.RegistryKey registryKey1 = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(progId))
+                using (Microsoft.Win32.RegistryKey progIdKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(progId))
                 {
 
-                    if (registryKey1 != null)
+                    if (progIdKey != null)
                     {
 
                         if (description != null)
-                            registryKey1.SetValue("", description);
+                            progIdKey.SetValue("", description);
 
                         if (icon != null)
-                            using (Microsoft.Win32.RegistryKey registryKey2 = registryKey1.CreateSubKey("DefaultIcon"))
+                            using (Microsoft.Win32.RegistryKey iconKey = progIdKey.CreateSubKey("DefaultIcon"))
                             {
-                                if (registryKey2 != null)
+                                if (iconKey != null)
                                 {
-                                    registryKey2.SetValue("", icon);
+                                    iconKey.SetValue("", icon);
                                 }
                             }
                         if (application != null)
-                            using (Microsoft.Win32.RegistryKey registryKey3 = registryKey1.CreateSubKey(@"Shell\Open\Command"))
+                            using (Microsoft.Win32.RegistryKey openCommandKey = progIdKey.CreateSubKey(@"Shell\Open\Command"))
                             {
-                                if (registryKey3 != null)
+                                if (openCommandKey != null)
                                 {
                                     // Windows replaces %1 with the path of the opened file, and
                                     // the quotes keep a path with spaces as one argument. For
                                     // example, app.exe becomes app.exe "%1".
-                                    registryKey3.SetValue("", application + " \"%1\"");
+                                    openCommandKey.SetValue("", application + " \"%1\"");
                                 }
                             }
                     }
@@ -92,10 +92,10 @@ namespace BRASAREX.WelmeRen.Common
                 Associate(extension, "IxleRel.ePLA", "RallaTec",
                     Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) + "\\brasarex_file.ico",
                     Process.GetCurrentProcess().MainModule.FileName);
-                string message1 = IoC.LanguageIsEnglish
+                string successMessage = IoC.LanguageIsEnglish
                     ? "The file extension has been registered successfully."
                     : "Задание ассоциации прошло успешно.";
-                IoC.MessageBox.ShowMessage(message1);
+                IoC.MessageBox.ShowMessage(successMessage);
             }
             catch (UnauthorizedAccessException ex)
             {

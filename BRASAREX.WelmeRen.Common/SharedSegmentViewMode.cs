@@ -107,8 +107,8 @@ namespace BRASAREX.WelmeRen.Common
                         continue;
                 }
 
-                Point cornrcted, targetLineEnd;
-                var distance = DistanceForValidSegment(segment, mouseLocation, out cornrcted, out targetLineEnd);
+                Point correctedPoint, targetLineEnd;
+                var distance = DistanceForValidSegment(segment, mouseLocation, out correctedPoint, out targetLineEnd);
                 // Rejects projections lying within ProximityDistance of an endpoint. Unlike the
                 // other modes, ties keep the earlier segment because the test uses > rather than
                 // >=.
@@ -118,7 +118,7 @@ namespace BRASAREX.WelmeRen.Common
                     continue;
 
                 nearestSegmentDistance = distance.Value;
-                correctedMouseLocation = cornrcted;
+                correctedMouseLocation = correctedPoint;
                 targetInfoLineEnd = targetLineEnd;
                 selectedSegment = segment;
             }
