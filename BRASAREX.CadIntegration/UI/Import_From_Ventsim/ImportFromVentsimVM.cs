@@ -101,8 +101,8 @@ namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 							var tmp = GetDoubleValueFrom(row[reader.Titles.IndexOf("Length")]);
 							if (tmp != null)
 							{
-								var length1 = Data.RibLengthUnit.InternalValue(tmp.Value);
-								item.Length = length1;
+								var ribLength = Data.RibLengthUnit.InternalValue(tmp.Value);
+								item.Length = ribLength;
 							}
 						}
 
