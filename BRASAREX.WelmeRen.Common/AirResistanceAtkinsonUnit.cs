@@ -49,14 +49,14 @@ namespace BRASAREX.WelmeRen.Common
         /// </summary>
         public double DisplayValue(double internalValue)
         {
-            return internalValue * /*Пересчитаем Lbf/min^2 в Pa/m^2*/ 9.80665 * 16.747;
+            return internalValue * /*Пересчитаем Lbf/min^2 в Pa/m^2*/ Conversions.G * 16.747;
         }
         /// <summary>
         /// Divides by the same two factors, so the round trip returns the stored value.
         /// </summary>
         public double InternalValue(double displayValue)
         {
-            return displayValue / /*Пересчитаем Lbf/min^2 в Pa/m^2*/ 9.80665 / 16.747;
+            return displayValue / /*Пересчитаем Lbf/min^2 в Pa/m^2*/ Conversions.G / 16.747;
         }
     }
 }

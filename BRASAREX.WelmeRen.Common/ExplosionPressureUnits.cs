@@ -375,13 +375,13 @@ namespace BRASAREX.WelmeRen.Common {
         /// For example, 0.000001 gives 1 Pa, which is about 4.01 mil WC.
         /// </summary>
         public double DisplayValue(double internalValue) {
-            return internalValue * 1000 * 1000 / 9.80665 / 0.0254;
+            return internalValue * 1000 * 1000 / Conversions.G / 0.0254;
         }
         /// <summary>
         /// Multiplies by both factors in reverse order, so a round trip returns the input.
         /// </summary>
         public double InternalValue(double displayValue) {
-            return displayValue / 1000 / 1000 * 9.80665 * 0.0254;
+            return displayValue / 1000 / 1000 * Conversions.G * 0.0254;
         }
     }
 
@@ -510,10 +510,10 @@ namespace BRASAREX.WelmeRen.Common {
         /// For example, 0.00980665 gives 9806.65 Pa, which is 1000 mmH2O.
         /// </summary>
         public double DisplayValue(double internalValue) {
-            return internalValue * 1000 * 1000 / 9.80665;
+            return internalValue * 1000 * 1000 / Conversions.G;
         }
         public double InternalValue(double displayValue) {
-            return displayValue / 1000 / 1000 * 9.80665;
+            return displayValue / 1000 / 1000 * Conversions.G;
         }
     }
 

@@ -1245,7 +1245,7 @@ namespace BRASAREX.WelmeRen.Common
         {
             // Internal velocity is in m/s, because the m/s unit returns it unchanged. The divisor
             // 0.3047996 m per foot gives 1 m/s ≈ 3.2808 fps.
-            return internalValue / 0.3047996;
+            return internalValue / Conversions.MetersPerFoot;
         }
 
         /// <summary>
@@ -1257,7 +1257,7 @@ namespace BRASAREX.WelmeRen.Common
         {
             // This must use the same 0.3047996 constant as DisplayValue, or a round trip will
             // change the stored speed.
-            return displayValue * 0.3047996;
+            return displayValue * Conversions.MetersPerFoot;
         }
 
         /// <summary>
@@ -1349,7 +1349,7 @@ namespace BRASAREX.WelmeRen.Common
             // Feet per second multiplied by 60 gives feet per minute. For example, 1 m/s ≈ 3.2808
             // fps ≈ 196.85 fpm. The constant 0.3047996 is shared with the fps unit, so the two
             // units agree with each other.
-            return internalValue / 0.3047996 * 60;
+            return internalValue / Conversions.MetersPerFoot * 60;
         }
 
         /// <summary>
@@ -1361,7 +1361,7 @@ namespace BRASAREX.WelmeRen.Common
         {
             // This is the exact inverse of DisplayValue. For example, 196.85 fpm returns about 1
             // m/s.
-            return displayValue * 0.3047996 / 60;
+            return displayValue * Conversions.MetersPerFoot / 60;
         }
 
         /// <summary>
@@ -1452,7 +1452,7 @@ namespace BRASAREX.WelmeRen.Common
         {
             // Metres per second are converted to metres per hour (× 3600) and then to miles (÷
             // 1609.344 m). For example, 1 m/s ≈ 2.237 mph.
-            return internalValue * 3600 / 1609.344;
+            return internalValue * 3600 / Conversions.MetersPerMile;
         }
 
         /// <summary>
@@ -1464,7 +1464,7 @@ namespace BRASAREX.WelmeRen.Common
         {
             // This reverses the mph conversion in the opposite order. For example, 2.237 mph
             // returns about 1 m/s.
-            return displayValue / 3600 * 1609.344;
+            return displayValue / 3600 * Conversions.MetersPerMile;
         }
 
         /// <summary>
@@ -2231,7 +2231,7 @@ namespace BRASAREX.WelmeRen.Common
             // The Practical-unit factor is two multipliers applied in a row, and InternalValue
             // must divide by both of them. For example, 1 internal unit shows as 1 × 9.80665 ×
             // 8.942 ≈ 87.69 PU. Showing 87.69 PU and reading it back returns about 1.
-            return internalValue * 9.80665 * 8.942;
+            return internalValue * Conversions.G * 8.942;
         }
 
         /// <summary>
@@ -2244,7 +2244,7 @@ namespace BRASAREX.WelmeRen.Common
             // This must undo DisplayValue exactly by dividing by the same two factors. If one
             // constant is changed in only one of the two methods, every stored resistance drifts
             // on each save.
-            return displayValue / 9.80665 / 8.942;
+            return displayValue / Conversions.G / 8.942;
         }
 
         /// <summary>
@@ -2474,7 +2474,7 @@ namespace BRASAREX.WelmeRen.Common
             // Internal resistance values are scaled so that 1 internal unit shows as 9.80665
             // N·s²/m⁸. Murg uses the same internal scale multiplied by 1000, so 1 murg reads back
             // as 0.001 internal, which shows as 0.00980665 N·s²/m⁸.
-            return internalValue * 9.80665;
+            return internalValue * Conversions.G;
         }
 
         /// <summary>
@@ -2484,7 +2484,7 @@ namespace BRASAREX.WelmeRen.Common
         /// <returns>Значение во внутренних единицах.</returns>
         public double InternalValue(double displayValue)
         {
-            return displayValue / 9.80665;
+            return displayValue / Conversions.G;
         }
 
         /// <summary>

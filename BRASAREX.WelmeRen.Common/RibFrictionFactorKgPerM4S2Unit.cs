@@ -74,14 +74,14 @@ namespace BRASAREX.WelmeRen.Common
         {
             // Пересчет значения из условного внутреннего формата в отображаемый формат.
             // 1 кг.с2/м4 = 9.80665 кг/м3
-            return internalValue / 9.80665;
+            return internalValue / Conversions.G;
         }
 
         /// <inheritdoc/>
         public double InternalValue(double displayValue)
         {
             // Пересчет значения из отображаемого формата во внутренний формат.
-            return displayValue * 9.80665;
+            return displayValue * Conversions.G;
         }
     }
 }

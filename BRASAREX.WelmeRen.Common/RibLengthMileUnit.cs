@@ -78,14 +78,14 @@ namespace BRASAREX.WelmeRen.Common
         public double DisplayValue(double internalValue)
         {
             // Пересчет значения из условного внутреннего формата в отображаемый формат.
-            return internalValue / 1609.344;
+            return internalValue / Conversions.MetersPerMile;
         }
 
         /// <inheritdoc/>
         public double InternalValue(double displayValue)
         {
             // Пересчет значения из отображаемого формата во внутренний формат.
-            return displayValue * 1609.344;
+            return displayValue * Conversions.MetersPerMile;
         }
     }
 }

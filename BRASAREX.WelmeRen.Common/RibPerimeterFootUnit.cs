@@ -76,14 +76,14 @@ namespace BRASAREX.WelmeRen.Common
         public double DisplayValue(double internalValue)
         {
             // Пересчет значения из условного внутреннего формата в отображаемый формат.
-            return internalValue / 0.3047996;
+            return internalValue / Conversions.MetersPerFoot;
         }
 
         /// <inheritdoc/>
         public double InternalValue(double displayValue)
         {
             // Пересчет значения из отображаемого формата во внутренний формат.
-            return displayValue * 0.3047996;
+            return displayValue * Conversions.MetersPerFoot;
         }
     }
 }
