@@ -53,7 +53,7 @@ namespace BRASAREX.Table
         {
             // Если не указана таблица, куда добавить параметры,
             // создать новую таблицу.
-            table = table ?? IoC.Default.Get<INode>(new ConstructorArgument("itemCode", 1101));
+            table = table ?? IoC.Default.Get<INode>(new ConstructorArgument("itemCode", SceneTable.CodeValue));
 
             // The template is refreshed before sizes and cells are written into the table.
             table.RefreshTemplate();

@@ -33,7 +33,7 @@ namespace BRASAREX.Table
                 // Only the first selected node with this item code counts; other selected objects
                 // are ignored, and with several such nodes the first in selection order wins.
                 return IoC.Scene.SelectedObjects.OfType<INode>()
-                    .FirstOrDefault(n => n.ItemCode == 1101);
+                    .FirstOrDefault(n => n.ItemCode == SceneTable.CodeValue);
             }
         }
 
