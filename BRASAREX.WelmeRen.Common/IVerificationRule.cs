@@ -17,7 +17,7 @@ namespace BRASAREX.WelmeRen.Common
         Task<Verifications> VerifyAsync(CancellationToken token = default) => Task.FromResult<Verifications>(null);
 
         /// <summary>
-        /// Rules of the schema-control panel (004): run by Verify when IsNewVerification and chosen in its options.
+        /// Rules of the shell's schema-control panel: run by Verify when IsNewVerification and chosen in its options.
         /// </summary>
         bool IsNewVerification => false;
 

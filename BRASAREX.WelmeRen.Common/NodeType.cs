@@ -6,7 +6,7 @@ namespace BRASAREX.WelmeRen.Common
     public static class NodeType
     {
         /// <summary>
-        /// Points of the emergency plan that documents are linked to: its positions (015 Position.CodeValue).
+        /// Points of the emergency plan that documents are linked to: its positions (Position.CodeValue in BRASAREX.EmergencyPlan).
         /// </summary>
         public const int Point = 1001;
     }
