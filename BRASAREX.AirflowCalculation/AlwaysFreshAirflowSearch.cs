@@ -16,18 +16,18 @@ namespace BRASAREX.AirflowCalculation
 
 		public override IList<ITextSearchable> Search()
 		{
-			List<ITextSearchable> list = new List<ITextSearchable>();
+			List<ITextSearchable> result = new List<ITextSearchable>();
 			// The airways are copied to a list first; an empty scene returns an empty result.
-			List<IRib> list2 = Enumerable.ToList(IoC.Scene.Ribs());
-			for (int i = 0; i < list2.Count; i++)
+			List<IRib> items = Enumerable.ToList(IoC.Scene.Ribs());
+			for (int i = 0; i < items.Count; i++)
 			{
-				IRib rib = list2[i];
+				IRib rib = items[i];
 				if (RibProperties.AirflowConversion(rib) == AirflowConversions.ToFresh)
 				{
-					list.Add(rib);
+					result.Add(rib);
 				}
 			}
-			return list;
+			return result;
 		}
 	}
 }

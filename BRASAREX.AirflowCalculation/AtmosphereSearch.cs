@@ -20,17 +20,17 @@ namespace BRASAREX.AirflowCalculation
 			// Enables the matching display mode as a side effect, so the found nodes are shown
 			// marked.
 			IoC.Scene.EnableDisplayMode(DisplayAtmosphereRibEndNodeMode.RibEndNodeModeId);
-			List<ITextSearchable> list = new List<ITextSearchable>();
-			List<IRibEndNode> list2 = Enumerable.ToList(IoC.Scene.RibEndNodes());
-			for (int i = 0; i < list2.Count; i++)
+			List<ITextSearchable> result = new List<ITextSearchable>();
+			List<IRibEndNode> items = Enumerable.ToList(IoC.Scene.RibEndNodes());
+			for (int i = 0; i < items.Count; i++)
 			{
-				IRibEndNode ribEndNode = list2[i];
+				IRibEndNode ribEndNode = items[i];
 				if (ribEndNode.HasAtmosphere)
 				{
-					list.Add(ribEndNode);
+					result.Add(ribEndNode);
 				}
 			}
-			return list;
+			return result;
 		}
 	}
 }

@@ -18,19 +18,19 @@ namespace BRASAREX.AirflowCalculation
 
 		public override IList<ITextSearchable> Search()
 		{
-			List<ITextSearchable> list = new List<ITextSearchable>();
-			List<IRib> list2 = Enumerable.ToList(IoC.Scene.Ribs());
-			for (int i = 0; i < list2.Count; i++)
+			List<ITextSearchable> result = new List<ITextSearchable>();
+			List<IRib> items = Enumerable.ToList(IoC.Scene.Ribs());
+			for (int i = 0; i < items.Count; i++)
 			{
-				IRib rib = list2[i];
+				IRib rib = items[i];
 				// Uses the same test as the highlighting template, so search results match the
 				// highlighted airways.
 				if (RibWithTooLargeAirVelocityTemplate.AirVelocityIsTooLarge(rib))
 				{
-					list.Add(rib);
+					result.Add(rib);
 				}
 			}
-			return list;
+			return result;
 		}
 	}
 }
