@@ -160,10 +160,10 @@ namespace BRASAREX.AirflowCalculation
 
 		private void SetAirPermeability()
 		{
-            double? nullable = AirPermeabilityFromDictionary();
-			if (nullable.HasValue)
+            double? permeability = AirPermeabilityFromDictionary();
+			if (permeability.HasValue)
 			{
-				double? nullable1 = nullable;
+				double? nullable1 = permeability;
 				// The reference list yields an internal-unit value. It is turned into display
 				// units here because the AirPermeability setter converts display units back to
 				// internal ones.
@@ -175,10 +175,10 @@ namespace BRASAREX.AirflowCalculation
 		{
             // Same flow as SetAirPermeability, but for the destruction strength list. A null
             // result leaves the current value untouched.
-            double? nullable = ElementDictionaryForm.DoubleValue(IoC.LanguageIsEnglish ? "Destructibility of jumpers" : "Разрушаемость перемычек", BulkheadEnergyOfDestructionDictionaryId, ModuleInfoBase.ModuleLicenseKey(AirflowViewerModule.IdValue), new QuantityDictionaryElementFormatter(BulkheadDestructionPressureQuantity.IdValue));
-			if (nullable.HasValue)
+            double? energyOfDestruction = ElementDictionaryForm.DoubleValue(IoC.LanguageIsEnglish ? "Destructibility of jumpers" : "Разрушаемость перемычек", BulkheadEnergyOfDestructionDictionaryId, ModuleInfoBase.ModuleLicenseKey(AirflowViewerModule.IdValue), new QuantityDictionaryElementFormatter(BulkheadDestructionPressureQuantity.IdValue));
+			if (energyOfDestruction.HasValue)
 			{
-				double? nullable1 = nullable;
+				double? nullable1 = energyOfDestruction;
 				// The value is converted to display units so that the EnergyOfDestruction setter's
 				// conversion back to internal units gets the chosen value.
 				this.EnergyOfDestruction = IoC.UnitDisplayValue(BulkheadDestructionPressureQuantity.IdValue, new double?(nullable1.Value), true).Value;

@@ -124,11 +124,11 @@ namespace BRASAREX.AirflowCalculation
 			// label.
 			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(RibEnergyInputQuantity.IdValue, new double?(RibAirGradientOptions.Default.MaxPowerInputPerL), true).Value;
 			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(RibEnergyInputQuantity.IdValue, new double?(RibAirGradientOptions.Default.MinPowerInputPerL), true).Value;
-			string str = IoC.UnitStr(RibEnergyInputQuantity.IdValue);
-			string str1 = IoC.UnitStr(RibLengthQuantity.IdValue);
+			string energyUnit = IoC.UnitStr(RibEnergyInputQuantity.IdValue);
+			string lengthUnit = IoC.UnitStr(RibLengthQuantity.IdValue);
 			// Composite label from two unit strings; an energy unit "E" and a length unit "L" give
 			// "E/L".
-			this._gradientControl.UnitOfMeasure = string.Concat(str, "/", str1);
+			this._gradientControl.UnitOfMeasure = string.Concat(energyUnit, "/", lengthUnit);
 			this._gradientControl.DigitsAfterComma = IoC.DigitsAfterComma(RibEnergyInputQuantity.IdValue);
 			this._gradientControl.Refresh();
 			// Not reset if an earlier step throws, which leaves later range edits ignored.

@@ -80,11 +80,11 @@ namespace BRASAREX.AirflowCalculation
                     {
                         var adjRib = adjacentRibs[k];
 
-                        double tgdada = RibProperties.TgdQ(adjRib);
+                        double adjTgdq = RibProperties.TgdQ(adjRib);
                         // The airway receives air from this node: it starts here with positive
                         // flow or ends here with negative flow.
-                        if (adjRib.FromNode == currentEndNode && tgdada > 0 ||
-                            adjRib.ToNode == currentEndNode && tgdada < 0)
+                        if (adjRib.FromNode == currentEndNode && adjTgdq > 0 ||
+                            adjRib.ToNode == currentEndNode && adjTgdq < 0)
                         {
                             // The set already rejects duplicates; an airway fed by several work
                             // areas is enqueued once.
