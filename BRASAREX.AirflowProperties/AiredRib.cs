@@ -382,9 +382,9 @@ namespace BRASAREX.AirflowProperties
 
             // Forward difference with a 1% step in Q. Example: Q = 10 changes by 0.1, and the
             // divisor is 0.01·Q = 0.1.
-            double der = CalculateLocalAirResistanceDeltaP(Q * 1.01, airDensity);
-            double og = CalculateLocalAirResistanceDeltaP(Q, airDensity);
-            return (der - og) / (0.01 * Q);
+            double deltaPAtStep = CalculateLocalAirResistanceDeltaP(Q * 1.01, airDensity);
+            double deltaPAtQ = CalculateLocalAirResistanceDeltaP(Q, airDensity);
+            return (deltaPAtStep - deltaPAtQ) / (0.01 * Q);
         }
 
         #endregion

@@ -350,7 +350,7 @@ namespace BRASAREX.AirflowProperties
                 return;
 
             double tdensity = AirOptions.Default.AirDensity;
-            double trema = Math.Abs(AirOptions.Default.AirDensityTemperature - AbsoluteTemperatureZero);
+            double densityAbsT = Math.Abs(AirOptions.Default.AirDensityTemperature - AbsoluteTemperatureZero);
 
             var from = rib.FromNode;
             var to = rib.ToNode;
@@ -359,7 +359,7 @@ namespace BRASAREX.AirflowProperties
             double ahf = to.Elevation;
 
             double avtemp = Math.Abs((from.AirT + to.AirT) / 2 - AbsoluteTemperatureZero);
-            double t = tdensity * (trema / avtemp);
+            double t = tdensity * (densityAbsT / avtemp);
             double p;
             if (fireCalculationByAirflowAlgorithm)
             {
@@ -367,7 +367,7 @@ namespace BRASAREX.AirflowProperties
                 // With a fire, the mean temperature counts the fire temperature twice among four
                 // terms, e.g. ends 20°C and fire 500°C give 260°C.
                 double avtemp1 = Math.Abs((from.AirT + to.AirT + 2 * fireTemperature) / 4 - AbsoluteTemperatureZero);
-                double k1 = tdensity * (trema / avtemp1);
+                double k1 = tdensity * (densityAbsT / avtemp1);
                 p = (ahs - ahf) * k1;
             }
             else

@@ -219,11 +219,11 @@ namespace BRASAREX.AirflowProperties
                 var airedNode = airedNodes[j];
                 // Nodes without a matching scene node are skipped; their computed pressure is not
                 // stored.
-                var eprNdoe = scene.RibEndNode(airedNode.Id);
+                var ribEndNode = scene.RibEndNode(airedNode.Id);
 
-                if (eprNdoe != null)
+                if (ribEndNode != null)
                     {
-                    eprNdoe.SetCalculatedAirP(airedNode.ModelAirP);
+                    ribEndNode.SetCalculatedAirP(airedNode.ModelAirP);
                     }
                 }
             }

@@ -120,9 +120,9 @@ namespace BRASAREX.AirflowProperties
             lock (_correctedValues)
             {
                 if (!_correctedValues.ContainsKey(tCelsius)) return;
-                var gur = _correctedValues[tCelsius];
-                if (!gur.ContainsKey(absoluteHumidity)) return;
-                var props = gur[absoluteHumidity];
+                var byHumidity = _correctedValues[tCelsius];
+                if (!byHumidity.ContainsKey(absoluteHumidity)) return;
+                var props = byHumidity[absoluteHumidity];
                 newTCelsius = props.Item1;
                 newAbsoluteHumidity = props.Item2;
             }
@@ -143,12 +143,12 @@ namespace BRASAREX.AirflowProperties
                 {
                     _correctedValues.Add(tCelsius, new Dictionary<float, Tuple<float, float>>());
                 }
-                var gur = _correctedValues[tCelsius];
+                var byHumidity = _correctedValues[tCelsius];
                 // The first result stored for a rounded key is kept. Later results for the same
                 // key are ignored.
-                if(!gur.ContainsKey(absoluteHumidity))
+                if(!byHumidity.ContainsKey(absoluteHumidity))
                 {
-                    gur.Add(absoluteHumidity, Tuple.Create(newTCelsius, newAbsoluteHumidity));
+                    byHumidity.Add(absoluteHumidity, Tuple.Create(newTCelsius, newAbsoluteHumidity));
                 }
             }
         }

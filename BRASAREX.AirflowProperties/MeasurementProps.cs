@@ -498,30 +498,30 @@ namespace BRASAREX.AirflowProperties
             // area is the sector minus the triangle under the chord.
             if (arcC - arcB < arcA / 2)
             {
-                double radius = Math.Sqrt((arcC - arcB) * (arcC - arcB) + (arcA / 2) * (arcA / 2));
+                double chordEndToApex = Math.Sqrt((arcC - arcB) * (arcC - arcB) + (arcA / 2) * (arcA / 2));
                 // This is the circle radius from the chord and the rise: R = (h² + (A/2)²) / (2h).
                 // For example, A=2 and h=0.5 give R = 1.25.
-                double secretRad = radius * radius / (2 * (arcC - arcB));
+                double circleRadius = chordEndToApex * chordEndToApex / (2 * (arcC - arcB));
                 // Half of the central angle subtended by the chord. A/(2R) stays ≤ 1 because R ≥
                 // A/2.
-                double ulgol = Math.Asin(arcA / 2 / secretRad);
+                double halfAngle = Math.Asin(arcA / 2 / circleRadius);
 
                 double rectArea = arcA * arcB;
-                double circleArea = Math.PI * secretRad * secretRad * (ulgol / Math.PI);
-                double triangleArea = 0.5 * secretRad * secretRad * Math.Sin(2 * ulgol);
+                double circleArea = Math.PI * circleRadius * circleRadius * (halfAngle / Math.PI);
+                double triangleArea = 0.5 * circleRadius * circleRadius * Math.Sin(2 * halfAngle);
                 return rectArea + circleArea - triangleArea;
             }
             // A rise larger than half the chord means more than a half circle. The area is the
             // major sector plus the triangle formed by the centre and the chord.
             if (arcC - arcB > arcA / 2)
             {
-                double radius = Math.Sqrt((arcC - arcB) * (arcC - arcB) + (arcA / 2) * (arcA / 2));
-                double secretRad = radius * radius / (2 * (arcC - arcB));
-                double ulgol = Math.Asin(arcA / 2 / secretRad);
+                double chordEndToApex = Math.Sqrt((arcC - arcB) * (arcC - arcB) + (arcA / 2) * (arcA / 2));
+                double circleRadius = chordEndToApex * chordEndToApex / (2 * (arcC - arcB));
+                double halfAngle = Math.Asin(arcA / 2 / circleRadius);
 
                 double rectArea = arcA * arcB;
-                double circleArea = Math.PI * secretRad * secretRad * (1 - (ulgol / Math.PI));
-                double triangleArea = 0.5 * secretRad * secretRad * Math.Sin(2 * ulgol);
+                double circleArea = Math.PI * circleRadius * circleRadius * (1 - (halfAngle / Math.PI));
+                double triangleArea = 0.5 * circleRadius * circleRadius * Math.Sin(2 * halfAngle);
                 return rectArea + circleArea + triangleArea;
             }
             // The rise equals exactly half the chord, so the segment is a half circle of radius

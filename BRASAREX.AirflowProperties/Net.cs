@@ -819,12 +819,12 @@ namespace BRASAREX.AirflowProperties
                                 processedRibs.Add(ribId, item);
                         }
 
-                        List<RibBase> toRobs = editedRib.FindToNode().FindAdjacentRibs().ToList();
+                        List<RibBase> toRibs = editedRib.FindToNode().FindAdjacentRibs().ToList();
 
                         // добавляем в необработанные соседние выработки до которых можно добраться через конечный узел:
-                        for (int i = 0; i < toRobs.Count; i++)
+                        for (int i = 0; i < toRibs.Count; i++)
                         {
-                            RibBase item = toRobs[i];
+                            RibBase item = toRibs[i];
                             Guid ribId = item.Id;
                             if (ribId != editedRib.Id && !processedRibs.ContainsKey(ribId) && !foundRibs.ContainsKey(ribId))
                                 processedRibs.Add(ribId, item);

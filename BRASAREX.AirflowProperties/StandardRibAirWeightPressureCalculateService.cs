@@ -23,7 +23,7 @@ namespace BRASAREX.AirflowProperties
                 return;
 
             double tdensity = AirOptions.Default.AirDensity;
-            double trema = Math.Abs(AirOptions.Default.AirDensityTemperature - AbsoluteTemperatureZero);
+            double densityAbsT = Math.Abs(AirOptions.Default.AirDensityTemperature - AbsoluteTemperatureZero);
 
             var from = rib.FromNode;
             var to = rib.ToNode;
@@ -31,7 +31,7 @@ namespace BRASAREX.AirflowProperties
             double ahs = from.Elevation;
             double ahf = to.Elevation;
             double avtemp = Math.Abs((from.AirT + to.AirT)/2 - AbsoluteTemperatureZero);
-            double t = tdensity*(trema/avtemp);
+            double t = tdensity*(densityAbsT/avtemp);
             double p = (ahs - ahf)*t;
             rib.AdditionalPressureDelta = p;
         }
