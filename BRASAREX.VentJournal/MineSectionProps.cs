@@ -24,9 +24,9 @@ namespace BRASAREX.VentJournal
         public static double MaxMiningPerDay(this MineSection section)
         {
             if (section == null) throw new ArgumentNullException(nameof(section));
-            var narg = section.CustomFields[MaxMiningPerDayField];
-            if (!string.IsNullOrEmpty(narg))
-                return double.Parse(narg, CultureInfo.InvariantCulture);
+            var fieldValue = section.CustomFields[MaxMiningPerDayField];
+            if (!string.IsNullOrEmpty(fieldValue))
+                return double.Parse(fieldValue, CultureInfo.InvariantCulture);
             return 0;
         }
 
@@ -47,9 +47,9 @@ namespace BRASAREX.VentJournal
         public static int MaxWorkersPerDay(this MineSection section)
         {
             if (section == null) throw new ArgumentNullException(nameof(section));
-            var narg = section.CustomFields[MaxWorkersPerDayField];
-            if (!string.IsNullOrEmpty(narg))
-                return int.Parse(narg, CultureInfo.InvariantCulture);
+            var fieldValue = section.CustomFields[MaxWorkersPerDayField];
+            if (!string.IsNullOrEmpty(fieldValue))
+                return int.Parse(fieldValue, CultureInfo.InvariantCulture);
             return 0;
         }
 
