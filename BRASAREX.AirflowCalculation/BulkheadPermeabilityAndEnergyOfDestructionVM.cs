@@ -163,11 +163,10 @@ namespace BRASAREX.AirflowCalculation
             double? permeability = AirPermeabilityFromDictionary();
 			if (permeability.HasValue)
 			{
-				double? nullable1 = permeability;
 				// The reference list yields an internal-unit value. It is turned into display
 				// units here because the AirPermeability setter converts display units back to
 				// internal ones.
-				this.AirPermeability = IoC.UnitDisplayValue(BulkheadAirPermeabilityQuantity.IdValue, new double?(nullable1.Value), true).Value;
+				this.AirPermeability = IoC.UnitDisplayValue(BulkheadAirPermeabilityQuantity.IdValue, permeability, true).Value;
 			}
 		}
 
@@ -178,10 +177,9 @@ namespace BRASAREX.AirflowCalculation
             double? energyOfDestruction = ElementDictionaryForm.DoubleValue(IoC.LanguageIsEnglish ? "Destructibility of jumpers" : "Разрушаемость перемычек", BulkheadEnergyOfDestructionDictionaryId, ModuleInfoBase.ModuleLicenseKey(AirflowViewerModule.IdValue), new QuantityDictionaryElementFormatter(BulkheadDestructionPressureQuantity.IdValue));
 			if (energyOfDestruction.HasValue)
 			{
-				double? nullable1 = energyOfDestruction;
 				// The value is converted to display units so that the EnergyOfDestruction setter's
 				// conversion back to internal units gets the chosen value.
-				this.EnergyOfDestruction = IoC.UnitDisplayValue(BulkheadDestructionPressureQuantity.IdValue, new double?(nullable1.Value), true).Value;
+				this.EnergyOfDestruction = IoC.UnitDisplayValue(BulkheadDestructionPressureQuantity.IdValue, energyOfDestruction, true).Value;
 			}
 		}
 	}
