@@ -434,8 +434,7 @@ namespace BRASAREX.AirflowProperties
                     _previousRibQs.Add(rib.Id, rib.Q);
                 }
 
-                var lcalculateService = calculateService;
-                net = BuildNetInternal<AiredRib, AiredNode>(null, lcalculateService);
+                net = BuildNetInternal<AiredRib, AiredNode>(null, calculateService);
 
                 if (!AirflowCalculationProperties.Default.FireCalculationByAirflowAlgorithm && calculateService == null)
                 {

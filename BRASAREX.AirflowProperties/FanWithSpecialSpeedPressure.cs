@@ -84,8 +84,7 @@ namespace BRASAREX.AirflowProperties
                 double actualRpmRatio = ActualSpeed / _fanPressure.Speed; 
                 // Fan laws: flow scales with the speed ratio k and pressure with k^2, so P(q) =
                 // k^2 * P0(q / k).
-                double result = actualRpmRatio * actualRpmRatio * _fanPressure.Pressure(q / actualRpmRatio, deltaP);
-                return result;
+                return actualRpmRatio * actualRpmRatio * _fanPressure.Pressure(q / actualRpmRatio, deltaP);
             }
 
             // Reached only if ActualSpeed were negative, which the constructor prevents; it would

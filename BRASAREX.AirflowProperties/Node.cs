@@ -97,9 +97,7 @@ namespace BRASAREX.AirflowProperties
         /// <returns>Массив смежных выработок (список входящих и выходящих)</returns>
         public override RibBase[] FindAdjacentRibs()
         {
-            RibBase[] ribs = AdjacentRibs;
-
-            return ribs;
+            return AdjacentRibs;
         }
 
         /// <summary>
@@ -108,9 +106,7 @@ namespace BRASAREX.AirflowProperties
         /// <returns></returns>
         public override RibBase[] FindOutputRibs()
         {
-            RibBase[] ribs = OutputRibs;
-
-            return ribs;
+            return OutputRibs;
         }
 
         /// <summary>
@@ -119,9 +115,7 @@ namespace BRASAREX.AirflowProperties
         /// <returns></returns>
         public override RibBase[] FindInputRibs()
         {
-            RibBase[] ribs = InputRibs;
-
-            return ribs;
+            return InputRibs;
         }
 
         #endregion
