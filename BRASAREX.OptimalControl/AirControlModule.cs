@@ -86,10 +86,9 @@ namespace BRASAREX.OptimalControl
             get
             {
                 // Any non-English language falls back to the Russian name.
-                string retval = !IoC.LanguageIsEnglish
+                return !IoC.LanguageIsEnglish
                                     ? "Оптимальное управление воздухораспределением"
                                     : "Airflow optimization";
-                return retval;
             }
         }
 
