@@ -233,7 +233,7 @@ namespace BRASAREX.AirflowProperties
         {
             if (ribEndNode == null) throw new ArgumentNullException("ribEndNode");
             if (airRelativeHumidity.HasValue)
-                ribEndNode.CustomFields[HumidityField] = ((double)airRelativeHumidity.Value).ToString(CultureInfo.InvariantCulture);
+                ribEndNode.CustomFields[HumidityField] = airRelativeHumidity.Value.ToString(CultureInfo.InvariantCulture);
             else
                 ribEndNode.CustomFields[HumidityField] = null;
         }

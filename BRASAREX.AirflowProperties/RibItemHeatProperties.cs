@@ -168,8 +168,7 @@ namespace BRASAREX.AirflowProperties
 
 			var consumption = EngineFuelConsumptionPerKwh(ribItem);
 			var irregularityFactor = EngineIrregularityFactor(ribItem);
-			// EnginePower is already a double, so this cast changes nothing.
-			var power = (double)EnginePower(ribItem);
+			var power = EnginePower(ribItem);
 			var airDensity = RibItemHeatProperties.AirDensity;
 
 			return OxygenMassPerOneKgOfFuel * consumption * power * irregularityFactor / (airDensity * 3600.0);
@@ -205,7 +204,7 @@ namespace BRASAREX.AirflowProperties
 
 			var engineConsumptionPerHour = CalculateEngineFuelConsumptionPerHour(ribItem);
 			var engineHeatOfCombustion = EngineHeatOfCombustion(ribItem);
-			return (double)engineConsumptionPerHour / (60.0 * 60.0) * engineHeatOfCombustion * 1000.0;
+			return engineConsumptionPerHour / (60.0 * 60.0) * engineHeatOfCombustion * 1000.0;
 		}
 
 		public static double HeaterPower(this IRibItem ribItem)
