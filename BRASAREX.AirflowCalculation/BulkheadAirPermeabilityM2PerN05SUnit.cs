@@ -43,12 +43,12 @@ namespace BRASAREX.AirflowCalculation
 		/// The internal value divided by 9.80665 gives the square of the display value. For
 		/// example, internal 9.80665 shows as 1, and internal 39.2266 shows as 2.
 		/// </summary>
-		public double DisplayValue(double internalValue) => Math.Sqrt(internalValue / 9.80665);
+		public double DisplayValue(double internalValue) => Math.Sqrt(internalValue / Conversions.G);
 
 		/// <summary>
 		/// This inverts DisplayValue by squaring and then multiplying by 9.80665. Negative inputs
 		/// come back positive, so the sign is lost on the round trip.
 		/// </summary>
-		public double InternalValue(double displayValue) => displayValue * displayValue * 9.80665; //g
+		public double InternalValue(double displayValue) => displayValue * displayValue * Conversions.G;
 	}
 }

@@ -201,7 +201,7 @@ namespace BRASAREX.AirflowCalculation
             double power = fanPower.Power(q);
             // Efficiency equals |q·p·9.80665 / (power·1000)|; powers of 0.001 or less in magnitude
             // return 0, avoiding division by near-zero.
-            return (Math.Abs(power) > 0.001 ? Math.Abs(q * pressure * 9.80665 / (power * MaxAllowedQ)) : 0);
+            return (Math.Abs(power) > 0.001 ? Math.Abs(q * pressure * Conversions.G / (power * MaxAllowedQ)) : 0);
         }
 
         /// <summary>
