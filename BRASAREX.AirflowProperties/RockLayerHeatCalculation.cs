@@ -494,7 +494,7 @@ namespace BRASAREX.AirflowProperties
             // 1005 is the air heat capacity, the same value as
             // RockHeatModel.DefaultAirHeatCapacity. The new temperature is a weighted average of
             // the air and the surface temperatures.
-            double qPreviousAir = airDensity * airVolume * 1005.0;
+            double qPreviousAir = airDensity * airVolume * HeatPhysicsHelper.AirC;
             double rockT = emissionFactor * surfaceArea * timeDelta;
             double temperature = qPreviousAir * previousAirT + rockT * surfaceT;
             double divider = qPreviousAir + rockT;
