@@ -41,9 +41,9 @@ namespace BRASAREX.Heat
 			{
 				throw new ArgumentNullException("endNode");
 			}
-			double num = endNode.AirT();
-			double num2 = endNode.CalculateMixedAirT();
-			if (Math.Abs(num - num2) < Epsilon)
+			double airT = endNode.AirT();
+			double mixedAirT = endNode.CalculateMixedAirT();
+			if (Math.Abs(airT - mixedAirT) < Epsilon)
 			{
 				return false;
 			}
