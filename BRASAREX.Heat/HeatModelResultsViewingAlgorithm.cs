@@ -19,8 +19,7 @@ namespace BRASAREX.Heat
 			{
 				// Created lazily on first use and then shared, so every caller works with the same
 				// tool state.
-				HeatModelResultsViewingAlgorithm obj = _default ?? (_default = new HeatModelResultsViewingAlgorithm());
-				return obj;
+				return _default ?? (_default = new HeatModelResultsViewingAlgorithm());
 			}
 		}
 
