@@ -24,15 +24,15 @@ namespace BRASAREX.EmergencyPlan
 		public string Text(Guid textId, Guid languageId)
 		{
 			// Any language other than English gets the Russian wording.
-			bool flag = languageId == EnglishUILanguage.IdValue;
+			bool isEnglish = languageId == EnglishUILanguage.IdValue;
 			if (textId == AirflowStabilityFormText.FireStabilityId)
 			{
-				return (!flag) ? "Устойчивость при пожаре" : "Fire airflow stability";
+				return (!isEnglish) ? "Устойчивость при пожаре" : "Fire airflow stability";
 			}
 			
 			if (textId == AirflowStabilityFormText.CalculationFailedId)
 			{
-				return (!flag) ? "Не удалось выполнить расчет" : "Calculation failed";
+				return (!isEnglish) ? "Не удалось выполнить расчет" : "Calculation failed";
 			}
 			
 			// An unknown id returns an empty string.
@@ -40,7 +40,7 @@ namespace BRASAREX.EmergencyPlan
 			{
 				return "";
 			}
-			return (!flag) ? "Затрачено:" : "Elapsed time:";
+			return (!isEnglish) ? "Затрачено:" : "Elapsed time:";
 		}
 		
 		/// <summary>

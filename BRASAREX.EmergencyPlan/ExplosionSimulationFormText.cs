@@ -25,20 +25,20 @@ namespace BRASAREX.EmergencyPlan
 		public string Text(Guid textId, Guid languageId)
 		{
 			// Every non-English language falls back to Russian.
-			bool flag = languageId == EnglishUILanguage.IdValue;
+			bool isEnglish = languageId == EnglishUILanguage.IdValue;
 			if (textId == ExplosionSimulationFormText.CalculationFailedId)
 			{
-				return (!flag) ? "Не удалось выполнить расчет" : "Calculation failed";
+				return (!isEnglish) ? "Не удалось выполнить расчет" : "Calculation failed";
 			}
 			
 			if (textId == ExplosionSimulationFormText.ElapsedTimeId)
 			{
-				return (!flag) ? "Затрачено:" : "Elapsed time:";
+				return (!isEnglish) ? "Затрачено:" : "Elapsed time:";
 			}
 			
 			if (textId == ExplosionSimulationFormText.ExplosionsCountId)
 			{
-				return (!flag) ? "Взрывов:" : "Explosions:";
+				return (!isEnglish) ? "Взрывов:" : "Explosions:";
 			}
 			
 			// Ids not listed above return an empty string.
@@ -46,7 +46,7 @@ namespace BRASAREX.EmergencyPlan
 			{
 				return "";
 			}
-			return (!flag) ? "Путей:" : "Paths:";
+			return (!isEnglish) ? "Путей:" : "Paths:";
 		}
 		
 		/// <summary>

@@ -27,20 +27,20 @@ namespace BRASAREX.EmergencyPlan
 		public string Text(Guid textId, Guid languageId)
 		{
 			// Any language other than English gets the Russian text.
-			bool flag = languageId == EnglishUILanguage.IdValue;
+			bool isEnglish = languageId == EnglishUILanguage.IdValue;
 			if (textId == FireResistanceAnalysisFormText.CalculationFailedId)
 			{
-				return (!flag) ? "Не удалось выполнить расчет" : "Calculation failed";
+				return (!isEnglish) ? "Не удалось выполнить расчет" : "Calculation failed";
 			}
 			
 			if (textId == FireResistanceAnalysisFormText.ElapsedTimeId)
 			{
-				return (!flag) ? "Затрачено:" : "Elapsed time:";
+				return (!isEnglish) ? "Затрачено:" : "Elapsed time:";
 			}
 			
 			if (textId == FireResistanceAnalysisFormText.RibsCountId)
 			{
-				return (!flag) ? "Выработок:" : "Ribs:";
+				return (!isEnglish) ? "Выработок:" : "Ribs:";
 			}
 			
 			// An unknown id yields an empty string, not an exception.
@@ -48,7 +48,7 @@ namespace BRASAREX.EmergencyPlan
 			{
 				return "";
 			}
-			return (!flag) ? "из" : "out of";
+			return (!isEnglish) ? "из" : "out of";
 		}
 		
 		/// <summary>

@@ -25,20 +25,20 @@ namespace BRASAREX.EmergencyPlan
 		public string Text(Guid textId, Guid languageId)
 		{
 			// Any non-English language gets Russian text.
-			bool flag = languageId == EnglishUILanguage.IdValue;
+			bool isEnglish = languageId == EnglishUILanguage.IdValue;
 			if (textId == GasEmissionCalculationFormText.GasDistributionId)
 			{
-				return (!flag) ? "Распределение газа" : "Gas distribution";
+				return (!isEnglish) ? "Распределение газа" : "Gas distribution";
 			}
 			
 			if (textId == GasEmissionCalculationFormText.CalculationFailedId)
 			{
-				return (!flag) ? "Не удалось выполнить расчет" : "Calculation failed";
+				return (!isEnglish) ? "Не удалось выполнить расчет" : "Calculation failed";
 			}
 			
 			if (textId == GasEmissionCalculationFormText.ElapsedTimeId)
 			{
-				return (!flag) ? "Затрачено:" : "Elapsed time:";
+				return (!isEnglish) ? "Затрачено:" : "Elapsed time:";
 			}
 			
 			// Unknown ids give an empty string.
@@ -46,7 +46,7 @@ namespace BRASAREX.EmergencyPlan
 			{
 				return "";
 			}
-			return (!flag) ? "Источников:" : "Gas emissions:";
+			return (!isEnglish) ? "Источников:" : "Gas emissions:";
 		}
 		
 		/// <summary>

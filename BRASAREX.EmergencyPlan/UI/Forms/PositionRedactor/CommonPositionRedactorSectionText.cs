@@ -39,23 +39,23 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
     /// </summary>
     public string Text(Guid textId, Guid languageId)
     {
-      bool flag = languageId == EnglishUILanguage.IdValue;
+      bool isEnglish = languageId == EnglishUILanguage.IdValue;
       if (textId == CommonPositionRedactorSectionText.TitleId)
-        return !flag ? "Основная информация" : "Main information";
+        return !isEnglish ? "Основная информация" : "Main information";
       if (textId == CommonPositionRedactorSectionText.DescriptionId)
-        return !flag ? "Название позиции:" : "Position name:";
+        return !isEnglish ? "Название позиции:" : "Position name:";
       if (textId == CommonPositionRedactorSectionText.AdditionalInfoId)
-        return !flag ? "Дополнительная информация:" : "Additional info:";
+        return !isEnglish ? "Дополнительная информация:" : "Additional info:";
       if (textId == CommonPositionRedactorSectionText.GeneratePositionNameId)
-        return !flag ? "Вставить название позиции" : "Generate position name";
+        return !isEnglish ? "Вставить название позиции" : "Generate position name";
       if (textId == CommonPositionRedactorSectionText.FireAccidentTypeId)
-        return !flag ? "ПОЖАР" : "FIRE";
+        return !isEnglish ? "ПОЖАР" : "FIRE";
       if (textId == CommonPositionRedactorSectionText.FloodAccidentTypeId)
-        return !flag ? "ЗАТОПЛЕНИЕ" : "FLOOD";
+        return !isEnglish ? "ЗАТОПЛЕНИЕ" : "FLOOD";
       if (textId == CommonPositionRedactorSectionText.OtherAccidentTypeId)
-        return !flag ? "ПРОЧЕЕ" : "OTHER";
+        return !isEnglish ? "ПРОЧЕЕ" : "OTHER";
       // WholeTheMineId is used in the generated name when the position applies to all ribs.
-      return textId == CommonPositionRedactorSectionText.WholeTheMineId ? (!flag ? "вся шахта" : "whole the mine") : "";
+      return textId == CommonPositionRedactorSectionText.WholeTheMineId ? (!isEnglish ? "вся шахта" : "whole the mine") : "";
     }
   }
 }
