@@ -24,7 +24,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
     private CommonPositionRedactorSectionVM ViewModel
     {
       get => DataContext as CommonPositionRedactorSectionVM;
-      set => DataContext = (object) value;
+      set => DataContext = value;
     }
 
     public Guid Id => IdValue;

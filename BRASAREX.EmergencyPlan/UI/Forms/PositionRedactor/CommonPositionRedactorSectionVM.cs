@@ -18,7 +18,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
     private string _additionalInfo;
     private INode _currentPosition;
 
-    public ICommand GeneratePositionNameCommand => _generatePositionNameCommand ?? (_generatePositionNameCommand = new RelayCommand((Action<object>) (_ => GeneratePositionName())));
+    public ICommand GeneratePositionNameCommand => _generatePositionNameCommand ?? (_generatePositionNameCommand = new RelayCommand(_ => GeneratePositionName()));
 
     public string Description
     {
@@ -101,23 +101,23 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
         // Links with HasPositionColor are added before the rest. Each group keeps the distance
         // order, so Distinct below keeps a rib name at its first place.
         foreach (var a in list.Where(l => l.Link.HasPositionColor))
-          positionLocationRelations.Add((RibPositionRelationVM) new PositionLocationRelationVM(RibPositionRelationVM.Modes.Ribs, a.Rib, _currentPosition, a.Link)
+          positionLocationRelations.Add(new PositionLocationRelationVM(RibPositionRelationVM.Modes.Ribs, a.Rib, _currentPosition, a.Link)
           {
             PositionRibs = ribs
           });
         foreach (var a in list.Where(l => !l.Link.HasPositionColor))
-          positionLocationRelations.Add((RibPositionRelationVM) new PositionLocationRelationVM(RibPositionRelationVM.Modes.Ribs, a.Rib, _currentPosition, a.Link)
+          positionLocationRelations.Add(new PositionLocationRelationVM(RibPositionRelationVM.Modes.Ribs, a.Rib, _currentPosition, a.Link)
           {
             PositionRibs = ribs
           });
-        IEnumerable<string> source = positionLocationRelations.Where<RibPositionRelationVM>((Func<RibPositionRelationVM, bool>) (w =>
+        IEnumerable<string> source = positionLocationRelations.Where<RibPositionRelationVM>(w =>
         {
           // With a blank position name nothing matches, so str3 is empty and the text ends with
           // ":\n".
           if (!string.IsNullOrEmpty(PositionProperties.Name(_currentPosition).Trim()))
             return w.PositionNumber.Equals(PositionProperties.Name(_currentPosition));
           return false;
-        })).Select<RibPositionRelationVM, string>((Func<RibPositionRelationVM, string>) (s => s.Rib.Name.Trim())).Where<string>((Func<string, bool>) (c => !string.IsNullOrEmpty(c))).Distinct<string>();
+        }).Select<RibPositionRelationVM, string>(s => s.Rib.Name.Trim()).Where<string>(c => !string.IsNullOrEmpty(c)).Distinct<string>();
         str3 = string.Join<string>(", ", source);
       }
       string str4 = "";

@@ -78,11 +78,10 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
             // blank line after them.
             var route = Utils.GetEscapeRoutes(_currentPosition, string.Empty).TrimEnd('\n');
 
-            var accidentPathsTextBox = (TextBox) _accidentPathsTextBox;
             var focused = AccidentPathsTextBoxIsFocused;
-            var sourceText = accidentPathsTextBox.Text;
-            var caretPosition = accidentPathsTextBox.SelectionStart;
-            var selectionLength = accidentPathsTextBox.SelectionLength;
+            var sourceText = _accidentPathsTextBox.Text;
+            var caretPosition = _accidentPathsTextBox.SelectionStart;
+            var selectionLength = _accidentPathsTextBox.SelectionLength;
             // With no prior focus or empty text there is no meaningful caret, so the whole text is
             // replaced instead.
             if (focused && !string.IsNullOrEmpty(sourceText))

@@ -34,7 +34,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
     private PositionRedactorFormVM ViewModel
     {
       get => DataContext as PositionRedactorFormVM;
-      set => DataContext = (object) value;
+      set => DataContext = value;
     }
 
     private void BtnOkClick(object sender, RoutedEventArgs e)
@@ -74,19 +74,19 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
         _sectionsListBox.SelectedIndex = _previousSelectedSectionIndex;
     }
 
-    private void SetFormSize() => ErrorHandler.TryReadSettings((Action) (() =>
+    private void SetFormSize() => ErrorHandler.TryReadSettings(() =>
     {
       Settings @default = Settings.Default;
       Width = @default.PositionRedactorFormWidth;
       Height = @default.PositionRedactorFormHeight;
-    }));
+    });
 
-    private void SaveFormSize() => ErrorHandler.TrySaveSettings((Action) (() =>
+    private void SaveFormSize() => ErrorHandler.TrySaveSettings(() =>
     {
       Settings @default = Settings.Default;
       @default.PositionRedactorFormWidth = Width;
       @default.PositionRedactorFormHeight = Height;
       @default.Save();
-    }));
+    });
   }
 }
