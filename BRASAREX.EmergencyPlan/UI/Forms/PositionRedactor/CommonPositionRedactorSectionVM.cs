@@ -57,16 +57,16 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
     /// </summary>
     public void Save()
     {
-      string str1 = Description.TrimStart(new char[1]
+      string description = Description.TrimStart(new char[1]
       {
         ' '
       }).TrimEnd('\n', '\r', ' ');
-      string str2 = AdditionalInfo.TrimStart(new char[1]
+      string additionalInfo = AdditionalInfo.TrimStart(new char[1]
       {
         ' '
       }).TrimEnd('\n', '\r', ' ');
-      PositionProperties.SetDescription(_currentPosition, str1);
-      PositionProperties.SetAccidentAdditionalInfo(_currentPosition, str2);
+      PositionProperties.SetDescription(_currentPosition, description);
+      PositionProperties.SetAccidentAdditionalInfo(_currentPosition, additionalInfo);
       IoC.Shell.RaiseShellEvent(CommonPositionRedactorSectionVM.ChangePositionEventId);
     }
 
@@ -75,23 +75,22 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
     private void GeneratePositionName()
     {
       string description = Description;
-      string str1;
+      string accidentTypeText;
       switch (PositionProperties.AccidentType(_currentPosition))
       {
         case AccidentTypes.Fire:
-          str1 = IoC.Language.Text(CommonPositionRedactorSectionText.FireAccidentTypeId);
+          accidentTypeText = IoC.Language.Text(CommonPositionRedactorSectionText.FireAccidentTypeId);
           break;
         case AccidentTypes.Flood:
-          str1 = IoC.Language.Text(CommonPositionRedactorSectionText.FloodAccidentTypeId);
+          accidentTypeText = IoC.Language.Text(CommonPositionRedactorSectionText.FloodAccidentTypeId);
           break;
         default:
-          str1 = IoC.Language.Text(CommonPositionRedactorSectionText.OtherAccidentTypeId);
+          accidentTypeText = IoC.Language.Text(CommonPositionRedactorSectionText.OtherAccidentTypeId);
           break;
       }
-      string str2 = str1;
-      bool flag = PositionProperties.IsForAllRibs(_currentPosition);
-      string str3 = IoC.Language.Text(CommonPositionRedactorSectionText.WholeTheMineId);
-      if (!flag)
+      bool isForAllRibs = PositionProperties.IsForAllRibs(_currentPosition);
+      string locationText = IoC.Language.Text(CommonPositionRedactorSectionText.WholeTheMineId);
+      if (!isForAllRibs)
       {
         // Keeps only links whose rib exists in the scene, ordered by the distance from the rib's
         // FromNode to the position, nearest first.
@@ -112,21 +111,21 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
           });
         IEnumerable<string> source = positionLocationRelations.Where<RibPositionRelationVM>(w =>
         {
-          // With a blank position name nothing matches, so str3 is empty and the text ends with
-          // ":\n".
+          // With a blank position name nothing matches, so locationText is empty and the text
+          // ends with ":\n".
           if (!string.IsNullOrEmpty(PositionProperties.Name(_currentPosition).Trim()))
             return w.PositionNumber.Equals(PositionProperties.Name(_currentPosition));
           return false;
         }).Select<RibPositionRelationVM, string>(s => s.Rib.Name.Trim()).Where<string>(c => !string.IsNullOrEmpty(c)).Distinct<string>();
-        str3 = string.Join<string>(", ", source);
+        locationText = string.Join<string>(", ", source);
       }
-      string str4 = "";
+      string separator = "";
       if (!string.IsNullOrEmpty(description))
-        str4 = "\n";
+        separator = "\n";
       // Appends to the current text rather than replacing it, with a newline first if there is
       // existing text. Example: empty description, fire type, all ribs, English gives
       // "FIRE:\nwhole the mine".
-      Description = description + str4 + str2 + ":\n" + str3;
+      Description = description + separator + accidentTypeText + ":\n" + locationText;
     }
   }
 }

@@ -76,17 +76,17 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
 
     private void SetFormSize() => ErrorHandler.TryReadSettings(() =>
     {
-      Settings @default = Settings.Default;
-      Width = @default.PositionRedactorFormWidth;
-      Height = @default.PositionRedactorFormHeight;
+      Settings settings = Settings.Default;
+      Width = settings.PositionRedactorFormWidth;
+      Height = settings.PositionRedactorFormHeight;
     });
 
     private void SaveFormSize() => ErrorHandler.TrySaveSettings(() =>
     {
-      Settings @default = Settings.Default;
-      @default.PositionRedactorFormWidth = Width;
-      @default.PositionRedactorFormHeight = Height;
-      @default.Save();
+      Settings settings = Settings.Default;
+      settings.PositionRedactorFormWidth = Width;
+      settings.PositionRedactorFormHeight = Height;
+      settings.Save();
     });
   }
 }
