@@ -22,14 +22,9 @@ namespace BRASAREX.EmergencyPlan
         {
             get
             {
-                object @default;
                 // Lazily creates a single shared instance on first access; the check is not
                 // locked, so concurrent first calls may each construct a panel.
-                if ((@default = _default) == null)
-                {
-                    @default = _default = new PositionListPanel();
-                }
-                return (PositionListPanel) @default;
+                return _default ?? (_default = new PositionListPanel());
             }
         }
 

@@ -17,8 +17,7 @@ namespace BRASAREX.EmergencyPlan
 
         public bool IsApplicable(IVisualObject visualObject)
         {
-            bool result = (visualObject as INode)?.ItemCode == Position.CodeValue || (visualObject as INode)?.ItemCode == PositionCopy.CodeValue;
-            return result;
+            return (visualObject as INode)?.ItemCode == Position.CodeValue || (visualObject as INode)?.ItemCode == PositionCopy.CodeValue;
         }
 
         public void SelectSimilarObjects(IVisualObject visualObject)

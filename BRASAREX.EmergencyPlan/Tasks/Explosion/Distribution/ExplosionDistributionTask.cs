@@ -619,8 +619,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution
 
             var length = GetDimensionlessLengthByPath(distributionParams);
 
-            var explosionPressure = GetExplosionPressure(length, explosiveMixtureType);
-            return explosionPressure;
+            return GetExplosionPressure(length, explosiveMixtureType);
         }
 
         /// <summary>
