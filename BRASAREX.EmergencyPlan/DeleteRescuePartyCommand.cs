@@ -68,7 +68,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			// All positions (code 1001) are scanned, because routes are stored per position and
 			// not per party.
-			List<INode> positions = IoC.Scene.Nodes(1001).ToList();
+			List<INode> positions = IoC.Scene.Nodes(Position.CodeValue).ToList();
 			for (int i = 0; i < positions.Count; i++)
 			{
 				INode position = positions[i];

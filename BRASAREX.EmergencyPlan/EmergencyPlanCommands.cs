@@ -350,7 +350,7 @@ namespace BRASAREX.EmergencyPlan
 
       // Nodes with item code 1001 are the ones whose escapeways are searched. The list is built
       // once so it is not re-queried for every selected airway.
-      var positions = IoC.Scene.Nodes(1001).ToList();
+      var positions = IoC.Scene.Nodes(Position.CodeValue).ToList();
 
       var command = new ContainerCommand();
       // Every selected airway is checked against every position, so one confirmation removes the
@@ -398,7 +398,7 @@ namespace BRASAREX.EmergencyPlan
         return;
 
       // The position list is built once for all selected airways, as in the escapeway deletion.
-      var positions = IoC.Scene.Nodes(1001).ToList();
+      var positions = IoC.Scene.Nodes(Position.CodeValue).ToList();
 
       var command = new ContainerCommand();
       foreach (var rib in SelectedRibs)
@@ -442,7 +442,7 @@ namespace BRASAREX.EmergencyPlan
       if (IoC.MessageBox.ShowAskMessage(caption) != MessageBoxResult.Yes)
         return;
 
-      var positions = IoC.Scene.Nodes(1001).ToList();
+      var positions = IoC.Scene.Nodes(Position.CodeValue).ToList();
 
       var command = new ContainerCommand();
       // Each rescue route is removed together with its rescue party id, so routes of different
@@ -491,7 +491,7 @@ namespace BRASAREX.EmergencyPlan
 
       var selectAlgorithm = new SelectNodeAlgorithm()
       {
-        NodeSelector = node => node.ItemCode == 1001 || node.ItemCode == 1006
+        NodeSelector = node => node.ItemCode == Position.CodeValue || node.ItemCode == PositionCopy.CodeValue
       };
       // The escapeways are added only after the user finishes picking a node. Cancelling, or
       // finishing without a node, adds nothing and registers no undo step.

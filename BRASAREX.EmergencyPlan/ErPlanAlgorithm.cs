@@ -73,8 +73,8 @@ namespace BRASAREX.EmergencyPlan
             _positions.Clear();
             // Hazard nodes come from two item codes; both kinds take part in opacity and
             // applicability updates.
-            _positions.AddRange(IoC.Scene.Nodes(1001));
-            _positions.AddRange(IoC.Scene.Nodes(1006));
+            _positions.AddRange(IoC.Scene.Nodes(Position.CodeValue));
+            _positions.AddRange(IoC.Scene.Nodes(PositionCopy.CodeValue));
 
             _appliedPositions.Clear();
         }

@@ -48,7 +48,7 @@ namespace BRASAREX.EmergencyPlan
         {
             var scene = IoC.Scene;
             // A position lacks documents when its DocumentId is null, empty or whitespace.
-            var positionsWithoutDocuments = scene.Nodes(1001)
+            var positionsWithoutDocuments = scene.Nodes(Position.CodeValue)
                 .Where(p => string.IsNullOrWhiteSpace(p.DocumentId)).ToArray();
 
             // Null rather than an empty Verifications means nothing was found.

@@ -46,7 +46,7 @@ namespace BRASAREX.EmergencyPlan
             var scene = IoC.Scene;
             // The list holds positions with no escapeway marked reserve. A position with main
             // exits only is still flagged.
-            var positionsWithoutDocuments = scene.Nodes(1001)
+            var positionsWithoutDocuments = scene.Nodes(Position.CodeValue)
                 .Where(p => !PositionProperties.Escapeways(p).Any(r => r.IsReserve)).ToArray();
 
             // Null when every position has a reserve exit.

@@ -45,7 +45,7 @@ namespace BRASAREX.EmergencyPlan
             var scene = IoC.Scene;
             // Flags positions with no escapeway marked main. Reserve exits alone do not satisfy
             // this rule.
-            var positionsWithoutDocuments = scene.Nodes(1001)
+            var positionsWithoutDocuments = scene.Nodes(Position.CodeValue)
                 .Where(p => !PositionProperties.Escapeways(p).Any(r => r.IsMain)).ToArray();
 
             // Returning null signals that every position has a main exit.

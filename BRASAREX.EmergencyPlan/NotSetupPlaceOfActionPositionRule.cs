@@ -44,7 +44,7 @@ namespace BRASAREX.EmergencyPlan
         {
             // A position marked as covering all ribs passes even though its rib list is empty.
             var positionsWithoutRibs =
-                IoC.Scene.Nodes(1001)
+                IoC.Scene.Nodes(Position.CodeValue)
                     .Where(p => !PositionProperties.IsForAllRibs(p) && !PositionProperties.Ribs(p).Any()).ToArray();
 
             // Null when every position has workings or covers all ribs.

@@ -44,7 +44,7 @@ namespace BRASAREX.EmergencyPlan
         {
             var scene = IoC.Scene;
             // Flags positions that have no rescue route at all.
-            var positionsWithoutDocuments = scene.Nodes(1001)
+            var positionsWithoutDocuments = scene.Nodes(Position.CodeValue)
                 .Where(p => !PositionProperties.RescueRoutes(p).Any()).ToArray();
 
             // Null means every position has at least one rescuer approach route.

@@ -33,7 +33,7 @@ namespace BRASAREX.EmergencyPlan
         public override bool IsApplicable(IVisualObject visualObject)
         {
             // Applies only to nodes with item code 1001 or 1006.
-            return visualObject is INode node && (node.ItemCode == 1001 || node.ItemCode == 1006);
+            return visualObject is INode node && (node.ItemCode == Position.CodeValue || node.ItemCode == PositionCopy.CodeValue);
         }
 
         private void NodeZTxtBoxOnLostFocus(object sender, RoutedEventArgs e)

@@ -216,7 +216,7 @@ namespace BRASAREX.EmergencyPlan
 		{
 			if(!PositionOptions.Default.ShowOnlyVisiblePositions)
 			{
-				return IoC.Scene.Nodes(1001);
+				return IoC.Scene.Nodes(Position.CodeValue);
 			}
 			// Visible nodes may be parts of one position, so each is mapped to its main position
 			// and duplicates are dropped.

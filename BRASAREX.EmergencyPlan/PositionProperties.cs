@@ -87,7 +87,7 @@ namespace BRASAREX.EmergencyPlan
         {
             if (node == null)
                 throw new ArgumentNullException(nameof(node));
-            return IoC.Scene.Nodes(1006)
+            return IoC.Scene.Nodes(PositionCopy.CodeValue)
                 .Where(p => p.MainPosition().Id == node.Id)
                 .ToList();
         }
@@ -137,7 +137,7 @@ namespace BRASAREX.EmergencyPlan
             var all = IoC.Scene.VisibleNodes().ToList();
             foreach (var pos in all)
             {
-                if (pos.ItemCode == 1006)
+                if (pos.ItemCode == PositionCopy.CodeValue)
                 {
                     pos.Render(false);
                 }
@@ -483,7 +483,7 @@ namespace BRASAREX.EmergencyPlan
                 return;
             if (withColor)
             {
-                var allPositions = IoC.Scene.Nodes(1001).ToList();
+                var allPositions = IoC.Scene.Nodes(Position.CodeValue).ToList();
                 for (var i = 0; i < allPositions.Count; i++)
                     RemovePaintingFromRib(allPositions[i], rib.Id);
             }

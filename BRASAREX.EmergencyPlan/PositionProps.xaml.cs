@@ -61,7 +61,7 @@ namespace BRASAREX.EmergencyPlan
         /// </summary>
         public bool IsApplicable(IVisualObject visualObject)
         {
-            return visualObject is INode && (((INode)visualObject).ItemCode == 1001 || ((INode)visualObject).ItemCode == 1006);
+            return visualObject is INode && (((INode)visualObject).ItemCode == Position.CodeValue || ((INode)visualObject).ItemCode == PositionCopy.CodeValue);
         }
 
         public bool IsResizable => false;

@@ -29,7 +29,7 @@ namespace BRASAREX.EmergencyPlan
             _rib = visualObject as IRib;
             if (_rib == null) return false;
             // Scene nodes of kind 1001 are treated as positions throughout these handlers.
-            var positions = IoC.Scene.Nodes(1001);
+            var positions = IoC.Scene.Nodes(Position.CodeValue);
 
             // The lists are cleared on each Delete, so Restore only brings back the links of the
             // last rib deleted by this instance.

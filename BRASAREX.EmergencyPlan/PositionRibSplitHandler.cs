@@ -15,7 +15,7 @@ namespace BRASAREX.EmergencyPlan
             if (oldRib == null) throw new ArgumentNullException("oldRib");
             if (newRib == null) throw new ArgumentNullException("newRib");
 
-            var positions = IoC.Scene.Nodes(1001).ToList();
+            var positions = IoC.Scene.Nodes(Position.CodeValue).ToList();
             // The link lists are copied with ToList before AddRib runs, so adding links while the
             // query is being read does not change the collection being walked.
             var linksForSplit = positions.SelectMany(p => PositionProperties.Ribs(p).ToList(), (p, l) => new { p, l })

@@ -19,7 +19,7 @@ namespace BRASAREX.EmergencyPlan
             var deletedVisualObjects = deletedObjects.ToDictionary(o => o.Id);
             // 1001 is the node item code these files use for positions; the same code is passed to
             // Scene.Nodes in DeleteRescuePartyCommand.
-            foreach (INode position in deletedVisualObjects.Values.Where(o => o is INode).Cast<INode>().Where(n => n.ItemCode == 1001))
+            foreach (INode position in deletedVisualObjects.Values.Where(o => o is INode).Cast<INode>().Where(n => n.ItemCode == Position.CodeValue))
             {
                 // A position with a selected ref mark is skipped; no warning is raised for it.
                 if (position.RefMarks.Any(m => m.IsSelected)) continue;

@@ -77,7 +77,7 @@ namespace BRASAREX.EmergencyPlan
 			_initialEmergencyEscapeIsShown = RibProperties.ReserveEscapewayAlwaysShown(rib);
 			// The rib only keeps its reserve escapeway always shown while some other position
 			// still has a reserve escapeway on it.
-			var anotherReserveEscapewayExists = IoC.Scene.Nodes(1001).
+			var anotherReserveEscapewayExists = IoC.Scene.Nodes(Position.CodeValue).
 				Select(p => PositionProperties.Escapeway(p, _ribId)).
 				Where(l => l != null && l.IsReserve).
 				Any();

@@ -144,7 +144,7 @@ namespace BRASAREX.EmergencyPlan
 		public static void EnsureLegacyDataLoaded()
 		{
 			// Calls RescueRoutes on every node returned for type 1001.
-			var workings = IoC.Scene.Nodes(1001).ToList();
+			var workings = IoC.Scene.Nodes(Position.CodeValue).ToList();
 
 			for (var i = 0; i < workings.Count; i++)
 			{

@@ -150,7 +150,7 @@ namespace BRASAREX.EmergencyPlan
             // Only nodes of kind 1001 are searched, and the first one that holds a link to this
             // tunnel wins; the order of Nodes(1001) therefore decides which position is returned
             // when a tunnel is drawn in several places.
-            var list = scene.Nodes(1001).ToList();
+            var list = scene.Nodes(Position.CodeValue).ToList();
 
             for (int i = 0; i < list.Count; i++)
             {
@@ -330,7 +330,7 @@ namespace BRASAREX.EmergencyPlan
             }
 
             // Set property value.
-            bool result = IoC.Scene.Nodes(1001)
+            bool result = IoC.Scene.Nodes(Position.CodeValue)
                 .Select(p => p.Escapeway(rib.Id)).Any(l => l != null && l.IsReserve);
             rib[HasReservedEscapewaysProperty] = result;
             return result;

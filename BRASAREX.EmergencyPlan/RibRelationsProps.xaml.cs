@@ -118,7 +118,7 @@ namespace BRASAREX.EmergencyPlan
             _relations.Clear();
             // Positions are sorted by name first, so rows keep that order within each filtered
             // group.
-            var positionList = IoC.Scene.Nodes(1001).OrderBy(p => PositionProperties.Name(p)).ToList();
+            var positionList = IoC.Scene.Nodes(Position.CodeValue).OrderBy(p => PositionProperties.Name(p)).ToList();
 
             if (relationType == RibRelationTypes.HazardLocation)
                 PopulateRibLinks(rib, positionList);

@@ -26,7 +26,7 @@ namespace BRASAREX.AirflowCalculation
             {
                 var node = nodes[i];
                 // Only nodes with item code 1006 carry a main position link.
-                if (node.ItemCode != 1006)
+                if (node.ItemCode != PositionCopy.CodeValue)
                 {
                     continue;
                 }

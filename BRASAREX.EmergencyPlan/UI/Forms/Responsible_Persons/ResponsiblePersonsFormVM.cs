@@ -196,7 +196,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.Responsible_Persons
             ResponsiblePersonsService.Default.RemoveEmpty();
 
             // Nodes of kind 1001 are the plan positions whose precautions reference persons by Id.
-            var positionNodes = IoC.Scene.Nodes(1001);
+            var positionNodes = IoC.Scene.Nodes(Position.CodeValue);
             // ToDictionary throws if two persons share an Id.
             var executors = ResponsiblePersonsService.Default.Persons.ToDictionary(c => c.Id, c => c);
             foreach (var node in positionNodes)

@@ -188,7 +188,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.SensorsData
             // Removal of empty entries runs after all events are re-added.
             SensorsService.Default.RemoveEmpty();
 
-            var tapNodes = IoC.Scene.Nodes(1001);
+            var tapNodes = IoC.Scene.Nodes(Position.CodeValue);
             // Lookup by Id of the rebuilt catalogue; node copies whose Id is no longer in it are
             // left as they are.
             var sensors = SensorsService.Default.SensorsTemplates.ToDictionary(c => c.Id, c => c);
