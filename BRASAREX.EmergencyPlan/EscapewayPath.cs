@@ -47,11 +47,11 @@ namespace BRASAREX.EmergencyPlan
 
       // Each rescue party is taken once, in the order it first appears among the position's
       // routes.
-      var partyRiesueRscueRoutes = PositionProperties.RescueRoutes(position).Select(s => s.RescuePartyId).Distinct().ToList();
+      var rescuePartyIds = PositionProperties.RescueRoutes(position).Select(s => s.RescuePartyId).Distinct().ToList();
       var parties = new List<Tuple<string, string, HashSet<IRib>>>();
-      for (int i = 0; i < partyRiesueRscueRoutes?.Count(); i++)
+      for (int i = 0; i < rescuePartyIds?.Count(); i++)
       {
-        var party = partyRiesueRscueRoutes[i];
+        var party = rescuePartyIds[i];
         // A party the service cannot find is still listed, with an empty display name and its
         // identifier kept.
         var partyName = RescuePartyService.Default.RescueParty(party)?.DisplayName ?? "";

@@ -320,13 +320,13 @@ namespace BRASAREX.EmergencyPlan
                     // Lists the distinct trimmed rib names of relations whose position number
                     // matches the position name; a blank name yields an empty string on the
                     // clipboard.
-                    var par = 
+                    var ribNames = 
                         _relations
                         .Where(w => !string.IsNullOrEmpty(position.Name().Trim()) && w.PositionNumber.Equals(position.Name()))
                         .Select(s => s.Rib.Name.Trim())
                         .Distinct();
 
-                    CommonUtils.CopyToClipboard(string.Join(", ", par));
+                    CommonUtils.CopyToClipboard(string.Join(", ", ribNames));
 
                     return;
 
@@ -355,20 +355,20 @@ namespace BRASAREX.EmergencyPlan
             // Reports the number of paths found, including ones later left out of the text.
             IoC.Notification?.Notify(header, string.Format(text, selectionTask.Paths.Count));
 
-            var par2 = new ErPathsFormatter(selectionTask.Paths.ToArray());
+            var pathsFormatter = new ErPathsFormatter(selectionTask.Paths.ToArray());
             var result = string.Empty;
 
             if (selectionTask.PathType.IsRescueRoutes)
             {
-                foreach (var add in par2.Paths)
+                foreach (var path in pathsFormatter.Paths)
                 {
-                    var add2 = PreparePathString(add);
+                    var pathText = PreparePathString(path);
 
-                    if (!string.IsNullOrEmpty(add2))
+                    if (!string.IsNullOrEmpty(pathText))
                     {
                         // Each rescue path is headed by its party name; paths are separated by a
                         // blank line.
-                        result += (IoC.LanguageIsEnglish ? "Group of rescuers: " : "Группа спасателей: ") + add.PartyName + "\r\n" + add2 + "\r\n\r\n";
+                        result += (IoC.LanguageIsEnglish ? "Group of rescuers: " : "Группа спасателей: ") + path.PartyName + "\r\n" + pathText + "\r\n\r\n";
                     }
                 }
             }
@@ -377,20 +377,20 @@ namespace BRASAREX.EmergencyPlan
                 // Numbering counts only paths that produced text, so the numbers have no gaps.
                 var i = 1;
 
-                foreach (var add in par2.Paths)
+                foreach (var path in pathsFormatter.Paths)
                 {
-                    var add2 = PreparePathString(add);
+                    var pathText = PreparePathString(path);
 
-                    if (!string.IsNullOrEmpty(add2))
+                    if (!string.IsNullOrEmpty(pathText))
                     {
-                        result += (IoC.LanguageIsEnglish ? $"Path {i++}: " : $"Путь {i++}: ") + add2 + "\r\n\r\n";
+                        result += (IoC.LanguageIsEnglish ? $"Path {i++}: " : $"Путь {i++}: ") + pathText + "\r\n\r\n";
                     }
 
                 }
             }
             else
             {
-                result = par2.ToString();
+                result = pathsFormatter.ToString();
             }
 
             CommonUtils.CopyToClipboard(result);
@@ -402,21 +402,21 @@ namespace BRASAREX.EmergencyPlan
         /// </summary>
         private static string PreparePathString(ErPath item)
         {
-            var add2 = string.Join(", ",
+            var pathText = string.Join(", ",
                 item.Ribs.Where(w => !string.IsNullOrEmpty(w.Name)).Select(s => s.Name).Distinct().ToArray());
 
-            if (string.IsNullOrEmpty(add2))
+            if (string.IsNullOrEmpty(pathText))
             {
-                add2 = string.Join(", ",
+                pathText = string.Join(", ",
                     item.Ribs.Where(w => !string.IsNullOrEmpty(w.Number)).Select(s => s.Number).Distinct().ToArray());
             }
 
-            if (string.IsNullOrEmpty(add2))
+            if (string.IsNullOrEmpty(pathText))
             {
-                add2 = IoC.LanguageIsEnglish ? "the path contains no named airways" : "путь не содержит именованных выработок";
+                pathText = IoC.LanguageIsEnglish ? "the path contains no named airways" : "путь не содержит именованных выработок";
             }
 
-            return add2;
+            return pathText;
         }
 
         private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)

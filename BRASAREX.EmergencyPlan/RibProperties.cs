@@ -97,8 +97,8 @@ namespace BRASAREX.EmergencyPlan
 
             // Only the exact string "True" counts; a bool stored under this name, or a missing
             // value, reads as false.
-            object obj = rib[ReserveEscapewayAlwaysShownProperty];
-            return obj is string && (string)obj == "True";
+            object value = rib[ReserveEscapewayAlwaysShownProperty];
+            return value is string && (string)value == "True";
         }
 
         /// <summary>

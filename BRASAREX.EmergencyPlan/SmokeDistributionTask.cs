@@ -88,15 +88,15 @@ namespace BRASAREX.EmergencyPlan
                     continue;
                 }
 
-                var aredRib = (SmokedRib)_net.AddRib(rib.Id, fromId, toId);
-                aredRib.CrossArea = BRASAREX.AirflowProperties.RibProperties.CrossSectionArea(rib);
-                aredRib.Length = rib.RealLength();
-                aredRib.Q = ventMode.RibQ(rib);
-                aredRib.IsNotUsed = RibProperties.IsNotUsed(rib);
-                aredRib.FromNode.HasAtmosphere = rib.FromNode.HasAtmosphere;
-                aredRib.ToNode.HasAtmosphere = rib.ToNode.HasAtmosphere;
+                var addedRib = (SmokedRib)_net.AddRib(rib.Id, fromId, toId);
+                addedRib.CrossArea = BRASAREX.AirflowProperties.RibProperties.CrossSectionArea(rib);
+                addedRib.Length = rib.RealLength();
+                addedRib.Q = ventMode.RibQ(rib);
+                addedRib.IsNotUsed = RibProperties.IsNotUsed(rib);
+                addedRib.FromNode.HasAtmosphere = rib.FromNode.HasAtmosphere;
+                addedRib.ToNode.HasAtmosphere = rib.ToNode.HasAtmosphere;
                 // Links the scene airway to its network copy.
-                BRASAREX.AirflowProperties.RibProperties.SetAirRib(rib, aredRib);
+                BRASAREX.AirflowProperties.RibProperties.SetAirRib(rib, addedRib);
             }
         }
 

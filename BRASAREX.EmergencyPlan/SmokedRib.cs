@@ -162,15 +162,15 @@ namespace BRASAREX.EmergencyPlan
 
                     // A rib already reached with more remaining time is skipped; otherwise its
                     // record is replaced, so the later, longer spread wins.
-                    if (_calculatedRibs.Where(item1 => item1.Id == item.Id).ToArray().Any())
+                    if (_calculatedRibs.Where(calculated => calculated.Id == item.Id).ToArray().Any())
                     {
-                        var local1 = _calculatedRibs.Where(item1 => item1.Id == item.Id).ToArray();
-                        if (local1[0].RemainingTime > totalRemainingTime)
+                        var earlierRecords = _calculatedRibs.Where(calculated => calculated.Id == item.Id).ToArray();
+                        if (earlierRecords[0].RemainingTime > totalRemainingTime)
                         {
                             continue;
                         }
 
-                        _calculatedRibs.Remove(local1[0]);
+                        _calculatedRibs.Remove(earlierRecords[0]);
                     }
 
                     // Output ribs with zero or reverse flow don't carry smoke away from this node.
@@ -203,15 +203,15 @@ namespace BRASAREX.EmergencyPlan
                         continue;
                     }
 
-                    if (_calculatedRibs.Where(item1 => item1.Id == item.Id).ToArray().Any())
+                    if (_calculatedRibs.Where(calculated => calculated.Id == item.Id).ToArray().Any())
                     {
-                        var local1 = _calculatedRibs.Where(item1 => item1.Id == item.Id).ToArray();
-                        if (local1[0].RemainingTime > totalRemainingTime)
+                        var earlierRecords = _calculatedRibs.Where(calculated => calculated.Id == item.Id).ToArray();
+                        if (earlierRecords[0].RemainingTime > totalRemainingTime)
                         {
                             continue;
                         }
 
-                        _calculatedRibs.Remove(local1[0]);
+                        _calculatedRibs.Remove(earlierRecords[0]);
                     }
 
                     // An input rib carries smoke away from this node only with reverse flow, so
