@@ -50,7 +50,7 @@ namespace BRASAREX.MinerGeolocation.UI.Panel
                                                   return;
                                               IRibItem selectedRibItem = (IRibItem) selectedObject;
                                               // Если выбранный объект не датчик наклона
-                                              if ((int) selectedRibItem.ItemCode != 70)
+                                              if (selectedRibItem.ItemCode != 70)
                                                   return;
                                               // Если выбранный объект не привязан к датчику системы позиционирования
                                               string sensorId = selectedRibItem.CustomFields["positioning_system_sensor_id"];
