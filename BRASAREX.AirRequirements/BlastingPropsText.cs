@@ -166,12 +166,12 @@ namespace BRASAREX.AirRequirements
 		{
 			// Only the English language Guid gives English; any other languageId, including
 			// Guid.Empty, falls back to Russian.
-			bool flag = languageId == EnglishUILanguage.IdValue;
+			bool isEnglish = languageId == EnglishUILanguage.IdValue;
 			// The branches are checked in sequence. Every key is distinct, so the order changes
 			// nothing but the cost of reaching late keys.
 			if (textId == CameraId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Камера";
 				}
@@ -179,7 +179,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == AirflowTypeId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Тип воздушного потока:";
 				}
@@ -187,7 +187,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == RestrictedId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Ограниченный";
 				}
@@ -195,7 +195,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == FreeId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Свободный";
 				}
@@ -203,7 +203,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == MixedId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Комбинированный";
 				}
@@ -211,7 +211,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == CameraTypeId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Тип камеры:";
 				}
@@ -219,7 +219,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == LongwallFaceId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Лавообразная камера";
 				}
@@ -227,7 +227,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == ElongatedCameraId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Протяженная камера";
 				}
@@ -235,7 +235,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == MineTypeId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Тип месторождения:";
 				}
@@ -243,7 +243,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == OreId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Рудное";
 				}
@@ -251,7 +251,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == RockSaltId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Каменносоляное";
 				}
@@ -259,7 +259,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == OtherId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Другое";
 				}
@@ -267,7 +267,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == CameraVolumeId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Объем проветриваемой камеры";
 				}
@@ -275,7 +275,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == FreeFlowTypeId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Тип свободного потока:";
 				}
@@ -283,7 +283,7 @@ namespace BRASAREX.AirRequirements
 			}
             if (textId == ByPassingFlowId)
             {
-                if (!flag)
+                if (!isEnglish)
                 {
                     return "Проветривание мимо проходящей струей";
                 }
@@ -293,7 +293,7 @@ namespace BRASAREX.AirRequirements
             // numbers shown match the option being picked.
             if (textId == FlatRib3035Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Плоская струя, выработка шириной 3-3.5 м";
 				}
@@ -301,7 +301,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == FlatRib25Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Плоская струя, выработка шириной 2.5 м";
 				}
@@ -309,7 +309,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == FlatRib2Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Плоская струя, выработка шириной 2 м";
 				}
@@ -317,7 +317,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == RoundRib12Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Круглая струя, выработка площадью 12 м2";
 				}
@@ -325,7 +325,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == RoundRib79Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Круглая струя, выработка площадью 7-9 м2";
 				}
@@ -333,7 +333,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == RoundRib5Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Круглая струя, выработка площадью 5 м2";
 				}
@@ -343,7 +343,7 @@ namespace BRASAREX.AirRequirements
 			// "m2" to the same figure.
 			if (textId == RoundDuct08Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Круглая струя, труба диаметром 0.8 м";
 				}
@@ -351,7 +351,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == RoundDuct0506Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Круглая струя, труба диаметром 0.5-0.6 м";
 				}
@@ -359,7 +359,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == RoundDuct04Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Круглая струя, труба диаметром 0.4 м";
 				}
@@ -367,7 +367,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == DrillingRigId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Проходческий комплекс";
 				}
@@ -375,7 +375,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == LeakageId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Утечки:";
 				}
@@ -383,7 +383,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == ExhaustDuctStopeLId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Расстояние от конца всасывающего трубопровода до забоя";
 				}
@@ -391,7 +391,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == WaterContentId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Обводненность:";
 				}
@@ -399,7 +399,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == NoneId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Отсутствует";
 				}
@@ -407,7 +407,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == StrongId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Сильная";
 				}
@@ -415,7 +415,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == IrrigationId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Орошение";
 				}
@@ -423,7 +423,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == VolumeId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Объем:";
 				}
@@ -431,7 +431,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == Ore2Id)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Руда";
 				}
@@ -439,7 +439,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == OreDailyProductionId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Добыча:";
 				}
@@ -447,7 +447,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == OreDischargePeriodId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Суточное время выпуска";
 				}
@@ -455,7 +455,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == DensityId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Плотность:";
 				}
@@ -463,7 +463,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == BlastingMethodId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Способ ведения взрывных работ:";
 				}
@@ -471,7 +471,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == ExternalChargeId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Накладной заряд";
 				}
@@ -479,7 +479,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == BlastholeWithoutWaterTampingId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Шпур без водяной забойки";
 				}
@@ -487,7 +487,7 @@ namespace BRASAREX.AirRequirements
 			}
 			if (textId == BlastholeWithWaterTampingId)
 			{
-				if (!flag)
+				if (!isEnglish)
 				{
 					return "Шпур с водяной забойкой";
 				}

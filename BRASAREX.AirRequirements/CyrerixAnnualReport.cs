@@ -187,8 +187,8 @@ namespace BRASAREX.AirRequirements
 
                 // Read after Calculate above, because the coefficient comes from that same
                 // calculation instance.
-                var leakage1 = Math.Round(calculation.LeakageCoefficient, 2);
-                var cellLeakageCoefficient = leakage1.ToString().CreateTableCell(CellBorders, DocumentFormat.OpenXml.Wordprocessing.JustificationValues.Center);
+                var leakage = Math.Round(calculation.LeakageCoefficient, 2);
+                var cellLeakageCoefficient = leakage.ToString().CreateTableCell(CellBorders, DocumentFormat.OpenXml.Wordprocessing.JustificationValues.Center);
                 nr.Append(cellLeakageCoefficient);
 
                 var combineQ = consumptionCombine.MaxQ;

@@ -69,12 +69,12 @@ namespace BRASAREX.AirRequirements
             // reads the factor air quantities from it.
             var consumption = Calculation.Calculate(Section, false);
 
-            var worksheet = new ExcelPackage(new System.IO.FileInfo(fileName));
+            var package = new ExcelPackage(new System.IO.FileInfo(fileName));
 
-            var sheet1 = worksheet.Workbook.Worksheets.First();
+            var sheet1 = package.Workbook.Worksheets.First();
             // The last sheet holds the raw chart points. When the workbook has only one sheet,
             // First and Last are the same sheet, so the points land on the report page itself.
-            var debugSheet = worksheet.Workbook.Worksheets.Last();
+            var debugSheet = package.Workbook.Worksheets.Last();
 
             // Pass the consumption to the base class
             Consumption = consumption;
@@ -94,7 +94,7 @@ namespace BRASAREX.AirRequirements
 
             // Save writes back over the file that was opened, so fileName must already be a copy
             // of the template.
-            worksheet.Save();
+            package.Save();
 
             return true;
         }

@@ -292,13 +292,13 @@ namespace BRASAREX.AirRequirements
         {
             var firstFan = _editedItems.First();
 
-            Guid? initialId = null;
+            Guid? forceTemplateId = null;
             if (_editedItems.All(i => AirComponentProps.ForceFanTemplateId(i) == AirComponentProps.ForceFanTemplateId(firstFan)))
-                initialId = AirComponentProps.ForceFanTemplateId(firstFan);
+                forceTemplateId = AirComponentProps.ForceFanTemplateId(firstFan);
 
-            Guid? initialId2 = null;
+            Guid? exhaustTemplateId = null;
             if (_editedItems.All(i => AirComponentProps.ExhaustFanTemplateId(i) == AirComponentProps.ExhaustFanTemplateId(firstFan)))
-                initialId2 = AirComponentProps.ExhaustFanTemplateId(firstFan);
+                exhaustTemplateId = AirComponentProps.ExhaustFanTemplateId(firstFan);
 
             // Templates are listed by name. Selection is matched by Id, so a stored Id that is no
             // longer among the templates leaves the combo box empty.
@@ -310,24 +310,24 @@ namespace BRASAREX.AirRequirements
                 var template = allFanTemplates[i];
                 // Two separate items are built because a WPF element can have only one parent, so
                 // the same ComboBoxItem cannot sit in both lists.
-                var item = new ComboBoxItem()
+                var forceItem = new ComboBoxItem()
                 {
                     Content = template.Name,
                     Tag = template.Id
                 };
 
-                var item2 = new ComboBoxItem()
+                var exhaustItem = new ComboBoxItem()
                 {
                     Content = template.Name,
                     Tag = template.Id
                 };
 
-                _cbForceFanTemplate.Items.Add(item);
-                _cbExhaustFanTemplate.Items.Add(item2);
-                if (initialId == template.Id)
-                    _cbForceFanTemplate.SelectedItem = item;
-                if (initialId2 == template.Id)
-                    _cbExhaustFanTemplate.SelectedItem = item2;
+                _cbForceFanTemplate.Items.Add(forceItem);
+                _cbExhaustFanTemplate.Items.Add(exhaustItem);
+                if (forceTemplateId == template.Id)
+                    _cbForceFanTemplate.SelectedItem = forceItem;
+                if (exhaustTemplateId == template.Id)
+                    _cbExhaustFanTemplate.SelectedItem = exhaustItem;
             }
         }
 

@@ -99,16 +99,16 @@ namespace BRASAREX.AirRequirements
 
     private void CreateVentMode()
     {
-      var newVm = new VentMode { Name = IoC.LanguageIsEnglish ? "New ventilation mode" : "Новый режим проветривания" };
+      var newVentMode = new VentMode { Name = IoC.LanguageIsEnglish ? "New ventilation mode" : "Новый режим проветривания" };
       // The suffix is the list count plus one, so with three modes the new one ends in " 4"; names
       // may repeat after deletions.
-      newVm.Name += $" {_ventModes.Count + 1}";
-      var vmvm = new VentModeVM( newVm, this );
+      newVentMode.Name += $" {_ventModes.Count + 1}";
+      var ventModeVM = new VentModeVM( newVentMode, this );
       // Inserted at the top rather than in sorted order, so a new mode stays visible until the
       // list is rebuilt.
-      _ventModes.Insert( 0, vmvm );
-      AirService.Default.AddVentMode( newVm );
-      SelectedVentMode = vmvm;
+      _ventModes.Insert( 0, ventModeVM );
+      AirService.Default.AddVentMode( newVentMode );
+      SelectedVentMode = ventModeVM;
     }
 
     internal void DeleteVentMode( VentModeVM ventModeVM )

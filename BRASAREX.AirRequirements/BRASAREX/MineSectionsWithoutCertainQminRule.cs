@@ -25,10 +25,10 @@ namespace BRASAREX
         {
             set
             {
-                var text2 = value == 1 ? "участке" : "участках";
+                var sectionWord = value == 1 ? "участке" : "участках";
                 ErrorText = IoC.LanguageIsEnglish
                     ? $"Not enough air in ({value}) mine sections"
-                    : $"На ({value}) {text2} не хватает воздуха";
+                    : $"На ({value}) {sectionWord} не хватает воздуха";
             }
         }
         public MineSectionsWithoutCertainQminRule()

@@ -24,10 +24,10 @@ namespace BRASAREX
         {
             set
             {
-                var text2 = value == 1 ? "участке" : "участках";
+                var sectionWord = value == 1 ? "участке" : "участках";
                 ErrorText = IoC.LanguageIsEnglish
                     ? $"Required air consumption is not specified for ({value}) mine sections"
-                    : $"На ({value}) {text2} не задан требуемый расход";
+                    : $"На ({value}) {sectionWord} не задан требуемый расход";
             }
         }
 

@@ -18,10 +18,10 @@ namespace BRASAREX
         {
             set
             {
-                var text2 = value == 1 ? "участке" : "участках";
+                var sectionWord = value == 1 ? "участке" : "участках";
                 ErrorText = IoC.LanguageIsEnglish
                     ? $"There are no factors for calculating the amount of air in ({value}) mine sections"
-                    : $"Отсутствуют  факторы расчета количества воздуха на ({value}) {text2}";
+                    : $"Отсутствуют  факторы расчета количества воздуха на ({value}) {sectionWord}";
             }
         }
         public NoFactorsAirQuantityCalculationRule()
