@@ -88,10 +88,10 @@ namespace BRASAREX.SchemaEditor
                     var prevLayer = layerObject.Layer.LayerBelow();
                     if (prevLayer == layerObject.Layer) // самый нижний слой
                         return null;
-                    var level2 = prevLayer.TopLevel;
-                    if (!LayerLevelIntersectsObjects(level2, layerObject))
+                    var prevLayerTopLevel = prevLayer.TopLevel;
+                    if (!LayerLevelIntersectsObjects(prevLayerTopLevel, layerObject))
                     {
-                        targetLayerLevel = level2;
+                        targetLayerLevel = prevLayerTopLevel;
                         break;
                     }
 

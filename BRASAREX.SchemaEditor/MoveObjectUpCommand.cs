@@ -86,10 +86,10 @@ namespace BRASAREX.SchemaEditor
                     var nextLayer = layerObject.Layer.LayerAbove();
                     if (nextLayer == layerObject.Layer) // самый верхний слой
                         return null;
-                    var level2 = nextLayer.BottomLevel;
-                    if (!LayerLevelIntersectsObjects(level2, layerObject))
+                    var nextLayerBottomLevel = nextLayer.BottomLevel;
+                    if (!LayerLevelIntersectsObjects(nextLayerBottomLevel, layerObject))
                     {
-                        targetLayerLevel = level2;
+                        targetLayerLevel = nextLayerBottomLevel;
                         break;
                     }
 

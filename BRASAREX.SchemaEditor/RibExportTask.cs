@@ -561,8 +561,8 @@ namespace BRASAREX.SchemaEditor
                     case RibExportParams.RibItemsResistance:
                         // This is the sum of the per-item resistances. A rib with no items gives
                         // 0.
-                        var sisResult = rib.Items.Sum(i => i.CalculateBulkheadR());
-                        DoubleValueToExcel(cell, sisResult, AirResistanceQuantity.IdValue);
+                        var itemsResistance = rib.Items.Sum(i => i.CalculateBulkheadR());
+                        DoubleValueToExcel(cell, itemsResistance, AirResistanceQuantity.IdValue);
                         break;
 
                     case RibExportParams.FullResistance:

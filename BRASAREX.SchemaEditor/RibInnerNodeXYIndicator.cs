@@ -47,15 +47,15 @@ namespace BRASAREX.SchemaEditor
             get { return "X,Y"; }
         }
 
-        public bool IsDisplayed(IRibInnerNode ribEndNode)
+        public bool IsDisplayed(IRibInnerNode ribInnerNode)
         {
-            if (ribEndNode == null) throw new ArgumentNullException("ribEndNode");
+            if (ribInnerNode == null) throw new ArgumentNullException("ribInnerNode");
 
             // Turns on with the end-node XY display mode, so one switch controls coordinates for
             // both node kinds.
             if (IoC.Scene.HasDisplayModeEnabled(DisplayRibEndNodeXYMode.ModeId))
                 return true;
-            return ribEndNode.HasIndicator(IdValue);
+            return ribInnerNode.HasIndicator(IdValue);
         }
 
         public bool IsSearchVisible
@@ -63,25 +63,25 @@ namespace BRASAREX.SchemaEditor
             get { return false; }
         }
 
-        public object Value(IRibInnerNode ribEndNode)
+        public object Value(IRibInnerNode ribInnerNode)
         {
-            if (ribEndNode == null) throw new ArgumentNullException("ribEndNode");
+            if (ribInnerNode == null) throw new ArgumentNullException("ribInnerNode");
 
             var geolocation = IoC.Geolocation;
             // No geolocation gives (0,0) rather than null, so the cast in ValueStr always
             // succeeds.
-            return geolocation == null ? new System.Windows.Point() : geolocation.NorthEast(ribEndNode.Location, ribEndNode.Elevation);
+            return geolocation == null ? new System.Windows.Point() : geolocation.NorthEast(ribInnerNode.Location, ribInnerNode.Elevation);
         }
 
         /// <summary>
         /// Output is "X;Y" in the elevation display unit; passing an object that is not an
         /// IRibInnerNode throws on the cast.
         /// </summary>
-        public string ValueStr(IObjectWithCustomFields ribEndNode)
+        public string ValueStr(IObjectWithCustomFields ribInnerNode)
         {
-            if (ribEndNode == null) throw new ArgumentNullException("ribEndNode");
+            if (ribInnerNode == null) throw new ArgumentNullException("ribInnerNode");
 
-            var p = (System.Windows.Point) Value((IRibInnerNode) ribEndNode);
+            var p = (System.Windows.Point) Value((IRibInnerNode) ribInnerNode);
             return String.Format("{0};{1}", IoC.UnitDisplayValueStr(ElevationQuantity.IdValue, p.X),
                 IoC.UnitDisplayValueStr(ElevationQuantity.IdValue, p.Y));
         }

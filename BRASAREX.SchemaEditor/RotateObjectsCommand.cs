@@ -184,8 +184,8 @@ internal class RotateObjectsCommand : SceneCommandBase
 			if (!processedNodes.ContainsKey(rib.ToNode.Id)) processedNodes.Add(rib.ToNode.Id, rib.ToNode);
 		}
 
-		var ncnList = processedNodes.Values.ToList();
-		foreach (var node in ncnList)
+		var endNodes = processedNodes.Values.ToList();
+		foreach (var node in endNodes)
 		{
 			node.Location = RotatePoint(node.Location, node.Elevation, center);
 		}

@@ -204,10 +204,10 @@ namespace BRASAREX.SchemaEditor
             {
                 return;
             }
-            var ribTem = selectedRibItem.Template;
+            var ribItemTemplate = selectedRibItem.Template;
             // The category name is read now, outside the postponed action, so the filter compares
             // against the clicked item's category at the time of the call.
-            var categoryName = ribTem.CategoryName;
+            var categoryName = ribItemTemplate.CategoryName;
             IoC.Scene.PostponeSelectedObjectChanged(
                 () =>
                 {
