@@ -124,7 +124,7 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 			// Manual leakage values come from the stored fields as typed; the preset types (0 and
 			// 2) overwrite them when the field is refreshed.
 			MineSectionProps.SetLeakageValue(Section, (double)CoefficientLakeValue);
-			MineSectionProps.SetLeakageMainFanValue(Section, (double)this._coefficientLakeMainFanValue);
+			MineSectionProps.SetLeakageMainFanValue(Section, this._coefficientLakeMainFanValue);
 			MineSectionProps.SetSafetyFactorType(Section, (SafetyFactorTypes)this._safetyFactorType);
 			MineSectionProps.SetLeakageType(Section, (CoefficientLakeTypes)(byte)this._coefficientLakeType);
 			MineSectionProps.SetLeakageMainFanType(Section, (CoefficientLakeTypes)(byte)this._coefficientLakeMainFanType);
@@ -234,12 +234,12 @@ namespace BRASAREX.AirRequirements.UI.Properties.MineSection.General.ViewModels
 			{
 				case 0:
 					this._coefficientLakeMainFanValue = 1.1;
-					return (double)this._coefficientLakeMainFanValue;
+					return this._coefficientLakeMainFanValue;
 				case 1:
-					return (double)this._coefficientLakeMainFanValue;
+					return this._coefficientLakeMainFanValue;
 				case 2:
 					this._coefficientLakeMainFanValue = CalculateModalLeakageRate();
-					return (double)this._coefficientLakeMainFanValue;
+					return this._coefficientLakeMainFanValue;
 				default:
 					return 0.0;
 			}
