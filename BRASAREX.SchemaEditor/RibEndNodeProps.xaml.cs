@@ -68,8 +68,8 @@ namespace BRASAREX.SchemaEditor
 
 			IGeolocationService service = IoC.Geolocation;
 
-			UIControlHelpers.Configure(_tbElevation, ElevationQuantity.IdValue, _editedNodes.Cast<IVisualObject>(),
-				node => ((IRibNode) (IRibEndNode) node).Elevation, 0.1);
+			UIControlHelpers.Configure(_tbElevation, ElevationQuantity.IdValue, _editedNodes,
+				node => node.Elevation, 0.1);
 			// X and Y are shown as north/east coordinates taken from the screen location and the
 			// node's own elevation.
 			UIControlHelpers.Configure(_tbX, ElevationQuantity.IdValue, _editedNodes,

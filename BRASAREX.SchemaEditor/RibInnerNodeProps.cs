@@ -64,14 +64,14 @@ namespace BRASAREX.SchemaEditor
             // All three boxes use the elevation quantity, so X and Y are shown and read in the
             // same length unit as Z.
             _tbElevation.Configure(ElevationQuantity.IdValue,
-                _editedNodes.Cast<IVisualObject>(), n => ((IRibNode) (IRibInnerNode) n).Elevation);
+                _editedNodes, n => n.Elevation);
 
             // X and Y are projected from screen location and elevation, so each point's value
             // depends on its own elevation.
             _tbX.Configure(ElevationQuantity.IdValue, _editedNodes,
-                n => geolocationService.NorthEast(((IRibNode) n).Location, ((IRibNode) n).Elevation).X);
+                n => geolocationService.NorthEast(n.Location, n.Elevation).X);
             _tbY.Configure(ElevationQuantity.IdValue, _editedNodes,
-                n => geolocationService.NorthEast(((IRibNode) n).Location, ((IRibNode) n).Elevation).Y);
+                n => geolocationService.NorthEast(n.Location, n.Elevation).Y);
         }
 
         public ISceneCommand Save()
