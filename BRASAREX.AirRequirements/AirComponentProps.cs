@@ -2158,8 +2158,7 @@ namespace BRASAREX.AirRequirements
             string str = component.CustomFields[FlowTypeField];
             if (!string.IsNullOrEmpty(str))
             {
-                var dt = (FlowTypes)int.Parse(str, CultureInfo.InvariantCulture);
-                ft = dt;
+                ft = (FlowTypes)int.Parse(str, CultureInfo.InvariantCulture);
             }
 
             return ft;
@@ -4698,8 +4697,7 @@ namespace BRASAREX.AirRequirements
             string str = component.CustomFields[ForceFanDuctTypeField];
             if (!string.IsNullOrEmpty(str))
             {
-                var dt = (DuctTypes)int.Parse(str, CultureInfo.InvariantCulture);
-                ty = dt;
+                ty = (DuctTypes)int.Parse(str, CultureInfo.InvariantCulture);
             }
 
             return ty;
@@ -4714,8 +4712,7 @@ namespace BRASAREX.AirRequirements
             string str = component.CustomFields[ExhaustFanDuctTypeField];
             if (!string.IsNullOrEmpty(str))
             {
-                var dt = (DuctTypes)int.Parse(str, CultureInfo.InvariantCulture);
-                ty = dt;
+                ty = (DuctTypes)int.Parse(str, CultureInfo.InvariantCulture);
             }
 
             return ty;

@@ -96,8 +96,7 @@ namespace BRASAREX.AirRequirements
       }
       // The divide by 60 turns a per-minute figure into a per-second one, as in every formula in
       // this class. A zero vent period t divides by zero and gives Infinity.
-      var result = 3.40 / t * Math.Sqrt(m * a1 * vm) / 60.0;
-      return result;
+      return 3.40 / t * Math.Sqrt(m * a1 * vm) / 60.0;
     }
     double CameraFreeFlow(IAirComponent component)
     {
@@ -106,8 +105,7 @@ namespace BRASAREX.AirRequirements
       var t = AirComponentProps.VentPeriod(component);
       var vm = AirComponentProps.RibVolume(component);
       var k = TurbulenceFactor(component);
-      var result = 2.32 / k / t * Math.Pow(m * a1 * vm * vm, 1.0 / 3.0) / 60.0;
-      return result;
+      return 2.32 / k / t * Math.Pow(m * a1 * vm * vm, 1.0 / 3.0) / 60.0;
     }
     /// <summary>
     /// Gives the coefficient for the free-flow type. Any type not listed keeps the neutral value of
@@ -163,8 +161,7 @@ namespace BRASAREX.AirRequirements
       // vm at 2500.
       double max = 12.5 * k * m * a1;
       vm = Math.Min(vm, max);
-      var result = 2.25 / t * Math.Pow(m * a1 * vm * vm, 1.0 / 3.0) / 60.0;
-      return result;
+      return 2.25 / t * Math.Pow(m * a1 * vm * vm, 1.0 / 3.0) / 60.0;
     }
     double RaiseStope(IAirComponent component)
     {
@@ -206,8 +203,7 @@ namespace BRASAREX.AirRequirements
           break;
       }
       // Leakage k is a divisor, so a value of 0 makes the result infinite.
-      var result = 3.35 * b * c / t * Math.Sqrt(m * a1 * h * sr / k) / 60.0;
-      return result;
+      return 3.35 * b * c / t * Math.Sqrt(m * a1 * h * sr / k) / 60.0;
     }
     double ForceFanStope(IAirComponent component)
     {
@@ -305,8 +301,7 @@ namespace BRASAREX.AirRequirements
           m *= 0.5;
           break;
       }
-      var result = m1 + m;
-      return result;
+      return m1 + m;
     }
     /// <summary>
     /// Exhaust-fan ore discharge uses the same formula as secondary breakage through an airway.
@@ -319,8 +314,7 @@ namespace BRASAREX.AirRequirements
       var t = AirComponentProps.VentPeriod(component);
       var k = TurbulenceFactor(component);
       var m = EffectiveExplosiveMass(component);
-      var result = 2.32 / k / t * Math.Pow(m * a1 * vm * vm, 1.0 / 3.0) / 60.0;
-      return result;
+      return 2.32 / k / t * Math.Pow(m * a1 * vm * vm, 1.0 / 3.0) / 60.0;
     }
     ValueInterpolator _usualRaiseContructionMethod = new ValueInterpolator(
       Tuple.Create(20.0, 0.47),

@@ -312,8 +312,7 @@ namespace BRASAREX.AirRequirements
             {
                 // The stored enum is passed through as its integer value, so the view's item order
                 // must follow the GasWeldingTypes numbering.
-                var value = ForAllComponents<int?>(camera => (int)AirComponentProps.GasWeldingType(camera), (v1, v2) => v1 == v2);
-                return value;
+                return ForAllComponents<int?>(camera => (int)AirComponentProps.GasWeldingType(camera), (v1, v2) => v1 == v2);
             }
             set
             {

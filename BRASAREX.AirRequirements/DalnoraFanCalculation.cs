@@ -26,8 +26,7 @@ namespace BRASAREX.AirRequirements
         public static double RequiredP(double requiredQ, double ductR)
         {
             requiredQ *= 60.0; /* from m3/s to m3/min */
-            double result = Conversions.FromPascalToMmWaterColumn(0.00028 * ductR * requiredQ * requiredQ * 10.0);
-            return result;
+            return Conversions.FromPascalToMmWaterColumn(0.00028 * ductR * requiredQ * requiredQ * 10.0);
         }
 
         public AirConsumption Calculate(IAirComponent component, MineSection section)
