@@ -80,8 +80,7 @@ namespace BRASAREX.SchemaEditor
             if (!PanelIsVisible) return null;
 
             // The command receives a snapshot array, so later changes to the list do not alter it.
-            var array = _editedNodes.ToArray();
-            var saveCommand = new RibNodeSaveCommand(array);
+            var saveCommand = new RibNodeSaveCommand(_editedNodes.ToArray());
             // Each pass sets the same three command values, so the result equals a single read;
             // the values apply to all nodes together.
             for (var index = 0; index < _editedNodes.Count; ++index)
