@@ -89,9 +89,9 @@ namespace BRASAREX.Legend {
         /// only ever belong to this template.
         /// </summary>
         private static void UpdateAllLegendsOnSchema() {
-            foreach (INode obj in IoC.Scene.Nodes(CodeValue)) {
-                ((Legend) obj.Template).PopulateItemList();
-                obj.Render();
+            foreach (INode legendNode in IoC.Scene.Nodes(CodeValue)) {
+                ((Legend) legendNode.Template).PopulateItemList();
+                legendNode.Render();
             }
         }
 
@@ -150,19 +150,19 @@ namespace BRASAREX.Legend {
             HashSet<int> hashSet = new HashSet<int>();
             List<NodeLegendItem> templateLegendList = new List<NodeLegendItem>();
             IList<INode> targetNodes = TargetNodes();
-            for (int index1 = 0; index1 < targetNodes.Count; ++index1) {
-                INode node = targetNodes[index1];
+            for (int nodeIndex = 0; nodeIndex < targetNodes.Count; ++nodeIndex) {
+                INode node = targetNodes[nodeIndex];
                 if (node.Template != null && node.Template.LegendTileCount > 0) {
-                    int num = NodeCode(node);
+                    int code = NodeCode(node);
                     // Each node code adds its tiles once. The code is marked as seen even when
                     // every tile had empty text, so later nodes with that code add nothing.
-                    if (!hashSet.Contains(num)) {
-                        for (int index2 = 0; index2 < node.Template.LegendTileCount; ++index2) {
-                            NodeLegendItem nodeLegendItem = new NodeLegendItem(node.Template, index2, this);
+                    if (!hashSet.Contains(code)) {
+                        for (int tileIndex = 0; tileIndex < node.Template.LegendTileCount; ++tileIndex) {
+                            NodeLegendItem nodeLegendItem = new NodeLegendItem(node.Template, tileIndex, this);
                             if (!string.IsNullOrEmpty(nodeLegendItem.Text))
                                 templateLegendList.Add(nodeLegendItem);
                         }
-                        hashSet.Add(num);
+                        hashSet.Add(code);
                     }
                 }
             }
@@ -176,10 +176,10 @@ namespace BRASAREX.Legend {
             if (ParentNode == null)
                 return new List<IRibItem>();
             IViewFrame targetViewFrame = TargetViewFrame();
-            IEnumerable<IRibItem> source1 = IoC.Scene.RibItems().Where(i => i.Template.Code > 0);
+            IEnumerable<IRibItem> ribItems = IoC.Scene.RibItems().Where(i => i.Template.Code > 0);
             if (targetViewFrame == null)
-                return source1.Where(o => o.IsVisible).ToList();
-            return source1.Where(o => o.IsVisible).Where(n => n.IsInside(targetViewFrame.Frame)).ToList();
+                return ribItems.Where(o => o.IsVisible).ToList();
+            return ribItems.Where(o => o.IsVisible).Where(n => n.IsInside(targetViewFrame.Frame)).ToList();
         }
 
         private IList<INode> TargetNotes() {
@@ -223,21 +223,19 @@ namespace BRASAREX.Legend {
 
             HashSet<int> hashSet = new HashSet<int>();
             List<RibItemLegendItem> ribLegendList = new List<RibItemLegendItem>();
-            List<IRibItemTemplate> list = TargetRibItems().Select(i => i.Template).ToList();
+            List<IRibItemTemplate> templates = TargetRibItems().Select(i => i.Template).ToList();
             // With the Q-directions mode on, the fresh (22) and used (24) airflow entries are
             // always listed, even when no rib item of those codes is placed.
             if (IoC.Scene.HasDisplayModeEnabled(QDirectionsModeId)) {
-                IRibItemTemplate ribItemTemplate = IoC.RibItemTemplates.Template(22);
-                list.Add(ribItemTemplate);
-                IRibItemTemplate ribItemTemplate2 = IoC.RibItemTemplates.Template(24);
-                list.Add(ribItemTemplate2);
+                templates.Add(IoC.RibItemTemplates.Template(22));
+                templates.Add(IoC.RibItemTemplates.Template(24));
             }
-            foreach (IRibItemTemplate ribItemTemplate3 in list)
-                if (!hashSet.Contains(ribItemTemplate3.Code)) {
-                    RibItemLegendItem ribItemLegendItem = new RibItemLegendItem(ribItemTemplate3, this);
+            foreach (IRibItemTemplate template in templates)
+                if (!hashSet.Contains(template.Code)) {
+                    RibItemLegendItem ribItemLegendItem = new RibItemLegendItem(template, this);
                     if (!string.IsNullOrEmpty(ribItemLegendItem.Text))
                         ribLegendList.Add(ribItemLegendItem);
-                    hashSet.Add(ribItemTemplate3.Code);
+                    hashSet.Add(template.Code);
                 }
             // The category name is joined to the text with no separator, so items group by
             // category and then by text.
@@ -245,15 +243,15 @@ namespace BRASAREX.Legend {
             _items.AddRange(ribLegendList);
             // Duct and pipe entries are appended after the sorted rib items and are never sorted
             // themselves.
-            bool flag1 = IoC.Scene.HasDisplayModeEnabled(DuctsModeId);
-            bool flag2 = IoC.Scene.HasDisplayModeEnabled(PipesModeId);
-            if (!flag1 && !flag2)
+            bool showDucts = IoC.Scene.HasDisplayModeEnabled(DuctsModeId);
+            bool showPipes = IoC.Scene.HasDisplayModeEnabled(PipesModeId);
+            if (!showDucts && !showPipes)
                 return;
             IViewFrame targetViewFrame = TargetViewFrame();
-            IRib[] array = (targetViewFrame != null ? IoC.Scene.VisibleRibs().Where(r => r.IsInside(targetViewFrame.Frame)) : IoC.Scene.VisibleRibs()).ToArray();
-            if (flag1 && array.Any(HasRibsWithDuctsFunc()))
+            IRib[] ribs = (targetViewFrame != null ? IoC.Scene.VisibleRibs().Where(r => r.IsInside(targetViewFrame.Frame)) : IoC.Scene.VisibleRibs()).ToArray();
+            if (showDucts && ribs.Any(HasRibsWithDuctsFunc()))
                 _items.Add(new RibDuctsLegendItem(this));
-            if (!flag2 || !array.Any(HasRibsWithPipesFunc()))
+            if (!showPipes || !ribs.Any(HasRibsWithPipesFunc()))
                 return;
             _items.Add(new RibPipesLegendItem(this));
         }
@@ -285,49 +283,49 @@ namespace BRASAREX.Legend {
 
         private void CalculateItemLocations() {
             // ColumnCount must be at least 1, otherwise the first array access throws.
-            int num1 = LegendProperties.ColumnCount(ParentNode);
-            double[] numArray1 = new double[num1];
-            double[] numArray2 = new double[num1];
-            double[] numArray3 = new double[num1];
+            int columnCount = LegendProperties.ColumnCount(ParentNode);
+            double[] columnWidths = new double[columnCount];
+            double[] iconWidths = new double[columnCount];
+            double[] columnHeights = new double[columnCount];
             int index = 0;
             // Items are dealt to columns round-robin. With 3 columns, item 6 goes to column 0 and
             // item 7 to column 1. This pass takes the widest icon per column so all icons in a
             // column share one width.
             foreach (LegendItem legendItem in _items) {
-                if (index == num1)
+                if (index == columnCount)
                     index = 0;
-                double num2 = legendItem.IconWidth();
-                numArray2[index] = Math.Max(numArray2[index], num2);
+                double iconWidth = legendItem.IconWidth();
+                iconWidths[index] = Math.Max(iconWidths[index], iconWidth);
                 ++index;
             }
-            int num3 = 0;
-            int num4 = 0;
-            for (int index1 = 0; index1 < _items.Count; ++index1) {
-                LegendItem legendItem = _items[index1];
+            int row = 0;
+            int column = 0;
+            for (int itemIndex = 0; itemIndex < _items.Count; ++itemIndex) {
+                LegendItem legendItem = _items[itemIndex];
                 // Rows advance each time the column index wraps. With 3 columns, item index 7
                 // lands at row 2, column 1.
-                if (num4 == num1) {
-                    num4 = 0;
-                    ++num3;
+                if (column == columnCount) {
+                    column = 0;
+                    ++row;
                 }
-                legendItem.RowIndex = num3;
-                legendItem.ColumnIndex = num4;
-                legendItem.Width = numArray2[legendItem.ColumnIndex];
+                legendItem.RowIndex = row;
+                legendItem.ColumnIndex = column;
+                legendItem.Width = iconWidths[legendItem.ColumnIndex];
                 Rect rect = legendItem.Perimeter();
                 // Each column stacks its items independently, so a row's items may sit at
                 // different heights when their heights differ.
-                legendItem.Top = numArray3[num4];
-                numArray3[num4] = numArray3[num4] + rect.Height;
-                if (rect.Width > numArray1[num4])
-                    numArray1[num4] = rect.Width;
-                ++num4;
+                legendItem.Top = columnHeights[column];
+                columnHeights[column] = columnHeights[column] + rect.Height;
+                if (rect.Width > columnWidths[column])
+                    columnWidths[column] = rect.Width;
+                ++column;
             }
             // The left offset is the sum of the widths of all columns before this one.
-            for (int index1 = 0; index1 < _items.Count; ++index1) {
-                LegendItem legendItem = _items[index1];
-                for (int index2 = 0; index2 < legendItem.ColumnIndex; ++index2)
-                    legendItem.Left += numArray1[index2];
-                ++num3;
+            for (int itemIndex = 0; itemIndex < _items.Count; ++itemIndex) {
+                LegendItem legendItem = _items[itemIndex];
+                for (int previousColumn = 0; previousColumn < legendItem.ColumnIndex; ++previousColumn)
+                    legendItem.Left += columnWidths[previousColumn];
+                ++row;
             }
         }
 
