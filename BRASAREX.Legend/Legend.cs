@@ -141,9 +141,9 @@ namespace BRASAREX.Legend {
             int code = node.Template.Code;
             // Plan position copies (1006) share the entry of plan positions (1001), so both appear
             // only once.
-            if (code != 1006)
+            if (code != PlanPositionCopyCode)
                 return code;
-            return 1001;
+            return PlanPositionCode;
         }
 
         private void PopulateNodeItems() {
@@ -186,7 +186,7 @@ namespace BRASAREX.Legend {
             if (ParentNode == null)
                 return new List<INode>();
             IViewFrame targetViewFrame = TargetViewFrame();
-            IEnumerable<INode> source = IoC.Scene.Nodes(1004);
+            IEnumerable<INode> source = IoC.Scene.Nodes(NoteCode);
             if (targetViewFrame == null)
                 return source.ToList();
             return source.Where(n => n.IsInside(targetViewFrame.Frame)).ToList();
@@ -227,8 +227,8 @@ namespace BRASAREX.Legend {
             // With the Q-directions mode on, the fresh (22) and used (24) airflow entries are
             // always listed, even when no rib item of those codes is placed.
             if (IoC.Scene.HasDisplayModeEnabled(QDirectionsModeId)) {
-                templates.Add(IoC.RibItemTemplates.Template(22));
-                templates.Add(IoC.RibItemTemplates.Template(24));
+                templates.Add(IoC.RibItemTemplates.Template(FreshAirflowCode));
+                templates.Add(IoC.RibItemTemplates.Template(UsedAirflowCode));
             }
             foreach (IRibItemTemplate template in templates)
                 if (!hashSet.Contains(template.Code)) {
@@ -329,7 +329,7 @@ namespace BRASAREX.Legend {
             }
         }
 
-        public override int Code => 1003;
+        public override int Code => CodeValue;
 
         public override string DisplayName {
             get {

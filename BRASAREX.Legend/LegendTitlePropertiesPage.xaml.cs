@@ -395,7 +395,7 @@ namespace BRASAREX.Legend
         public bool IsApplicable(IVisualObject visualObject)
         {
             // Only nodes with ItemCode 1003 are edited by this section.
-            return visualObject is INode && ((INode)visualObject).ItemCode == 1003;
+            return visualObject is INode && ((INode)visualObject).ItemCode == Legend.CodeValue;
         }
 
         public bool PanelIsVisible { get; set; }
