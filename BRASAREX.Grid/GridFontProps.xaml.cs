@@ -43,7 +43,7 @@ namespace BRASAREX.Grid
         public bool IsApplicable(IVisualObject visualObject)
         {
             // This section applies only to nodes with ItemCode 1007.
-            return visualObject is INode && ((INode)visualObject).ItemCode == 1007;
+            return visualObject is INode && ((INode)visualObject).ItemCode == VisualGrid.CodeValue;
         }
 
         public void RegisterEventHandlers()

@@ -37,7 +37,7 @@ namespace BRASAREX.Grid
         {
             // All three grid sections accept only nodes with item code 1007; keep the code in step
             // across them or a panel shows for the wrong object.
-            return visualObject is INode node && node.ItemCode == 1007;
+            return visualObject is INode node && node.ItemCode == VisualGrid.CodeValue;
         }
 
         public void RegisterEventHandlers()

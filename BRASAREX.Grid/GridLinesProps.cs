@@ -34,7 +34,7 @@ namespace BRASAREX.Grid
 
         public bool IsApplicable(IVisualObject visualObject)
         {
-            return visualObject is INode node && node.ItemCode == 1007;
+            return visualObject is INode node && node.ItemCode == VisualGrid.CodeValue;
         }
 
         public void RegisterEventHandlers()

@@ -55,7 +55,7 @@ namespace BRASAREX.Grid
         public bool IsApplicable(IVisualObject visualObject)
         {
             // Only nodes with item code 1007 get this section.
-            return (visualObject is BRASAREX.WelmeRen.Common.INode node && node.ItemCode == 1007);
+            return (visualObject is BRASAREX.WelmeRen.Common.INode node && node.ItemCode == VisualGrid.CodeValue);
         }
 
         public void RegisterEventHandlers()

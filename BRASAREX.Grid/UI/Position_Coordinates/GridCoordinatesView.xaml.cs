@@ -21,7 +21,7 @@ public partial class GridCoordinatesView : IVisualObjectPropertiesSection
         this.NodeXTextBox = NodeXTxtBox.NumericTextBox;
         this.NodeYTextBox = NodeYTxtBox.NumericTextBox;
         this.NodeZTextBox = NodeZTxtBox.NumericTextBox;
-        this.ObjectCodeValue = 1007;
+        this.ObjectCodeValue = VisualGrid.CodeValue;
     }
 
     /// <summary>
