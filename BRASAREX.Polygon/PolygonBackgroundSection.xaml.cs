@@ -61,7 +61,7 @@ namespace BRASAREX.Polygon
 
 		public bool IsApplicable(IVisualObject visualObject)
 		{
-			return visualObject is INode && ((INode) visualObject).ItemCode == 1100;
+			return visualObject is INode && ((INode) visualObject).ItemCode == Polygon.CodeValue;
 		}
 
 		private IEnumerable<INode> SelectedNodes

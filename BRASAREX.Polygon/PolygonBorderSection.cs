@@ -37,7 +37,7 @@ namespace BRASAREX.Polygon
 		public bool IsApplicable(IVisualObject visualObject)
 		{
 			// Item code 1100 identifies polygon nodes here and in the movement handler.
-			return	visualObject	is	INode	&&	((INode)visualObject).ItemCode	==	1100;
+			return	visualObject	is	INode	&&	((INode)visualObject).ItemCode	==	Polygon.CodeValue;
 		}
 
 		private	IEnumerable<INode>	SelectedNodes

@@ -29,7 +29,7 @@ namespace BRASAREX.Polygon
 	        if(node	==	null)
 		        return	false;
 	        
-	        if(node.ItemCode	!=	1100)
+	        if(node.ItemCode	!=	Polygon.CodeValue)
 		        return	false;
 
 	        // The polygon location is checked before the extra nodes, so when it overlaps a
