@@ -50,7 +50,7 @@ namespace BRASAREX.Borehole {
         public bool IsApplicable( IVisualObject visualObject ) {
             // Only nodes carrying this item code are treated as boreholes; everything else gets no
             // section.
-            return visualObject is INode && ( ( INode )visualObject ).ItemCode == 26092011;
+            return visualObject is INode && ( ( INode )visualObject ).ItemCode == Borehole.CodeValue;
         }
 
         private IEnumerable<INode> SelectedNodes {
