@@ -65,7 +65,7 @@ namespace BRASAREX.BaseRibItems
 		/// </summary>
 		public bool IsApplicable(IVisualObject visualObject)
 		{
-			return visualObject is IRibItem && ((IRibItem)visualObject).ItemCode == 20;
+			return visualObject is IRibItem && ((IRibItem)visualObject).ItemCode == Station.CodeValue;
 		}
 
 		private IEnumerable<IRibItem> SelectedStations
