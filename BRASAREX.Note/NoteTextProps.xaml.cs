@@ -77,7 +77,7 @@ namespace BRASAREX.Note
 		public bool IsApplicable(IVisualObject visualObject)
 		{
 			// Only nodes with item code 1004 are treated as notes by this panel.
-			return visualObject is INode && ((INode)visualObject).ItemCode == 1004;
+			return visualObject is INode && ((INode)visualObject).ItemCode == Note.CodeValue;
 		}
 		
 		private IEnumerable<INode> SelectedNodes

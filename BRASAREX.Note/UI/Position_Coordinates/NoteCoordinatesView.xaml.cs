@@ -21,7 +21,7 @@ namespace BRASAREX.Note.UI.Position_Coordinates
             NodeXTextBox = NodeXTxtBox.NumericTextBox;
             NodeYTextBox = NodeYTxtBox.NumericTextBox;
             NodeZTextBox = NodeZTxtBox.NumericTextBox;
-            ObjectCodeValue = 1004;
+            ObjectCodeValue = Note.CodeValue;
         }
 
         /// <summary>
