@@ -46,9 +46,9 @@ namespace BRASAREX.PipeCalculation
 			{
 				return false;
 			}
-			double num = RibEndNodeProperties.CalculateWaterBalance(node);
-			double num2 = RibEndNodeProperties.FlowDemand(node);
-			return num < num2;
+			double waterBalance = RibEndNodeProperties.CalculateWaterBalance(node);
+			double flowDemand = RibEndNodeProperties.FlowDemand(node);
+			return waterBalance < flowDemand;
 		}
 
 		public override void Render(IRibEndNode ribEndNode, DrawingContext ctx)
