@@ -97,8 +97,8 @@ namespace BRASAREX.FireProtection
                 dc.PushOpacity(rib.VisualOpacity);
 
                 // Рисовать начиная от центров узлов
-                var startPoint1 = offsetVector + segment.FromNode.Location; 
-                var endPoint1 = offsetVector + segment.ToNode.Location;
+                var startPoint = offsetVector + segment.FromNode.Location; 
+                var endPoint = offsetVector + segment.ToNode.Location;
 
                 bool isFinalNodeFromNode = false;
                 bool isFinalNodeToNode = false;
@@ -111,7 +111,7 @@ namespace BRASAREX.FireProtection
                     if (string.IsNullOrEmpty(rib.FromNode.CustomFields["Pipe.NodeType"]) ||
                         rib.FromNode.CustomFields["Pipe.NodeType"].Equals("0"))
                     {
-                        startPoint1 = offsetVector + segment.FromNode.Location + segment.NormalizedDirection() * (segment.FromNode.Radius + 3.3);
+                        startPoint = offsetVector + segment.FromNode.Location + segment.NormalizedDirection() * (segment.FromNode.Radius + 3.3);
                         isFinalNodeFromNode = true;
                     }
                 }
@@ -123,12 +123,12 @@ namespace BRASAREX.FireProtection
                     if (string.IsNullOrEmpty(rib.ToNode.CustomFields["Pipe.NodeType"]) ||
                          rib.ToNode.CustomFields["Pipe.NodeType"].Equals("0"))
                     {
-                        endPoint1 = offsetVector + segment.ToNode.Location - segment.NormalizedDirection() * (segment.ToNode.Radius + 3.3);
+                        endPoint = offsetVector + segment.ToNode.Location - segment.NormalizedDirection() * (segment.ToNode.Radius + 3.3);
                         isFinalNodeToNode = true;
                     }
                 }
 
-                dc.DrawLine(pen, startPoint1, endPoint1);
+                dc.DrawLine(pen, startPoint, endPoint);
                 dc.Pop();
 
                 // Рисуем конец линии от узла в виде двух отрезков
