@@ -245,8 +245,8 @@ namespace BRASAREX.Polygon
 			// Selection draws a translucent gray overlay plus vertex markers on top of the normal
 			// fill.
 			if(!ParentNode.IsSelected) return;
-			SolidColorBrush solidColorBrush2 = RenderCache.SolidColorBrush(StandardColors.DesignerGray, 0.6);
-			drawingContext.DrawGeometry(solidColorBrush2, null, streamGeometry);
+			SolidColorBrush selectionBrush = RenderCache.SolidColorBrush(StandardColors.DesignerGray, 0.6);
+			drawingContext.DrawGeometry(selectionBrush, null, streamGeometry);
 			IList<PolygonInnerNode> innerNodes = this.InnerNodes;
 			for(int index = 0; index < innerNodes.Count; ++index)
 				innerNodes[index].Render(drawingContext);
