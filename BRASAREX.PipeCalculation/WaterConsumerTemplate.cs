@@ -60,7 +60,7 @@ namespace BRASAREX.PipeCalculation
 				}
 				// The icon origin is moved up and left by 7.5 before scaling by 1.8, so the icon's
 				// top-left sits near the node location.
-				TranslateTransform translateTransform = new TranslateTransform((double)endNode.Location.X - 7.5, (double)endNode.Location.Y - 7.5);
+				TranslateTransform translateTransform = new TranslateTransform(endNode.Location.X - 7.5, endNode.Location.Y - 7.5);
 				// Transforms are frozen before they are pushed.
 				translateTransform.Freeze();
 				ctx.PushTransform(translateTransform);

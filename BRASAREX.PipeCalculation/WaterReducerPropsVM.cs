@@ -113,7 +113,7 @@ namespace BRASAREX.PipeCalculation {
         if(_outputPressure != null) {
           RibItemProperties.SetWaterReducerOutputPressure(reducer, IoC.UnitInternalValue(PipePressureQuantity.IdValue, _outputPressure, true).Value);
         }
-        ((IVisualObject)reducer).Render(false);
+        reducer.Render(false);
       }
     }
 

@@ -51,7 +51,7 @@ namespace BRASAREX.PipeCalculation
 			}
 			// The offsets are applied before scaling, so the scaled icon is placed up and left of
 			// the node location by 13.5 and 10.
-			TranslateTransform translateTransform = new TranslateTransform((double)endNode.Location.X - 13.5, (double)endNode.Location.Y - 10.0);
+			TranslateTransform translateTransform = new TranslateTransform(endNode.Location.X - 13.5, endNode.Location.Y - 10.0);
 			translateTransform.Freeze();
 			ctx.PushTransform(translateTransform);
 			ScaleTransform scaleTransform = new ScaleTransform(1.8, 1.8);
