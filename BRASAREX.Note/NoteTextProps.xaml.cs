@@ -322,7 +322,7 @@ namespace BRASAREX.Note
 					NoteProperties.SetText(n, _tbText.Text);
 				}
 
-				((IVisualObject)n).Render(false);
+				n.Render(false);
 			}
 		}
 		
