@@ -404,7 +404,7 @@ namespace BRASAREX.Grid
 					}
 				}
 			});
-			Color selectionColor = ((IVisualObject)parentNode).IsSelected ? StandardColors.DesignerGray : Colors.Transparent;
+			Color selectionColor = parentNode.IsSelected ? StandardColors.DesignerGray : Colors.Transparent;
 			// The fill is drawn even when the node is not selected, using a transparent brush.
 			// This gives the whole perimeter a hit area, not just the lines.
 			ctx.DrawRectangle(base.RenderCache.SolidColorBrush(selectionColor, 0.6), null, Perimeter());
