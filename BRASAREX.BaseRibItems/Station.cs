@@ -48,8 +48,8 @@ namespace BRASAREX.BaseRibItems
         /// The color is stored as an ARGB integer string. int.Parse throws if the field holds
         /// anything else. Without the field, red is used.
         /// </summary>
-        private Color Color => RibItem != null && ((IObjectWithCustomFields)RibItem).CustomFields.HasField(ColorPropertyName)
-                    ? ColorExtensions.FromArgb(int.Parse(((IObjectWithCustomFields)this.RibItem).CustomFields[ColorPropertyName]))
+        private Color Color => RibItem != null && RibItem.CustomFields.HasField(ColorPropertyName)
+                    ? ColorExtensions.FromArgb(int.Parse(this.RibItem.CustomFields[ColorPropertyName]))
                     : Colors.Red;
 
         public override IRibItemTemplate Copy() => new Station();
