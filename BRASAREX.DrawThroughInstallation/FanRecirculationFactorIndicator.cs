@@ -125,8 +125,7 @@ namespace BRASAREX.DrawThroughInstallation
             // The cast to double assumes the factor is returned boxed as a double; the cast to
             // IRibItem assumes the caller passes a scene item. Rounding comes first, so 0.4567
             // becomes "0.46" and 2.0 becomes "2" under G12.
-            var result = Math.Round((double) Value((IRibItem) ribItem), 2).ToString("G12");
-            return result;
+            return Math.Round((double) Value((IRibItem) ribItem), 2).ToString("G12");
         }
 
         /// <summary>
