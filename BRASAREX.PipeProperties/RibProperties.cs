@@ -312,9 +312,7 @@ namespace BRASAREX.PipeProperties
             double specificR = rib.CalculatePipeSpecificR();
 
             // Example: the default length of 100 m with k = 1 gives 100 × specificR.
-            var result = rib.MinorLossesK() * length * specificR;
-
-            return result;
+            return rib.MinorLossesK() * length * specificR;
         }
 
         public static double PipeWallThickness(this IRib rib)
