@@ -97,9 +97,7 @@ namespace BRASAREX.GradientLegend
       var modes = IoC.Scene.DisplayModes.Where(m => m.IsEnabled).Where(m => m is ISceneGradientDisplayMode).Cast<ISceneGradientDisplayMode>().Where(m => m.GradiantMaxValue != null && m.GradiantMinValue != null);
       // The highest Priority wins, and ties keep the DisplayModes order. Null means no gradient is
       // active.
-      var gradientMode = modes.OrderByDescending(m => m.Priority).FirstOrDefault();
-
-      return gradientMode;
+      return modes.OrderByDescending(m => m.Priority).FirstOrDefault();
     }
 
     /// <summary>
