@@ -327,7 +327,7 @@ namespace BRASAREX.AirRequirements
         {
             // UI
 
-            //this.Kernel.Bind<IUITextModule>().To<MineSectionGeneralPropsText>(); // 008's copy held by no file; 004's is bound by ShellModule (README)
+            //this.Kernel.Bind<IUITextModule>().To<MineSectionGeneralPropsText>(); // this part's copy held by no file; the shell's is bound by ShellModule (README)
             this.Kernel.Bind<IUITextModule>().To<MineSectionAirPropsText>();
             this.Kernel.Bind<IUITextModule>().To<MineSectionComponentsPropsText>();
             //this.Kernel.Bind<IUITextModule>().To<NewComponentFormText>(); // held by no file; no file reads its texts (README)

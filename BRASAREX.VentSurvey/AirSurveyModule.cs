@@ -43,7 +43,7 @@ namespace BRASAREX.VentSurvey
             Kernel.Bind<IMeasurementType> ().To<CorrectedPMeasurementType> ().InSingletonScope ();
             Kernel.Bind<IExtraUIElement> ().To<AirSurveyRibbon> ().InSingletonScope ();
             Kernel.Bind<IExtraUIElement> ().To<RibItemContextualTab> ().InSingletonScope ();
-            // bound by 007's AirflowViewerModule (one group on the airway's tab): Kernel.Bind<IExtraUIElement> ().To<RibContextualTab> ().InSingletonScope ();
+            // bound by BRASAREX.AirflowCalculation's AirflowViewerModule (one group on the airway's tab): Kernel.Bind<IExtraUIElement> ().To<RibContextualTab> ().InSingletonScope ();
             // ToConstant registers this one instance, created once when the module initialises.
             // Every consumer receives that same object.
             Kernel.Bind<IVisualObjectPropertiesSection> ().ToConstant (new StationAirProps ());
@@ -96,7 +96,7 @@ namespace BRASAREX.VentSurvey
             Kernel.Bind<IMeasurementPropsPanel> ().To<CorrectedPressureProps> ().InSingletonScope ();
             Kernel.Bind<IOptionsForm> ().To<VentSurveyOptionsForm> ().InSingletonScope ();
 
-            // Ventilation journal (047): station measurements, station and section properties, report, transfer and export.
+            // Ventilation journal (BRASAREX.VentJournal): station measurements, station and section properties, report, transfer and export.
             Kernel.Bind<IMeasurementType> ().To<CH4MeasurementType> ().InSingletonScope ();
             Kernel.Bind<IMeasurementType> ().To<COMeasurementType> ().InSingletonScope ();
             Kernel.Bind<IMeasurementType> ().To<CO2MeasurementType> ().InSingletonScope ();
@@ -195,7 +195,7 @@ namespace BRASAREX.VentSurvey
             // held by no file, no text read from it: Kernel.Bind<IUITextModule> ().To<ImportAtmospherePFormText> ();
             Kernel.Bind<IUITextModule> ().To<VentSurveyOptionsFormText> ();
 
-            // Ventilation journal (047): station measurements, station and section properties, report, transfer and export.
+            // Ventilation journal (BRASAREX.VentJournal): station measurements, station and section properties, report, transfer and export.
             Kernel.Bind<IUITextModule> ().To<CommonPropsText> ();
             Kernel.Bind<IUITextModule> ().To<FanPropsText> ();
             Kernel.Bind<IUITextModule> ().To<MeasurementPropsText> ();

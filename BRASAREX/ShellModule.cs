@@ -70,7 +70,7 @@ namespace BRASAREX
             Kernel.Bind<IFileChangeTrackingService>().To<FileChangeTrackingService>().InTransientScope();
             Kernel.Bind<IMeasurementService>().ToConstant(MeasurementService.Default);
 
-            // Поставщик данных из базы данных (013): открытие и сохранение схем в базе
+            // Поставщик данных из базы данных (BRASAREX/DbDataProvider): открытие и сохранение схем в базе
             Kernel.Bind<IDataProvider>().To<DbDataProvider.DatabaseDataProvider>();
             Kernel.Bind<IMenuItem>().To<DbDataProvider.OpenSchemaFromDatabaseMenuItem>();
             Kernel.Bind<IMenuItem>().To<DbDataProvider.SaveSchemaToDatabaseMenuItem>();

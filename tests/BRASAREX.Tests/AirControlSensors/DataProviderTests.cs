@@ -6,7 +6,7 @@ using Xunit;
 namespace BRASAREX.Tests.AirControlSensors
 {
     /// <summary>
-    /// The airflow monitoring database over ODBC: the database aircontrol with the tables of 005's
+    /// The airflow monitoring database over ODBC: the database aircontrol with the tables of BRASAREX.AirControlSensors'
     /// schema.sql, reached through the data source BRASAREX that .ci/run sets up.
     /// </summary>
     public class DataProviderTests

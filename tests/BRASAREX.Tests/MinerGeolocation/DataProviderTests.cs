@@ -8,7 +8,7 @@ namespace BRASAREX.Tests.MinerGeolocation
 {
     /// <summary>
     /// The positioning system's database over ODBC: the data source PositioningSystem (database
-    /// positioning, tables of 035's schema.sql) that .ci/run sets up, named in the part's option.
+    /// positioning, tables of BRASAREX.MinerGeolocation's schema.sql) that .ci/run sets up, named in the part's option.
     /// </summary>
     [Collection("IoC")]
     public class DataProviderTests

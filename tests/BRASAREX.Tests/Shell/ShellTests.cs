@@ -8,7 +8,7 @@ using Xunit;
 namespace BRASAREX.Tests.Shell
 {
     /// <summary>
-    /// The shell's (004) WPF-free jobs: the recent files list, the licence key check, the update check.
+    /// The shell's (BRASAREX) WPF-free jobs: the recent files list, the licence key check, the update check.
     /// </summary>
     [Collection("IoC")]
     public class ShellTests

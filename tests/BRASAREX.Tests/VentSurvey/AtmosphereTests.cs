@@ -8,7 +8,7 @@ using Xunit;
 namespace BRASAREX.Tests.VentSurvey
 {
     /// <summary>
-    /// Surface atmosphere of the survey (048): barometer readings are reduced by the atmosphere
+    /// Surface atmosphere of the survey (BRASAREX.VentSurvey): barometer readings are reduced by the atmosphere
     /// pressure measured at the surface when they were taken and by the air column between the
     /// reading's elevation and the surface. Pressures in kgf/m2 (= density kg/m3 * height m).
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace BRASAREX.Tests.VentSurvey
 {
     /// <summary>
-    /// Pressure distribution from survey measurements (048's calculation runs
+    /// Pressure distribution from survey measurements (BRASAREX.VentSurvey's calculation runs
     /// PressureDistributionMethod): nodes without a measured pressure are placed between the
     /// pressures upstream and downstream of them.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace BRASAREX.Tests.VentSurvey
 {
     /// <summary>
-    /// Airflow distribution from survey measurements (048's calculation runs QDistributionTask):
+    /// Airflow distribution from survey measurements (BRASAREX.VentSurvey's calculation runs QDistributionTask):
     /// the measured quantities are kept and the rest of the net is balanced by both Kirchhoff laws.
     /// </summary>
     [Collection("IoC")]
