@@ -75,8 +75,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в Атк (mf * hg)
-            var displayValue = internalValue * 9.80665 * 16.747;
-            return displayValue;
+            return internalValue * 9.80665 * 16.747;
         }
 
         /// <summary>
@@ -86,8 +85,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в с2/м5
-            var internalValue = displayValue / 9.80665 / 16.747;
-            return internalValue;
+            return displayValue / 9.80665 / 16.747;
         }
     }
 }

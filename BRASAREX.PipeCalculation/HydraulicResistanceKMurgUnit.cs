@@ -76,15 +76,13 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в кМюрг (mf * hg)
-            var displayValue = internalValue;
-            return displayValue;
+            return internalValue;
         }
 
         public double InternalValue(double displayValue)
         {
             //Перевод в кмюрг
-            var internalValue = displayValue;
-            return internalValue;
+            return displayValue;
         }
     }
 }

@@ -71,8 +71,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в Ммюрг (mf * hg)
-            var displayValue = internalValue / 1000;
-            return displayValue;
+            return internalValue / 1000;
         }
 
         /// <summary>
@@ -81,8 +80,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Мюрг (mf * hg)
-            var internalValue = displayValue * 1000;
-            return internalValue;
+            return displayValue * 1000;
         }
     }
 }

@@ -69,8 +69,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в фут
-            var displayValue = Conversions.FromMetersToFeet(internalValue);
-            return displayValue;
+            return Conversions.FromMetersToFeet(internalValue);
         }
 
         /// <summary>
@@ -79,8 +78,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в м
-            var internalValue = Conversions.FromFeetToMeters(displayValue);
-            return internalValue;
+            return Conversions.FromFeetToMeters(displayValue);
         }
     }
 }

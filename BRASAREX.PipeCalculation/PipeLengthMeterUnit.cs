@@ -73,15 +73,13 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в метры
-            var displayValue = internalValue;
-            return displayValue;
+            return internalValue;
         }
 
         public double InternalValue(double displayValue)
         {
             //Перевод в метры
-            var internalValue = displayValue;
-            return internalValue;
+            return displayValue;
         }
     }
 }

@@ -70,8 +70,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в Bar ati (kg / s^2 / m)
-            var displayValue = internalValue / 100000;
-            return displayValue;
+            return internalValue / 100000;
         }
 
         /// <summary>
@@ -80,8 +79,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Па (kg / s^2 / m)
-            var internalValue = displayValue * 100000;
-            return internalValue;
+            return displayValue * 100000;
         }
     }
 }

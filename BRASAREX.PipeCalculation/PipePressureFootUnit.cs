@@ -69,8 +69,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в фт вод ст (kg / s^2 / m)
-            var displayValue = Conversions.FromMetersToFeet(internalValue / 9.80665 / 1000);
-            return displayValue;
+            return Conversions.FromMetersToFeet(internalValue / 9.80665 / 1000);
         }
 
         /// <summary>
@@ -80,8 +79,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Па (kg / s^2 / m)
-            var internalValue = Conversions.FromFeetToMeters(displayValue * 9.80665 * 1000);
-            return internalValue;
+            return Conversions.FromFeetToMeters(displayValue * 9.80665 * 1000);
         }
     }
 }

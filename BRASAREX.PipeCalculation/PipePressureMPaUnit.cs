@@ -69,8 +69,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в МПа (kg / s^2 / m)
-            var displayValue = internalValue / 1000000;
-            return displayValue;
+            return internalValue / 1000000;
         }
 
         /// <summary>
@@ -79,8 +78,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Па (kg / s^2 / m)
-            var internalValue = displayValue * 1000000;
-            return internalValue;
+            return displayValue * 1000000;
         }
     }
 }

@@ -72,8 +72,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в мвод ст (kg / s^2 / m)
-            var displayValue = internalValue / 9.80665/ 1000;
-            return displayValue;
+            return internalValue / 9.80665/ 1000;
         }
 
         /// <summary>
@@ -82,8 +81,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Па (kg / s^2 / m)
-            var internalValue = displayValue * 9.80665 * 1000;
-            return internalValue;
+            return displayValue * 9.80665 * 1000;
         }
     }
 }

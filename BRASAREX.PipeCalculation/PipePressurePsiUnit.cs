@@ -68,8 +68,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в фунта на дюйм kg / s^2 / m
-            var displayValue = internalValue / 6894.757;
-            return displayValue;
+            return internalValue / 6894.757;
         }
 
         /// <summary>
@@ -78,8 +77,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Па kg / s^2 / m
-            var internalValue = displayValue * 6894.757;
-            return internalValue;
+            return displayValue * 6894.757;
         }
     }
 }

@@ -68,8 +68,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в Технические атмосферы (kg / s^2 / m)
-            var displayValue = internalValue / 98066.5;
-            return displayValue;
+            return internalValue / 98066.5;
         }
 
         /// <summary>
@@ -78,8 +77,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Па (kg / s^2 / m)
-            var internalValue = displayValue * 98066.5;
-            return internalValue;
+            return displayValue * 98066.5;
         }
     }
 }

@@ -71,8 +71,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в с2/фт5 (kg / s^2 / m)
-            var displayValue = internalValue / 1000 / 9.80665 * Math.Pow(0.3047996, 5);
-            return displayValue;
+            return internalValue / 1000 / 9.80665 * Math.Pow(0.3047996, 5);
         }
 
         /// <summary>
@@ -81,8 +80,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в с2/м5 (kg / s^2 / m)
-            var internalValue = displayValue * 1000 * 9.80665 / Math.Pow(0.3047996, 5);
-            return internalValue;
+            return displayValue * 1000 * 9.80665 / Math.Pow(0.3047996, 5);
         }
     }
 }

@@ -68,8 +68,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в с2/м5 (kg / s^2 / m)
-            var displayValue = internalValue / 1000/ 9.80665;
-            return displayValue;
+            return internalValue / 1000/ 9.80665;
         }
 
         /// <summary>
@@ -78,8 +77,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в с2/м5 (kg / s^2 / m)
-            var internalValue = displayValue * 1000 * 9.80665;
-            return internalValue;
+            return displayValue * 1000 * 9.80665;
         }
     }
 }

@@ -69,8 +69,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в МН.с2/м8
-            var displayValue = internalValue / 1000000;
-            return displayValue;
+            return internalValue / 1000000;
         }
 
         /// <summary>
@@ -80,8 +79,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Н.с2/м8
-            var internalValue = displayValue * 1000000;
-            return internalValue;
+            return displayValue * 1000000;
         }
     }
 }

@@ -70,15 +70,13 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в Н.с2/м8
-            var displayValue = internalValue;
-            return displayValue;
+            return internalValue;
         }
 
         public double InternalValue(double displayValue)
         {
             //Перевод в Н.с2/м8
-            var internalValue = displayValue;
-            return internalValue;
+            return displayValue;
         }
     }
 }
