@@ -152,7 +152,7 @@ namespace BRASAREX.AdvancedRibItems
         public override object Value(string propertyName)
         {
             if (propertyName == AirPermeabilityProperty)
-                return Math.Pow(0.09, 2) * 9.80665;
+                return Math.Pow(0.09, 2) * Conversions.G;
             return base.Value(propertyName);
         }
     }

@@ -149,7 +149,7 @@ namespace BRASAREX.AdvancedRibItems
             {
                 // Permeability is the coefficient squared times standard gravity 9.80665: 0.001² ×
                 // 9.80665 ≈ 9.81e-6.
-                return Math.Pow(0.001, 2) * 9.80665;
+                return Math.Pow(0.001, 2) * Conversions.G;
             }
             if (propertyName == BulkheadEnergyOfDestructionProperty)
             {
@@ -191,7 +191,7 @@ namespace BRASAREX.AdvancedRibItems
             if (propertyName == AirPermeabilityProperty)
             {
                 // 0.003182² × 9.80665 ≈ 9.93e-5.
-                return Math.Pow(0.003182, 2) * 9.80665;
+                return Math.Pow(0.003182, 2) * Conversions.G;
             }
             if (propertyName == BulkheadEnergyOfDestructionProperty)
             {
@@ -233,7 +233,7 @@ namespace BRASAREX.AdvancedRibItems
             if (propertyName == AirPermeabilityProperty)
             {
                 // 0.016052² × 9.80665 ≈ 2.53e-3.
-                return Math.Pow(0.016052, 2) * 9.80665;
+                return Math.Pow(0.016052, 2) * Conversions.G;
             }
             if (propertyName == BulkheadEnergyOfDestructionProperty)
             {
@@ -276,7 +276,7 @@ namespace BRASAREX.AdvancedRibItems
             if (propertyName == AirPermeabilityProperty)
             {
                 // 0.003863² × 9.80665 ≈ 1.46e-4.
-                return Math.Pow(0.003863, 2) * 9.80665;
+                return Math.Pow(0.003863, 2) * Conversions.G;
             }
             if (propertyName == DurabilityProperty)
             {
@@ -315,7 +315,7 @@ namespace BRASAREX.AdvancedRibItems
             if (propertyName == AirPermeabilityProperty)
             {
                 // Same coefficient as the wooden door, giving ≈ 2.53e-3.
-                return Math.Pow(0.016052, 2) * 9.80665;
+                return Math.Pow(0.016052, 2) * Conversions.G;
             }
             if (propertyName == DurabilityProperty)
             {

@@ -38,12 +38,12 @@ namespace BRASAREX.AirRequirements
 
 		public double DisplayValue(double internalValue)
 		{
-			return internalValue / 0.3047996;
+			return internalValue / Conversions.MetersPerFoot;
 		}
 
 		public double InternalValue(double displayValue)
 		{
-			return displayValue * 0.3047996;
+			return displayValue * Conversions.MetersPerFoot;
 		}
 	}
 }

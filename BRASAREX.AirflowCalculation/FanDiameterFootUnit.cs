@@ -37,8 +37,8 @@ namespace BRASAREX.AirflowCalculation
 		/// 1 ft corresponds to 0.3047996 internal meters. An internal value of 3.047996 therefore
 		/// shows as 10 ft.
 		/// </summary>
-		public double DisplayValue(double internalValue) => internalValue / 0.3047996;
+		public double DisplayValue(double internalValue) => internalValue / Conversions.MetersPerFoot;
 
-		public double InternalValue(double displayValue) => displayValue * 0.3047996;
+		public double InternalValue(double displayValue) => displayValue * Conversions.MetersPerFoot;
 	}
 }

@@ -1364,7 +1364,7 @@ namespace BRASAREX.AirflowProperties
                 if (efficiency > 0)
                 {
                     // kWt
-                    return airflow * pressure * 9.80665 / efficiency / 1000.0;
+                    return airflow * pressure * Conversions.G / efficiency / 1000.0;
                 }
 
                 // kWt
@@ -1380,7 +1380,7 @@ namespace BRASAREX.AirflowProperties
                 if (efficiency > 0)
                 {
                     // kWt
-                    return airflow * pressure * 9.80665 / efficiency / 1000.0;
+                    return airflow * pressure * Conversions.G / efficiency / 1000.0;
                 }
 
                 // kWt
@@ -1418,7 +1418,7 @@ namespace BRASAREX.AirflowProperties
                 // Efficiency is derived back from flow, pressure and computed power with the same
                 // 9.80665 factor. Power below 0.001 in magnitude gives 0 to avoid dividing by
                 // near-zero.
-                return Math.Abs(airflow * depression * 9.80665 / (power * 1000.0));
+                return Math.Abs(airflow * depression * Conversions.G / (power * 1000.0));
             }
 
             return 0;

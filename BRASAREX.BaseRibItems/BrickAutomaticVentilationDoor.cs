@@ -57,7 +57,7 @@ namespace BRASAREX.BaseRibItems
             if (propertyName == AirPermeabilityProperty)
             {
                 // 0.003863² × 9.80665 ≈ 1.463e-4.
-                return Math.Pow(0.003863, 2) * 9.80665;
+                return Math.Pow(0.003863, 2) * Conversions.G;
             }
             if (propertyName == BulkheadEnergyOfDestructionProperty)
             {

@@ -57,7 +57,7 @@ namespace BRASAREX.BaseRibItems
             if (propertyName == AirPermeabilityProperty)
             {
                 // 0.003182² × 9.80665 ≈ 9.93e-5.
-                return Math.Pow(0.003182, 2) * 9.80665;
+                return Math.Pow(0.003182, 2) * Conversions.G;
             }
             if (propertyName == BulkheadEnergyOfDestructionProperty)
             {

@@ -57,7 +57,7 @@ namespace BRASAREX.BaseRibItems
             {
                 // 0.016052² × 9.80665 ≈ 2.527e-3, equal to the wooden door despite the different
                 // destruction energy.
-                return Math.Pow(0.016052, 2) * 9.80665;
+                return Math.Pow(0.016052, 2) * Conversions.G;
             }
             if (propertyName == BulkheadEnergyOfDestructionProperty)
             {

@@ -44,7 +44,7 @@ namespace BRASAREX.BaseRibItems
 		public override object Value(string propertyName)
 		{
 			if (propertyName == AirPermeabilityProperty)
-				return Math.Pow(0.01065, 2) * 9.80665;
+				return Math.Pow(0.01065, 2) * Conversions.G;
 
 			if (propertyName == BulkheadEnergyOfDestructionProperty)
 				return 0.32;

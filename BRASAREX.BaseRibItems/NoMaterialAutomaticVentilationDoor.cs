@@ -64,7 +64,7 @@ namespace BRASAREX.BaseRibItems
             {
                 // Permeability is a squared coefficient times 9.80665: 0.001² × 9.80665 ≈
                 // 9.807e-6.
-                return Math.Pow(0.001, 2) * 9.80665;
+                return Math.Pow(0.001, 2) * Conversions.G;
             }
 
             // The highest destruction energy among the automatic doors.

@@ -57,7 +57,7 @@ namespace BRASAREX.BaseRibItems
             if (propertyName == AirPermeabilityProperty)
             {
                 // 0.016052² × 9.80665 ≈ 2.527e-3, the same coefficient as the metal door.
-                return Math.Pow(0.016052, 2) * 9.80665;
+                return Math.Pow(0.016052, 2) * Conversions.G;
             }
 
             if (propertyName == BulkheadEnergyOfDestructionProperty)

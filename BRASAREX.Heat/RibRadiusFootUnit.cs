@@ -11,12 +11,12 @@ namespace BRASAREX.Heat
     {
         public static readonly Guid IdValue = new Guid("23490b10-00c7-44a3-8862-099bb9670fa8");
 
-        public double DisplayValue(double internalValue) => internalValue / 0.3047996;
+        public double DisplayValue(double internalValue) => internalValue / Conversions.MetersPerFoot;
         /// <summary>
         /// Example: 10 ft stores as 3.047996 m. This uses 0.3047996, not 0.3048, so keep both
         /// methods on the same constant.
         /// </summary>
-        public double InternalValue(double displayValue) => displayValue * 0.3047996;
+        public double InternalValue(double displayValue) => displayValue * Conversions.MetersPerFoot;
 
         public Guid Id => IdValue;
 

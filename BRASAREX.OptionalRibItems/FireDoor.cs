@@ -127,7 +127,7 @@ namespace BRASAREX.OptionalRibItems
 		{
 			if (propertyName == RibItemTemplateBase.AirPermeabilityProperty)
 			{
-				return Math.Pow(1, 2) * 9.80665;
+				return Math.Pow(1, 2) * Conversions.G;
 			}
 			if (propertyName == RibItemTemplateBase.BulkheadEnergyOfDestructionProperty)
 			{

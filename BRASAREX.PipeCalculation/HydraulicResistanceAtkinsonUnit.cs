@@ -75,7 +75,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в Атк (mf * hg)
-            return internalValue * 9.80665 * 16.747;
+            return internalValue * Conversions.G * 16.747;
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в с2/м5
-            return displayValue / 9.80665 / 16.747;
+            return displayValue / Conversions.G / 16.747;
         }
     }
 }

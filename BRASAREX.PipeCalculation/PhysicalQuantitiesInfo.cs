@@ -85,7 +85,7 @@ namespace BRASAREX.PipeCalculation
         /// </summary>
         public double DisplayValue(double internalValue)
         {
-            return internalValue / 1000 / 9.80665;
+            return internalValue / 1000 / Conversions.G;
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace BRASAREX.PipeCalculation
         /// </summary>
         public double InternalValue(double displayValue)
         {
-            return displayValue * 1000 * 9.80665;
+            return displayValue * 1000 * Conversions.G;
         }
     }
     /// <summary>
@@ -151,7 +151,7 @@ namespace BRASAREX.PipeCalculation
         /// </summary>
         public double DisplayValue(double internalValue)
         {
-            return internalValue / 1000 / 9.80665 * Math.Pow(0.3047996, 6);
+            return internalValue / 1000 / Conversions.G * Math.Pow(Conversions.MetersPerFoot, 6);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace BRASAREX.PipeCalculation
         /// </summary>
         public double InternalValue(double displayValue)
         {
-            return displayValue * 1000 * 9.80665 / Math.Pow(0.3047996, 6);
+            return displayValue * 1000 * Conversions.G / Math.Pow(Conversions.MetersPerFoot, 6);
         }
     }
     /// <summary>

@@ -69,7 +69,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в фт вод ст (kg / s^2 / m)
-            return Conversions.FromMetersToFeet(internalValue / 9.80665 / 1000);
+            return Conversions.FromMetersToFeet(internalValue / Conversions.G / 1000);
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Па (kg / s^2 / m)
-            return Conversions.FromFeetToMeters(displayValue * 9.80665 * 1000);
+            return Conversions.FromFeetToMeters(displayValue * Conversions.G * 1000);
         }
     }
 }

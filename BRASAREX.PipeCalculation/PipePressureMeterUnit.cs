@@ -72,7 +72,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в мвод ст (kg / s^2 / m)
-            return internalValue / 9.80665/ 1000;
+            return internalValue / Conversions.G/ 1000;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в Па (kg / s^2 / m)
-            return displayValue * 9.80665 * 1000;
+            return displayValue * Conversions.G * 1000;
         }
     }
 }

@@ -71,7 +71,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в с2/фт5 (kg / s^2 / m)
-            return internalValue / 1000 / 9.80665 * Math.Pow(0.3047996, 5);
+            return internalValue / 1000 / Conversions.G * Math.Pow(Conversions.MetersPerFoot, 5);
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в с2/м5 (kg / s^2 / m)
-            return displayValue * 1000 * 9.80665 / Math.Pow(0.3047996, 5);
+            return displayValue * 1000 * Conversions.G / Math.Pow(Conversions.MetersPerFoot, 5);
         }
     }
 }

@@ -68,7 +68,7 @@ namespace BRASAREX.PipeCalculation
         public double DisplayValue(double internalValue)
         {
             //Перевод в с2/м5 (kg / s^2 / m)
-            return internalValue / 1000/ 9.80665;
+            return internalValue / 1000/ Conversions.G;
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace BRASAREX.PipeCalculation
         public double InternalValue(double displayValue)
         {
             //Перевод в с2/м5 (kg / s^2 / m)
-            return displayValue * 1000 * 9.80665;
+            return displayValue * 1000 * Conversions.G;
         }
     }
 }

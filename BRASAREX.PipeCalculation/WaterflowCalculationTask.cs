@@ -574,7 +574,7 @@ namespace BRASAREX.PipeCalculation
                 //Сопротивление самотечной воды  рассчитывается как Pвозд = q^2*P/2
                 //где Р - статический напор для воды, например, при длине трубы 1000 м, она равна  1000 кг/м3 * 9.80665 кг*м/с2 /м3 = 9806.65 Па - определяется из свойств выработки
                 //q - расход воды в трубе равный 1
-                airRib.FixedResistance = rib.CalculatePipeR() / 9.80665;
+                airRib.FixedResistance = rib.CalculatePipeR() / Conversions.G;
                 airRib.FixedResistance += CalculateReducersResistance(rib);
                 airRib.ExtraResistance = r =>
                 {
@@ -614,7 +614,7 @@ namespace BRASAREX.PipeCalculation
                     {
                         // Only enabled reducers add resistance, in the same per-g scaling as the
                         // pipe.
-                        r += item.WaterReducerResistance() / 9.80665;
+                        r += item.WaterReducerResistance() / Conversions.G;
                     }
                 }
             }

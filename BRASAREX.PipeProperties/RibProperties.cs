@@ -284,7 +284,7 @@ namespace BRASAREX.PipeProperties
 
             if (wall < Double.Epsilon) return 0d;
 
-            return 0.001735 / Math.Pow(wall, 5.30) * 9.80665 * 1000;
+            return 0.001735 / Math.Pow(wall, 5.30) * Conversions.G * 1000;
         }
 
         /// <summary>
@@ -377,7 +377,7 @@ namespace BRASAREX.PipeProperties
             return rib.Items.Where(i => i.Template.HasPropertyEnabled(RibItemTemplateBase.IsWaterReducerProperty) && i.WaterReducerIsEnabled())
                             .Where(ri => !isReverse && ri.RelativeOffset().CompareTo(offset) <= 0 ||
                                         (isReverse && !((1d - ri.RelativeOffset()).CompareTo(offset) > 0)))
-                            .Sum(reducer => reducer.WaterReducerResistance()/9.80665);
+                            .Sum(reducer => reducer.WaterReducerResistance()/Conversions.G);
         }
 
         /// <summary>
@@ -391,7 +391,7 @@ namespace BRASAREX.PipeProperties
             double flow = rib.WaterFlow();
             // Pipe resistance is scaled by the velocity factor, but reducer resistance is not.
             double internalResistance = rib.CalculatePipeR()*PipeSpecificRFactor(rib.CalculateWaterVelocity()) +
-                                        rib.CalculateReducersResistance()*9.80665;
+                                        rib.CalculateReducersResistance()*Conversions.G;
 
             // Squaring the flow loses its direction, so Sign restores it. Example: resistance 1000
             // and flow −0.1 give −10.
@@ -415,7 +415,7 @@ namespace BRASAREX.PipeProperties
             for (int index = 0; index < pumps.Count; index++)
             {
                 FanPressure fanPressure = pumps[index].PumpPressure();
-                appResult -= (fanPressure?.Pressure(flow) ?? 0) * 9.80665;
+                appResult -= (fanPressure?.Pressure(flow) ?? 0) * Conversions.G;
             }
 
             return appResult;
@@ -440,7 +440,7 @@ namespace BRASAREX.PipeProperties
             double waterVelocity = rib.CalculateWaterVelocity();
 
             var appResult = (internalResistance*PipeSpecificRFactor(waterVelocity) +
-                             rib.CalculateReducersResistance(offset, isReverse)*9.80665)*flow*flow*
+                             rib.CalculateReducersResistance(offset, isReverse)*Conversions.G)*flow*flow*
                             Math.Sign(flow);
 
             //Учитываем геометрию
@@ -460,7 +460,7 @@ namespace BRASAREX.PipeProperties
             foreach (var pump in pumps)
             {
                 FanPressure fanPressure = pump.PumpPressure();
-                appResult -= (fanPressure?.Pressure(flow) ?? 0) * 9.80665;
+                appResult -= (fanPressure?.Pressure(flow) ?? 0) * Conversions.G;
             }
 
             return appResult;

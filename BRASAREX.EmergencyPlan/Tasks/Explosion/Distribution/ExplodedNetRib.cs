@@ -792,7 +792,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.Explosion.Distribution {
             // The rib's resistance is scaled by the segment's share of the rib's length, then
             // multiplied by 9.80665.
             var resistance = BRASAREX.AirflowProperties.RibProperties.CalculateR(rib) * Length / rib.RealLength();
-            Resistance = resistance * 9.80665;
+            Resistance = resistance * Conversions.G;
             // Concentration is taken only when a value exists and the set flag is true; otherwise
             // it is 0.
             CoalDustConcentration = RibProperties.CoalDustConcentration(rib).HasValue && RibProperties.CoalDustConcentrationIsSet(rib).Value
