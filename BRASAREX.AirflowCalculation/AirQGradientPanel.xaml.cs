@@ -136,8 +136,8 @@ namespace BRASAREX.AirflowCalculation
 			this._panelIsInitializing = true;
 			RibAirGradientOptions @default = RibAirGradientOptions.Default;
 			this._gradientControl.ColorSchema = @default.AirQColorSchema;
-			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(AirQQuantity.IdValue, new double?(@default.MaxAirQ), true).Value;
-			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(AirQQuantity.IdValue, new double?(@default.MinAirQ), true).Value;
+			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(AirQQuantity.IdValue, @default.MaxAirQ, true).Value;
+			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(AirQQuantity.IdValue, @default.MinAirQ, true).Value;
 			this._gradientControl.UnitOfMeasure = IoC.UnitStr(AirQQuantity.IdValue);
 			this._gradientControl.DigitsAfterComma = IoC.DigitsAfterComma(AirQQuantity.IdValue);
 			this._gradientControl.Refresh();
@@ -154,8 +154,8 @@ namespace BRASAREX.AirflowCalculation
 			}
 			// Max is written before min, and both go back in internal units. The scene is redrawn
 			// after both options are set.
-			RibAirGradientOptions.Default.MaxAirQ = IoC.UnitInternalValue(AirQQuantity.IdValue, new double?(this._gradientControl.MaxGradientValue), true).Value;
-			RibAirGradientOptions.Default.MinAirQ = IoC.UnitInternalValue(AirQQuantity.IdValue, new double?(this._gradientControl.MinGradientValue), true).Value;
+			RibAirGradientOptions.Default.MaxAirQ = IoC.UnitInternalValue(AirQQuantity.IdValue, this._gradientControl.MaxGradientValue, true).Value;
+			RibAirGradientOptions.Default.MinAirQ = IoC.UnitInternalValue(AirQQuantity.IdValue, this._gradientControl.MinGradientValue, true).Value;
 			IoC.Scene.Refresh();
 		}
 	}

@@ -136,8 +136,8 @@ namespace BRASAREX.AirflowCalculation
 			this._panelIsInitializing = true;
 			RibAirGradientOptions @default = RibAirGradientOptions.Default;
 			this._gradientControl.ColorSchema = @default.AirTColorSchema;
-			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(AirTemperatureQuantity.IdValue, new double?(@default.MaxAirT), true).Value;
-			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(AirTemperatureQuantity.IdValue, new double?(@default.MinAirT), true).Value;
+			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(AirTemperatureQuantity.IdValue, @default.MaxAirT, true).Value;
+			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(AirTemperatureQuantity.IdValue, @default.MinAirT, true).Value;
 			this._gradientControl.UnitOfMeasure = IoC.UnitStr(AirTemperatureQuantity.IdValue);
 			this._gradientControl.DigitsAfterComma = IoC.DigitsAfterComma(AirTemperatureQuantity.IdValue);
 			this._gradientControl.Refresh();
@@ -153,8 +153,8 @@ namespace BRASAREX.AirflowCalculation
 			}
 			// Converts the display-unit bounds back to internal units before storing them, then
 			// redraws.
-			RibAirGradientOptions.Default.MaxAirT = IoC.UnitInternalValue(AirTemperatureQuantity.IdValue, new double?(this._gradientControl.MaxGradientValue), true).Value;
-			RibAirGradientOptions.Default.MinAirT = IoC.UnitInternalValue(AirTemperatureQuantity.IdValue, new double?(this._gradientControl.MinGradientValue), true).Value;
+			RibAirGradientOptions.Default.MaxAirT = IoC.UnitInternalValue(AirTemperatureQuantity.IdValue, this._gradientControl.MaxGradientValue, true).Value;
+			RibAirGradientOptions.Default.MinAirT = IoC.UnitInternalValue(AirTemperatureQuantity.IdValue, this._gradientControl.MinGradientValue, true).Value;
 			IoC.Scene.Refresh();
 		}
 	}

@@ -123,8 +123,8 @@ namespace BRASAREX.AirflowCalculation
 			this._panelIsInitializing = true;
 			RibAirGradientOptions @default = RibAirGradientOptions.Default;
 			this._gradientControl.ColorSchema = @default.AirVelocityColorSchema;
-			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(AirVelocityQuantity.IdValue, new double?(@default.MaxAirVelocity), true).Value;
-			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(AirVelocityQuantity.IdValue, new double?(@default.MinAirVelocity), true).Value;
+			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(AirVelocityQuantity.IdValue, @default.MaxAirVelocity, true).Value;
+			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(AirVelocityQuantity.IdValue, @default.MinAirVelocity, true).Value;
 			this._gradientControl.UnitOfMeasure = IoC.UnitStr(AirVelocityQuantity.IdValue);
 			this._gradientControl.DigitsAfterComma = IoC.DigitsAfterComma(AirVelocityQuantity.IdValue);
 			this._gradientControl.Refresh();
@@ -141,8 +141,8 @@ namespace BRASAREX.AirflowCalculation
 			{
 				return;
 			}
-			RibAirGradientOptions.Default.MaxAirVelocity = IoC.UnitInternalValue(AirVelocityQuantity.IdValue, new double?(this._gradientControl.MaxGradientValue), true).Value;
-			RibAirGradientOptions.Default.MinAirVelocity = IoC.UnitInternalValue(AirVelocityQuantity.IdValue, new double?(this._gradientControl.MinGradientValue), true).Value;
+			RibAirGradientOptions.Default.MaxAirVelocity = IoC.UnitInternalValue(AirVelocityQuantity.IdValue, this._gradientControl.MaxGradientValue, true).Value;
+			RibAirGradientOptions.Default.MinAirVelocity = IoC.UnitInternalValue(AirVelocityQuantity.IdValue, this._gradientControl.MinGradientValue, true).Value;
 			IoC.Scene.Refresh();
 		}
 		/// <summary>

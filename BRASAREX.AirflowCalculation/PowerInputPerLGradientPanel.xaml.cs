@@ -122,8 +122,8 @@ namespace BRASAREX.AirflowCalculation
 			// Only the energy part is unit-converted; the per-length part is not scaled. So if the
 			// length display unit is not the internal one, the numbers shown do not match the
 			// label.
-			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(RibEnergyInputQuantity.IdValue, new double?(RibAirGradientOptions.Default.MaxPowerInputPerL), true).Value;
-			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(RibEnergyInputQuantity.IdValue, new double?(RibAirGradientOptions.Default.MinPowerInputPerL), true).Value;
+			this._gradientControl.MaxGradientValue = IoC.UnitDisplayValue(RibEnergyInputQuantity.IdValue, RibAirGradientOptions.Default.MaxPowerInputPerL, true).Value;
+			this._gradientControl.MinGradientValue = IoC.UnitDisplayValue(RibEnergyInputQuantity.IdValue, RibAirGradientOptions.Default.MinPowerInputPerL, true).Value;
 			string energyUnit = IoC.UnitStr(RibEnergyInputQuantity.IdValue);
 			string lengthUnit = IoC.UnitStr(RibLengthQuantity.IdValue);
 			// Composite label from two unit strings; an energy unit "E" and a length unit "L" give
@@ -143,8 +143,8 @@ namespace BRASAREX.AirflowCalculation
 			}
 			// Converted back through the energy quantity only, mirroring Initialize, so a value
 			// survives a round trip unchanged.
-			RibAirGradientOptions.Default.MaxPowerInputPerL = IoC.UnitInternalValue(RibEnergyInputQuantity.IdValue, new double?(this._gradientControl.MaxGradientValue), true).Value;
-			RibAirGradientOptions.Default.MinPowerInputPerL = IoC.UnitInternalValue(RibEnergyInputQuantity.IdValue, new double?(this._gradientControl.MinGradientValue), true).Value;
+			RibAirGradientOptions.Default.MaxPowerInputPerL = IoC.UnitInternalValue(RibEnergyInputQuantity.IdValue, this._gradientControl.MaxGradientValue, true).Value;
+			RibAirGradientOptions.Default.MinPowerInputPerL = IoC.UnitInternalValue(RibEnergyInputQuantity.IdValue, this._gradientControl.MinGradientValue, true).Value;
 			IoC.Scene.Refresh();
 		}
 		/// <summary>

@@ -40,7 +40,7 @@ namespace BRASAREX.EmergencyPlan.UI.Forms.PositionRedactor
     private void BtnOkClick(object sender, RoutedEventArgs e)
     {
       SaveFormSize();
-      DialogResult = new bool?(true);
+      DialogResult = true;
       Close();
     }
 
