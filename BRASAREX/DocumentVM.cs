@@ -295,11 +295,9 @@ namespace BRASAREX
 			dlg.FileName = Path.GetFileName(_document.FileName);
 			dlg.Filter = (BRASAREX.WelmeRen.Common.IoC.LanguageIsEnglish) ? "All files|*.*" : "Все файлы|*.*";
 
-			bool? showedNullable = dlg.ShowDialog();
-			var showed = true;
 			// The dialog result is treated as confirmed only when it is true; false and null both
 			// cancel.
-			if (showedNullable.GetValueOrDefault() != showed || !showedNullable.HasValue)
+			if (dlg.ShowDialog() != true)
 			{
 				return;
 			}
@@ -349,9 +347,7 @@ namespace BRASAREX
 			// Shows file opening dialog
 			var dlg = new OpenFileDialog();
 
-			bool? showedNullable = dlg.ShowDialog();
-			var showed = true;
-			if (showedNullable.GetValueOrDefault() != showed || !showedNullable.HasValue)
+			if (dlg.ShowDialog() != true)
 			{
 				return;
 			}
