@@ -8,7 +8,7 @@ namespace BRASAREX.AirflowCalculation
 	/// Display mode that shades airways by calculated air temperature; while active it shows the
 	/// shared gradient legend panel.
 	/// </summary>
-	internal class DisplayRibModalTGradientMode : ThermalPhysicsDataDisplayMode
+	internal class DisplayRibModalTGradientMode : ThermalPhysicsDataDisplayMode, ISceneGradientDisplayMode
 	{
 		public static readonly Guid ModeId = new Guid("1f6af98e-1d36-463f-8e67-51e9e3fc1ebf");
 
