@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Collections.Generic;
 using BRASAREX.AirflowProperties;
@@ -6,8 +7,8 @@ using BRASAREX.WelmeRen.Common;
 namespace BRASAREX.AirflowCalculation
 {
     /// <summary>
-    /// Lists every rib that fails HasWrongMeasuredAirPDelta; it enables no display mode before
-    /// scanning.
+    /// Lists every rib whose calculated and measured flows run in opposite directions; it enables
+    /// no display mode before scanning.
     /// </summary>
     class NotCoordinatedQsSearch:VentilationSearch
     {
@@ -23,9 +24,10 @@ namespace BRASAREX.AirflowCalculation
             for (int index = 0; index < items.Count; index++)
             {
                 IRib rib = items[index];
-                // This uses the same test as WrongPressureDeltasSearch, so both entries return the
-                // same ribs.
-                if (RibProperties.HasWrongMeasuredAirPDelta(rib))
+                // The same test as RibWithNotCoordinatedQsTemplate: flows under 0.1 count as zero.
+                double q = rib.Q;
+                double vsQ = RibProperties.VentSurveyQ(rib);
+                if (Math.Abs(q) >= 0.1 && Math.Abs(vsQ) >= 0.1 && q * vsQ < 0)
                 {
                     result.Add(rib);
                 }
