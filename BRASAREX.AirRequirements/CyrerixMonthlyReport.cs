@@ -484,7 +484,7 @@ namespace BRASAREX.AirRequirements
         {
             document.SetBookmarkText("AirQuantity21", IoC.UnitStr(AirQQuantity.IdValue));
 
-            CreateTableGroupedByLevels(document, tableIndex, 3, MineSectionTypes.Camera, camera =>
+            CreateTableGroupedByLevels(document, tableIndex, 2, MineSectionTypes.Camera, camera =>
             {
                 MineSectionCalculation calculation = new MineSectionCalculation();
                 AirConsumption consumption = calculation.Calculate(camera, false);
