@@ -51,7 +51,8 @@ namespace BRASAREX.AirflowProperties
 
         /// <summary>
         /// Returns the last entry whose time is at or before the given time, limited to the first
-        /// and last entries. With entries at 0, 10 and 20, time 15 gives 10 and time 25 gives 20.
+        /// and last entries; an entry less than 0.001 after the time counts as reached. With
+        /// entries at 0, 10 and 20, time 15 gives 10, time 19.9995 gives 20 and time 25 gives 20.
         /// </summary>
         public RibModelData ForTime(double time)
         {
@@ -84,7 +85,7 @@ namespace BRASAREX.AirflowProperties
                 // and mid stays below the last index.
                 double rt = this._ribData.Values[mid + 1].Time;
 
-                if (lt <= time && time < rt)
+                if (lt <= time && rt - time >= 0.001)
                 {
                     return _ribData.Values[mid];
                 }
