@@ -52,7 +52,6 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
                         Gutter = 0
                     };
                     sectionProp.Append(pageMar);
-                    docBody.Append(sectionProp);
 
                     // Номер позиции, описание позиции
                     var text = $"Позиция № {PositionProperties.Name(_position)},";
@@ -100,6 +99,8 @@ namespace BRASAREX.EmergencyPlan.UI.Accidents.Services.Reports
                     // 2-я команда ВГСВ
                     GenerateVgsvSection(docBody);
 
+                    // The section properties close the body, as the schema requires.
+                    docBody.Append(sectionProp);
                     mainPart.Document.Append(docBody);
                     mainPart.Document.Save();
                     wordDocument.Close();
