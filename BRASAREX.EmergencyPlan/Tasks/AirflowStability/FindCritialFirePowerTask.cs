@@ -149,6 +149,9 @@ namespace BRASAREX.EmergencyPlan.Tasks.AirflowStability
                     });
 
                     dataPrepareBlock.LinkTo(calculationBlock, new DataflowLinkOptions { PropagateCompletion = true });
+                    // A failed calculation faults the preparation block too, so the send loop is not left
+                    // waiting on its full buffer and the failure reaches the await below.
+                    _ = calculationBlock.Completion.ContinueWith(t => ((IDataflowBlock)dataPrepareBlock).Fault(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
 
                     var needChangeStatusText = false;
                     for (var index = 0; index < ribsLength; index++)
