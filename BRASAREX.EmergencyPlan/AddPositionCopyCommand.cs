@@ -17,8 +17,8 @@ namespace BRASAREX.EmergencyPlan
 		/// <exception cref="ArgumentNullException">Перечисленные аргументы не могут быть <b>null</b></exception>
 		public AddPositionCopyCommand(INode positionCopy)
 		{
-			// The copy already exists when the command is made, so it starts as executed; execute
-			// only confirms it and undo removes it from the scene.
+			// The copy already exists when the command is made, so it starts as executed; undo
+			// removes it from the scene and a later execute puts it back.
 			_positionCopy = positionCopy ?? throw new ArgumentNullException(nameof(positionCopy));
 			IsExecuted = true;
 		}
@@ -34,6 +34,8 @@ namespace BRASAREX.EmergencyPlan
 		/// <returns>True, если команда изменила состояние объектов.</returns>
 		protected override bool ExecuteInternal()
 		{
+			IoC.Scene.AddVisualObject(_positionCopy);
+			_positionCopy.Render(false);
 			return true;
 		}
 
