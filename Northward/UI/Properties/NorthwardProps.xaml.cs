@@ -20,7 +20,7 @@ namespace Northward.UI.Properties
             InitializeComponent();
         }
 
-        public Guid Id => new Guid("7c6c8333-2ee2-43d7-b862-2bbAafB9f4cc8");
+        public Guid Id => new Guid("7c6c8333-2ee2-43d7-b862-2bbAafB9f4cc");
         public double OrderIndex => 10;
         public string DisplayName => IoC.LanguageIsEnglish ? "North direction" : "Направление на север";
         public Guid TabId => new Guid("409c242f-a256-4a23-875d-f8d742bfb552");
