@@ -25,7 +25,7 @@ namespace BRASAREX.VentSurvey
 		{
 			// The display mode is enabled before the search so the results appear highlighted on
 			// the scene.
-			IoC.Scene.EnableDisplayMode(DisplayStationsUsedInCalculationMode.StationModeId);
+			IoC.Scene.EnableDisplayMode(DisplayStationsUsedInCalculationMode.ModeId);
 			// Non-station items are filtered out first, before the per-station check runs.
 			return IoC.Scene.RibItems()
 				.Where(i => i.Template.HasPropertyEnabled(RibItemTemplateBase.IsStationProperty))
