@@ -93,7 +93,7 @@ namespace BRASAREX.Heat
                 {
                     // Only the first recorded flow is kept, so undo returns the value from before
                     // this command even if the rib appears more than once.
-                    if (!_oldRibQ.ContainsKey(rib)) _oldRibQ.Add(rib, RibProperties.TgdQ(rib));
+                    if (!_oldRibQ.ContainsKey(rib)) _oldRibQ.Add(rib, rib.Q);
                     rib.Q = ribModelData.Q;
                     isRibChanged = true;
                 }
