@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using BRASAREX.WelmeRen.Common;
 using BRASAREX.AirflowProperties;
@@ -278,8 +279,9 @@ namespace BRASAREX.Heat
         /// <param name="node">Концевой узел выработки</param>
         private void SaveNodeOldGasConcentration(IRibEndNode node)
         {
+            // The stored value is read, as GasConcentration gives the model's value while its view is on.
             if (!_oldNodeGasConcentration.ContainsKey(node))
-                _oldNodeGasConcentration.Add(node, RibEndNodeHeatProperties.GasConcentration(node));
+                _oldNodeGasConcentration.Add(node, double.TryParse(node.CustomFields[RibEndNodeHeatProperties.GasConcentrationField], NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : 0);
         }
 
         #endregion
