@@ -135,15 +135,15 @@ namespace BRASAREX.SchemaEditor
         }
 
         /// <summary>
-        /// The level is removed before the moved objects are restored.
+        /// The moved objects are restored before the level created for them is removed.
         /// </summary>
         protected override void UndoInternal()
         {
-            if (_addLevelCommand != null)
-                _addLevelCommand.Undo();
-
             if (_containerCommand != null)
                 _containerCommand.Undo();
+
+            if (_addLevelCommand != null)
+                _addLevelCommand.Undo();
         }
 
         //--------
