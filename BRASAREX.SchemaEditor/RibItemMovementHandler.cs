@@ -95,7 +95,7 @@ namespace BRASAREX.SchemaEditor
             {
                 // When floating, the segment and offset are reset to the drag-start values so the
                 // marker still belongs to its original edge.
-                _ribItem.FloatingLocation = newLocation - (Vector)_ribItem.Rib.FromNode.Location;
+                _ribItem.FloatingLocation = newLocation - (Vector)_initialSegment.Rib.FromNode.Location;
                 _ribItem.RibSegment = _initialSegment;
                 _ribItem.RibSegmentOffset = _initialOffset;
             }
