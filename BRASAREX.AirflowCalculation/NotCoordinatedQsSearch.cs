@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Collections.Generic;
 using BRASAREX.AirflowProperties;
@@ -24,10 +23,7 @@ namespace BRASAREX.AirflowCalculation
             for (int index = 0; index < items.Count; index++)
             {
                 IRib rib = items[index];
-                // The same test as RibWithNotCoordinatedQsTemplate: flows under 0.1 count as zero.
-                double q = rib.Q;
-                double vsQ = RibProperties.VentSurveyQ(rib);
-                if (Math.Abs(q) >= 0.1 && Math.Abs(vsQ) >= 0.1 && q * vsQ < 0)
+                if (RibWithNotCoordinatedQsTemplate.HasNotCoordinatedQs(rib))
                 {
                     result.Add(rib);
                 }

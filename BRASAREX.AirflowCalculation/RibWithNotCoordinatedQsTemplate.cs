@@ -13,6 +13,14 @@ namespace BRASAREX.AirflowCalculation
             {
                 return false;
             }
+            return HasNotCoordinatedQs(rib);
+        }
+
+        /// <summary>
+        /// Shared with the search query, so the marking and the search always use the same rule.
+        /// </summary>
+        public static bool HasNotCoordinatedQs(IRib rib)
+        {
             double q = rib.Q;
             // Flows under 0.1 in magnitude on either side count as zero, so they are never
             // reported as opposite.
