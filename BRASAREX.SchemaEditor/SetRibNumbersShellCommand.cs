@@ -60,7 +60,7 @@ namespace BRASAREX.SchemaEditor
 
 			SetRibNumbersTask setRibNumbersTask = new SetRibNumbersTask()
 			{
-				RibCategory = SetRibNumbersForm.Default.RibCategory,
+				Category = SetRibNumbersForm.Default.RibCategory,
 				ContinueNumbering = SetRibNumbersForm.Default.ContinueNumbering,
 				StartNumber = SetRibNumbersForm.Default.StartNumber,
 			};
