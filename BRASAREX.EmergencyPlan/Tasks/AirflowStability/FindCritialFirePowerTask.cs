@@ -199,7 +199,7 @@ namespace BRASAREX.EmergencyPlan.Tasks.AirflowStability
                 }
                 catch (AggregateException)
                 {
-                    return;
+                    throw;
                 }
                 catch (Exception ex)
                 {
