@@ -326,6 +326,11 @@ namespace BRASAREX.EmergencyPlan
             {
                 TimeToExit(SelectedPath.LastEndNode);
             }
+            else
+            {
+                RibsTimeToExit.Clear();
+                SegmentsSpeedTimeData.Clear();
+            }
 
             CalculateCommonExitTime();
 
