@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using BRASAREX.WelmeRen.Common;
 using Newtonsoft.Json;
@@ -127,9 +128,8 @@ namespace BRASAREX.WelmeRen.Common
                     continue;
                 }
 
-                // Parsing uses the current culture, so the decimal separator the source uses must
-                // match the machine locale.
-                if (!double.TryParse(value, out var characteristicsOfFanDbl))
+                // Parsing uses the invariant culture, whatever the machine locale.
+                if (!double.TryParse(value, CultureInfo.InvariantCulture, out var characteristicsOfFanDbl))
                 {
                     continue;
                 }

@@ -7,6 +7,7 @@ namespace BRASAREX.WelmeRen.Common
     using Newtonsoft.Json.Linq;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
 
     /// <summary>
     /// Builds a dictionary of pump templates, each serialized to XML with up to three points taken
@@ -111,15 +112,15 @@ namespace BRASAREX.WelmeRen.Common
 
         /// <summary>
         /// Converts one curve point. A value that does not parse stays 0, and parsing uses the
-        /// current culture.
+        /// invariant culture.
         /// </summary>
         private (double waterConsumpt, double waterPressure) GetCharacteristics(string waterConsumption, string waterPressure)
         {
             (double waterConsumpt, double waterPressure) charact = (0, 0);
             // Divides by 3600 to go from per hour to per second, e.g. 7200 becomes 2.
-            if (double.TryParse(waterConsumption, out var waterConsumpt))
+            if (double.TryParse(waterConsumption, CultureInfo.InvariantCulture, out var waterConsumpt))
                 charact.waterConsumpt = waterConsumpt / 3600;
-            if (double.TryParse(waterPressure, out var waterPressur))
+            if (double.TryParse(waterPressure, CultureInfo.InvariantCulture, out var waterPressur))
                 charact.waterPressure = Conversions.FromPascalToMmWaterColumn(waterPressur);
             return charact;
         }

@@ -35,6 +35,26 @@ namespace BRASAREX.Tests.WelmeRenCommon
         }
 
         [Fact]
+        public void PumpCurveWithPointDecimalsLoadsUnderCommaCulture()
+        {
+            IoC.SkipAssemblyLoading = true;
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            System.Globalization.CultureInfo.CurrentCulture = comma;
+            try
+            {
+                var pumps = (PumpsService)RestApiDictionariesKeyMap.GetDictionaryModel(PumpsDictionaryId,
+                    "{\"1\": {\"name\": \"CNS-60\", \"pump_characteristic\": [[\"Q\", \"P\"], [\"7200.5\", \"0\"]]}}", null);
+                Assert.Equal(7200.5 / 3600, pumps.FromJsonModels.Single().PumpTemplate.Q1);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void FansHandbookWithEmptyEntryAndEmptyFieldStillLoads()
         {
             IoC.SkipAssemblyLoading = true;
