@@ -36,9 +36,9 @@ namespace BRASAREX.WelmeRen.Common
                 }
                 else
                 {
-                    // An assignment equal to the stored elevation returns early, with no rendering
-                    // and no PropertyChanged.
-                    if (Math.Abs(RefMark.Elevation - value) < double.Epsilon)
+                    // An assignment equal to the shown elevation (display units) returns early, with
+                    // no rendering and no PropertyChanged.
+                    if (Math.Abs(StartNodeZ - value) < double.Epsilon)
                         return;
 
                     value = IoC.UnitInternalValue(ElevationQuantity.IdValue, value).Value;
