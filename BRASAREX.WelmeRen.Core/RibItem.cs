@@ -137,8 +137,7 @@ namespace BRASAREX.WelmeRen.Core
             {
 
 
-                // A segment is searched for only when none is assigned. That search also fills the
-                // cached closest point that the offset below depends on.
+                // A segment is searched for only when none is assigned.
                 if (this._ribSegment == null)
                 {
                     this._ribSegment = this.Rib?.ClosestSegment(nullableP.Value, out this._closetSegmentToRefMarkPointLocation);
@@ -149,10 +148,11 @@ namespace BRASAREX.WelmeRen.Core
 
 
                     // An offset of exactly zero is read as "not yet set", so an item placed
-                    // exactly on the from-node gets its offset recomputed from the closest point.
+                    // exactly on the from-node gets its offset recomputed from the mark's closest
+                    // point on the segment.
                     if (this._ribSegmentOffset == 0)
                     {
-                        this._ribSegmentOffset = this._closetSegmentToRefMarkPointLocation.DistanceTo(this._ribSegment.FromNode.Location);
+                        this._ribSegmentOffset = nullableP.Value.ClosestPoint(this._ribSegment.FromNode.Location, this._ribSegment.ToNode.Location).DistanceTo(this._ribSegment.FromNode.Location);
                     }
 
                     // Worked example: a from-node at (0,0), a to-node at (10,0) and an offset of 4
