@@ -17,6 +17,9 @@ namespace BRASAREX.SchemaEditor
 			//при необходимости снова отобразить форму
 			viewModel.OnFormShow += (o, e) => Show();
 
+			//после замены форма закрывается
+			viewModel.OnFormClose += (o, e) => Close();
+
 			DataContext = viewModel;
 		}
 

@@ -68,6 +68,13 @@ namespace BRASAREX.SchemaEditor
 			if (OnFormShow != null) OnFormShow(this, EventArgs.Empty);
 		}
 
+		public event EventHandler OnFormClose;
+
+		private void RaiseOnFormClose()
+		{
+			if (OnFormClose != null) OnFormClose(this, EventArgs.Empty);
+		}
+
 		private void ChooseFromRibItemType()
 		{
 			// The form is hidden while the user picks an item on the scheme and shown again when
@@ -141,8 +148,8 @@ namespace BRASAREX.SchemaEditor
 			if (command.ContainerCommand != null)
 				command.ContainerCommand.Register();
 
-			// The form is hidden, not closed, after a replace.
-			RaiseOnFormHiding();
+			// The form is closed after a replace, so its closing handler turns the display mode off.
+			RaiseOnFormClose();
 		}
 
 	}
