@@ -79,12 +79,15 @@ namespace BRASAREX.SchemaEditor
                 return false;
             }
 
-            // Clears and captures state the same way as execute; this check also overwrites the
-            // saved initial level and location.
-            _deletedEndNodes.Clear();
+            // Before an execute, clears and captures state the same way as execute; once executed,
+            // the merged nodes and initial level and location recorded for undo are kept.
+            if (!IsExecuted)
+            {
+                _deletedEndNodes.Clear();
 
-            _initialLayerLevel = _ribEndNode.LayerLevel;
-            _initialRibEndNodeLocation = _ribEndNode.Location;
+                _initialLayerLevel = _ribEndNode.LayerLevel;
+                _initialRibEndNodeLocation = _ribEndNode.Location;
+            }
 
             var targetNodes = TargetNodes();
             var ribEndNodeLocation = _ribEndNode.Location;
