@@ -81,13 +81,15 @@ namespace BRASAREX.SchemaEditor
         }
 
         /// <summary>
-        /// Takes the largest number among the gathered stations; empty or non-numeric values are
-        /// skipped, and 0 is returned when none parse, so numbering then starts at 1.
+        /// Takes the largest number among all stations of the scheme, whatever the category, so no
+        /// new number repeats one already used; empty or non-numeric values are skipped, and 0 is
+        /// returned when none parse, so numbering then starts at 1.
         /// </summary>
         private int MaxNumber()
         {
             var result = 0;
-            foreach (var objWithCf in _stations)
+            foreach (var objWithCf in IoC.Scene.Layers.SelectMany(l => l.Ribs()).SelectMany(r => r.Items)
+                         .Where(rI => rI.Template?.HasPropertyEnabled(RibItemTemplateBase.IsStationProperty) ?? false))
             {
                 var numberString = objWithCf.CustomFields[StationNumberField];
                 if (string.IsNullOrEmpty(numberString))

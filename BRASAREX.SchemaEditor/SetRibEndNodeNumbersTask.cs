@@ -63,13 +63,13 @@ namespace BRASAREX.SchemaEditor
         }
 
         /// <summary>
-        /// Largest numeric node number among the gathered nodes; empty or non-numeric numbers are
-        /// skipped, and 0 yields a start of 1.
+        /// Largest numeric node number among all nodes of the scheme, whatever the category; empty
+        /// or non-numeric numbers are skipped, and 0 yields a start of 1.
         /// </summary>
         private int MaxEndNodeNumber()
         {
             var result = 0;
-            foreach (var objWithCf in _endNodes)
+            foreach (var objWithCf in IoC.Scene.Layers.SelectMany(l => l.RibEndNodes()))
             {
                 var numberString = objWithCf.Number;
                 if (string.IsNullOrEmpty(numberString))

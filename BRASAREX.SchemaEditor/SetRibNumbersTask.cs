@@ -78,14 +78,15 @@ namespace BRASAREX.SchemaEditor
         }
 
         /// <summary>
-        /// Returns 0 when no rib has a number that parses as an int, so continued numbering then
-        /// starts at 1. Numbers such as "12a" are ignored.
+        /// Takes the largest number among all ribs of the scheme, whatever the category. Returns 0
+        /// when no rib has a number that parses as an int, so continued numbering then starts at 1.
+        /// Numbers such as "12a" are ignored.
         /// </summary>
         private int MaxRibNumber()
         {
             var result = 0;
 
-            foreach (var rib in _ribs)
+            foreach (var rib in Common.IoC.Scene.Layers.SelectMany(l => l.Ribs()))
             {
                 var stringRibNumber = rib.Number;
                 if (string.IsNullOrEmpty(stringRibNumber)) continue;
@@ -108,7 +109,7 @@ namespace BRASAREX.SchemaEditor
             RibsOrderedByLayer();
 
             // With ContinueNumbering, StartNumber is ignored and numbering resumes after the
-            // largest numeric number among the collected ribs; e.g. existing "3" and "7" give 8.
+            // largest numeric number among all ribs; e.g. existing "3" and "7" give 8.
             int ribNumber = ContinueNumbering ? MaxRibNumber() + 1 : StartNumber;
 
             foreach (var rib in _ribs)
