@@ -311,7 +311,8 @@ namespace BRASAREX.SchemaEditor
 			cc.AfterExecution += (o, e) => { IoC.Scene.RaiseVisualObjectRemoved(deletedObjects); };
 			cc.AfterUndo += (o, e) => { IoC.Scene.RaiseVisualObjectAdded(deletedObjects);};
 			// Node links to deleted reference marks are removed before the container runs and
-			// outside it, so an undo of the container does not restore these links.
+			// outside it; an undo adds each mark back to a layer level, which links it to its
+			// node again.
 			DeleteLinkOnRefMarkFromNode(deletedObjects.OfType<INodeRefMark>());
 			cc.Execute();
 			cc.Register();
