@@ -19,7 +19,7 @@ namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 
 		/// <summary>
 		/// Turns the stage argument into the number compared with the Stage column: a non-number or
-		/// 0 becomes 1, then the value is squared, so "3" gives 9 and "abc" gives 1.
+		/// 0 becomes 1, so "3" gives 3 and "abc" gives 1.
 		/// </summary>
 		private int NormalizeStages(string item)
 		{
@@ -35,7 +35,6 @@ namespace BRASAREX.CadIntegration.UI.Import_From_Ventsim
 				number = 1;
 			}
 
-			number = (int)Math.Pow(number, 2);
 			return number;
 		}
 

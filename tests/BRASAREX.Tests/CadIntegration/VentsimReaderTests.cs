@@ -29,6 +29,10 @@ namespace BRASAREX.Tests.CadIntegration
 
                 Assert.Equal("GUID", reader.Titles[3]);
                 Assert.Equal(new[] { "Shaft", "Raise" }, reader.Rows.Select(r => r[1]));
+
+                // Another stage is read by its own number.
+                reader.Read(file, "4");
+                Assert.Equal(new[] { "Drift" }, reader.Rows.Select(r => r[1]));
             }
             finally
             {
