@@ -137,9 +137,17 @@ namespace InstallerUpdateRallatec.Services
                 // The mutex is held across the read, merge and write, so another process cannot
                 // write between them and have its change lost.
                 _mutex.WaitOne();
+                // A failed read gives null: the append fails rather than replace the stored fields
+                // with the new one alone.
+                var stored = AppendRead();
+                if (stored == null)
+                {
+                    return false;
+                }
+
                 // An empty block gives a null dictionary, which is replaced with an empty one so
                 // the first field can still be added.
-                var data = MappedFileStringToDict(AppendRead()) ?? new Dictionary<string, string>();
+                var data = MappedFileStringToDict(stored) ?? new Dictionary<string, string>();
 
                 if (data.ContainsKey(field))
                 {

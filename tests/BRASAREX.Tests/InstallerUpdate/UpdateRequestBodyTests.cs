@@ -1,8 +1,13 @@
 using System;
+using System.IO.MemoryMappedFiles;
 using System.Net;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using BRASAREX.WelmeRen.Common;
 using InstallerUpdateRallatec.Enums;
 using InstallerUpdateRallatec.Models;
+using SharedMemoryService = InstallerUpdateRallatec.Services.SharedMemoryService;
 using Xunit;
 
 namespace BRASAREX.Tests.InstallerUpdate
@@ -53,6 +58,21 @@ namespace BRASAREX.Tests.InstallerUpdate
             body.InstalledPackageDate = null;
             Assert.True(read.TryToReadFromString(body.WriteToString()));
             Assert.Equal(("", (DateTime?)null), (read.LicenseKeyStr, read.InstalledPackageDate));
+        }
+
+        [Fact]
+        public void AppendFailsWhenTheStoredFieldsCannotBeRead()
+        {
+            // Named maps need Windows: the service gets an unnamed map and mutex. The map's length
+            // prefix (32767) runs past its end, so the read fails.
+            var service = (SharedMemoryService)RuntimeHelpers.GetUninitializedObject(typeof(SharedMemoryService));
+            using var mmf = MemoryMappedFile.CreateNew(null, 16);
+            using (var view = mmf.CreateViewStream()) view.Write(new byte[] { 0xFF, 0xFF, 0x01 });
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(SharedMemoryService).GetField("_mmf", flags).SetValue(service, mmf);
+            typeof(SharedMemoryService).GetField("_mutex", flags).SetValue(service, new Mutex());
+
+            Assert.False(service.AppendToMappedFile("b", "2"));
         }
     }
 }
