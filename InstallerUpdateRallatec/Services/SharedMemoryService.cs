@@ -277,7 +277,7 @@ namespace InstallerUpdateRallatec.Services
 
         public void Dispose()
         {
-            _mutex?.ReleaseMutex();
+            _mutex?.Dispose();
             _mmf?.Dispose();
         }
     }

@@ -73,6 +73,7 @@ namespace BRASAREX.Tests.InstallerUpdate
             typeof(SharedMemoryService).GetField("_mutex", flags).SetValue(service, new Mutex());
 
             Assert.False(service.AppendToMappedFile("b", "2"));
+            service.Dispose();
         }
     }
 }
