@@ -42,7 +42,7 @@ namespace InstallerUpdateRallatec.Services
                 {
                     // The mutex name is the mapping name plus "mutex", so it must match the name
                     // the creating process uses.
-                    _mutex = MutexAcl.OpenExisting(MemoryMappedFileName + "mutex", MutexRights.Synchronize);
+                    _mutex = MutexAcl.OpenExisting(MemoryMappedFileName + "mutex", MutexRights.Synchronize | MutexRights.Modify);
                 }
                 catch(Exception e)
                 {
