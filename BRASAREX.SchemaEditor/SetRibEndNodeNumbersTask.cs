@@ -69,7 +69,7 @@ namespace BRASAREX.SchemaEditor
         private int MaxEndNodeNumber()
         {
             var result = 0;
-            foreach (var objWithCf in IoC.Scene.Layers.SelectMany(l => l.RibEndNodes()))
+            foreach (var objWithCf in IoC.Scene.RibEndNodes())
             {
                 var numberString = objWithCf.Number;
                 if (string.IsNullOrEmpty(numberString))

@@ -86,7 +86,7 @@ namespace BRASAREX.SchemaEditor
         {
             var result = 0;
 
-            foreach (var rib in Common.IoC.Scene.Layers.SelectMany(l => l.Ribs()))
+            foreach (var rib in Common.IoC.Scene.AllRibs())
             {
                 var stringRibNumber = rib.Number;
                 if (string.IsNullOrEmpty(stringRibNumber)) continue;
